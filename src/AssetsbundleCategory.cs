@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// keys[i] pairs with values[i].
+/// </summary>
+public class AssetsbundleCategory : ScriptableObject
+{
+    public string[] keys;
+    public string[] values;
+}

@@ -1,0 +1,6 @@
+public class ChatStatusNotify
+{
+    public string playerName;
+    public int groupID;
+    public int playerStatus;
+}

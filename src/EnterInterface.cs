@@ -1,0 +1,6 @@
+/// <summary>
+/// Single entry-point contract with no arguments.
+/// </summary>
+public interface EnterInterface {
+	void Enter();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Minor jackpot amount, carried as a string.
+/// </summary>
+public class FruitMinJPInfo
+{
+	public string jpmoney;
+}

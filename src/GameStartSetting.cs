@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// GameStartSetting.
+/// </summary>
+public class GameStartSetting : MonoBehaviour
+{
+}
