@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine: Canvas and CanvasGroup. Nothing is drawn; the settings the code
+// makes are kept and read back.
+namespace UnityEngine
+{
+	[RequireComponent(typeof(RectTransform))]
+	public sealed class Canvas : Behaviour
+	{
+		public Camera worldCamera { get; set; }
+
+		public float planeDistance { get; set; } = 100f;
+
+		public bool overrideSorting { get; set; }
+
+		public int sortingOrder { get; set; }
+	}
+
+	public sealed class CanvasGroup : Behaviour
+	{
+		float m_Alpha = 1f;
+
+		public float alpha
+		{
+			get { return m_Alpha; }
+			set { m_Alpha = Mathf.Clamp01(value); }
+		}
+
+		public bool interactable { get; set; } = true;
+
+		public bool blocksRaycasts { get; set; } = true;
+	}
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using FactoryTest;
+using Xunit;
+
+public class FactoryTests
+{
+	static void WaitFor(Func<bool> condition)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!condition())
+		{
+			Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
+			Thread.Sleep(5);
+		}
+	}
+
+	static void Retire(Factory factory)
+	{
+		factory.SetWorkers(0);
+		WaitFor(() => factory.Workers == 0);
+	}
+
+	[Fact]
+	public void WorkersRunEachActionAndCountTheOnesThatThrow()
+	{
+		Factory factory = new Factory(2);
+		WaitFor(() => factory.Workers == 2);
+		int ran = 0;
+		for (int i = 0; i < 20; i++)
+			Assert.True(factory.TryAddAction(() => Interlocked.Increment(ref ran)));
+		Assert.True(factory.TryAddAction(() => { throw new InvalidOperationException(); }));
+
+		WaitFor(() => factory.ActionEnds + factory.ActionExceptions == 21);
+		Assert.Equal(20, ran);
+		Assert.Equal(1, factory.ActionExceptions);
+		Assert.Equal(21, factory.Actions);
+		Retire(factory);
+	}
+
+	[Fact]
+	public void WithNoIdleWorkerActionsQueueUpToTheLimitAndTheRestAreRefused()
+	{
+		Factory factory = new Factory(0) { EnqueueMax = 1 };
+		int ran = 0;
+		Assert.True(factory.TryAddAction(() => Interlocked.Increment(ref ran)));
+		Assert.False(factory.TryAddAction(() => Interlocked.Increment(ref ran)));
+		Assert.Equal(1, factory.ActionEnqueues);
+		Assert.Equal(1, factory.ActionThrows);
+
+		// A new worker takes the queued action.
+		factory.SetWorkers(1);
+		WaitFor(() => factory.ActionEnds == 1);
+		Assert.Equal(1, ran);
+		Retire(factory);
+	}
+}
