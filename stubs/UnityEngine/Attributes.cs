@@ -3,10 +3,9 @@ using System;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Field)]
+	// As in the engine, these two may stand on any declaration; they mean something on fields only.
 	public sealed class SerializeField : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
