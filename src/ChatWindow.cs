@@ -914,7 +914,7 @@ public class ChatWindow : UIBase {
         m_FriendGroup.MessageQueueHandle(gea);
         m_OnlineServiceGroup.MessageQueueHandle(gea);
 
-        switch (gea.messageId) {
+        switch ((MessageTypeID)gea.messageId) {
             case MessageTypeID.S_GET_CUSTOMER_SERVICE_OFFLINE_MESSAGE:
 
                 break;

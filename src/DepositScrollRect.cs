@@ -85,8 +85,8 @@ public class DepositScrollRect
             int keyOfStringTable = 0;
             // A from or to text that parses as an integer is treated as a string table key; any
             // other text is shown as is.
-            String fromText = int.TryParse(info.getFromText(), out keyOfStringTable) ? StringTable_BRITEREXConfig.instance.GetString(keyOfStringTable) : info.getFromText();
-            String toText = int.TryParse(info.getToText(), out keyOfStringTable) ? StringTable_BRITEREXConfig.instance.GetString(keyOfStringTable) : info.getToText();
+            String fromText = int.TryParse(info.getFromText(), out keyOfStringTable) ? StringTable_AMFConfig.instance.GetString(keyOfStringTable) : info.getFromText();
+            String toText = int.TryParse(info.getToText(), out keyOfStringTable) ? StringTable_AMFConfig.instance.GetString(keyOfStringTable) : info.getToText();
             switch ((PurchaseType)info.getType())
             {
                 case PurchaseType.DEPOSIT:
@@ -118,7 +118,7 @@ public class DepositScrollRect
                     break;
             }
 
-            gridItem.TextDetail.text = (int.TryParse(info.getEventDesc(), out keyOfStringTable)) ? StringTable_BRITEREXConfig.instance.GetString(keyOfStringTable) : info.getEventDesc();
+            gridItem.TextDetail.text = (int.TryParse(info.getEventDesc(), out keyOfStringTable)) ? StringTable_AMFConfig.instance.GetString(keyOfStringTable) : info.getEventDesc();
 
             // The icon is matched by file name without extension, so "a/b.png" matches a sprite
             // named "b". It falls back to the sprite named "other", else null.

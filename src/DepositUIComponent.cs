@@ -44,7 +44,7 @@ public class DepositUIComponent : MonoBehaviour
         /// Max level is read from config each time, so these values follow any change in the VIP
         /// table.
         /// </summary>
-        public bool IsLevelMax { get { return Level >= LevelInfo_BRITEREXConfig.instance.GetMaxVipLevel(); } }
+        public bool IsLevelMax { get { return Level >= LevelInfo_AMFConfig.instance.GetMaxVipLevel(); } }
 
         public int Level { get { return User.instance.userData.VIP; } }
 
@@ -56,15 +56,15 @@ public class DepositUIComponent : MonoBehaviour
 
         public long ExpNow { get { return User.instance.userData.VIPExp; } }
 
-        public long ExpNext { get { return LevelInfo_BRITEREXConfig.instance.GetVIPInfo(NextLevel).getNeedExp(); } }
+        public long ExpNext { get { return LevelInfo_AMFConfig.instance.GetVIPInfo(NextLevel).getNeedExp(); } }
 
         public long ExpNeed { get { return ExpNext - ExpNow; } }
 
         public long Balance { get { return balance; } set { balance = value; } }
 
-        public long MaxLevel { get { return LevelInfo_BRITEREXConfig.instance.GetMaxVipLevel(); } }
+        public long MaxLevel { get { return LevelInfo_AMFConfig.instance.GetMaxVipLevel(); } }
 
-        public long ExpMax { get { return LevelInfo_BRITEREXConfig.instance.GetVIPInfo((int)MaxLevel).getNeedExp(); } }
+        public long ExpMax { get { return LevelInfo_AMFConfig.instance.GetVIPInfo((int)MaxLevel).getNeedExp(); } }
 
         /// <summary>
         /// Refreshes level, balance and progress. With tween the bar animates over 0.5 s; otherwise
@@ -73,7 +73,7 @@ public class DepositUIComponent : MonoBehaviour
         public void Update(bool tween = false)
         {
             foreach (Text text in levelText) { text.text = Level.ToString(); }
-            balanceText.text = String.Format(StringTable_BRITEREXConfig.instance.GetString(1301056), Balance.ToString());
+            balanceText.text = String.Format(StringTable_AMFConfig.instance.GetString(1301056), Balance.ToString());
 
             // Any VIP level above zero hides the lobby's deposit reminder.
             if (Level > 0)
@@ -85,7 +85,7 @@ public class DepositUIComponent : MonoBehaviour
             {
                 expNowText.text = ExpNow.ToString();
                 expNextText.text = ExpNext.ToString();
-                string nextLevelInfo = String.Format(StringTable_BRITEREXConfig.instance.GetString(1301054), ExpNeed.ToString(), NextLevel.ToString());
+                string nextLevelInfo = String.Format(StringTable_AMFConfig.instance.GetString(1301054), ExpNeed.ToString(), NextLevel.ToString());
                 expNeedText.text = nextLevelInfo;
 
                 if (tween)
@@ -135,17 +135,17 @@ public class DepositUIComponent : MonoBehaviour
             // Values of zero or below become page 1, so opening from VIP 0 shows page 1. Pages
             // above the max level are ignored and the current page is kept.
             page = page <= 0 ? 1 : page;
-            if (page <= 0 || page > LevelInfo_BRITEREXConfig.instance.GetMaxVipLevel()) { return; }
+            if (page <= 0 || page > LevelInfo_AMFConfig.instance.GetMaxVipLevel()) { return; }
 
             this.page = page;
-            VIPLevelUpInfo vipLevelUpInfo = LevelInfo_BRITEREXConfig.instance.GetVIPInfo(page);
-            level.text = String.Format(StringTable_BRITEREXConfig.instance.GetString(1301068), page.ToString());
-            pageText.text = String.Format("{0}  /  {1}", page, LevelInfo_BRITEREXConfig.instance.GetMaxVipLevel());
+            VIPLevelUpInfo vipLevelUpInfo = LevelInfo_AMFConfig.instance.GetVIPInfo(page);
+            level.text = String.Format(StringTable_AMFConfig.instance.GetString(1301068), page.ToString());
+            pageText.text = String.Format("{0}  /  {1}", page, LevelInfo_AMFConfig.instance.GetMaxVipLevel());
 
             // Find returns null when the path is missing, and GetComponent is then called on null,
             // so the null check after it never guards that case.
             Text text = gameObject.transform.Find("Frame/Screen/Context/Text").GetComponent<Text>();
-            if (text != null) { text.text = String.Format(StringTable_BRITEREXConfig.instance.GetString(1301040), vipLevelUpInfo.getNeedExp().ToString("N0"), page, vipLevelUpInfo.getKeepMachineCount(), vipLevelUpInfo.getKeepMachineTime(), vipLevelUpInfo.getKeepMachineTimeOffLine(), vipLevelUpInfo.getMaxCreateGroupCount(), vipLevelUpInfo.getMaxGroupMemberCount(), vipLevelUpInfo.getMaxPrivateCreateGroupCount(), vipLevelUpInfo.getMaxPrivateGroupMemberCount()); }
+            if (text != null) { text.text = String.Format(StringTable_AMFConfig.instance.GetString(1301040), vipLevelUpInfo.getNeedExp().ToString("N0"), page, vipLevelUpInfo.getKeepMachineCount(), vipLevelUpInfo.getKeepMachineTime(), vipLevelUpInfo.getKeepMachineTimeOffLine(), vipLevelUpInfo.getMaxCreateGroupCount(), vipLevelUpInfo.getMaxGroupMemberCount(), vipLevelUpInfo.getMaxPrivateCreateGroupCount(), vipLevelUpInfo.getMaxPrivateGroupMemberCount()); }
 
             gameObject.SetActive(true);
         }

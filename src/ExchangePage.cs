@@ -74,18 +74,18 @@ public class ExchangePage : MonoBehaviour
         string content = string.Empty;
         if(GameManager.instance.IsPlayingInBetState())
         {
-            UIManager.instance.GetUI < MessageBoxUI > ().ShowSystemWindow(StringTable_BRITEREXConfig.instance.GetString(1301038), MessageBoxType.BOX_OK,
+            UIManager.instance.GetUI < MessageBoxUI > ().ShowSystemWindow(StringTable_AMFConfig.instance.GetString(1301038), MessageBoxType.BOX_OK,
                 null, null, null, null, false, null, true, 7, 548);
         }
-        else if(InstanceMaker<GameLimitInfo>.Instance.IsLimit(GameLimitInfo_BRITEREXConfig.Instance.dataMap.BILLING_TRANS_POINT))
+        else if(InstanceMaker<GameLimitInfo>.Instance.IsLimit(GameLimitInfo_AMFConfig.Instance.dataMap.BILLING_TRANS_POINT))
         {
             InstanceMaker<GameLimitInfo>.Instance.ShowLimitMsg(
-                GameLimitInfo_BRITEREXConfig.Instance.dataMap.BILLING_TRANS_POINT);
+                GameLimitInfo_AMFConfig.Instance.dataMap.BILLING_TRANS_POINT);
         }
         else
         {
             // Convert.ToInt64 throws on free-input text that is not a number, e.g. "12a".
-            UIManager.instance.GetUI<MessageBoxUI>().ShowSystemWindow(String.Format(StringTable_BRITEREXConfig.instance.GetString(1301039), pointNum), MessageBoxType.BOX_YES_NO,
+            UIManager.instance.GetUI<MessageBoxUI>().ShowSystemWindow(String.Format(StringTable_AMFConfig.instance.GetString(1301039), pointNum), MessageBoxType.BOX_YES_NO,
                 null, ReqExchangeGoldCoin, null, new BankRequest(0, Convert.ToInt64(pointNum), string.Empty, string.Empty, string.Empty), false, null, true, 7, 548);    
         }
     }
@@ -103,17 +103,17 @@ public class ExchangePage : MonoBehaviour
     {
         if(GameManager.instance.IsPlayingInBetState())
         {
-            UIManager.instance.GetUI < MessageBoxUI > ().ShowSystemWindow(StringTable_BRITEREXConfig.instance.GetString(1301038), MessageBoxType.BOX_OK,
+            UIManager.instance.GetUI < MessageBoxUI > ().ShowSystemWindow(StringTable_AMFConfig.instance.GetString(1301038), MessageBoxType.BOX_OK,
                 null, null, null, null, false, null, true, 7, 548);
         }
-        else if(InstanceMaker<GameLimitInfo>.Instance.IsLimit(GameLimitInfo_BRITEREXConfig.Instance.dataMap.BILLING_TRANS_POINT))
+        else if(InstanceMaker<GameLimitInfo>.Instance.IsLimit(GameLimitInfo_AMFConfig.Instance.dataMap.BILLING_TRANS_POINT))
         {
             InstanceMaker<GameLimitInfo>.Instance.ShowLimitMsg(
-                GameLimitInfo_BRITEREXConfig.Instance.dataMap.BILLING_TRANS_POINT);
+                GameLimitInfo_AMFConfig.Instance.dataMap.BILLING_TRANS_POINT);
         }
         else
         {
-            UIManager.instance.GetUI<MessageBoxUI>().ShowSystemWindow(StringTable_BRITEREXConfig.instance.GetString(1301037), MessageBoxType.BOX_YES_NO, 
+            UIManager.instance.GetUI<MessageBoxUI>().ShowSystemWindow(StringTable_AMFConfig.instance.GetString(1301037), MessageBoxType.BOX_YES_NO, 
                 null, ReqExchangeMonthFee, null, null, false, null, true, 7, 548);    
         }
     }
@@ -122,17 +122,17 @@ public class ExchangePage : MonoBehaviour
     {
         if(GameManager.instance.IsPlayingInBetState())
         {
-            UIManager.instance.GetUI < MessageBoxUI > ().ShowSystemWindow(StringTable_BRITEREXConfig.instance.GetString(1301038), MessageBoxType.BOX_OK,
+            UIManager.instance.GetUI < MessageBoxUI > ().ShowSystemWindow(StringTable_AMFConfig.instance.GetString(1301038), MessageBoxType.BOX_OK,
                 null, null, null, null, false, null, true, 7, 548);
         }
-        else if(InstanceMaker<GameLimitInfo>.Instance.IsLimit(GameLimitInfo_BRITEREXConfig.Instance.dataMap.BILLING_TRANS_POINT))
+        else if(InstanceMaker<GameLimitInfo>.Instance.IsLimit(GameLimitInfo_AMFConfig.Instance.dataMap.BILLING_TRANS_POINT))
         {
             InstanceMaker<GameLimitInfo>.Instance.ShowLimitMsg(
-                GameLimitInfo_BRITEREXConfig.Instance.dataMap.BILLING_TRANS_POINT);
+                GameLimitInfo_AMFConfig.Instance.dataMap.BILLING_TRANS_POINT);
         }
         else
         {
-            UIManager.instance.GetUI<MessageBoxUI>().ShowSystemWindow(StringTable_BRITEREXConfig.instance.GetString(60200125), MessageBoxType.BOX_YES_NO,
+            UIManager.instance.GetUI<MessageBoxUI>().ShowSystemWindow(StringTable_AMFConfig.instance.GetString(60200125), MessageBoxType.BOX_YES_NO,
                 null, ReqExchangeWeekFee, null, null, false, null, true, 7, 548);    
         }
     }
@@ -191,7 +191,7 @@ public class ExchangePage : MonoBehaviour
         // The list is rebuilt so the week and month items show their new end times.
         depositScrollRect.UpdateGridItemList(User.instance.ExchangeDataDic);
 
-        UIManager.instance.GetUI<MessageBoxUI>().ShowLobbyWindow(StringTable_BRITEREXConfig.instance.GetString(msg), MessageBoxType.BOX_OK,
+        UIManager.instance.GetUI<MessageBoxUI>().ShowLobbyWindow(StringTable_AMFConfig.instance.GetString(msg), MessageBoxType.BOX_OK,
             o =>
             {
                 // The input panel closes and the daily reward opens only after the player

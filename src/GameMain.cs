@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Debuger = Utility.Debuger;
 using UnityEngine.UI;
 using System.Xml;
 using System.Xml.Linq;

@@ -19,6 +19,8 @@ public interface ISlotBasicDMMessageRequest
 
 	void setSeatid ( string seatid );
 
+	void setSeatId ( string seatId );
+
 }
 
 public interface ISlotBasicGameMessageRequest
@@ -26,6 +28,8 @@ public interface ISlotBasicGameMessageRequest
 	void setSeatId ( string seatId );
 
 	void setHalltype ( string hallType );
+
+	void setCurrencyid ( int currencyid );
 }
 
 

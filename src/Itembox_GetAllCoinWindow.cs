@@ -51,7 +51,7 @@ public class Itembox_GetAllCoinWindow : MonoBehaviour
 
         SSimpleItem target;
         string coint_str = string.Format("<color=#00DEFFFF> {0} </color>", coinValue.ToString("N0"));
-        m_Content.text = string.Format(AMF.Config.StringTable_AMFConfig.instance.GetString(6010802), coint_str) + "\n";
+        m_Content.text = string.Format(StringTable_AMFConfig.instance.GetString(6010802), coint_str) + "\n";
 
         // 整理道具，依道具不同放置不同容器
         for (int i = 0; i < list.Count; i++)

@@ -383,7 +383,7 @@ public class ResourceCenter : MonoBehaviour
 
 
 
-            loadingUI.Loadingtips(StringTable_BRITEREXConfig.instance.GetString(8000242));
+            loadingUI.Loadingtips(StringTable_AMFConfig.instance.GetString(8000242));
 
 
             float fCompleteCount = 0;
@@ -439,7 +439,7 @@ public class ResourceCenter : MonoBehaviour
             }
             UnityEngine.Debug.Log(CommonFunc.GetStringValue(abs) + "resourceTable載入完成");
 
-            loadingUI.Loadingtips(StringTable_BRITEREXConfig.instance.GetString(8000247));
+            loadingUI.Loadingtips(StringTable_AMFConfig.instance.GetString(8000247));
 
             onLoadAssetBundle = false;
             if (onFinishLoad != null) onFinishLoad(null);

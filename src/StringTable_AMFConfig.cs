@@ -88,8 +88,13 @@ public class StringTable_AMFConfig : AMFConfigLoader
     /// </summary>
     public string GetString(int index)
 	{
+        return GetString(index.ToString());
+    }
+
+    public string GetString(string key)
+    {
         string result = string.Empty;
-        DicStringTable.TryGetValue(index.ToString(), out result);
+        DicStringTable.TryGetValue(key, out result);
 
         if (!string.IsNullOrEmpty(result))
         {

@@ -639,7 +639,7 @@ public class UIManager
         }
     }
 
-    public void AsyShowUI<T>(Action<UIBase> callback, bool displayLoading = false, params object[] args)
+    public void AsyShowUI<T>(Action<UIBase> callback = null, bool displayLoading = false, params object[] args)
         where T : UIBase, new()
     {
         Type typeFromHandle = typeof(T);

@@ -21,6 +21,9 @@ namespace UnityEngine
 			s_FullScreen = fullscreen;
 		}
 
+		// A window has no notch or rounded corners: the safe area is the whole screen.
+		public static Rect safeArea { get { return new Rect(0f, 0f, s_Width, s_Height); } }
+
 		// The monitor's resolution; the host may set it.
 		public static Resolution desktopResolution { get; set; } = new Resolution { width = 1920, height = 1080 };
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: WWW, a download that a coroutine waits for (it keeps waiting
 // until done). See WebFetch for how the address is fetched. texture is a new Texture2D of the
 // image's size, blank, or a blank 8 x 8 one when the bytes are no PNG or JPEG image; assetBundle is
-// a blank bundle when the bytes are a bundle, else null. Nothing is decoded or drawn.
+// a blank bundle when the bytes are a bundle, else null; GetAudioClip is a blank clip of no length.
+// Nothing is decoded, drawn or heard.
 using System;
 using System.Collections.Generic;
 
@@ -46,6 +47,13 @@ namespace UnityEngine
 				if (!m_Fetch.isDone) Debug.LogError("You are trying to load data from a www stream which has not completed the download yet.");
 				return Texture2D.FromEncoded(bytes, "");
 			}
+		}
+
+		// The downloaded sound as a blank clip named after the file: nothing is decoded.
+		public AudioClip GetAudioClip()
+		{
+			if (!m_Fetch.isDone) Debug.LogError("You are trying to load data from a www stream which has not completed the download yet.");
+			return (AudioClip)Placeholder.Asset(typeof(AudioClip), System.IO.Path.GetFileNameWithoutExtension(BundleName()));
 		}
 
 		public AssetBundle assetBundle

@@ -42,16 +42,20 @@ public class FactoryTests
 	[Fact]
 	public void WithNoIdleWorkerActionsQueueUpToTheLimitAndTheRestAreRefused()
 	{
-		Factory factory = new Factory(0) { EnqueueMax = 1 };
+		Factory factory = new Factory(1) { EnqueueMax = 1 };
+		WaitFor(() => factory.Workers == 1);
+		Thread.Sleep(100);   // the resize thread ends with a pass over the (empty) queue
+		ManualResetEventSlim release = new ManualResetEventSlim();
 		int ran = 0;
+		Assert.True(factory.TryAddAction(() => release.Wait()));
 		Assert.True(factory.TryAddAction(() => Interlocked.Increment(ref ran)));
 		Assert.False(factory.TryAddAction(() => Interlocked.Increment(ref ran)));
 		Assert.Equal(1, factory.ActionEnqueues);
 		Assert.Equal(1, factory.ActionThrows);
 
-		// A new worker takes the queued action.
-		factory.SetWorkers(1);
-		WaitFor(() => factory.ActionEnds == 1);
+		// The freed worker takes the queued action.
+		release.Set();
+		WaitFor(() => factory.ActionEnds == 2);
 		Assert.Equal(1, ran);
 		Retire(factory);
 	}

@@ -116,8 +116,14 @@ namespace UnityEngine.UI
 		}
 	}
 
+	// The canvas is not scaled: the reference resolution and the match that the code sets are kept.
 	public class CanvasScaler : UIBehaviour
 	{
 		protected CanvasScaler() { }
+
+		public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
+
+		// 0 scales the canvas by the screen's width, 1 by its height.
+		public float matchWidthOrHeight { get; set; }
 	}
 }

@@ -55,6 +55,12 @@ namespace UnityEngine.UI
 			set { m_Vertical = value; }
 		}
 
+		public RectTransform viewport
+		{
+			get { return m_Viewport; }
+			set { m_Viewport = value; }
+		}
+
 		public Scrollbar horizontalScrollbar
 		{
 			get { return m_HorizontalScrollbar; }
@@ -102,6 +108,9 @@ namespace UnityEngine.UI
 			m_Velocity = Vector2.zero;
 			base.OnDisable();
 		}
+
+		// Stops the content's movement after a drag (its velocity).
+		public void StopMovement() { m_Velocity = Vector2.zero; }
 
 		void OnHorizontalScrollbar(float value) { SetNormalizedPosition(value, 0); }
 

@@ -1,0 +1,4 @@
+// The namespace that RemindChatWindow imports; it uses nothing from it.
+namespace AMF.Chat
+{
+}

@@ -1,0 +1,4 @@
+// The namespace that PlatformBase imports; PlatformBase uses nothing from it.
+namespace Platform
+{
+}

@@ -1,0 +1,4 @@
+// The namespace that CoinConversion imports; it uses no type from it.
+namespace Service.Request
+{
+}

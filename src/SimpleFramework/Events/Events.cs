@@ -1,0 +1,4 @@
+// The namespace that UpdateGuideUIController imports; it uses no type from it.
+namespace SimpleFramework.Events
+{
+}

@@ -1,0 +1,4 @@
+// The namespace that CoinAnimation imports; no type of the game stands in it.
+namespace Sprites
+{
+}
