@@ -45,6 +45,8 @@ public enum AssetBundleSource {
 	DOGGY,
 	[StringValue("elf")]
 	ELF,
+	[StringValue("runtime")]
+	RUNTIME,
 	[StringValue("none")]
 	NONE,
 }

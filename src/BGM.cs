@@ -30,6 +30,7 @@ public enum BGM {
 	BGM_InGame_Ready_List,
 	BGM_InGame_Bonus_List,
 	BGM_Moon_List,
+	BGM_MGDH_GamePlay,
 	_____MGDHEnd_____,
 
 	//	Halloween

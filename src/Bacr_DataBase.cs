@@ -366,6 +366,7 @@ public class Bacr_DataBase : InstanceMaker<Bacr_DataBase>
                 UIManager.instance.AsyShowUI<BacrUI>((_class2) => {
                     UIManager.instance.GetUI<BacrUI>().hideUI(); 
                     this.SetIntorTable(res.tables, res.gameResult, res.tableUserCount, res.minBetValueMap, UIManager.instance.GetUI<HallChoiceUI>().Init<Bacr_IntroTable>(TableGameResult.Keys.ToList()));
+                    if (!reflesh) UIManager.instance.GetUI<HallChoiceUI>().showUI();
                 });
             }
         }, null, false, ModuleIDType.LOBBY, string.Empty, TimeoutState.TIMEOUT_NONE);
@@ -690,12 +691,6 @@ public class BacrCard
     /// 翻面
     /// </summary>
     public bool reverse;
-}
-public class BacrBetAreaInfo
-{
-    public float x;
-    public float y;
-    public byte scale;
 }
 /// <summary>
 /// 遊戲局數紀錄

@@ -262,6 +262,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
     List<GameObject> Bts= new List<GameObject>();
     void RLBtnInterface.SetBtn(GameObject bt1, GameObject bt2)
     {
+        Bts = new List<GameObject> { bt1, bt2 };
     }
 
     int Bt_num = 0;

@@ -56,7 +56,7 @@ public class ChatMessage
     }
 
     // 受信時に使用するコンストラクタ
-    public ChatMessage(string sender_name, string sender_word, string target_name, int a_channel, string a_facephoto)
+    public ChatMessage(string sender_name, string sender_word, string target_name, int a_channel, string a_facephoto = "")
     {
         name = sender_name;
         words = sender_word;

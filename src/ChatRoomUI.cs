@@ -394,7 +394,7 @@ public class ChatRoomUI : MonoBehaviour {
 		CheckNewWord();
 	}
 
-	public void JumpToBottom(GameObject go){
+	public void JumpToBottom(GameObject go = null){
 		m_needtoend = true;
 		// Number of rows the list must build toward the end on each frame, never less than 1.
 		// Example: 120 rows with index 100 the last built gives 20.
@@ -766,7 +766,7 @@ public class ChatRoomUI : MonoBehaviour {
 	/// <summary>
 	/// Public client messages are dropped while no channel is joined (-1).
 	/// </summary>
-	public void SendChatMsg(string content,chatType chattype, string a_facephoto) {
+	public void SendChatMsg(string content,chatType chattype, string a_facephoto = "") {
 		
 		if(m_ChatRoomType == ChatRoomType.PUBLIC && chattype == chatType.Client && m_ChatWindow != null && User.instance.chatRoomData.channel_id_now == -1)
 		{
@@ -989,7 +989,7 @@ public class ChatRoomUI : MonoBehaviour {
 		Auto_OnChatMsg(_ChatMsg, data.Sender_Message_All[index].Send_Type, data.Sender_Message_All[index].Send_Time, isLoadOldChat, data.Sender_Message_All[index].isRead, loadfin, index, istop);
 	}
 	// set time text.
-	public void Auto_OnChatMsg(ChatMsg msg, chatType type, long send_Time, bool isLoadOldChat, bool isRead, bool loadfin=false, int chatindex=-1, bool istop = false) {
+	public void Auto_OnChatMsg(ChatMsg msg, chatType type, long send_Time, bool isLoadOldChat, bool isRead = false, bool loadfin=false, int chatindex=-1, bool istop = false) {
 		if (string.IsNullOrEmpty(msg.Content)) {
 			return ;
 		}

@@ -787,7 +787,7 @@ public class ChatWindow : UIBase {
     }
 
     public void SendServer_GetAllFriendList() {
-        MessageHandler.instance.send(MessageTypeID.C_GET_SOCIAL_LIST);
+        MessageHandler.instance.send(MessageTypeID.C_GET_SOCIAL_LIST, null);
     }
 
     public void SendServer_AddFriend(string m_name, string a_facephoto) {

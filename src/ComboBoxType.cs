@@ -20,4 +20,6 @@ public enum ComboBox_TypeMode {
 
 	GroupsInvitePeoeple_PlayersSearch = 3, //ComboBox_HaveArrowTitle（群創經標籤處 邀請玩家加入群）
 
+	ChatWindow_Channel = 4, // the chat window's channel list
+
 }

@@ -96,9 +96,8 @@ public class DoSeatManager : InstanceMaker<DoSeatManager>
         // Type.GetType needs a name resolvable from this assembly, such as a plain class name in
         // the default assembly, or it returns null.
         System.Type type = System.Type.GetType(GameNameUI);
-        // The lookup is by name plus a parameter list of the UI type itself. The overloads shown
-        // take object, so this only matches a method whose single parameter is that type.
-        var method = typeof(DoSeatManager).GetMethod("NormalDoSeatCallBack", new Type[] { type });
+        // The lookup is by name plus the one object parameter of the overload that opens the UI.
+        var method = typeof(DoSeatManager).GetMethod("NormalDoSeatCallBack", new Type[] { typeof(object) });
         method = method.MakeGenericMethod(System.Type.GetType(GameNameUI));
         method.Invoke(null, new object[]{ result });
     }
@@ -150,8 +149,8 @@ public class DoSeatManager : InstanceMaker<DoSeatManager>
     public static void NormalSeatLeaveCallBack<GameNameUI>(bool goLobby) where GameNameUI : UIBase, new()
     {
         UIManager.instance.GetUI<GameNameUI>().hideUI();
-        // The flag picks the exit reason: true is a user exit, false is a timeout.
-        InstanceMaker<LobbyToGameManager>.Instance.lobbyToGameNow.Out(goLobby ? LobbyToGame.OutType.ByUser : LobbyToGame.OutType.Timeout);
+        // True goes back to the lobby, false one page back to the game's seat list.
+        InstanceMaker<LobbyToGameManager>.Instance.lobbyToGameNow.Out(goLobby ? LobbyToGame.OutType.GoLobby : LobbyToGame.OutType.BackPage);
         if (goLobby)
         {
             // The lobby is only shown again for a user exit. On timeout, restoring it is left to
@@ -213,9 +212,9 @@ public class DoSeatManager : InstanceMaker<DoSeatManager>
             yield break;
         }
 
-        // The lobby-to-game transition is marked as entered only after the seat is granted, so a
-        // refused seat leaves the lobby state untouched.
-        InstanceMaker<LobbyToGameManager>.Instance.lobbyToGameNow.In();
+        // The game's flow becomes the current one only after the seat is granted, so a refused
+        // seat leaves the lobby state untouched.
+        InstanceMaker<LobbyToGameManager>.Instance.Get(gamename);
 
         //4.至遊戲模組取資訊
         int errorcode = -1;
@@ -258,9 +257,8 @@ public class DoSeatManager : InstanceMaker<DoSeatManager>
         // The seat data is stored before the callback, so the opening UI can read it from User.
         User.instance.seatData.CurrentSeatData = slotGameDoSeatVerifyResponse;
 
-        object slotGameDoSeatResponse = null;
-        // Waits one frame before opening the UI. The callback receives null here, not the seat
-        // response.
+        object slotGameDoSeatResponse = slotGameDoSeatVerifyResponse;
+        // Waits one frame before opening the UI, which gets the seat check's answer.
         yield return null;
 
         //7.回呼開啟UI

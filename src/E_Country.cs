@@ -1,9 +1,15 @@
 using StringEnum;
 
 /// <summary>
-/// The numbers match E_Language exactly, so a value converts between the two enums unchanged.
+/// The countries' numbers match E_Language exactly, so a country converts between the two enums
+/// unchanged.
 /// </summary>
 public enum E_Country {
+	/// <summary>
+	/// No country chosen: the screens use their common layout.
+	/// </summary>
+	DEFAULT = 0,
+
 	[StringValue("zh_TW")]
 	TRADITIONAL_CHINESE = 41,
 
@@ -18,4 +24,9 @@ public enum E_Country {
 
 	[StringValue("ko_KR")]
 	KOREA = 23,
+
+	/// <summary>
+	/// Past the last country; the screens treat it as DEFAULT.
+	/// </summary>
+	COUNT = 42,
 }

@@ -83,6 +83,15 @@ public class FlashScore : MonoBehaviour {
         m_IsDetectMode = true;
     }
 
+    /// <summary>
+    /// iDemicalNum is the number of decimals shown; a negative count shows a whole number bare and
+    /// any other with up to two decimals, the lobby balance's format.
+    /// </summary>
+    public void StartFlashByUpdate(double fStart, double fEnd, int iDemicalNum, VoidDelegate onFinish = null, Text SynText = null)
+    {
+        StartFlashByUpdate(fStart, fEnd, iDemicalNum < 0 ? "#,0.##" : "N" + iDemicalNum, onFinish, SynText);
+    }
+
     void FlashTextByUpdate()
     {
         if (m_IsDetectMode)

@@ -117,7 +117,7 @@ public class GameMain : MonoBehaviour
 				MainStageUI lobbyUI = (UIManager.instance.GetUI<MainStageUI>());
 				if (lobbyUI.LobbyReturnIsEnable)
 				{
-					lobbyUI.BackLastStep();
+					lobbyUI.BackLastStep(null);
 				}
 			}
 		}

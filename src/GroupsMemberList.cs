@@ -639,7 +639,7 @@ public class GroupsMemberList
             memberGridObj.transform.SetAsFirstSibling();
             m_Title_MemberList.transform.SetAsFirstSibling();
         }
-        script.SetMemberInfo(data.getName(), data.getFacephoto(), m_isOwner, true);
+        script.SetMemberInfo(data.getName(), data.getFacephoto(), m_isOwner, true, true);
 
         if (!isInviting)
         {

@@ -41,6 +41,32 @@ public class HallChoiceUI : UIBase, MainStageUI.MainStageInterface
 		get{ return Dir_TableObjectList;}
 	}
 
+	/// <summary>
+	/// One tile T for each table name under GridPlane, made from the prefab named as T; tiles of
+	/// another kind are cleared first and tiles already there are kept. The tiles by table name.
+	/// </summary>
+	public Dictionary<string, object> Init<T>(List<string> tableNames) where T : Component
+	{
+		GridPlane = GridPlane ?? UIGameObject.transform.Find("GridPlane");
+		if (lastClass != typeof(T).Name)
+		{
+			Clear();
+			lastClass = typeof(T).Name;
+		}
+		foreach (string tableName in tableNames)
+		{
+			if (Dir_TableObjectList.ContainsKey(tableName))
+			{
+				continue;
+			}
+			GameObject tile = (GameObject)Object.Instantiate(ResourceCenter.instance.getResource(typeof(T).Name));
+			tile.name = tableName;
+			tile.transform.SetParent(GridPlane, false);
+			Dir_TableObjectList.Add(tableName, tile.GetComponent<T>());
+		}
+		return Dir_TableObjectList;
+	}
+
 	public override bool HandleEvent(GameEventArgs evt)
 	{
 

@@ -46,7 +46,7 @@ public class LNSNBonusState : LNSNStateBase
         }
 
         dragonGod.Play("Roar");
-        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_Dragon_Roar, loop: false, coefficient: 0.8f);
+        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_Dragon_Roar, false, 0, 0.8f);
         AudioManager.instance.BGM_Change(BGM.BGM_Dragon_Bonus, 1);
         bonusGameStart_Word.Play("BonusGameStart_Word");
         bonusGameStart.Play("BonusGameStart");
@@ -111,7 +111,7 @@ public class LNSNBonusState : LNSNStateBase
 
     private void PlayBonusShowAllSoundEffect()
     {
-        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_fire, loop: false, coefficient: 0.8f);
+        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_fire, false, 0, 0.8f);
     }
 
     /// <summary>
@@ -305,7 +305,7 @@ public class LNSNBonusState : LNSNStateBase
     /// </summary>
     protected override void OnStopSpinFinished()
     {
-        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_Dragon_Stop, loop: false, coefficient: 0.8f);
+        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_Dragon_Stop, false, 0, 0.8f);
         stopCount++;
         if (stopCount == slotLen)
         {
@@ -348,7 +348,7 @@ public class LNSNBonusState : LNSNStateBase
     {
         Debuger.Log("顯示結算畫面");
 
-        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_clearing_word, loop: false, coefficient: 0.8f);
+        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_clearing_word, false, 0, 0.8f);
         // The end screen total is the sum of every round's score, counted again from the response
         // rather than taken from TempScore.
         int allBonusScore = 0;
@@ -359,7 +359,7 @@ public class LNSNBonusState : LNSNStateBase
         bonusGameEnd_Text.text = allBonusScore.ToString();
 
         yield return new WaitForSeconds(1.2f);
-        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_clearing_end, loop: false, coefficient: 0.8f);
+        AudioManager.instance.EffectSound_Play(EffectSound.Play_event_clearing_end, false, 0, 0.8f);
         float time = 0f;
         bonusGameEnd_Transparent.localScale = Vector3.one;
         Vector3 initVector3 = bonusGameEnd_Word.localScale;

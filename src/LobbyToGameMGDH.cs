@@ -56,7 +56,7 @@ public class LobbyToGameMGDH : LobbyToGame
     public override void Out(OutType type) {
         switch (type)
         {
-            case OutType.Back:
+            case OutType.BackPage:
                 // Kept seats are fetched again on return, since they may have changed while
                 // playing.
                 SeatListData.GetMyKeepSeats(r => {
@@ -64,7 +64,7 @@ public class LobbyToGameMGDH : LobbyToGame
                     UIManager.instance.GetUI<SeatListUI>().Show(seatListData, false, GetHallIndex(seatListData.hall));
                 });
                 break;
-            case OutType.Lobby:
+            case OutType.GoLobby:
                 UIManager.instance.GetUI<MainStageUI>();
                 break;
         }

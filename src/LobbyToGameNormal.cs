@@ -34,7 +34,7 @@ public class LobbyToGameNormal : LobbyToGame
     {
         switch (type)
         {
-            case OutType.Back:
+            case OutType.BackPage:
                 SeatListData.GetMyKeepSeats(r => {
                     User.instance.seatData.KeepSeatList = r;
                     // hall and gameName are restored from User before showing, since User is what
@@ -44,7 +44,7 @@ public class LobbyToGameNormal : LobbyToGame
                     UIManager.instance.GetUI<SeatListUI>().Show(seatListData, false, -1);
                 });
                 break;
-            case OutType.Lobby:
+            case OutType.GoLobby:
                 UIManager.instance.GetUI<MainStageUI>();
                 break;
         }

@@ -21,10 +21,10 @@ public class LobbyToGameQuanotra : LobbyToGame
     }
     public override void Out(OutType type) {
         switch (type){
-            case OutType.Back:
+            case OutType.BackPage:
 				HallRecive();
                 break;
-            case OutType.Lobby:
+            case OutType.GoLobby:
                 UIManager.instance.GetUI<MainStageUI>();
                 break;
         }

@@ -1067,6 +1067,32 @@ public class MainStageUI : UIBase
     {
         m_LobbyReturn.SetActive(bEnable);
     }
+
+    /// <summary>
+    /// Shows the lobby (game list and function icons), or hides it while a hall, a seat list or a
+    /// game is open. Back in the lobby the chosen lobby music plays again, the first visit asks for
+    /// the daily reward and a result of spins played offline is shown.
+    /// </summary>
+    public void SetLobbyUIVisible(bool visible)
+    {
+        m_LobbyUI.SetActive(visible);
+        showDailyTasksUI(visible);
+        if (visible)
+        {
+            UIManager.instance.GetUI<SystemSettingUI>().SetMusic(SystemSettingUI.CurrentBackgroundMusic);
+            ShowDailyReward();
+            TryShowOfflineSpinResult();
+        }
+    }
+
+    /// <summary>
+    /// The balance as the lobby shows it: thousands separated, a whole number bare and any other
+    /// with up to two decimals, e.g. 1234 gives "1,234" and 1234.5 gives "1,234.5".
+    /// </summary>
+    private string GetScoreStr(decimal score)
+    {
+        return score.ToString("#,0.##");
+    }
     /// <summary>
     /// The request is sent only on the first call. firstintolobby is cleared even though the
     /// response arrives later.
@@ -1958,7 +1984,7 @@ public class MainStageUI : UIBase
     /// <summary>
     /// 往下移動退出大廳場景！
     /// </summary>
-    public void GameInfoLeave(UIManager.VoidDelegate func, float durtime)
+    public void GameInfoLeave(UIManager.VoidDelegate func, float durtime = 0.5f)
     {
         SetGameinfoCounter();
         // 520 is the off-screen height and 320 the lobby height. The marquee stays 60 below the

@@ -71,6 +71,39 @@ public enum MessageTypeID
     [StringValue("211020")]
     S_REDPOINT_UPDATE = 211020,
     /// <summary>
+    /// The player's attributes that changed (a list of UpdateAttribute).
+    /// </summary>
+    [StringValue("211021")]
+    S_PLAYER_UPDATE_ATTRIBUTE = 211021,
+    /// <summary>
+    /// Why the server is about to drop the connection (a KickStatu number).
+    /// </summary>
+    [StringValue("211022")]
+    S_PLAYER_KICK = 211022,
+    /// <summary>
+    /// The server closes for maintenance once the games in play end.
+    /// </summary>
+    [StringValue("211023")]
+    S_SERVER_WAIT_TO_CLOSE = 211023,
+    /// <summary>
+    /// The game being played closes for maintenance; the seconds until the player is sent back to
+    /// the lobby.
+    /// </summary>
+    [StringValue("211024")]
+    S_SINGLE_GAME_MAINTAIN = 211024,
+    /// <summary>
+    /// What the character's offline spins came to (SOfflineSpinResultMessage), after it logs in.
+    /// </summary>
+    [StringValue("211025")]
+    S_OFFLINE_SPIN_RESULT = 211025,
+    /// <summary>
+    /// Asks the server to read the account's certification from the account platform again.
+    /// </summary>
+    [StringValue("211027")]
+    C_REFRESH_IMMEDICATE_AUTH_DATA_REQUEST = 111026,
+    [StringValue("111026")]
+    S_REFRESH_IMMEDICATE_AUTH_DATA_RESPONSE = 211027,
+    /// <summary>
     /// Fixed by DoSeatManager.ChangeZone, which sends 111023 and waits for 21125.
     /// </summary>
     [StringValue("21125")]
@@ -93,6 +126,29 @@ public enum MessageTypeID
     /// </summary>
     [StringValue("225002")]
     C_LOBBY_HALL_MACHINEDATA_REQUEST = 112005,
+    /// <summary>
+    /// The bulletins of the announcement screen (SBulletinListResponse).
+    /// </summary>
+    [StringValue("212022")]
+    C_BULLETIN_GET_LIST_REQUEST = 112021,
+    [StringValue("112021")]
+    S_BULLETIN_GET_LIST_RESPONSE = 212022,
+    /// <summary>
+    /// One page (the request's number, from 1) of the suspended accounts
+    /// (STerminatedAccountListResponse).
+    /// </summary>
+    [StringValue("212024")]
+    C_TERMINATED_ACCOUNT_LIST_REQUEST = 112023,
+    [StringValue("112023")]
+    S_TERMINATED_ACCOUNT_LIST_RESPONSE = 212024,
+    /// <summary>
+    /// The player's own info and game records of a day (CharacterInfoRequest,
+    /// CharacterInfoResponse).
+    /// </summary>
+    [StringValue("212026")]
+    C_CHARACTER_INFO_REQUEST = 112025,
+    [StringValue("112025")]
+    S_CHARACTER_INFO_RESPONSE = 212026,
 
     // Bank (module 13)
     [StringValue("213002")]
@@ -173,6 +229,13 @@ public enum MessageTypeID
     C_GIFT_FINIAL_GIVE_REQUEST = 115007,
     [StringValue("115007")]
     S_GIFT_FINIAL_GIVE_RESPONSE = 215008,
+    /// <summary>
+    /// The gifts under way and the finished ones (SGiftNotifyDataResponse).
+    /// </summary>
+    [StringValue("215010")]
+    C_GIFT_NOTIFY_DATA_REQUEST = 115009,
+    [StringValue("115009")]
+    S_GIFT_NOTIFY_DATA_RESPONSE = 215010,
 
     // Chat: channels, private chat, groups and customer service (module 16)
     [StringValue("216002")]
@@ -351,6 +414,19 @@ public enum MessageTypeID
     C_SLOT_COMMON_DM_SEAT_PLAYER_INFO_REQUEST = 120010,
     [StringValue("120010")]
     S_SLOT_COMMON_DM_SEAT_PLAYER_INFO_RESULT = 220011,
+    /// <summary>
+    /// The seat-list games' replies and notices, which StreamingAssets/LobbyToGame.json gives each
+    /// game's SeatListData: a page of the hall's machines, a seat's state, a seat's history and
+    /// the doorman's seat reply.
+    /// </summary>
+    [StringValue("112005")]
+    SDM_SLOT_HALL_MACHINEDATA = 220012,
+    [StringValue("220013")]
+    SDM_SLOT_SEATSTATUPDATE = 220013,
+    [StringValue("220014")]
+    SDM_SLOT_ASYNC_HISTORYDATA = 220014,
+    [StringValue("120001")]
+    SDM_SLOT_DOSEAT_BACK = 220015,
 
     // Fruit slot (module 21)
     [StringValue("221002")]
@@ -391,6 +467,10 @@ public enum MessageTypeID
     S_QUANOTRA_BUY_VOUCHER_RESPONSE = 225004,
     [StringValue("225005")]
     S_QUANOTRA_BROADCAST_HALL_RECORD = 225005,
+    [StringValue("225007")]
+    C_QUANOTRA_DRAW_REQUEST = 125006,
+    [StringValue("125006")]
+    S_QUANOTRA_DRAW_RESPONSE = 225007,
 
     // Deposit (module 26)
     /// <summary>
@@ -482,4 +562,36 @@ public enum MessageTypeID
     S_BACR_DOORMAN_TABLE_LIST = 229003,
     [StringValue("229004")]
     S_BACR_DOORMAN_TABLE_GAME_RESULT_UPDATE = 229004,
+    [StringValue("229006")]
+    C_BACR_PLAYER_BET = 129005,
+    [StringValue("129005")]
+    S_BACR_PLAYER_BET_RESULT = 229006,
+    [StringValue("229007")]
+    S_BACR_INIT_DATA = 229007,
+    [StringValue("229008")]
+    S_BACR_IDLE_START = 229008,
+    [StringValue("229009")]
+    S_BACR_WAIT_TO_START = 229009,
+    [StringValue("229010")]
+    S_BACR_SHUFFLE_START = 229010,
+    [StringValue("229011")]
+    S_BACR_DISCARD_START = 229011,
+    [StringValue("229012")]
+    S_BACR_PLAYER_BET_START = 229012,
+    [StringValue("229013")]
+    S_BACR_DEALT_START = 229013,
+    [StringValue("229014")]
+    S_BACR_OPEN_CARD_START = 229014,
+    [StringValue("229015")]
+    S_BACR_HITS_START = 229015,
+    [StringValue("229016")]
+    S_BACR_CALCULATE_SCORE_START = 229016,
+    [StringValue("229017")]
+    S_BACR_BROADCAST_PLAYER_BET_INFO = 229017,
+
+    // Warship slot (module 30)
+    [StringValue("230002")]
+    C_WARSHIP_SPIN = 130001,
+    [StringValue("130001")]
+    S_WARSHIP_SPIN = 230002,
 }

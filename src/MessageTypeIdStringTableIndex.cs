@@ -35,6 +35,12 @@ public enum MessageTypeIdStringTableIndex
     [StringValue("")]
     C_LOBBY_HALL_MACHINEDATA_REQUEST = 112005,
     [StringValue("")]
+    C_BULLETIN_GET_LIST_REQUEST = 112021,
+    [StringValue("")]
+    C_TERMINATED_ACCOUNT_LIST_REQUEST = 112023,
+    [StringValue("")]
+    C_CHARACTER_INFO_REQUEST = 112025,
+    [StringValue("")]
     C_BANK_INFO_REQUEST = 113001,
     [StringValue("")]
     C_BANK_DEPOSIT_REQUEST = 113003,

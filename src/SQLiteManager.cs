@@ -104,6 +104,14 @@ public class SQLiteManager
         Execute("DELETE FROM ChatLog WHERE Owner = @p0 AND Speaker = @p1", Owner, speaker);
     }
 
+    /// <summary>
+    /// Deletes the player's stored messages of the group.
+    /// </summary>
+    public void DeleteGroupChat(string groupID)
+    {
+        Execute("DELETE FROM ChatLog WHERE Owner = @p0 AND Kind = @p1 AND ID = @p2", Owner, GroupChat, groupID);
+    }
+
     private static string Owner
     {
         get { return User.instance.userData.NickName; }

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One item that the player holds: its serial number, item id, count, refine level and end, expiry
-/// time and the item's own values (such as the score of a score card).
+/// time and the item's own values: numbers (such as the score of a score card), or for a bundle
+/// the SSimpleItems that it holds.
 /// </summary>
 public class SSimpleItem
 {
@@ -12,7 +13,7 @@ public class SSimpleItem
     private int refineLevel;
     private long refineEndTime;
     private long expireTime;
-    private List<long> dynamicValues;
+    private List<object> dynamicValues;
 
     public SSimpleItem()
     {
@@ -92,12 +93,12 @@ public class SSimpleItem
         this.expireTime = expireTime;
     }
 
-    public List<long> getDynamicValues()
+    public List<object> getDynamicValues()
     {
         return dynamicValues;
     }
 
-    public void setDynamicValues(List<long> dynamicValues)
+    public void setDynamicValues(List<object> dynamicValues)
     {
         this.dynamicValues = dynamicValues;
     }

@@ -24,7 +24,7 @@ public class SeatHistory : MonoBehaviour
 
     public void Open(ISeatInfoHistory seatData)
     {
-        this.seatData = seatData;
+        this.seatData = (ISeatInfo)seatData;
         machineNun.text = string.Format(StringTable_AMFConfig.instance.GetString("str_seat_num"), this.seatData.getMachineid().ToString());
         unbonusCountString.text = StringTable_AMFConfig.instance.GetString(seatList.seatListData.stringTable_未進全盤轉數);
         historyCountString.text = StringTable_AMFConfig.instance.GetString(seatList.seatListData.stringTable_歷史轉數);

@@ -164,6 +164,44 @@ public class SeatList : MonoBehaviour
         });
     }
 
+    /// <summary>
+    /// Shows a game's seats from the first page. isOpen is the opening from the lobby: the first
+    /// pages load behind the waiting overlay, the window opens under the mask and the mask fades;
+    /// the kept-seat panel opens when the player keeps a seat in this hall. hall is the hall tab's
+    /// index (-1: no tab).
+    /// </summary>
+    public void Show(SeatListData seatListData, bool isOpen, int hall)
+    {
+        if (this.seatListData != null)
+            this.seatListData.StopListen();
+        SetSeatListData(seatListData);
+        SetHall(hall);
+        CloseSeatInfo();
+        seatHistory.gameObject.SetActive(false);
+
+        loopScroll.totalCount = seatListData.seats == null ? 0 : seatListData.totalSeat;
+        loopScroll.RefillCells();
+        seatListData.onSeatsLoaded = () =>
+        {
+            loopScroll.totalCount = seatListData.totalSeat;
+            loopScroll.RefreshCells();
+        };
+
+        isOpenTemp = isOpen;
+        openKeepTemp = false;
+        if (isOpen)
+        {
+            HideMaskShowWaiting();
+            onMaskOpenWaitEnd = () => AlphaMaskUI.Instance.Toggle(true, 0.5f, AlphaMaskUI.MaskType.Normal);
+            if (User.instance.seatData.KeepSeatList != null)
+            {
+                openKeepTemp = User.instance.seatData.KeepSeatList.Exists(k => k.game == seatListData.gameName && k.halltype == seatListData.hall);
+            }
+        }
+        ResetScrollPosition();
+        OnValueChangeEnd(Vector2.zero);
+    }
+
     public void OnRenderSeatClick()
     {
         UIManager.instance.SetWaitingUIshow(true, 9000155);

@@ -49,6 +49,36 @@ public class SelectPlayerUI : UIBase {
     /// show/hide cycle.
     /// </summary>
     static Queue<GameEventArgs> m_MsgQ = new Queue<GameEventArgs>();
+
+    /// <summary>
+    /// Hands each queued server message to its receive method, on the main thread.
+    /// </summary>
+    void MessageDequeue()
+    {
+        while (true)
+        {
+            GameEventArgs evt;
+            lock (m_MsgQ)
+            {
+                if (m_MsgQ.Count == 0)
+                    return;
+                evt = m_MsgQ.Dequeue();
+            }
+
+            switch ((MessageTypeID)evt.messageId)
+            {
+                case MessageTypeID.S_ACCOUNT_CHARACTER_LIST_RESPONSE:
+                    RecvPlayerList(evt.data);
+                    break;
+                case MessageTypeID.S_ACCOUNT_MESSAGE:
+                    RecvAccountMessage(evt.data);
+                    break;
+                case MessageTypeID.S_UPDATA_LOCK_PLAYER_AND_DEVICE_TOKEN_RESPONSE:
+                    RecvLockPush(evt.data);
+                    break;
+            }
+        }
+    }
     #endregion
 
     public SelectPlayerUI() : base(Layer.Third) { }

@@ -420,7 +420,7 @@ public class SlotMenu : MonoBehaviour
     /// </summary>
     public void AutoplayStop()
     {
-        MessageHandler.instance.send(MessageTypeID.C_SLOT_COMMON_STOP_AUTO_SPIN_OPTION_REQUEST, null, null);
+        MessageHandler.instance.send(MessageTypeID.C_SLOT_COMMON_STOP_AUTO_SPIN_OPTION_REQUEST, null);
         // 自動數錢 疊換語系文字
         UIManager.instance.GetUI<MessageLineUI>().AutopPlayMessage(false);
         autoplay.index = 0;

@@ -291,6 +291,23 @@ public class User
             m_sNextModuleID = value;
         }
     }
+
+    /// <summary>
+    /// The server module that seats the current game's machines, from the basic settings table.
+    /// </summary>
+    public string SeatModuleID
+    {
+        get { return BasicSetting_AMFConfig.instance.GetModuleID(GameName); }
+    }
+
+    /// <summary>
+    /// The coin that a seat plays with: trial coins for a free player, else gold coins (the
+    /// PlayerAttributeType of the coin).
+    /// </summary>
+    public int currencyId
+    {
+        get { return userData.IsFreePlayer() ? PlayerAttributeType.TRIAL_COIN : PlayerAttributeType.GOLD_COIN; }
+    }
 	
     public void SetUserInfo(SSimplePlayer player)
     {
@@ -498,7 +515,7 @@ public class User
         return string.Empty;
     }
 
-    public static string NickNameFormat(string nickName, string color, int size = 16)
+    public static string NickNameFormat(string nickName, string color = "#1CDCFF", int size = 16)
     {
         string[] raw = nickName.Split('#');
         string result = string.Empty;
@@ -628,6 +645,15 @@ public class UserData
     }
 
     #region 數值屬性
+    /// <summary>
+    /// The balance of the coin that the game limit mode plays with, by the same rule as
+    /// SetUserInfo: Money for the paying modes, TrialCoin for a free player.
+    /// </summary>
+    public decimal CurrentGainRateCoins
+    {
+        get { return IsFreePlayer() ? TrialCoin : Money; }
+    }
+
     public decimal CurrentCoins
     {
         get

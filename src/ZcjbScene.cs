@@ -190,7 +190,7 @@ public class ZcjbScene : MonoBehaviour
         {
             UIManager.instance.ShowUI<AutoPlayUI>().AutoPlaySetting(
                 UIManager.instance.GetUI<ZcjbUI>().AutoPlayStart,
-                UIManager.instance.GetUI<ZcjbUI>().bet * 100);
+                UIManager.instance.GetUI<ZcjbUI>().bet * 100, false);
 
         });
 

@@ -60,6 +60,17 @@ namespace UnityEngine
 			return state != null && state.m_Enabled;
 		}
 
+		// Whether any clip is playing.
+		public bool isPlaying
+		{
+			get
+			{
+				foreach (AnimationState state in States().Values)
+					if (state.m_Enabled) return true;
+				return false;
+			}
+		}
+
 		Dictionary<string, AnimationState> States()
 		{
 			if (m_States != null) return m_States;
@@ -124,6 +135,13 @@ namespace UnityEngine
 		internal AnimationState(AnimationClip clip) { m_Clip = clip; }
 
 		public int layer { get; set; }
+
+		// Seconds into the clip.
+		public float time
+		{
+			get { return m_Time; }
+			set { m_Time = value; }
+		}
 
 		internal void Rewind()
 		{

@@ -54,6 +54,19 @@ namespace UnityEngine
 			}
 		}
 
+		// Fills an existing object (a ScriptableObject or MonoBehaviour too) from the JSON; a field
+		// that the JSON does not name keeps its value.
+		public static void FromJsonOverwrite(string json, object objectToOverwrite)
+		{
+			if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
+			if (string.IsNullOrEmpty(json)) return;
+			using (JsonDocument doc = Parse(json))
+			{
+				if (doc.RootElement.ValueKind != JsonValueKind.Object) throw new ArgumentException("JSON must represent an object type.");
+				ReadObject(objectToOverwrite, objectToOverwrite.GetType(), doc.RootElement, 0);
+			}
+		}
+
 		static JsonDocument Parse(string json)
 		{
 			try { return JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true }); }

@@ -14,10 +14,12 @@ namespace DG.Tweening
 			return t;
 		}
 
-		public static void Rewind(this Tween t)
+		// With includeDelay, the tween waits out its delay again when it is played.
+		public static void Rewind(this Tween t, bool includeDelay = true)
 		{
 			if (t == null || !t.m_Active || t.m_Sequence != null) return;
 			t.Rewind();
+			if (!includeDelay) t.m_DelayElapsed = t.m_Delay;
 			t.m_Playing = false;
 		}
 

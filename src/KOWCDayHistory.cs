@@ -1,0 +1,39 @@
+/// <summary>
+/// One day of a KOWC machine's history: bonus rounds, spins, total bet and total payout.
+/// </summary>
+public class KOWCDayHistory : ISlotHistory
+{
+    private long date;
+    private int bounscount;
+    private int spin;
+    private long totalbet;
+    private long payout;
+
+    public int getBounscount()
+    {
+        return bounscount;
+    }
+
+    public int getSpin()
+    {
+        return spin;
+    }
+
+    public long getTotalbet()
+    {
+        return totalbet;
+    }
+
+    public long getPayout()
+    {
+        return payout;
+    }
+
+    /// <summary>
+    /// The day, turned from the server's time to its time zone as the other histories do.
+    /// </summary>
+    public string getDate()
+    {
+        return TimerManager.instance.transDateTime(date, LoginConfig.serverTimeZone, 10000 * 1000).ToString();
+    }
+}

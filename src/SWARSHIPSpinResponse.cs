@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A Warship spin's result: the 30 symbols (reel by reel, 6 a reel, top first), the winning lines
+/// as the cells they cross (the first leftLineCount run from the left reel, the others from the
+/// right), the score won and the spins since the last bonus.
+/// </summary>
+public class SWARSHIPSpinResponse : IErrorCode
+{
+    private int errorCode;
+    private List<int> symbol;
+    private List<List<int>> winLines;
+    private int leftLineCount;
+    private int score;
+    private int unfull;
+
+    public int getErrorCode()
+    {
+        return errorCode;
+    }
+
+    public List<int> getSymbol()
+    {
+        return symbol;
+    }
+
+    public List<List<int>> getWinLines()
+    {
+        return winLines;
+    }
+
+    public int getLeftLineCount()
+    {
+        return leftLineCount;
+    }
+
+    public int getScore()
+    {
+        return score;
+    }
+
+    public int getUnfull()
+    {
+        return unfull;
+    }
+}

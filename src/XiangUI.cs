@@ -1,0 +1,17 @@
+/// <summary>
+/// The screen of the Xiang (KOWC) slot game. The game's own screen file is not part of the
+/// project (its machine, XiangSlotMechine, and record are); the lobby opens this screen on a seat,
+/// hides it when the seat is left, and asks it whether the balance is counting up a score.
+/// </summary>
+public class XiangUI : BgSlotUI
+{
+    public XiangUI() : base(global::Layer.Last)
+    {
+    }
+
+    /// <summary>
+    /// True while the game counts a won score into the balance, so that the lobby shows the
+    /// balance counting up rather than jumping; the game sets it.
+    /// </summary>
+    public bool IsScoreUpdate { get; set; }
+}
