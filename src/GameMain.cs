@@ -426,6 +426,7 @@ public class GameMain : MonoBehaviour
 		LoginConfig.InitConfig();
 
 		UIManager.instance.init();
+		UIManager.instance.InitUIUnit<WaitingUI>();
 		//first stage
 		StageManager.instance.language = language;
 		// The login stage is entered before startStageType and TouchScreenEnter are assigned from

@@ -323,6 +323,7 @@ public class User
         userData.LoginCount = player.getContinuousLoginCount();
         userData.FacePhoto = player.getFacephoto();
         userData.TrialAccount = player.getTrialAccount();
+        trialAccount = userData.TrialAccount;
         userData.LuckyCoin = CoinConversion.Parse(player.getLuckyCoin());
         List<ItemField> items = player.getItemFields();
         userData.SilentExpireTime = player.getSilentExpireTime();

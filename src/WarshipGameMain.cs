@@ -140,6 +140,11 @@ public class WarshipGameMain : MonoBehaviour
         }
         StopShowAllLine();
         m_isPlaying = true;
+        // The auto-play count is what is left after this spin; the menu stops auto play at 0.
+        if (slotMenu.isAutoPlay && slotMenu.AutoCount != int.MaxValue)
+        {
+            slotMenu.AutoCount--;
+        }
         Action<Stack<int>[]> setResult;
         SWARSHIPSpinResponse result = null;
         slotMachine.Spin(() => StartCoroutine(RoundEnd(result)), out setResult, out m_allStop);
@@ -196,10 +201,6 @@ public class WarshipGameMain : MonoBehaviour
         m_isPlaying = false;
         if (result != null && slotMenu.CheckAutoPlay())
         {
-            if (slotMenu.AutoCount != int.MaxValue)
-            {
-                slotMenu.AutoCount--;
-            }
             Spin();
         }
         else

@@ -8,7 +8,7 @@ public class ZCJBBounsData
 {
     public List<int> screen = new List<int>();
     public List<ZCJBBingoWay> way;
-    public List<ZCJBBounsWildMulData> wildmul;
+    public List<ZCJBBounsWildMulData> wildmul = new List<ZCJBBounsWildMulData>();
     public int retrigglecount;
     public int score;
 }

@@ -1121,8 +1121,8 @@ public class ZcjbScene : MonoBehaviour
                 slots = slots.Where(s => !wildTempList.Contains(s)).ToList();
                 PlaySymbols(slots, bonusData.screen, -1, wildTempList);
                 slots.AddRange(wildTempList);
-                // The multiplied money stays local and is not displayed. showWay assumes wildmul
-                // is not null, so a free game that has ways but no wildmul throws here.
+                // The multiplied money stays local and is not displayed. wildmul is never null:
+                // a free game without wilds has an empty list (ZCJBBounsData starts it empty).
                 foreach (var wild in bonusData.wildmul)
                 {
                     money *= wild.mul;

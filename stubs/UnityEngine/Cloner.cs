@@ -67,7 +67,7 @@ namespace UnityEngine
 			return copy;
 		}
 
-		static bool IsStandIn(Type t)
+		internal static bool IsStandIn(Type t)
 		{
 			string assembly = t.Assembly.GetName().Name;
 			return assembly == "UnityEngine" || assembly == "Plugins";
@@ -90,7 +90,7 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Serializable(Type t)
+		internal static bool Serializable(Type t)
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if (typeof(Delegate).IsAssignableFrom(t) || t.IsPointer) return false;

@@ -3,8 +3,10 @@
 // when it is missing, its GetComponent adds the asked component when it is missing, and the null
 // serialized references of its components (public or [SerializeField] fields of engine object
 // types) are filled with blank objects, and those of serialized plain classes with new ones, as the
-// prefab would have filled them. Arrays and lists stay as the code leaves them.
+// prefab would have filled them. Arrays and lists that the code leaves null are empty, as in a loaded
+// prefab; nothing is put in them.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
@@ -71,6 +73,10 @@ namespace UnityEngine
 						{
 							// A serialized plain class (an AnimationCurve, a [Serializable] class) is never null in a prefab.
 							if (Cloner.IsSerializableClass(f.FieldType)) f.SetValue(c, Activator.CreateInstance(f.FieldType, true));
+							// Nor is a script's serialized array or list: it is empty (the engine's own
+							// components keep theirs as they make them).
+							else if (!Cloner.IsStandIn(t) && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) && Cloner.Serializable(f.FieldType))
+								f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 							continue;
 						}
 						Object blank = Blank(c, f.FieldType, f.Name);

@@ -347,7 +347,8 @@ namespace Assets.Script
             iAIDLClientClass.CallStatic("bindService", activity);
             string result = iAIDLClientClass.CallStatic<string>("getGroupData", refresh);
             iAIDLClientClass.CallStatic("unbindService", activity); 
-            return result;
+            // Without the push service (any device but Android) no group settings are kept.
+            return result ?? "{}";
         }
 
         /// <summary>

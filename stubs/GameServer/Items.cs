@@ -1,0 +1,171 @@
+// The stand-in for the game's server: the characters' items. Each item a character holds has a
+// serial number (SSimpleItem); what it does comes from the game's item table
+// (StreamingAssets/ItemBoxBin.json): a gold coin card adds its value (its first dynamic value) to
+// the gold coins, a silent card keeps its target from talking for its durationSec, an animation
+// card is shown to its target, a change name card renames the character under the rules of a new
+// name. Using one takes one away. Other kinds are used where the games use them (slot cards with
+// a spin), not from the item box.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public static class Items
+    {
+        private static JObject s_table;
+        private static int s_nextSerial = 1;
+
+        public static void Register(Server server)
+        {
+            s_table = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(UnityEngine.Application.streamingAssetsPath, "ItemBoxBin.json")))["itemMap"];
+            server.On(MessageTypeID.C_ZONE_USE_ITEM_REQUEST, UseItem);
+            server.On(MessageTypeID.C_ZONE_USE_CHANGE_NAME_CARD_REQUEST, UseChangeNameCard);
+        }
+
+        private static JObject Entry(string itemId)
+        {
+            return itemId == null ? null : s_table[itemId] as JObject;
+        }
+
+        /// <summary>
+        /// Gives the character new items of one kind (with the values that kind carries, a gold
+        /// coin card's value first) and returns them as the client lists them.
+        /// </summary>
+        public static SSimpleItem Give(Character character, string itemId, int count, List<object> dynamicValues)
+        {
+            JObject entry = Entry(itemId);
+            bool stackable = entry != null && entry.Value<bool>("stackable");
+            if (stackable)
+            {
+                foreach (SSimpleItem held in character.HeldItems.Values)
+                {
+                    if (held.getItemId() == itemId)
+                    {
+                        held.setCount(held.getCount() + count);
+                        CountItems(character);
+                        return held;
+                    }
+                }
+            }
+            SSimpleItem item = new SSimpleItem();
+            item.setSn("I" + (s_nextSerial++));
+            item.setItemId(itemId);
+            item.setCount(count);
+            item.setDynamicValues(dynamicValues);
+            character.HeldItems[item.getSn()] = item;
+            CountItems(character);
+            return item;
+        }
+
+        /// <summary>
+        /// Takes count of the held item away; false when the character holds fewer.
+        /// </summary>
+        public static bool Take(Character character, string sn, int count)
+        {
+            SSimpleItem held;
+            if (sn == null || !character.HeldItems.TryGetValue(sn, out held) || held.getCount() < count || count <= 0)
+                return false;
+            held.setCount(held.getCount() - count);
+            if (held.getCount() == 0)
+                character.HeldItems.Remove(sn);
+            CountItems(character);
+            return true;
+        }
+
+        /// <summary>
+        /// The counts by item id that the login result carries.
+        /// </summary>
+        private static void CountItems(Character character)
+        {
+            character.Items.Clear();
+            foreach (SSimpleItem held in character.HeldItems.Values)
+            {
+                int count;
+                character.Items.TryGetValue(held.getItemId(), out count);
+                character.Items[held.getItemId()] = count + held.getCount();
+            }
+        }
+
+        private static void UseItem(Connection connection, object message)
+        {
+            Character me = connection.Character;
+            if (me == null)
+                return;
+            CUseItemRequest request = (CUseItemRequest)message;
+            SSimpleItem item;
+            if (request.getUseItemSn() == null || !me.HeldItems.TryGetValue(request.getUseItemSn(), out item))
+            {
+                connection.Send(MessageTypeID.S_ZONE_USE_ITEM_RESPONSE, Errors.ITEM_NOT_HELD);
+                return;
+            }
+            JObject entry = Entry(item.getItemId());
+            int classId = entry == null ? 0 : entry.Value<int>("classId");
+            Character target = null;
+            if (entry != null && entry.Value<bool>("needTarget"))
+            {
+                target = connection.World.FindCharacterByName(request.getTargetPlayerName() ?? string.Empty);
+                if (target == null)
+                {
+                    connection.Send(MessageTypeID.S_ZONE_USE_ITEM_RESPONSE, Errors.CHAT_PLAYER_NOT_EXIST);
+                    return;
+                }
+            }
+
+            switch (classId)
+            {
+                case ItemClass.GOLD_COIN:
+                    decimal value = item.getDynamicValues() != null && item.getDynamicValues().Count > 0 ? Convert.ToDecimal(item.getDynamicValues()[0]) : 0;
+                    Take(me, item.getSn(), 1);
+                    me.GoldCoin += value;
+                    connection.Send(MessageTypeID.S_ZONE_USE_ITEM_RESPONSE, Errors.SUCCESS);
+                    Accounts.TellAttributes(me, connection, PlayerAttributeType.GOLD_COIN);
+                    break;
+
+                case ItemClass.SILENT_CARD:
+                    Take(me, item.getSn(), 1);
+                    target.SilentExpireTime = Math.Max(target.SilentExpireTime, World.Now) + entry.Value<long>("durationSec") * 1000;
+                    connection.Send(MessageTypeID.S_ZONE_USE_ITEM_RESPONSE, Errors.SUCCESS);
+                    Accounts.TellAttributes(target, connection, PlayerAttributeType.SILENT_EXPIRE_TIME);
+                    break;
+
+                case ItemClass.ANIMATION_CARD:
+                    Take(me, item.getSn(), 1);
+                    connection.Send(MessageTypeID.S_ZONE_USE_ITEM_RESPONSE, Errors.SUCCESS);
+                    break;
+
+                default:
+                    connection.Send(MessageTypeID.S_ZONE_USE_ITEM_RESPONSE, Errors.ITEM_CANNOT_USE);
+                    break;
+            }
+        }
+
+        private static void UseChangeNameCard(Connection connection, object message)
+        {
+            Character me = connection.Character;
+            if (me == null)
+                return;
+            CUseChangeNameCardRequest request = (CUseChangeNameCardRequest)message;
+            SUseChangeNameCardResponse response = new SUseChangeNameCardResponse();
+            SSimpleItem item;
+            JObject entry = null;
+            if (request.getItemSn() != null && me.HeldItems.TryGetValue(request.getItemSn(), out item))
+                entry = Entry(item.getItemId());
+            string name = request.getName() ?? string.Empty;
+            if (entry == null || entry.Value<int>("classId") != ItemClass.CHANGE_NAME)
+                response.setErrorCode(Errors.ITEM_NOT_HELD);
+            else
+                response.setErrorCode((int)Accounts.CheckName(connection.World, name, me));
+
+            if (response.getErrorCode() == Errors.SUCCESS)
+            {
+                Take(me, request.getItemSn(), 1);
+                me.Name = name;
+            }
+            connection.Send(MessageTypeID.S_ZONE_USE_CHANGE_NAME_CARD_RESPONSE, response);
+            if (response.getErrorCode() == Errors.SUCCESS)
+                Accounts.TellAttributes(me, connection, PlayerAttributeType.NAME);
+        }
+    }
+}

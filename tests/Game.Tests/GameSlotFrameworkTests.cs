@@ -1,0 +1,420 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// What the games reach through their managers: the camera and canvas that UIManager.init finds,
+/// the "Application" object of AudioManager, a MessageHandler (not connected: sends are refused).
+/// Made once if no other test made them; each game test opens it and closes it at its end.
+/// </summary>
+static class GameScene
+{
+	public static void Open()
+	{
+		if (GameObject.Find("Application") == null)
+		{
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+			GameObject camera = new GameObject("Camera");
+			camera.AddComponent<Camera>();
+			GameObject root = new GameObject("SceneObjRoot");
+			GameObject canvas = new GameObject("Canvas");
+			canvas.transform.SetParent(root.transform);
+			canvas.AddComponent<Canvas>().worldCamera = camera.GetComponent<Camera>();
+			GameObject app = new GameObject("Application");
+			app.AddComponent<AudioController>();
+			app.AddComponent<ResourceCenter>();
+		}
+		if (Object.FindObjectOfType<GameMain>() == null)
+		{
+			// Set before it wakes, and not started: the start scene's object, without the start.
+			GameObject main = new GameObject("GameMain");
+			main.SetActive(false);
+			Transform canvas = GameObject.Find("SceneObjRoot").transform.Find("Canvas");
+			GameMain game = main.AddComponent<GameMain>();
+			game.m_ScreenSetting = new ScreenSetting();
+			game.m_Canvas = canvas.GetComponent<CanvasScaler>() ?? canvas.gameObject.AddComponent<CanvasScaler>();
+			game.m_RootTrans = canvas;
+			game.enabled = false;
+			main.SetActive(true);
+		}
+		if (MessageHandler.instance == null)
+			new GameObject("MessageHandler").AddComponent<MessageHandler>();
+		UIManager.instance.init();
+	}
+
+	/// <summary>The lobby stage that the games play in (it collects their won scores).</summary>
+	public static void EnterLobby()
+	{
+		StageManager.instance.changeStage(StageType.STAGE_MAIN);
+	}
+
+	public static void Close(params Object[] made)
+	{
+		foreach (Object o in made)
+			Object.DestroyImmediate(o is Component c ? c.gameObject : o);
+		if (StageManager.instance.getNowStage() != null)
+			StageManager.instance.getNowStage().suspend();
+		StageManager.instance.init();
+		UIManager.instance.unloadAllUIGObj();
+		User.instance.Clear_User_Instance();
+		PlayerLoop.Frame(0f);
+	}
+
+	/// <summary>A component of type T on a blank prefab whose serialized references are blank objects; fill() sets what the prefab would (its arrays), then a copy enters the scene and wakes.</summary>
+	public static T Make<T>(Action<T> fill = null) where T : Component
+	{
+		T prefab = Placeholder.Prefab(typeof(T).Name).GetComponent<T>();
+		if (fill != null) fill(prefab);
+		return Object.Instantiate(prefab);
+	}
+
+	/// <summary>Points a prefab's reference at the object that the prefab links it to, in place of the blank one.</summary>
+	public static void Link<T>(ref T field, T target) where T : Component
+	{
+		if (field != null && field != target)
+			Object.DestroyImmediate(field.gameObject);
+		field = target;
+	}
+
+	/// <summary>Runs frames of dt seconds until done() or the time runs out.</summary>
+	public static void Run(float seconds, Func<bool> done = null, float dt = 0.05f)
+	{
+		for (float t = 0; t < seconds && (done == null || !done()); t += dt)
+			PlayerLoop.Frame(dt);
+	}
+
+	/// <summary>Runs a coroutine of the game on the player loop to its end.</summary>
+	public static void Play(MonoBehaviour on, IEnumerator routine, float seconds = 60f)
+	{
+		bool ended = false;
+		on.StartCoroutine(Wrap(routine, () => ended = true));
+		Run(seconds, () => ended);
+		Assert.True(ended, "the coroutine did not end");
+	}
+
+	static IEnumerator Wrap(IEnumerator routine, Action onEnd)
+	{
+		yield return routine;
+		onEnd();
+	}
+
+	public static T[] Children<T>(Transform parent, int count, string name = "Cell") where T : Component
+	{
+		T[] made = new T[count];
+		for (int i = 0; i < count; i++)
+		{
+			GameObject go = new GameObject(name + i);
+			go.transform.SetParent(parent, false);
+			made[i] = go.AddComponent<T>();
+		}
+		return made;
+	}
+}
+
+public class GameSlotFrameworkTests
+{
+	static SlotGameSpinFramework<int> Framework(List<string> steps, Func<int> pay)
+	{
+		SlotGameSpinFramework<int> spin = new SlotGameSpinFramework<int>();
+		spin.Send = onPaid => onPaid(pay());
+		foreach (SlotGameSpinFramework<int>.ShowData show in new[] { spin.Manual, spin.Auto })
+		{
+			string mode = show == spin.Manual ? "manual " : "auto ";
+			show.StartCheck = () => true;
+			show.StartShow = () => steps.Add(mode + "start");
+			show.StopShow = (won, end) => { steps.Add("stop"); end(); };
+			show.WinShow = (won, end) => { steps.Add("win " + won); end(); };
+			show.EndShow = (won, end) => end();
+			show.ScoreShow = (won, end) => { steps.Add("score"); end(); };
+			show.Clear = () => steps.Add("clear");
+		}
+		return spin;
+	}
+
+	[Fact]
+	public void AManualRoundShowsItsStepsInTurnAndTakesNoSecondStartUntilItsScoreIsTaken()
+	{
+		List<string> steps = new List<string>();
+		SlotGameSpinFramework<int> spin = Framework(steps, () => 40);
+		Action takeScore = null;
+		spin.Manual.ScoreShow = (won, end) => { steps.Add("score"); takeScore = end; };
+
+		Assert.True(spin.TryManualStart());
+		Assert.True(spin.isPlaying);
+		Assert.False(spin.TryManualStart());
+		takeScore();
+
+		Assert.False(spin.isPlaying);
+		Assert.Equal(new[] { "manual start", "stop", "win 40", "score", "clear" }, steps);
+		Assert.True(spin.TryManualStart());
+	}
+
+	[Fact]
+	public void AutoPlayStartsRoundsUntilTheRoundsCheckSaysStopAndAFailedStartCheckEndsIt()
+	{
+		GameScene.Open();
+		List<string> steps = new List<string>();
+		int round = 0;
+		SlotGameSpinFramework<int> spin = Framework(steps, () => ++round * 10);
+		spin.CheckAutoPlay = won => won < 30;
+
+		spin.AutoStart();
+		Assert.Equal(3, round);
+		Assert.False(spin.isAutoPlay);
+		Assert.False(spin.isPlaying);
+		Assert.Equal(new[] { "auto start", "stop", "win 10", "score", "clear" }, steps.GetRange(0, 5));
+
+		// No money for the bet: the start check fails, nothing is sent, auto play stays off.
+		spin.Auto.StartCheck = () => false;
+		spin.AutoStart();
+		Assert.Equal(3, round);
+		Assert.False(spin.isAutoPlay);
+		GameScene.Close();
+	}
+}
+
+public class GameSlotMenuTests
+{
+	static SlotMenu Menu()
+	{
+		return GameScene.Make<SlotMenu>(m =>
+		{
+			m.oneBetMoney = 50;
+			foreach (string gears in new[] { "start", "autoplay" })
+			{
+				GearsGameObject g = m.transform.Find(gears).GetComponent<GearsGameObject>();
+				g.array = new GameObject[4];
+				for (int i = 0; i < g.array.Length; i++)
+					g.array[i] = g.transform.Find("State" + i).gameObject;
+			}
+		});
+	}
+
+	static Button Button(SlotMenu menu, string name)
+	{
+		return menu.transform.Find(name).GetComponent<Button>();
+	}
+
+	[Fact]
+	public void TheBetButtonStepsTheBetUpToItsMaximumThenBackToOneAndABetOpensTheSpin()
+	{
+		GameScene.Open();
+		SlotMenu menu = Menu();
+		Button(menu, "bet").onClick.Invoke();
+		Assert.Equal("50", menu.getBetMoneyText.text);
+		Assert.True(Button(menu, "spin").interactable);
+
+		Button(menu, "betMax").onClick.Invoke();
+		Assert.Equal(20, menu.SlotBet.Bet);
+		Assert.Equal("1000", menu.getBetMoneyText.text);
+		Button(menu, "bet").onClick.Invoke();
+		Assert.Equal(1, menu.SlotBet.Bet);
+
+		// Leaving the table clears the bet, which locks the spin again.
+		menu.gameObject.SetActive(false);
+		Assert.Equal(0, menu.SlotBet.Bet);
+		Assert.False(Button(menu, "spin").interactable);
+		GameScene.Close(menu);
+	}
+
+	[Fact]
+	public void AutoPlayStartsWithTheChosenRoundsAndStopsOnTheLastRoundOrAPassedWinOrCoinLimit()
+	{
+		GameScene.Open();
+		User.instance.userData.Money = User.instance.userData.TrialCoin = 100000;
+		SlotMenu menu = Menu();
+		int spins = 0;
+		menu.onSpin.AddListener(m => spins++);
+		Button(menu, "bet").onClick.Invoke();
+		Button(menu, "autoplaySet").onClick.Invoke();
+
+		AutoPlayUI ui = UIManager.instance.GetUI<AutoPlayUI>();
+		ui.SetAutoRound("3");
+		ui.GetUIComponent<InputField>("Options/Option3/Input").onEndEdit.Invoke("2,000");
+		ui.GetUIComponent<Button>("StartBtn").onClick.Invoke();
+
+		Assert.Equal(1, spins);
+		Assert.True(menu.isAutoPlay);
+		Assert.Equal(3, menu.AutoCount);
+		// The bet of 50 sets the untouched limits: coins 200 bets up or down.
+		Assert.Equal(110000, menu.autoPlayData.valueCoinOver);
+		Assert.Equal(90000, menu.autoPlayData.valueCoinLess);
+		Assert.True(menu.autoPlayData.isScoreover);
+		Assert.Equal(2000, menu.GetAutoPlayData<SlotOptionBase>().getBigScoreMoney());
+
+		menu.Score = 2000;
+		Assert.True(menu.CheckAutoPlay());
+		menu.Score = 2001;
+		Assert.False(menu.CheckAutoPlay());
+		Assert.False(menu.isAutoPlay);
+		Assert.Null(menu.GetAutoPlayData<SlotOptionBase>());
+
+		// A typed floor for the coins: a round that leaves them below it stops auto play.
+		Button(menu, "autoplaySet").onClick.Invoke();
+		ui.GetUIComponent<InputField>("Options/Option2/Input").onEndEdit.Invoke("95,000");
+		ui.GetUIComponent<Button>("StartBtn").onClick.Invoke();
+		menu.Score = 0;
+		Assert.True(menu.CheckAutoPlay());
+		User.instance.userData.Money = User.instance.userData.TrialCoin = 94999;
+		Assert.False(menu.CheckAutoPlay());
+
+		// The count is of the rounds left after the one played: auto play ends when it is 0.
+		User.instance.userData.Money = User.instance.userData.TrialCoin = 100000;
+		Button(menu, "autoplaySet").onClick.Invoke();
+		ui.GetUIComponent<Button>("StartBtn").onClick.Invoke();
+		menu.AutoCount = 1;
+		Assert.True(menu.CheckAutoPlay());
+		menu.AutoCount = 0;
+		Assert.False(menu.CheckAutoPlay());
+		GameScene.Close(menu);
+	}
+
+	[Fact]
+	public void ABigWinShowsTheTierThatTheScoreReachesInBetsAndNoneBelowFiftyBets()
+	{
+		GameScene.Open();
+		SlotMenu menu = Menu();
+		BigWinAnim anim = GameScene.Make<BigWinAnim>();
+		SpriteSheetOld title = anim.transform.Find("title").GetComponent<SpriteSheetOld>();
+		for (int i = 0; i < 4; i++)
+			title.State.List.Add((Sprite)Placeholder.Asset(typeof(Sprite), "tier" + i));
+		menu.bigWinAnimation = anim;
+		Text score = anim.transform.Find("scoreText").GetComponent<Text>();
+
+		foreach ((int won, WinType tier) in new[] { (5000, WinType.Big), (7999, WinType.Big), (8000, WinType.Super), (12000, WinType.Wowwsc), (15000, WinType.Wow) })
+		{
+			menu.Score = won;
+			GameScene.Play(menu, menu.BigWin(100));
+			Assert.Equal((int)tier, title.State.Index);
+			Assert.Equal(won.ToString(), score.text);
+		}
+		menu.Score = 4999;
+		GameScene.Play(menu, menu.BigWin(100));
+		Assert.Equal("15000", score.text);
+		GameScene.Close(menu, anim);
+	}
+
+	[Fact]
+	public void TheScoreMachineCountsItsNumberDownToZeroAndThenCallsBack()
+	{
+		ScoreMachine machine = GameScene.Make<ScoreMachine>();
+		machine.text.text = "1000";
+		bool done = false;
+		machine.JumpCoinTo(1000, 1f, DG.Tweening.Ease.Linear, () => done = true);
+		GameScene.Run(0.5f);
+		int halfway = int.Parse(machine.text.text);
+		Assert.InRange(halfway, 400, 600);
+		GameScene.Run(1f, () => done);
+		Assert.True(done);
+		Assert.Equal("0", machine.text.text);
+		Object.DestroyImmediate(machine.gameObject);
+	}
+}
+
+/// <summary>
+/// Reels as a slot prefab lays them out: a SlotMachine of Slot reels, each a strip of GearsSprite
+/// cells over the symbol sprites, and a SpinAnimator over them with its turn groups and spins.
+/// </summary>
+static class Reels
+{
+	public static SlotMachine Machine(Transform parent, int reels, int cells, int symbols)
+	{
+		Sprite[] sprites = new Sprite[symbols];
+		for (int i = 0; i < symbols; i++)
+			sprites[i] = (Sprite)Placeholder.Asset(typeof(Sprite), "symbol" + i);
+		GameObject machine = new GameObject("SlotMachine");
+		machine.transform.SetParent(parent, false);
+		for (int r = 0; r < reels; r++)
+		{
+			GameObject slot = new GameObject("Slot" + r);
+			slot.transform.SetParent(machine.transform, false);
+			GameObject strip = new GameObject("Strip");
+			strip.AddComponent<RectTransform>();
+			strip.transform.SetParent(slot.transform, false);
+			strip.AddComponent<VerticalLayoutGroup>();
+			strip.AddComponent<LayoutElement>().minHeight = 100;
+			foreach (GearsSprite cell in GameScene.Children<GearsSprite>(strip.transform, cells))
+				cell.array = sprites;
+			slot.AddComponent<Slot>();
+		}
+		return machine.AddComponent<SlotMachine>();
+	}
+
+	/// <summary>Each turn given as its speed, negative for a turn that loops.</summary>
+	public static TurnGroup Group(params float[] turns)
+	{
+		List<Turn> list = new List<Turn>();
+		foreach (float t in turns)
+			list.Add(new Turn { Speed = Math.Abs(t), Loop = t < 0, Ease = DG.Tweening.Ease.Linear });
+		return new TurnGroup { Turns = list.ToArray() };
+	}
+
+	public static Spin Spin(int group, int turns, params int[] delayTurns)
+	{
+		Spin spin = new Spin { TurnGroupIndex = group, Enable = new bool[delayTurns.Length], DelayTurn = delayTurns, OnStart = new UnityEngine.Events.UnityEvent(), OnEnd = new UnityEngine.Events.UnityEvent(), TurnGroupsEvent = new TurnGroupEvent[delayTurns.Length] };
+		for (int r = 0; r < delayTurns.Length; r++)
+		{
+			spin.Enable[r] = true;
+			spin.TurnGroupsEvent[r] = new TurnGroupEvent { OnStart = new UnityEngine.Events.UnityEvent(), OnEnd = new UnityEngine.Events.UnityEvent(), TurnsEvent = new TurnEvent[turns] };
+			for (int t = 0; t < turns; t++)
+				spin.TurnGroupsEvent[r].TurnsEvent[t] = new TurnEvent { OnStart = new UnityEngine.Events.UnityEvent(), OnEnd = new UnityEngine.Events.UnityEvent() };
+		}
+		return spin;
+	}
+
+	public static SpinAnimator Animator(SlotMachine machine, TurnGroup[] groups, params Spin[] spins)
+	{
+		SpinAnimator animator = machine.gameObject.AddComponent<SpinAnimator>();
+		animator.SlotMachine = machine;
+		animator.TurnGroups = groups;
+		animator.array = spins;
+		animator.OnEnd = new UnityEngine.Events.UnityEvent();
+		return animator;
+	}
+
+	/// <summary>The symbol of each cell of a reel, top first.</summary>
+	public static int[] Shown(SlotMachine machine, int reel)
+	{
+		return Array.ConvertAll(machine.Slots[reel].GetComponentsInChildren<GearsSprite>(true), c => c.index);
+	}
+}
+
+public class GameSpinAnimatorTests
+{
+	[Fact]
+	public void TheStopSpinTakesOverAfterItsDelayTurnsAndLaysEachReelsQueuedResultOutTopFirst()
+	{
+		SlotMachine machine = Reels.Machine(null, 2, 4, 10);
+		// Group 0 loops; group 1 stops in four turns, one result symbol a turn.
+		SpinAnimator animator = Reels.Animator(machine, new[] { Reels.Group(-0.1f), Reels.Group(0.1f, 0.1f, 0.1f, 0.1f) },
+			Reels.Spin(0, 1, 0, 0), Reels.Spin(1, 4, 0, 3));
+		List<int> stopped = new List<int>();
+		for (int r = 0; r < 2; r++)
+		{
+			int reel = r;
+			animator.array[1].TurnGroupsEvent[r].OnEnd.AddListener(() => stopped.Add(reel));
+		}
+		int ends = 0;
+		animator.OnEnd.AddListener(() => ends++);
+		PlayerLoop.Frame(0f);
+
+		animator.index = 0;
+		GameScene.Run(1f);
+		Assert.Equal(0, ends);
+		// Queued bottom first, as a game queues a screen.
+		animator.result = new[] { new Queue<int>(new[] { 7, 6, 5, 4 }), new Queue<int>(new[] { 3, 2, 1, 0 }) };
+		animator.index = 1;
+		GameScene.Run(3f, () => ends > 0);
+
+		Assert.Equal(new[] { 0, 1 }, stopped);
+		Assert.Equal(1, ends);
+		Assert.Equal(new[] { 4, 5, 6, 7 }, Reels.Shown(machine, 0));
+		Assert.Equal(new[] { 0, 1, 2, 3 }, Reels.Shown(machine, 1));
+		Object.DestroyImmediate(machine.gameObject);
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ScreenGiftTests : IDisposable
+{
+	public ScreenGiftTests() { ScreenScene.Open(); }
+
+	public void Dispose() { ScreenScene.Close(); }
+
+	/// <summary>The gift screen of a player whose friend list has come.</summary>
+	static Transform OpenGifts(int level)
+	{
+		ScreenScene.LogIn("Amy", level, "5000");
+		User.instance.chatRoomData.friendList = new EventList<PlayerSocialData>(new List<PlayerSocialData>());
+		return UIManager.instance.ShowUI<SendGiftUI>().UIGameObject.transform.Find("SendGroup");
+	}
+
+	static SSimpleItem Held(string sn, string itemId, int refineLevel = 0)
+	{
+		SSimpleItem item = new SSimpleItem();
+		item.setSn(sn);
+		item.setItemId(itemId);
+		item.setCount(1);
+		item.setRefineLevel(refineLevel);
+		return item;
+	}
+
+	[Fact]
+	public void AGiftNeedsTheGiversLevelThenSomethingToGiveThenAReceiver()
+	{
+		Transform send = OpenGifts(0);
+		GameObject sendBtn = send.Find("BtnSend").gameObject;
+		ScreenScene.Click(sendBtn);
+		Assert.Equal(string.Format(ScreenScene.Text(6003006), 1), ScreenScene.Message());
+
+		User.instance.userData.Level = 1;
+		ScreenScene.Click(sendBtn);
+		Assert.Equal(ScreenScene.Text(6003007), ScreenScene.Message());
+
+		send.Find("SelectMoney/Giveout/money").GetComponent<CustomInputField>().text = "500";
+		ScreenScene.Click(sendBtn);
+		Assert.Equal(ScreenScene.Text(51047), ScreenScene.Message());
+	}
+
+	[Fact]
+	public void TheBackpackOffersOnlyTradableItemsThatAreNeitherCoinsNorCrystalsNorUnrefinedGameCards()
+	{
+		ScreenScene.LogIn("Amy", 5, "5000");
+		UserData data = User.instance.userData;
+		foreach (SSimpleItem item in new[] { Held("a", "BOOM"), Held("b", "GOLD_COIN"), Held("c", "CRYSTAL"), Held("d", "ELF_BONUS_GAME"), Held("e", "DOGGY_FREE_GAME", 2) })
+			data.SortItemDic[item.getSn()] = item;
+		ScreenScene.Stars(Resources.Load<GameObject>("Prefabs/UI/ItemEntry").GetComponent<ItemBoxEntry>().m_ItemCardStar);
+		Transform send = OpenGifts(5);
+		SGItemBoxGroup backpack = send.Find("m_cpSGItemBoxGroup").GetComponent<SGItemBoxGroup>();
+		Assert.Equal(new[] { "a", "e" }, backpack.DicItemInBackpack.ConvertAll(i => i.getSn()));
+	}
+}

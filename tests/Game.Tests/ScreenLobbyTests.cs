@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ScreenLobbyTests : IDisposable
+{
+	public ScreenLobbyTests() { ScreenScene.Open(); }
+
+	public void Dispose() { ScreenScene.Close(); }
+
+	[Fact]
+	public void TheLobbyShowsThePlayersGoldAndFollowsItsChanges()
+	{
+		ScreenScene.LogIn("Amy", 5, "1234567");
+		MainStageUI lobby = UIManager.instance.ShowUI<MainStageUI>();
+		Transform info = lobby.UIGameObject.transform.Find("GameInfoUI");
+		Assert.Equal("1,234,567", info.Find("Money/txt").GetComponent<Text>().text);
+		Assert.False(info.Find("Money/TrailAccountBG").gameObject.activeSelf);
+
+		User.instance.userData.Money = 2000000.5m;
+		lobby.UpdatePlayerAttr();
+		Assert.Equal("2,000,000.5", info.Find("Money/txt").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void ATrialPlayerSeesTrialCoinsAndTheRegisterButton()
+	{
+		ScreenScene.LogIn("Guest", 0, "3000", trial: true);
+		User.instance.userData.Money = 99;
+		Transform info = UIManager.instance.ShowUI<MainStageUI>().UIGameObject.transform.Find("GameInfoUI");
+		Assert.Equal("3,000", info.Find("Money/txt").GetComponent<Text>().text);
+		Assert.True(info.Find("Money/TrailAccountBG").gameObject.activeSelf);
+		Assert.True(info.Find("RegisterNow").gameObject.activeSelf);
+		Assert.False(info.Find("Certification").gameObject.activeSelf);
+	}
+}

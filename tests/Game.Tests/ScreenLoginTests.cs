@@ -1,0 +1,108 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ScreenLoginTests : IDisposable
+{
+	public ScreenLoginTests() { ScreenScene.Open(); }
+
+	public void Dispose() { ScreenScene.Close(); }
+
+	[Fact]
+	public void APasswordNeedsBothLettersAndDigitsAndNothingElse()
+	{
+		PlayerPlatform platform = PlayerPlatform.Instance;
+		Assert.True(platform.IsPassword("abc123"));
+		Assert.False(platform.IsPassword("abcdef"));
+		Assert.False(platform.IsPassword("123456"));
+		Assert.False(platform.IsPassword("abc 123"));
+	}
+
+	[Fact]
+	public void AnEmailNeedsAUserADomainAndADottedEnding()
+	{
+		PlayerPlatform platform = PlayerPlatform.Instance;
+		Assert.True(platform.IsEmail("amy.lee@mail.example.com"));
+		Assert.False(platform.IsEmail("amy@example"));
+		Assert.False(platform.IsEmail("amy@example.com and more"));
+	}
+
+	[Fact]
+	public void AMobileNumberMustMatchTheWholeRuleOfItsCountry()
+	{
+		PlayerPlatform platform = PlayerPlatform.Instance;
+		Assert.True(platform.IsMatch("0912345678", RegularExp.Mobile("886")));
+		Assert.False(platform.IsMatch("09123456789", RegularExp.Mobile("886")));
+		Assert.True(platform.IsMatch("61234567", RegularExp.Mobile("853")));
+		Assert.False(platform.IsMatch("0912345678", RegularExp.Mobile("853")));
+	}
+
+	[Fact]
+	public void LoginAsksForTheAccountThenThePasswordBeforeItCallsThePlatform()
+	{
+		Transform login = UIManager.instance.ShowUI<LoginUI>().UIGameObject.transform;
+		GameObject loginBtn = login.Find("LoginPage/LoginBtn").gameObject;
+
+		ScreenScene.Type(login, "LoginPage/Account_Input", "");
+		ScreenScene.Type(login, "LoginPage/Password_Input", "abc123");
+		ScreenScene.Click(loginBtn);
+		Assert.Equal(ScreenScene.Text(1102013), ScreenScene.Message());
+
+		ScreenScene.Type(login, "LoginPage/Account_Input", "amy");
+		ScreenScene.Type(login, "LoginPage/Password_Input", "");
+		ScreenScene.Click(loginBtn);
+		Assert.Equal(ScreenScene.Text(21923), ScreenScene.Message());
+		Assert.True(loginBtn.GetComponent<Button>().interactable);
+	}
+
+	[Fact]
+	public void APlatformErrorShowsTheTableTextOfItsCodeOrElseThePlatformsOwnText()
+	{
+		LoginUI login = UIManager.instance.ShowUI<LoginUI>();
+		login.CallLoginResult("{\"errcode\":\"1002\",\"errmsg\":\"bad account\"}");
+		Assert.Equal(ScreenScene.Text(1103005), ScreenScene.Message());
+		login.CallLoginResult("{\"errcode\":\"9999\",\"errmsg\":\"platform closed\"}");
+		Assert.Equal("platform closed", ScreenScene.Message());
+		login.CallLoginResult("{\"errcode\":\"0\",\"errmsg\":\"\",\"open_id\":\"\"}");
+		Assert.Equal(ScreenScene.Text(1103004), ScreenScene.Message());
+	}
+
+	static Transform OpenPhonePage(string number, string password, string confirm)
+	{
+		ScreenScene.CloseMessage();
+		Transform page = UIManager.instance.ShowUI<RegisterUI>().UIGameObject.transform.Find("Phone_RegisterPage");
+		ScreenScene.Type(page, "Register_Number_Input", number);
+		ScreenScene.Type(page, "Password_Setting_Input", password);
+		ScreenScene.Type(page, "Password_Confirm_Input", confirm);
+		ScreenScene.Frame();   // the SMS button turns on once the three fields are filled
+		return page;
+	}
+
+	[Fact]
+	public void TheSmsCodeIsAskedOnlyForANumberOfTheCountryAndAMatchingLettersAndDigitsPassword()
+	{
+		Transform page = OpenPhonePage("12345", "abc123", "abc123");
+		Assert.True(page.gameObject.activeInHierarchy);
+		ScreenScene.Click(page.Find("SMSBtn").gameObject);
+		Assert.Equal(ScreenScene.Text(1405019), ScreenScene.Message());
+
+		OpenPhonePage("0912345678", "abc123", "abc124");
+		ScreenScene.Click(page.Find("SMSBtn").gameObject);
+		Assert.Equal(ScreenScene.Text(1102017), ScreenScene.Message());
+
+		OpenPhonePage("0912345678", "123456", "123456");
+		ScreenScene.Click(page.Find("SMSBtn").gameObject);
+		Assert.Equal(ScreenScene.Text(1405022), ScreenScene.Message());
+		Assert.True(page.Find("Register_Number_Input").GetComponent<InputField>().interactable);
+	}
+
+	[Fact]
+	public void ATakenAccountShowsTheTableTextOfTheRegisterError()
+	{
+		RegisterUI register = UIManager.instance.ShowUI<RegisterUI>();
+		register.CallRegisterResult("{\"errcode\":\"1003\",\"errmsg\":\"taken\"}");
+		Assert.Equal(ScreenScene.Text(1103006), ScreenScene.Message());
+		Assert.Equal("", PlayerPrefs.GetString("AccountKey", ""));
+	}
+}

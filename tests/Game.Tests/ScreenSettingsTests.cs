@@ -1,0 +1,51 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ScreenSettingsTests : IDisposable
+{
+	public ScreenSettingsTests() { ScreenScene.Open(); }
+
+	public void Dispose()
+	{
+		AudioManager.instance.EnableSound = true;
+		ScreenScene.Close();
+	}
+
+	[Fact]
+	public void EachSwitchFlipsItsSettingKeepsItAndShowsOnlyTheMatchingState()
+	{
+		ScreenScene.LogIn("Amy", 5, "5000");
+		AudioManager.instance.EnableSound = true;
+		SystemSettingUI settings = UIManager.instance.ShowUI<SystemSettingUI>();
+		Transform panel = settings.UIGameObject.transform;
+
+		ScreenScene.Click(panel.Find("ChatNotifyBtn/Open").gameObject);
+		Assert.False(ChatWindow.ChatSound);
+		Assert.Equal(0, PlayerPrefs.GetInt("SERVER_NOTIFY_CHAT", 1));
+		ScreenScene.Click(panel.Find("SoundBtn/Open").gameObject);
+		Assert.False(AudioManager.instance.EnableSound);
+
+		settings.hideUI();
+		UIManager.instance.ShowUI<SystemSettingUI>();
+		Assert.False(panel.Find("ChatNotifyBtn/Open").gameObject.activeSelf);
+		Assert.True(panel.Find("ChatNotifyBtn/Close").gameObject.activeSelf);
+		Assert.False(panel.Find("SoundBtn/Open").gameObject.activeSelf);
+		Assert.True(panel.Find("SoundBtn/Close").gameObject.activeSelf);
+
+		ScreenScene.Click(panel.Find("ChatNotifyBtn/Close").gameObject);
+		Assert.True(ChatWindow.ChatSound);
+		Assert.True(panel.Find("ChatNotifyBtn/Open").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ATrialAccountCannotSwitchCharacter()
+	{
+		ScreenScene.LogIn("Guest", 0, "3000", trial: true);
+		User.instance.trialAccount = true;   // the account's flag, which the screen reads
+		Transform panel = UIManager.instance.ShowUI<SystemSettingUI>().UIGameObject.transform;
+		Assert.False(panel.Find("CharacterBtn").GetComponent<Button>().interactable);
+		Assert.False(panel.Find("CharacterBtn").GetComponent<Image>().raycastTarget);
+	}
+}
