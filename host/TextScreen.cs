@@ -9,9 +9,11 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The screen and the input as plain text. show lists the active objects under the UI root that a
-/// person reads or uses (each Text, InputField and Toggle with its value, each Button or other object that takes a click), by their
+/// person reads or uses (each Text, InputField and Toggle with its value, each Button or other object that takes a click,
+/// each image that shows a sprite, such as a reel's symbol, with the sprite's name), by their
 /// path from the root; click, type and key act on them as the engine's input module and a keyboard
-/// would. A path is the full one that show prints, or its end when only one object has that end.
+/// would. A path is the full one that show prints, or its end when only one object has that end;
+/// PATH[n] is the n-th object (from 0) that the path names, where several have the same path.
 /// </summary>
 public static class TextScreen
 {
@@ -36,6 +38,10 @@ public static class TextScreen
             if (selectable != null && !selectable.IsInteractable()) parts.Add("(not interactable)");
             InputField owner = t.parent == null ? null : Get<InputField>(t.parent.gameObject);
             if (text != null && text.enabled && input == null && (owner == null || owner.textComponent != text)) parts.Add("\"" + Flat(text.text) + "\"");
+            // An image that shows a sprite (a reel's symbol): the sprite's name; a placeholder's blank
+            // sprite, named after the field that it fills, is no picture.
+            Image image = Get<Image>(go);
+            if (image != null && image.enabled && image.sprite != null && !string.IsNullOrEmpty(image.sprite.name) && image.sprite.name != "m_Sprite") parts.Add("sprite \"" + image.sprite.name + "\"");
             // The layers and the screens on them are always listed, so that a screen without text shows too.
             if (parts.Count > 0 || t.parent == StartScene.UIRoot || t.parent.parent == StartScene.UIRoot)
                 sb.AppendLine((PathOf(t) + "  " + string.Join(" ", parts)).TrimEnd());
@@ -128,12 +134,20 @@ public static class TextScreen
     static GameObject Find(string path)
     {
         path = path.Trim('"');
+        // PATH[n]: the n-th (from 0, in the order show lists them) of the objects that PATH names.
+        int nth = -1;
+        if (path.EndsWith("]") && path.LastIndexOf('[') > 0)
+        {
+            nth = int.Parse(path.Substring(path.LastIndexOf('[') + 1).TrimEnd(']'));
+            path = path.Substring(0, path.LastIndexOf('['));
+        }
         List<Transform> all = Active(StartScene.UIRoot).ToList();
-        Transform found = all.FirstOrDefault(t => PathOf(t) == path);
+        Transform found = nth < 0 ? all.FirstOrDefault(t => PathOf(t) == path) : null;
         if (found == null)
         {
             List<Transform> ends = all.Where(t => ("/" + PathOf(t)).EndsWith("/" + path)).ToList();
-            if (ends.Count > 1) throw new ArgumentException(path + " names " + ends.Count + " objects: " + string.Join(", ", ends.Select(PathOf)));
+            if (nth >= 0) ends = nth < ends.Count ? new List<Transform> { ends[nth] } : new List<Transform>();
+            if (ends.Count > 1) throw new ArgumentException(path + " names " + ends.Count + " objects (PATH[n] picks one): " + string.Join(", ", ends.Select(PathOf)));
             found = ends.FirstOrDefault();
         }
         if (found == null) throw new ArgumentException("no active object at " + path);

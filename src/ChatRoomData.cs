@@ -8,7 +8,7 @@ public class ChatRoomData
     public string channel_password_now = string.Empty; //玩家進入聊天室時所選用的channel 為何
     public EventList<PlayerSocialData> friendList;
     public List<PlayerSocialData> ignoreList;
-    public List<PlayerSocialData> admittedList; /*認可列表*/
+    public List<PlayerSocialData> admittedList = new List<PlayerSocialData>(); /*認可列表*/
 
     public bool Silent;
     public bool Channel_Owner;

@@ -5,8 +5,10 @@ using UnityEngine.UI;
 /// <summary>
 /// The screen of the LNSN slot game (its machine and states are LNSNSlotMachine and the LNSN*
 /// states). Its own screen file is not part of the project; the seat flow opens it with the
-/// machine's state, the states move it from step to step and show the score on it, and the lobby
-/// asks it whether the balance is counting up a score.
+/// machine's state, and it starts the machine on it (LNSNNormalState); its Bet button steps the
+/// bet count (1 to the machine's BetMax), Spin starts a spin (C_LNSN_SLOT_SPIN) and hands the
+/// machine the reply, and GetScore takes the round's score. The states move it from step to step
+/// and show the score on it, and the lobby asks it whether the balance is counting up a score.
 /// </summary>
 public class LnsnUI : BgSlotUI
 {
@@ -17,6 +19,7 @@ public class LnsnUI : BgSlotUI
 
     private LNSN_Game_State m_state = LNSN_Game_State.NOT_STARTED;
     private int m_score;
+    private LNSNSlotMachine m_machine;
 
     public LnsnUI() : base(global::Layer.Last)
     {
@@ -61,11 +64,81 @@ public class LnsnUI : BgSlotUI
         }, true, machineId, unfull, symbols, dragons);
     }
 
+    public override void init()
+    {
+        m_machine = UIGameObject.GetComponent<LNSNSlotMachine>();
+        GetUIComponent<Button>("Bet").onClick.AddListener(Bet);
+        GetUIComponent<Button>("Spin").onClick.AddListener(Spin);
+        GetUIComponent<Button>("GetScore").onClick.AddListener(GetScore);
+    }
+
     public override void showUI(params object[] args)
     {
         m_state = LNSN_Game_State.NOT_STARTED;
         base.showUI(args);
         SetScore(0);
+        // Opened on a seat: the machine starts on the seat's reels and dragons.
+        if (args.Length < 4)
+            return;
+        m_machine.gameData.Score = 0;
+        GetUIComponent<Text>("Machine/Text").text = args[0].ToString();
+        GetUIComponent<Text>("Bet/Text").text = (m_machine.gameData.BetCount * ONE_BET_MONEY).ToString();
+        m_machine.SetState(new LNSNNormalState(m_machine, this), (int[])args[2], (List<LNSNDragonInfo>)args[3], null);
+    }
+
+    /// <summary>
+    /// One more bet count, back to 1 past the machine's BetMax; not while a round runs.
+    /// </summary>
+    private void Bet()
+    {
+        if (m_state != LNSN_Game_State.NOT_STARTED && m_state != LNSN_Game_State.SHOW_RESULT)
+            return;
+        LNSNGameData data = m_machine.gameData;
+        data.BetCount = data.BetCount >= data.BetMax ? 1 : data.BetCount + 1;
+        GetUIComponent<Text>("Bet/Text").text = (data.BetCount * ONE_BET_MONEY).ToString();
+    }
+
+    /// <summary>
+    /// Starts a round at the bet count: the last round's score is taken first, the reels start and
+    /// the spin goes to the server, whose reply the machine then plays.
+    /// </summary>
+    private void Spin()
+    {
+        if (m_state != LNSN_Game_State.NOT_STARTED && m_state != LNSN_Game_State.SHOW_RESULT)
+            return;
+        int betCount = m_machine.gameData.BetCount;
+        if (betCount <= 0)
+            return;
+        if (User.instance.userData.CurrentGainRateCoins < betCount * ONE_BET_MONEY)
+        {
+            UIManager.instance.GetUI<MainStageUI>().IfNoMoney_Call_RegisterUI(null);
+            return;
+        }
+        GetScore();
+        CLNSNSpinRequest request = new CLNSNSpinRequest();
+        request.setBetcount(betCount);
+        request.setSeatid(User.instance.seatData.CurrentSeatData.getSeatId());
+        request.setHalltype(User.instance.GameType);
+        m_machine.StartSpin(betCount);
+        MessageHandler.instance.send(MessageTypeID.C_LNSN_SLOT_SPIN, MessageTypeID.S_LNSN_SLOT_SPIN, request, o =>
+        {
+            SLNSNSpinResponse response = (SLNSNSpinResponse)o;
+            if (MessageErrorCodeManager.instance.CheckReturnSucess(response.getErrorCode().ToString(), MessageBoxPos.Msg))
+                m_machine.ReceiveSpinResponse(response);
+        }, null, false, ModuleIDType.DYNAMIC, string.Empty, TimeoutState.TIMEOUT_RETURN_LOBBY);
+    }
+
+    /// <summary>
+    /// Takes the score of the round shown: the screen's score goes back to 0.
+    /// </summary>
+    private void GetScore()
+    {
+        if (m_state != LNSN_Game_State.SHOW_RESULT || m_machine.gameData.Score == 0)
+            return;
+        ChangeUIState(LNSN_Game_State.GetSCORE);
+        m_machine.gameData.Score = 0;
+        SetScore(0);
+        ChangeUIState(LNSN_Game_State.NOT_STARTED);
     }
 
     public void ChangeUIState(LNSN_Game_State state)

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One seat of an MGDH hall as the seat list shows it: the table, who sits there and in what state
-/// (0 free, 1 taken, 2 and 3 kept, 4 flagged), and the rounds between its bonuses.
+/// (0 free, 1 taken, 2 and 3 kept, 4 flagged), and the rounds between its bonuses. The SGJS and
+/// Halloween seats have the same shape.
 /// </summary>
 public class MGDHSeatData : ISeatInfo, ISeatInfoHistory
 {

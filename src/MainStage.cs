@@ -74,6 +74,7 @@ public class MainStage : BasicStage
         User.instance.DataInit = false;
 
         LoadingUI loadingUI = UIManager.instance.ShowUI<LoadingUI>();
+        loadingUI.Loadingtips(StringTable_AMFConfig.instance.GetString(1101001)); //載入中…
         loadingUI.HandleProgress(0.5f);
 
         AddBroadcastListener();

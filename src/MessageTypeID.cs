@@ -445,6 +445,10 @@ public enum MessageTypeID
     C_MAGIC_SLOT_SPIN = 123001,
     [StringValue("123001")]
     S_MAGIC_SLOT_SPIN = 223002,
+    [StringValue("223004")]
+    C_MAGIC_HISTORY_DATA = 123003,
+    [StringValue("123003")]
+    S_MAGIC_HISTORY_DATA = 223004,
 
     // ZCJB slot (module 24)
     [StringValue("224002")]
@@ -594,4 +598,14 @@ public enum MessageTypeID
     C_WARSHIP_SPIN = 130001,
     [StringValue("130001")]
     S_WARSHIP_SPIN = 230002,
+    [StringValue("230004")]
+    C_WARSHIP_HISTORY_DATA = 130003,
+    [StringValue("130003")]
+    S_WARSHIP_HISTORY_DATA = 230004,
+
+    // LNSN slot (module 31)
+    [StringValue("231002")]
+    C_LNSN_SLOT_SPIN = 131001,
+    [StringValue("131001")]
+    S_LNSN_SLOT_SPIN = 231002,
 }

@@ -145,6 +145,8 @@ public enum MessageTypeIdStringTableIndex
     [StringValue("")]
     C_MAGIC_SLOT_SPIN = 123001,
     [StringValue("")]
+    C_MAGIC_HISTORY_DATA = 123003,
+    [StringValue("")]
     C_ZCJB_SLOT_SPIN = 124001,
     [StringValue("")]
     C_ZCJB_HISTORY_DATA = 124003,
@@ -180,4 +182,10 @@ public enum MessageTypeIdStringTableIndex
     C_CUSTOM_HONBODATA_GROUPID = 128005,
     [StringValue("")]
     C_OFFICIALDRAW_REQUEST = 128007,
+    [StringValue("")]
+    C_WARSHIP_SPIN = 130001,
+    [StringValue("")]
+    C_WARSHIP_HISTORY_DATA = 130003,
+    [StringValue("")]
+    C_LNSN_SLOT_SPIN = 131001,
 }

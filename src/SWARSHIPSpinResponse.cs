@@ -19,9 +19,19 @@ public class SWARSHIPSpinResponse : IErrorCode
         return errorCode;
     }
 
+    public void setErrorCode(int errorCode)
+    {
+        this.errorCode = errorCode;
+    }
+
     public List<int> getSymbol()
     {
         return symbol;
+    }
+
+    public void setSymbol(List<int> symbol)
+    {
+        this.symbol = symbol;
     }
 
     public List<List<int>> getWinLines()
@@ -29,9 +39,19 @@ public class SWARSHIPSpinResponse : IErrorCode
         return winLines;
     }
 
+    public void setWinLines(List<List<int>> winLines)
+    {
+        this.winLines = winLines;
+    }
+
     public int getLeftLineCount()
     {
         return leftLineCount;
+    }
+
+    public void setLeftLineCount(int leftLineCount)
+    {
+        this.leftLineCount = leftLineCount;
     }
 
     public int getScore()
@@ -39,8 +59,18 @@ public class SWARSHIPSpinResponse : IErrorCode
         return score;
     }
 
+    public void setScore(int score)
+    {
+        this.score = score;
+    }
+
     public int getUnfull()
     {
         return unfull;
+    }
+
+    public void setUnfull(int unfull)
+    {
+        this.unfull = unfull;
     }
 }

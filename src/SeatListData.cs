@@ -42,8 +42,9 @@ public partial class SeatListData
     /// Sits at seatId (null lets the server pick a free seat) through the doorman with this game's
     /// seat reply, at the gain rate of that seat as the list holds it. When the game's zone has
     /// checked the seat, its answer opens the game: with rollBack, and always for MGDH, the table
-    /// comes back as it stands (MGDHRollback); SGJS, Halloween and LNSN open their own screens;
-    /// any other game opens gameNameUI. A refused seat only takes the waiting screen down.
+    /// comes back as it stands (MGDHRollback); otherwise the seat list goes and SGJS, Halloween and
+    /// LNSN open their own screens, any other game gameNameUI. A refused seat only takes the waiting
+    /// screen down.
     /// </summary>
     public void DoSeat(string seatId, bool rollBack)
     {
@@ -78,6 +79,7 @@ public partial class SeatListData
             MGDHRollback(result);
             return;
         }
+        UIManager.instance.HideUI<SeatListUI>();
         switch (gameName)
         {
             case "SGJS":
@@ -91,7 +93,6 @@ public partial class SeatListData
                 break;
             default:
                 UIManager.instance.SetWaitingUIshow(false, 0);
-                UIManager.instance.HideUI<SeatListUI>();
                 DoSeatManager.NormalDoSeatCallBackByName(gameNameUI, result);
                 break;
         }

@@ -33,7 +33,7 @@ public static class UtilityConfig
     /// <summary>
     /// Base address of the account platform's web API.
     /// </summary>
-    public static readonly string PLAYER_PLATFORM_URL = GetLocation("PLAYER_PLATFORM_URL");
+    public static string PLAYER_PLATFORM_URL = GetLocation("PLAYER_PLATFORM_URL");
 
     /// <summary>
     /// Set from the version file: whether the server sends push notifications.

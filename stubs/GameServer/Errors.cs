@@ -50,6 +50,14 @@ namespace GameServer
         public const int SOCIAL_ALREADY = 170003;
         public const int SOCIAL_NOT_LISTED = 170004;
 
+        // Slot machines (module 20).
+        public const int SEAT_GAME_CLOSED = 200001;
+        public const int SEAT_NOT_EXIST = 200002;
+        public const int SEAT_TAKEN = 200003;
+        public const int SEAT_NOT_SEATED = 200004;
+        public const int SPIN_NOT_ENOUGH_COINS = 200005;
+        public const int SPIN_BAD_BET = 200006;
+
         // Rewards (module 27).
         public const int REWARD_NOT_AVAILABLE = 270001;
     }

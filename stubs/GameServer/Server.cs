@@ -40,6 +40,14 @@ namespace GameServer
             Items.Register(this);
             Rewards.Register(this);
             Honbo.Register(this);
+            Seats.Register(this);
+            SpinZcjb.Register(this);
+            SpinMagic.Register(this);
+            SpinWarship.Register(this);
+            SpinLnsn.Register(this);
+            Xiang.Register(this);
+            Fruit.Register(this);
+            Halloween.Register(this);
         }
 
         /// <summary>

@@ -3,20 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class FrameworkHotKeyTests : IDisposable
+public class FrameworkHotKeyTests : SceneTests
 {
-	public FrameworkHotKeyTests()
-	{
-		FrameworkScene.Open();
-	}
-
-	public void Dispose()
-	{
-		HotKeyManager.MainHotKey.Clear();
-		HotKeyManager.TextInput = false;
-		FrameworkScene.Close();
-	}
-
 	static void Press(KeyCode key)
 	{
 		Input.PressKey(key);

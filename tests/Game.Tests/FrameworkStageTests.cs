@@ -1,19 +1,11 @@
 using System;
 using Xunit;
 
-public class FrameworkStageTests : IDisposable
+public class FrameworkStageTests : SceneTests
 {
 	public FrameworkStageTests()
 	{
-		FrameworkScene.Open();
-		StageManager.instance.init();
 		LoginConfig.InitConfig();   // an account with no character yet
-	}
-
-	public void Dispose()
-	{
-		StageManager.instance.init();
-		FrameworkScene.Close();
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ public class GameBaccaratTests
 
 	static BacrMainConsole Table()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		// The card faces come from the game's bundle, loaded as the game's entry loads it.
 		string bundle = Path.Combine(Application.persistentDataPath, "bacr.unity3d");
 		File.WriteAllText(bundle, "UnityFS blank bundle");
@@ -25,11 +25,11 @@ public class GameBaccaratTests
 		BacrMainConsole console = ui.UIGameObject.GetComponent<BacrMainConsole>();
 		console.waitTexts = new[] { new GameObject("Waiting"), new GameObject("Shuffle") };
 		Bacr_Table table = console.table;
-		table.areaButtons = GameScene.Children<Button>(table.transform, 5, "Area");
-		table.totalBetTexts = GameScene.Children<Text>(table.transform, 5, "Total");
-		table.selfBetTexts = GameScene.Children<Text>(table.transform, 5, "Self");
-		table.chipButtons = GameScene.Children<Button>(table.transform, 5, "Chip");
-		table.chipTexts = GameScene.Children<Text>(table.transform, 5, "ChipText");
+		table.areaButtons = TestScene.Children<Button>(table.transform, 5, "Area");
+		table.totalBetTexts = TestScene.Children<Text>(table.transform, 5, "Total");
+		table.selfBetTexts = TestScene.Children<Text>(table.transform, 5, "Self");
+		table.chipButtons = TestScene.Children<Button>(table.transform, 5, "Chip");
+		table.chipTexts = TestScene.Children<Text>(table.transform, 5, "ChipText");
 		Object.DestroyImmediate(console.pokerShow.ui.gameObject);
 		console.pokerShow.ui = console;
 		Bacr_PokerShow show = console.pokerShow;
@@ -63,7 +63,7 @@ public class GameBaccaratTests
 	{
 		UIManager.instance.GetUI<BacrUI>().RemoveMessage();
 		ResourceCenter.assetBundleTable.Remove(AssetBundleSource.BACR);
-		GameScene.Close();
+		TestScene.Close();
 	}
 
 	/// <summary>A step notice of the table's server, as the transport hands it on.</summary>
@@ -98,14 +98,14 @@ public class GameBaccaratTests
 		BacrMainConsole console = Table();
 		Notice(MessageTypeID.S_BACR_DEALT_START, new SBacrDealtStart { dealtCardList = Cards(Nine, King, 13 + Eight, 26 + Five) });
 		Notice(MessageTypeID.S_BACR_OPEN_CARD_START, new SBacrOpenCardStart());
-		GameScene.Run(30f, () => console.pointText_B.text != "");
+		TestScene.Run(30f, () => console.pointText_B.text != "");
 		// Nine and eight: 17, point 7. King and five: point 5.
 		Assert.Equal("7", console.pointText_P.text);
 		Assert.Equal("5", console.pointText_B.text);
 
 		// The player's third card, an ace of another suit: 18, point 8; a ten adds nothing.
 		Notice(MessageTypeID.S_BACR_HITS_START, new SBacrHitsStart { playerCards = Cards(Nine, 13 + Eight, 39 + Ace), bankerCards = Cards(King, 26 + Five, 13 + Ten) });
-		GameScene.Run(30f, () => console.pointText_P.text == "8" && console.pointText_B.text == "5");
+		TestScene.Run(30f, () => console.pointText_P.text == "8" && console.pointText_B.text == "5");
 		Assert.Equal("8", console.pointText_P.text);
 		Assert.Equal("5", console.pointText_B.text);
 		Close();

@@ -13,7 +13,7 @@ public class GameCurveTests
 		for (int i = 0; i < sprites.Length; i++)
 			sprites[i] = (Sprite)Placeholder.Asset(typeof(Sprite), "symbol" + i);
 		// The prefab's states: reels spin one second plus half a second a reel, then take their result.
-		CurveSlotShowNormal show = GameScene.Make<CurveSlotShowNormal>(s =>
+		CurveSlotShowNormal show = TestScene.Make<CurveSlotShowNormal>(s =>
 		{
 			CurveShowStateRate spinning = s.transform.Find("Spin").GetComponent<CurveShowStateRate>();
 			spinning.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.1f, 1));
@@ -35,7 +35,7 @@ public class GameCurveTests
 		Transform cell = new GameObject("Cell").AddComponent<Image>().transform;
 
 		CurveSlotShowGetter reels = show.GetShow();
-		GameScene.Run(1.2f);
+		TestScene.Run(1.2f);
 		Action<Transform> set;
 		// Reel 0's time is over, reel 1 still spins; reel 0 spins on until the result comes.
 		Assert.Same(spin.curve, reels(1, out set));
@@ -51,10 +51,10 @@ public class GameCurveTests
 			Assert.Equal(symbol, show.GetSymbol(cell));
 		}
 		Assert.Null(reels(0, out set));
-		GameScene.Run(0.4f);
+		TestScene.Run(0.4f);
 		Assert.Same(result.curve, reels(1, out set));
 		set(cell);
 		Assert.Equal(6, show.GetSymbol(cell));
-		GameScene.Close(show, cell);
+		TestScene.Close(show, cell);
 	}
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,11 +16,11 @@ public class GameDoggyTests
 		Sprite[] sprites = new Sprite[4];
 		for (int i = 0; i < sprites.Length; i++)
 			sprites[i] = (Sprite)Placeholder.Asset(typeof(Sprite), "award" + i);
-		return GameScene.Make<DoggyBonusDig>(d =>
+		return TestScene.Make<DoggyBonusDig>(d =>
 		{
 			System.Type type = typeof(DoggyBonusDig);
 			BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
-			type.GetField("scores", own).SetValue(d, GameScene.Children<Text>(d.transform, 3, "Score"));
+			type.GetField("scores", own).SetValue(d, TestScene.Children<Text>(d.transform, 3, "Score"));
 			Transform[] places = new Transform[3];
 			DoggySpine[] dogs = new DoggySpine[3];
 			for (int i = 0; i < 3; i++)
@@ -56,7 +55,7 @@ public class GameDoggyTests
 	[Fact]
 	public void TheDogsDigInTurnEachScoreTakesItsDogsNewMoneyTheFatalAwardLeavesItAndTheLeftHolesShowTheirAwards()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		DoggyBonusDig board = Board();
 		DOGGYDigGame dig = new DOGGYDigGame();
 		dig.playerStartMoney.AddRange(new long[] { 100, 200, 300 });
@@ -64,7 +63,7 @@ public class GameDoggyTests
 		dig.digProcess.AddRange(new[] { Award(2, 50, 150), Award(0), Award(3, 0, 600), Award(1, 0, 0) });
 		dig.leftHoles.AddRange(new[] { Award(2, 70), Award(3), Award(1) });
 
-		GameScene.Play(board, board.StartGame(dig, true));
+		TestScene.Play(board, board.StartGame(dig, true));
 
 		Text[] scores = (Text[])typeof(DoggyBonusDig).GetField("scores", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(board);
 		Assert.Equal(new[] { "150.00", "200.00", "600.00" }, System.Array.ConvertAll(scores, t => t.text));
@@ -75,6 +74,6 @@ public class GameDoggyTests
 		Assert.Equal("X2", Award(holes.GetChild(4)));
 		for (int i = 0; i < 6; i++)
 			Assert.Equal(1, holes.GetChild(i).GetComponent<DoggyDigItem>().earth.index);
-		GameScene.Close(board);
+		TestScene.Close(board);
 	}
 }

@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 
 public class GameHalloweenTests
@@ -6,9 +5,9 @@ public class GameHalloweenTests
 	[Fact]
 	public void TheOverallWinPlaysEveryCellOfTheThreeByThreeShowsTheScoreAndStopsThemAfterThreeSeconds()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		HalloweenSlotMachine machine = OldReels.Machine<HalloweenSlotMachine>(3, 4, 12);
-		Hallloween_OverallAnimation overall = GameScene.Make<Hallloween_OverallAnimation>(o => o.m_slotMachine = machine);
+		Hallloween_OverallAnimation overall = TestScene.Make<Hallloween_OverallAnimation>(o => o.m_slotMachine = machine);
 
 		machine.StartCoroutine(overall.ShowOverall("12,11,10_MIX", 800));
 		for (int cell = 0; cell < 9; cell++)
@@ -16,21 +15,21 @@ public class GameHalloweenTests
 		Assert.False(OldReels.Playing(machine, 0, 3));
 		Assert.Equal(800, overall.slotMenu.Score);
 
-		GameScene.Run(3.1f);
+		TestScene.Run(3.1f);
 		for (int cell = 0; cell < 9; cell++)
 		{
 			Assert.False(OldReels.Playing(machine, cell % 3, cell / 3));
 			Assert.Equal(0, machine.listSlot[cell % 3].stateSpriteSheets[cell / 3].gears.Gear.gears.Index);
 		}
 		Assert.False(overall.gameObject.activeSelf);
-		GameScene.Close(machine, overall);
+		TestScene.Close(machine, overall);
 	}
 
 	[Fact]
 	public void TheWitchSaysHerLinesInTurnIgnoresCallsWithinTwoSecondsAndStartsOverAfterFour()
 	{
-		GameScene.Open();
-		Witch_Controller witch = GameScene.Make<Witch_Controller>(w => w.magic_aluren.gameObject.SetActive(false));
+		TestScene.Open();
+		Witch_Controller witch = TestScene.Make<Witch_Controller>(w => w.magic_aluren.gameObject.SetActive(false));
 		// Lines 1 to 8, three seconds apart; the call one second after line 2 is ignored.
 		for (int line = 1; line <= 8; line++)
 		{
@@ -40,17 +39,17 @@ public class GameHalloweenTests
 				break;
 			if (line == 2)
 			{
-				GameScene.Run(1f);
+				TestScene.Run(1f);
 				witch.Voice();
-				GameScene.Run(2f);
+				TestScene.Run(2f);
 			}
 			else
-				GameScene.Run(3f);
+				TestScene.Run(3f);
 		}
 		Assert.True(witch.anim.IsPlaying("Idle_Touch01"));
-		GameScene.Run(5f);
+		TestScene.Run(5f);
 		witch.Voice();
 		Assert.True(witch.anim.IsPlaying("Idle_talk"));
-		GameScene.Close(witch);
+		TestScene.Close(witch);
 	}
 }

@@ -7,7 +7,7 @@ public class GameLnsnTests
 {
 	static T[] Blanks<T>(Transform parent, int count, string name) where T : Component
 	{
-		T[] made = GameScene.Children<T>(parent, count, name);
+		T[] made = TestScene.Children<T>(parent, count, name);
 		foreach (T t in made)
 			if (t is RectTransform || t is Image) t.gameObject.SetActive(false);
 		return made;
@@ -16,16 +16,16 @@ public class GameLnsnTests
 	/// <summary>The machine with the arrays that its prefab fills: five reels of five cells, the dragons, the break effects.</summary>
 	static LNSNSlotMachine Machine()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		Sprite[] sprites = new Sprite[13];
 		for (int i = 0; i < sprites.Length; i++)
 			sprites[i] = (Sprite)Placeholder.Asset(typeof(Sprite), "smb" + i);
-		return GameScene.Make<LNSNSlotMachine>(m =>
+		return TestScene.Make<LNSNSlotMachine>(m =>
 		{
-			m.slotList = new List<LNSNSlot>(GameScene.Children<LNSNSlot>(m.transform, 5, "Reel"));
+			m.slotList = new List<LNSNSlot>(TestScene.Children<LNSNSlot>(m.transform, 5, "Reel"));
 			foreach (LNSNSlot reel in m.slotList)
 			{
-				reel.psdnSymbolAry = GameScene.Children<SymbolBase>(reel.transform, 5, "Cell");
+				reel.psdnSymbolAry = TestScene.Children<SymbolBase>(reel.transform, 5, "Cell");
 				foreach (SymbolBase cell in reel.psdnSymbolAry)
 				{
 					cell.image = cell.gameObject.AddComponent<Image>();
@@ -37,10 +37,10 @@ public class GameLnsnTests
 				reel.wildEffect.transform.SetParent(reel.transform);
 				reel.wildEffect.SetActive(false);
 			}
-			m.slotAryBG_Image = GameScene.Children<Image>(m.transform, 5, "ReelBG");
+			m.slotAryBG_Image = TestScene.Children<Image>(m.transform, 5, "ReelBG");
 			m.slotAryBG_Sprite = new[] { sprites[0], sprites[1] };
 			m.waitingSprite = new[] { sprites[0], sprites[1] };
-			m.swimDragonAry = GameScene.Children<Animator>(m.transform, 5, "SwimDragon");
+			m.swimDragonAry = TestScene.Children<Animator>(m.transform, 5, "SwimDragon");
 			m.dragonBreakSymbol_RectTransformAry = Blanks<RectTransform>(m.transform, 25, "DragonBreak");
 			m.wildBreakSymbol_RectTransformAry = Blanks<RectTransform>(m.transform, 25, "WildBreak");
 			m.jasperBreakSymbol_RectTransformAry = Blanks<RectTransform>(m.transform, 25, "JasperBreak");
@@ -75,7 +75,7 @@ public class GameLnsnTests
 		LnsnUI ui = UIManager.instance.ShowUI<LnsnUI>();
 		machine.SetState(new LNSNNormalState(machine, ui), Screen().ToArray(), null, null);
 		machine.StartSpin(1);
-		GameScene.Run(0.5f);
+		TestScene.Run(0.5f);
 
 		SLNSNSpinResponse spin = new SLNSNSpinResponse();
 		spin.setScreensymbol(Screen());
@@ -87,20 +87,20 @@ public class GameLnsnTests
 		spin.setBouns(bonus);
 		machine.ReceiveSpinResponse(spin);
 
-		GameScene.Run(5f, () => machine.gameData.IsBonus);
+		TestScene.Run(5f, () => machine.gameData.IsBonus);
 		// The ways of one symbol show as one: 30 + 20 and 10.
 		Assert.Equal(60, machine.gameData.TempScore);
 		Assert.True(machine.slotList[2].wildEffect.activeSelf);
 		Assert.False(machine.slotList[1].wildEffect.activeSelf);
 
-		GameScene.Run(15f, () => machine.slotList[2].psdnSymbolAry[3].gameObject.activeSelf == false);
+		TestScene.Run(15f, () => machine.slotList[2].psdnSymbolAry[3].gameObject.activeSelf == false);
 		// The bonus reels of BOUNS_343: 3, 4, 3, 4, 3 cells.
 		Assert.Equal(new[] { 3, 4, 3, 4, 3 }, machine.slotList.ConvertAll(r => r.GridSize).ToArray());
 
-		GameScene.Run(60f, () => machine.State is LNSNNormalState && ui.UIState == LNSN_Game_State.SHOW_RESULT);
+		TestScene.Run(60f, () => machine.State is LNSNNormalState && ui.UIState == LNSN_Game_State.SHOW_RESULT);
 		Assert.Equal("40", machine.bonusGameEnd_Text.text);
 		Assert.Equal(100, ui.Score);
 		Assert.Equal(new[] { 3, 4, 5, 4, 3 }, machine.slotList.ConvertAll(r => r.GridSize).ToArray());
-		GameScene.Close(machine);
+		TestScene.Close(machine);
 	}
 }

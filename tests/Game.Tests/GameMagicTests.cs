@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -46,7 +45,7 @@ public class GameMagicTests
 	[Fact]
 	public void AFailedReplyIsAnErrorAndLaysNothingOut()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		SMAGICSpinResponse spin = new SMAGICSpinResponse();
 		spin.setErrorCode((int)MessageErrorCode.SUCCESS + 1);
 		spin.setScreensymbol(new List<int>(new int[18]));
@@ -54,16 +53,16 @@ public class GameMagicTests
 		Assert.True(response.isError);
 		Assert.Null(response.screen);
 		Assert.True(new Response(null).isError);
-		GameScene.Close();
+		TestScene.Close();
 	}
 
 	[Fact]
 	public void TheMagicNumberBonusLightsAMultiplierForEachHiddenOneOpenedAndEndsOnThePrize()
 	{
-		GameScene.Open();
-		MagicBonusD bonus = GameScene.Make<MagicBonusD>(b =>
+		TestScene.Open();
+		MagicBonusD bonus = TestScene.Make<MagicBonusD>(b =>
 		{
-			b.multiples = GameScene.Children<Text>(b.transform, 3, "Multiple");
+			b.multiples = TestScene.Children<Text>(b.transform, 3, "Multiple");
 			foreach (Text multiple in b.multiples)
 			{
 				multiple.gameObject.AddComponent<Shadow>();
@@ -78,7 +77,7 @@ public class GameMagicTests
 			box.image = box.GetComponent<Image>();
 		int won = -1;
 		// Auto play opens the boxes in order: a multiplier, an empty box, the prize.
-		GameScene.Play(bonus, bonus.Play(new List<int> { 2, 3, 5 }, new List<int> { -1, 0, 30, -1, 7 }, () => true, score => won = score));
+		TestScene.Play(bonus, bonus.Play(new List<int> { 2, 3, 5 }, new List<int> { -1, 0, 30, -1, 7 }, () => true, score => won = score));
 
 		Assert.Equal("X2", bonus.multiples[0].text);
 		Assert.Equal(2, bonus.multiple);
@@ -87,6 +86,6 @@ public class GameMagicTests
 		// The boxes left show what they held.
 		Assert.Equal("X?", boxes[3].GetComponentInChildren<Text>().text);
 		Assert.Equal("7", boxes[4].GetComponentInChildren<Text>().text);
-		GameScene.Close(bonus);
+		TestScene.Close(bonus);
 	}
 }

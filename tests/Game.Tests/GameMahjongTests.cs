@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class GameMahjongTests
@@ -9,12 +8,12 @@ public class GameMahjongTests
 	[Fact]
 	public void TheWaitingTilesLineUpCentredOnTheirFacesAndTheBackgroundFitsThemButIsAtLeast300Wide()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		Sprite[] faces = new Sprite[43];
 		for (int i = 0; i < faces.Length; i++)
 			faces[i] = (Sprite)Placeholder.Asset(typeof(Sprite), "tile" + i);
 		// The table's tile prefab holds the 39 faces and the four frames.
-		TingPaiViewer viewer = GameScene.Make<TingPaiViewer>(v =>
+		TingPaiViewer viewer = TestScene.Make<TingPaiViewer>(v =>
 		{
 			TileData tile = (TileData)typeof(MGDH_Controller).GetField("tilePrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(v.main);
 			tile.tileSprite = faces;
@@ -34,14 +33,14 @@ public class GameMahjongTests
 		PlayerLoop.Frame(0f);
 		Assert.Single(viewer.tingPaiPos.GetComponentsInChildren<TileData>());
 		Assert.Equal(300f, viewer.scaleBG.sizeDelta.x);
-		GameScene.Close(viewer);
+		TestScene.Close(viewer);
 	}
 
 	[Fact]
 	public void TheDelayedDiscardTogglesForThePlayerIsLockedInAutoPlayAndEndsWhenTheTurnPasses()
 	{
-		GameScene.Open();
-		TingPaiDelayDiscard delay = GameScene.Make<TingPaiDelayDiscard>();
+		TestScene.Open();
+		TingPaiDelayDiscard delay = TestScene.Make<TingPaiDelayDiscard>();
 		EventTriggerListener normal = EventTriggerListener.Get(delay.NormalBtn.gameObject);
 
 		delay.Show(true, false);
@@ -63,6 +62,6 @@ public class GameMahjongTests
 		delay.Show(true, false);
 		Assert.False(delay.NormalBtn.interactable);
 		Assert.False(normal.enabled);
-		GameScene.Close(delay);
+		TestScene.Close(delay);
 	}
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -26,18 +25,18 @@ public class GameQuanotraTests
 	[Fact]
 	public void ACardTakesAVoucherOfTheHallWithoutOneTheShopOffersTheShortfallAndChecksTheMoneyForIt()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		User.instance.GameType = "HALL_100";
 		QuanotraHallOption hall = new QuanotraHallOption();
 		hall.setHalltype("HALL_100");
 		hall.setQuanotraVoucherId("VOUCHER_100");
 		hall.setQuanotraVoucherNeedGoldCoin(50);
 		UIManager.instance.GetUI<QuanotraHallUI>().hallOptions = new List<QuanotraHallOption> { hall };
-		QuanotraController table = GameScene.Make<QuanotraController>(c =>
+		QuanotraController table = TestScene.Make<QuanotraController>(c =>
 		{
-			GameScene.Link(ref c.m_Shop.m_conTroller, c);
-			GameScene.Link(ref c.m_Record.main_Controller, c);
-			GameScene.Link(ref c.m_Speed.main_Controller, c);
+			TestScene.Link(ref c.m_Shop.m_conTroller, c);
+			TestScene.Link(ref c.m_Record.main_Controller, c);
+			TestScene.Link(ref c.m_Speed.main_Controller, c);
 			c.m_Shop.gameObject.SetActive(false);
 			c.m_Speed.gameObject.SetActive(false);
 		});
@@ -70,6 +69,6 @@ public class GameQuanotraTests
 		table.m_Shop.m_InputFile.text = "0";
 		table.m_Shop.CombinClick();
 		Assert.Contains(StringTable_AMFConfig.instance.GetString(6010023), Message());
-		GameScene.Close(table);
+		TestScene.Close(table);
 	}
 }

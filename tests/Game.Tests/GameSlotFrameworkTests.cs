@@ -1,120 +1,9 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
-
-/// <summary>
-/// What the games reach through their managers: the camera and canvas that UIManager.init finds,
-/// the "Application" object of AudioManager, a MessageHandler (not connected: sends are refused).
-/// Made once if no other test made them; each game test opens it and closes it at its end.
-/// </summary>
-static class GameScene
-{
-	public static void Open()
-	{
-		if (GameObject.Find("Application") == null)
-		{
-			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
-			GameObject camera = new GameObject("Camera");
-			camera.AddComponent<Camera>();
-			GameObject root = new GameObject("SceneObjRoot");
-			GameObject canvas = new GameObject("Canvas");
-			canvas.transform.SetParent(root.transform);
-			canvas.AddComponent<Canvas>().worldCamera = camera.GetComponent<Camera>();
-			GameObject app = new GameObject("Application");
-			app.AddComponent<AudioController>();
-			app.AddComponent<ResourceCenter>();
-		}
-		if (Object.FindObjectOfType<GameMain>() == null)
-		{
-			// Set before it wakes, and not started: the start scene's object, without the start.
-			GameObject main = new GameObject("GameMain");
-			main.SetActive(false);
-			Transform canvas = GameObject.Find("SceneObjRoot").transform.Find("Canvas");
-			GameMain game = main.AddComponent<GameMain>();
-			game.m_ScreenSetting = new ScreenSetting();
-			game.m_Canvas = canvas.GetComponent<CanvasScaler>() ?? canvas.gameObject.AddComponent<CanvasScaler>();
-			game.m_RootTrans = canvas;
-			game.enabled = false;
-			main.SetActive(true);
-		}
-		if (MessageHandler.instance == null)
-			new GameObject("MessageHandler").AddComponent<MessageHandler>();
-		UIManager.instance.init();
-	}
-
-	/// <summary>The lobby stage that the games play in (it collects their won scores).</summary>
-	public static void EnterLobby()
-	{
-		StageManager.instance.changeStage(StageType.STAGE_MAIN);
-	}
-
-	public static void Close(params Object[] made)
-	{
-		foreach (Object o in made)
-			Object.DestroyImmediate(o is Component c ? c.gameObject : o);
-		if (StageManager.instance.getNowStage() != null)
-			StageManager.instance.getNowStage().suspend();
-		StageManager.instance.init();
-		UIManager.instance.unloadAllUIGObj();
-		User.instance.Clear_User_Instance();
-		PlayerLoop.Frame(0f);
-	}
-
-	/// <summary>A component of type T on a blank prefab whose serialized references are blank objects; fill() sets what the prefab would (its arrays), then a copy enters the scene and wakes.</summary>
-	public static T Make<T>(Action<T> fill = null) where T : Component
-	{
-		T prefab = Placeholder.Prefab(typeof(T).Name).GetComponent<T>();
-		if (fill != null) fill(prefab);
-		return Object.Instantiate(prefab);
-	}
-
-	/// <summary>Points a prefab's reference at the object that the prefab links it to, in place of the blank one.</summary>
-	public static void Link<T>(ref T field, T target) where T : Component
-	{
-		if (field != null && field != target)
-			Object.DestroyImmediate(field.gameObject);
-		field = target;
-	}
-
-	/// <summary>Runs frames of dt seconds until done() or the time runs out.</summary>
-	public static void Run(float seconds, Func<bool> done = null, float dt = 0.05f)
-	{
-		for (float t = 0; t < seconds && (done == null || !done()); t += dt)
-			PlayerLoop.Frame(dt);
-	}
-
-	/// <summary>Runs a coroutine of the game on the player loop to its end.</summary>
-	public static void Play(MonoBehaviour on, IEnumerator routine, float seconds = 60f)
-	{
-		bool ended = false;
-		on.StartCoroutine(Wrap(routine, () => ended = true));
-		Run(seconds, () => ended);
-		Assert.True(ended, "the coroutine did not end");
-	}
-
-	static IEnumerator Wrap(IEnumerator routine, Action onEnd)
-	{
-		yield return routine;
-		onEnd();
-	}
-
-	public static T[] Children<T>(Transform parent, int count, string name = "Cell") where T : Component
-	{
-		T[] made = new T[count];
-		for (int i = 0; i < count; i++)
-		{
-			GameObject go = new GameObject(name + i);
-			go.transform.SetParent(parent, false);
-			made[i] = go.AddComponent<T>();
-		}
-		return made;
-	}
-}
 
 public class GameSlotFrameworkTests
 {
@@ -157,7 +46,7 @@ public class GameSlotFrameworkTests
 	[Fact]
 	public void AutoPlayStartsRoundsUntilTheRoundsCheckSaysStopAndAFailedStartCheckEndsIt()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		List<string> steps = new List<string>();
 		int round = 0;
 		SlotGameSpinFramework<int> spin = Framework(steps, () => ++round * 10);
@@ -174,7 +63,7 @@ public class GameSlotFrameworkTests
 		spin.AutoStart();
 		Assert.Equal(3, round);
 		Assert.False(spin.isAutoPlay);
-		GameScene.Close();
+		TestScene.Close();
 	}
 }
 
@@ -182,7 +71,7 @@ public class GameSlotMenuTests
 {
 	static SlotMenu Menu()
 	{
-		return GameScene.Make<SlotMenu>(m =>
+		return TestScene.Make<SlotMenu>(m =>
 		{
 			m.oneBetMoney = 50;
 			foreach (string gears in new[] { "start", "autoplay" })
@@ -203,7 +92,7 @@ public class GameSlotMenuTests
 	[Fact]
 	public void TheBetButtonStepsTheBetUpToItsMaximumThenBackToOneAndABetOpensTheSpin()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		SlotMenu menu = Menu();
 		Button(menu, "bet").onClick.Invoke();
 		Assert.Equal("50", menu.getBetMoneyText.text);
@@ -219,13 +108,13 @@ public class GameSlotMenuTests
 		menu.gameObject.SetActive(false);
 		Assert.Equal(0, menu.SlotBet.Bet);
 		Assert.False(Button(menu, "spin").interactable);
-		GameScene.Close(menu);
+		TestScene.Close(menu);
 	}
 
 	[Fact]
 	public void AutoPlayStartsWithTheChosenRoundsAndStopsOnTheLastRoundOrAPassedWinOrCoinLimit()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		User.instance.userData.Money = User.instance.userData.TrialCoin = 100000;
 		SlotMenu menu = Menu();
 		int spins = 0;
@@ -271,15 +160,15 @@ public class GameSlotMenuTests
 		Assert.True(menu.CheckAutoPlay());
 		menu.AutoCount = 0;
 		Assert.False(menu.CheckAutoPlay());
-		GameScene.Close(menu);
+		TestScene.Close(menu);
 	}
 
 	[Fact]
 	public void ABigWinShowsTheTierThatTheScoreReachesInBetsAndNoneBelowFiftyBets()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		SlotMenu menu = Menu();
-		BigWinAnim anim = GameScene.Make<BigWinAnim>();
+		BigWinAnim anim = TestScene.Make<BigWinAnim>();
 		SpriteSheetOld title = anim.transform.Find("title").GetComponent<SpriteSheetOld>();
 		for (int i = 0; i < 4; i++)
 			title.State.List.Add((Sprite)Placeholder.Asset(typeof(Sprite), "tier" + i));
@@ -289,27 +178,27 @@ public class GameSlotMenuTests
 		foreach ((int won, WinType tier) in new[] { (5000, WinType.Big), (7999, WinType.Big), (8000, WinType.Super), (12000, WinType.Wowwsc), (15000, WinType.Wow) })
 		{
 			menu.Score = won;
-			GameScene.Play(menu, menu.BigWin(100));
+			TestScene.Play(menu, menu.BigWin(100));
 			Assert.Equal((int)tier, title.State.Index);
 			Assert.Equal(won.ToString(), score.text);
 		}
 		menu.Score = 4999;
-		GameScene.Play(menu, menu.BigWin(100));
+		TestScene.Play(menu, menu.BigWin(100));
 		Assert.Equal("15000", score.text);
-		GameScene.Close(menu, anim);
+		TestScene.Close(menu, anim);
 	}
 
 	[Fact]
 	public void TheScoreMachineCountsItsNumberDownToZeroAndThenCallsBack()
 	{
-		ScoreMachine machine = GameScene.Make<ScoreMachine>();
+		ScoreMachine machine = TestScene.Make<ScoreMachine>();
 		machine.text.text = "1000";
 		bool done = false;
 		machine.JumpCoinTo(1000, 1f, DG.Tweening.Ease.Linear, () => done = true);
-		GameScene.Run(0.5f);
+		TestScene.Run(0.5f);
 		int halfway = int.Parse(machine.text.text);
 		Assert.InRange(halfway, 400, 600);
-		GameScene.Run(1f, () => done);
+		TestScene.Run(1f, () => done);
 		Assert.True(done);
 		Assert.Equal("0", machine.text.text);
 		Object.DestroyImmediate(machine.gameObject);
@@ -338,7 +227,7 @@ static class Reels
 			strip.transform.SetParent(slot.transform, false);
 			strip.AddComponent<VerticalLayoutGroup>();
 			strip.AddComponent<LayoutElement>().minHeight = 100;
-			foreach (GearsSprite cell in GameScene.Children<GearsSprite>(strip.transform, cells))
+			foreach (GearsSprite cell in TestScene.Children<GearsSprite>(strip.transform, cells))
 				cell.array = sprites;
 			slot.AddComponent<Slot>();
 		}
@@ -354,6 +243,7 @@ static class Reels
 		return new TurnGroup { Turns = list.ToArray() };
 	}
 
+	/// <summary>A spin of the turn group (of that many turns) on every reel, each reel waiting its delay in turns.</summary>
 	public static Spin Spin(int group, int turns, params int[] delayTurns)
 	{
 		Spin spin = new Spin { TurnGroupIndex = group, Enable = new bool[delayTurns.Length], DelayTurn = delayTurns, OnStart = new UnityEngine.Events.UnityEvent(), OnEnd = new UnityEngine.Events.UnityEvent(), TurnGroupsEvent = new TurnGroupEvent[delayTurns.Length] };
@@ -391,8 +281,8 @@ public class GameSpinAnimatorTests
 	{
 		SlotMachine machine = Reels.Machine(null, 2, 4, 10);
 		// Group 0 loops; group 1 stops in four turns, one result symbol a turn.
-		SpinAnimator animator = Reels.Animator(machine, new[] { Reels.Group(-0.1f), Reels.Group(0.1f, 0.1f, 0.1f, 0.1f) },
-			Reels.Spin(0, 1, 0, 0), Reels.Spin(1, 4, 0, 3));
+		TurnGroup[] groups = { Reels.Group(-0.1f), Reels.Group(0.1f, 0.1f, 0.1f, 0.1f) };
+		SpinAnimator animator = Reels.Animator(machine, groups, Reels.Spin(0, 1, 0, 0), Reels.Spin(1, 4, 0, 3));
 		List<int> stopped = new List<int>();
 		for (int r = 0; r < 2; r++)
 		{
@@ -404,12 +294,12 @@ public class GameSpinAnimatorTests
 		PlayerLoop.Frame(0f);
 
 		animator.index = 0;
-		GameScene.Run(1f);
+		TestScene.Run(1f);
 		Assert.Equal(0, ends);
 		// Queued bottom first, as a game queues a screen.
 		animator.result = new[] { new Queue<int>(new[] { 7, 6, 5, 4 }), new Queue<int>(new[] { 3, 2, 1, 0 }) };
 		animator.index = 1;
-		GameScene.Run(3f, () => ends > 0);
+		TestScene.Run(3f, () => ends > 0);
 
 		Assert.Equal(new[] { 0, 1 }, stopped);
 		Assert.Equal(1, ends);

@@ -19,10 +19,10 @@ public class GameWarshipTests
 
 	static WarshipSlotMachine Machine()
 	{
-		GameScene.Open();
-		return GameScene.Make<WarshipSlotMachine>(w =>
+		TestScene.Open();
+		return TestScene.Make<WarshipSlotMachine>(w =>
 		{
-			GameScene.Link(ref w.gamemain.slotMachine, w);
+			TestScene.Link(ref w.gamemain.slotMachine, w);
 			Fill(w);
 		});
 	}
@@ -30,23 +30,23 @@ public class GameWarshipTests
 	/// <summary>What the prefab holds: five reels of seven cells, the scatter effects, the symbols, the curves, both farms on the top rows.</summary>
 	static void Fill(WarshipSlotMachine w)
 	{
-		GameScene.Link(ref w.gamemain.lines.slotMachine, w);
+		TestScene.Link(ref w.gamemain.lines.slotMachine, w);
 		w.gamemain.farms = new[] { w.transform.Find("Farm0").GetComponent<Warship_DragFarm>(), w.transform.Find("Farm1").GetComponent<Warship_DragFarm>() };
 		foreach (Warship_DragFarm farm in w.gamemain.farms)
-			GameScene.Link(ref farm.m_GameMain, w.gamemain);
-		GameScene.Link(ref w.gamemain.farms[0].Other_DragFarm, w.gamemain.farms[1]);
-		GameScene.Link(ref w.gamemain.farms[1].Other_DragFarm, w.gamemain.farms[0]);
+			TestScene.Link(ref farm.m_GameMain, w.gamemain);
+		TestScene.Link(ref w.gamemain.farms[0].Other_DragFarm, w.gamemain.farms[1]);
+		TestScene.Link(ref w.gamemain.farms[1].Other_DragFarm, w.gamemain.farms[0]);
 		w.slotMachine.slots = new CurveSlotMachine.Slot[5];
 		w.Scatters = new Warship_Scatter[5];
 		for (int i = 0; i < 5; i++)
 		{
 			Transform column = w.slotMachine.transform.Find("Reel" + i);
-			GameScene.Children<Image>(column, 7);
+			TestScene.Children<Image>(column, 7);
 			GridLayoutGroup grid = column.GetComponent<GridLayoutGroup>();
 			grid.cellSize = new Vector2(100, 100);
 			w.slotMachine.slots[i] = new CurveSlotMachine.Slot { rectTransform = (RectTransform)column, gridLayoutGroup = grid };
 			w.Scatters[i] = w.transform.Find("Scatter" + i).GetComponent<Warship_Scatter>();
-			w.Scatters[i].SymbolEffects = GameScene.Children<Warship_symbolEffect>(w.Scatters[i].m_Parent.transform, 30, "Effect");
+			w.Scatters[i].SymbolEffects = TestScene.Children<Warship_symbolEffect>(w.Scatters[i].m_Parent.transform, 30, "Effect");
 		}
 		w.symbols = new Sprite[15];
 		for (int i = 0; i < w.symbols.Length; i++)
@@ -60,10 +60,10 @@ public class GameWarshipTests
 	{
 		bool ended = false;
 		machine.Spin(() => ended = true, out Action<Stack<int>[]> setResult, out Action allStop);
-		GameScene.Run(0.5f);
+		TestScene.Run(0.5f);
 		float start = Time.time;
 		setResult(WarshipGameMain.ToReels(symbols));
-		GameScene.Run(30f, () => ended);
+		TestScene.Run(30f, () => ended);
 		Assert.True(ended);
 		return Time.time - start;
 	}
@@ -94,20 +94,20 @@ public class GameWarshipTests
 		Assert.InRange(suspense - plain, 5.5f, 6.5f);
 		// A scatter below the farm's rows counts for nothing.
 		Assert.InRange(Spin(machine, Screen(1, 10)) - plain, -0.5f, 0.5f);
-		GameScene.Close(machine);
+		TestScene.Close(machine);
 	}
 
 	[Fact]
 	public void AutoPlayOfTwoRoundsAsksTheServerForTwoSpins()
 	{
-		GameScene.Open();
-		GameScene.EnterLobby();
+		TestScene.Open();
+		TestScene.EnterLobby();
 		User.instance.userData.Money = User.instance.userData.TrialCoin = 100000;
 		using (SpinServer server = new SpinServer())
 		{
-			WarshipGameMain game = GameScene.Make<WarshipGameMain>(g =>
+			WarshipGameMain game = TestScene.Make<WarshipGameMain>(g =>
 			{
-				GameScene.Link(ref g.slotMachine.gamemain, g);
+				TestScene.Link(ref g.slotMachine.gamemain, g);
 				Fill(g.slotMachine);
 				foreach (string gears in new[] { "start", "autoplay" })
 				{
@@ -128,10 +128,10 @@ public class GameWarshipTests
 				PlayerLoop.Frame(0.1f);
 				Thread.Sleep(1);
 			}
-			GameScene.Run(1f);
+			TestScene.Run(1f);
 			Assert.False(game.isPlaying);
 			Assert.Equal(2, server.Spins);
-			GameScene.Close(game);
+			TestScene.Close(game);
 		}
 	}
 

@@ -20,7 +20,7 @@ static class OldReels
 			reel.transform.SetParent(root.transform, false);
 			GridLayoutGroup grid = reel.AddComponent<GridLayoutGroup>();
 			grid.cellSize = new Vector2(100, 100);
-			foreach (Image cell in GameScene.Children<Image>(reel.transform, cells))
+			foreach (Image cell in TestScene.Children<Image>(reel.transform, cells))
 			{
 				StateSpriteSheet sheet = cell.gameObject.AddComponent<StateSpriteSheet>();
 				for (int s = 0; s < symbols; s++)
@@ -61,16 +61,16 @@ public class GameXiangTests
 	[Fact]
 	public void EachOfTheFifteenReelsStopsOnItsAnswerCountedFromOneAndAllStopEndsTheWaitAtOnce()
 	{
-		GameScene.Open();
+		TestScene.Open();
 		XiangSlotMechine machine = OldReels.Machine<XiangSlotMechine>(15, 2, 11);
 		int[] answers = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 1, 2, 3, 4 };
 		int ends = 0;
 		Assert.True(machine.TrySpinStart());
 		Assert.False(machine.TrySpinStart());
 		machine.SpinStop(answers, () => ends++);
-		GameScene.Run(2f);
+		TestScene.Run(2f);
 		Assert.Equal(0, ends);
-		GameScene.Run(30f, () => ends > 0);
+		TestScene.Run(30f, () => ends > 0);
 
 		Assert.Equal(1, ends);
 		Assert.False(machine.isSpining);
@@ -80,11 +80,11 @@ public class GameXiangTests
 		// The player's all-stop: every reel lands without the wait.
 		ends = 0;
 		machine.TrySpinStart();
-		GameScene.Run(3f);
+		TestScene.Run(3f);
 		machine.SpinStop(answers, () => ends++);
 		machine.SpinAllStop();
-		GameScene.Run(1.5f, () => ends > 0);
+		TestScene.Run(1.5f, () => ends > 0);
 		Assert.Equal(1, ends);
-		GameScene.Close(machine);
+		TestScene.Close(machine);
 	}
 }

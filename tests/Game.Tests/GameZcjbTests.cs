@@ -11,8 +11,8 @@ public class GameZcjbTests
 	/// </summary>
 	static ZcjbScene Open()
 	{
-		GameScene.Open();
-		GameScene.EnterLobby();
+		TestScene.Open();
+		TestScene.EnterLobby();
 		User.instance.userData.Money = User.instance.userData.TrialCoin = 100000;
 		ZcjbUI ui = UIManager.instance.GetUI<ZcjbUI>();
 		ZcjbScene scene = ui.UIGameObject.AddComponent<ZcjbScene>();
@@ -21,7 +21,7 @@ public class GameZcjbTests
 		scene.SpinAnimator = Reels.Animator(scene.SlotMachine, groups, Reels.Spin(0, 1, 0, 0, 0, 0, 0),
 			Reels.Spin(1, 4, 0, 1, 2, 3, 4), Reels.Spin(1, 4, 0, 0, 0, 0, 0), Reels.Spin(0, 1, 0, 0, 0, 0, 0), Reels.Spin(1, 4, 0, 0, 0, 0, 0));
 		Sprite[] sheet = { (Sprite)Placeholder.Asset(typeof(Sprite), "a"), (Sprite)Placeholder.Asset(typeof(Sprite), "b") };
-		foreach (GearsSprite cell in GameScene.Children<GearsSprite>(scene.Symbols, 20))
+		foreach (GearsSprite cell in TestScene.Children<GearsSprite>(scene.Symbols, 20))
 		{
 			cell.array = scene.SlotMachine.GetComponentInChildren<GearsSprite>(true).array;
 			cell.gameObject.AddComponent<Image>();
@@ -29,8 +29,8 @@ public class GameZcjbTests
 				cell.gameObject.AddComponent<SpritSheet>().array = sheet;
 			cell.gameObject.AddComponent<Flash>();
 		}
-		GameScene.Children<Text>(scene.SymbolsScore, 20);
-		foreach (RectTransform bless in GameScene.Children<RectTransform>(scene.Bless, 20))
+		TestScene.Children<Text>(scene.SymbolsScore, 20);
+		foreach (RectTransform bless in TestScene.Children<RectTransform>(scene.Bless, 20))
 			for (int i = 0; i < 3; i++)
 				bless.gameObject.AddComponent<SpritSheet>().array = sheet;
 		foreach (Gears<GameObject> gears in new[] { scene.GearsGameObjectStart, scene.GearsGameObjectAutoPlay })
@@ -92,7 +92,7 @@ public class GameZcjbTests
 		scene.spinFramework.Send = pay => pay(spin);
 
 		scene.ButtonSpin.onClick.Invoke();
-		GameScene.Run(120f, () => scene.ButtonScore.interactable, 0.1f);
+		TestScene.Run(120f, () => scene.ButtonScore.interactable, 0.1f);
 
 		Assert.True(scene.ButtonScore.interactable, "the score was never offered");
 		Assert.Equal("185", scene.TextScore.text);
@@ -105,13 +105,13 @@ public class GameZcjbTests
 		Assert.Equal(new[] { 4, 3, 2, 5 }, Reels.Shown(scene.SlotMachine, 3));
 
 		scene.ButtonScore.onClick.Invoke();
-		GameScene.Run(10f, () => !scene.spinFramework.isPlaying);
+		TestScene.Run(10f, () => !scene.spinFramework.isPlaying);
 		Assert.False(scene.spinFramework.isPlaying);
 		Assert.Equal("0", scene.TextScore.text);
 		ZcjbUI ui = UIManager.instance.GetUI<ZcjbUI>();
 		Assert.Equal(12, ((ZCJBDayHistory)ui.mRecordAllData.getHistory()[0]).getSpin());
 		Assert.Equal(new List<int> { 3 }, ui.mRecordAllData.getUnopen());
-		GameScene.Close();
+		TestScene.Close();
 	}
 
 	static SZCJBSpinResponse Blank(params int[] screen)
@@ -131,14 +131,14 @@ public class GameZcjbTests
 		scene.ButtonSpin.onClick.Invoke();
 		Assert.Equal(new[] { true, true, false, false, false }, scene.SpinAnimator.array[1].Enable);
 		Assert.Equal(new[] { false, false, true, true, true }, scene.SpinAnimator.array[4].Enable);
-		GameScene.Close();
+		TestScene.Close();
 
 		// One coin: every reel stops with the plain stop spin.
 		scene = Open();
 		scene.spinFramework.Send = pay => pay(Blank(2, 13, 4, 5, 6, 7, 8, 9, 2, 3, 4, 5, 6, 7, 8, 9, 2, 3, 4, 5));
 		scene.ButtonSpin.onClick.Invoke();
 		Assert.Equal(new[] { true, true, true, true, true }, scene.SpinAnimator.array[1].Enable);
-		GameScene.Close();
+		TestScene.Close();
 	}
 
 	[Fact]
@@ -148,7 +148,7 @@ public class GameZcjbTests
 		int spins = 0;
 		scene.spinFramework.Send = pay => { spins++; pay(Blank()); };
 		UIManager.instance.GetUI<ZcjbUI>().AutoPlayStart(new AutoPlayData { playcount = 2 });
-		GameScene.Run(30f, () => !scene.spinFramework.isAutoPlay);
+		TestScene.Run(30f, () => !scene.spinFramework.isAutoPlay);
 		Assert.Equal(2, spins);
 		Assert.Equal("0", scene.TextAutoPlayCount.text);
 
@@ -158,12 +158,12 @@ public class GameZcjbTests
 		scene.spinFramework.Send = pay => { spins++; pay(bonus); };
 		UIManager.instance.GetUI<ZcjbUI>().AutoPlayStart(new AutoPlayData { playcount = 5, isBonousOrFreestop = true });
 		// The free games wait for the player's click, and auto play ends after them.
-		GameScene.Run(10f, () => scene.WaitPlayer.gameObject.activeSelf);
+		TestScene.Run(10f, () => scene.WaitPlayer.gameObject.activeSelf);
 		Assert.True(scene.WaitPlayer.gameObject.activeSelf);
 		scene.ButtonWait.onClick.Invoke();
-		GameScene.Run(60f, () => !scene.spinFramework.isAutoPlay);
+		TestScene.Run(60f, () => !scene.spinFramework.isAutoPlay);
 		Assert.False(scene.spinFramework.isAutoPlay);
 		Assert.Equal(1, spins);
-		GameScene.Close();
+		TestScene.Close();
 	}
 }

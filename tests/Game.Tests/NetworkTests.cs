@@ -9,22 +9,19 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-public class NetworkTests : IDisposable
+public class NetworkTests : SceneTests
 {
-	readonly LoopbackServer m_Server;
+	readonly LoopbackServer m_Server = new LoopbackServer();
 
 	public NetworkTests()
 	{
-		FrameworkScene.Open();
 		UIManager.instance.SetWaitingUIshow(false);
-		m_Server = new LoopbackServer();
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		m_Server.Dispose();
-		StageManager.instance.init();
-		FrameworkScene.Close();
+		base.Dispose();
 	}
 
 	/// <summary>Runs frames that take no time (so no timeout moves on) until the condition holds.</summary>
@@ -98,7 +95,7 @@ public class NetworkTests : IDisposable
 		Assert.Equal("code", ((CPlayerLoginZoneRequest)timedOut).getVerifyCode());
 		MessageBoxUI box = UIManager.instance.GetUI<MessageBoxUI>();
 		Assert.False(box.IsHide());
-		Assert.Equal("連線逾時，請稍後再試\n(MSG:1002001)", FrameworkScene.Text(box, "System/Window_OK/Text"));
+		Assert.Equal("連線逾時，請稍後再試\n(MSG:1002001)", TestScene.Text(box, "System/Window_OK/Text"));
 
 		bool after = false;
 		MessageHandler.instance.AddBoradcastListener(MessageTypeID.S_PERIOD_SYNC_INFO, r => after = true);
@@ -142,10 +139,10 @@ public class NetworkTests : IDisposable
 		m_Server.Drop();
 		MessageBoxUI box = UIManager.instance.GetUI<MessageBoxUI>();
 		FramesUntil(() => !box.IsHide());
-		Assert.Equal("與伺服器連線中斷，請重新登入", FrameworkScene.Text(box, "System/Window_Disconnect_OK/Text"));
+		Assert.Equal("與伺服器連線中斷，請重新登入", TestScene.Text(box, "System/Window_Disconnect_OK/Text"));
 		Assert.False(MessageHandler.instance.IsInMessageType(MessageTypeID.C_GET_OP_ID_REQUEST));   // no timeout box over it
 
-		FrameworkScene.Click(box, "System/Window_Disconnect_OK/OKBtn");
+		TestScene.Click(box.GetUIComponent<GameObject>("System/Window_Disconnect_OK/OKBtn"));
 		Assert.False(MessageHandler.instance.IsDisconnect);
 		Assert.False(MessageAction.IsCheckConnect());
 		Assert.Equal(StageType.STAGE_LOGIN, StageManager.instance.getNowStageType());

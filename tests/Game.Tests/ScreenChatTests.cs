@@ -1,22 +1,17 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ScreenChatTests : IDisposable
+public class ScreenChatTests : SceneTests
 {
-	public ScreenChatTests() { ScreenScene.Open(); }
-
-	public void Dispose() { ScreenScene.Close(); }
-
 	/// <summary>A public line from another player, as the server sends it, and the row that shows it.</summary>
 	static RectTransform PublicLine(ChatWindow window, string name, string words)
 	{
 		ChatMessageResponse response = new ChatMessageResponse { errorCode = 1 };
 		response.chatMessageList.Add(new ChatMessage(1) { name = name, words = words, facephoto = "head2" });
-		ScreenScene.Receive(MessageTypeID.S_CHANNEL_CHAT, response);
-		for (int i = 0; i < 5; i++) ScreenScene.Frame();
+		TestScene.Receive(MessageTypeID.S_CHANNEL_CHAT, response);
+		for (int i = 0; i < 5; i++) TestScene.Frame();
 		Infinity rows = window.m_PublicChannel_ChatRoom.inf;
 		return rows.list[rows.list.Count - 1].rect;
 	}
@@ -24,7 +19,7 @@ public class ScreenChatTests : IDisposable
 	[Fact]
 	public void APublicLineArrivingShowsInThePublicRoomWithItsSender()
 	{
-		RectTransform row = PublicLine(ScreenScene.OpenChat(), "Bob", "hello there");
+		RectTransform row = PublicLine(TestScene.OpenChat(), "Bob", "hello there");
 		Assert.NotNull(row);
 		Assert.Equal("hello there", row.Find("Bubble/Text").GetComponent<EmoticonText>().text);
 		Assert.Contains("Bob", row.Find("Name").GetComponent<Text>().text);
@@ -33,7 +28,7 @@ public class ScreenChatTests : IDisposable
 	[Fact]
 	public void AStickerLineShowsItsImageInPlaceOfText()
 	{
-		RectTransform row = PublicLine(ScreenScene.OpenChat(), "Bob", "[animal_03]");
+		RectTransform row = PublicLine(TestScene.OpenChat(), "Bob", "[animal_03]");
 		Assert.True(row.Find("Bubble/Image").gameObject.activeSelf);
 		Assert.False(row.Find("Bubble/Text").gameObject.activeSelf);
 		Assert.Equal("animal_03", row.Find("Bubble/Image").GetComponent<Image>().sprite.name);
@@ -86,7 +81,7 @@ public class ScreenChatTests : IDisposable
 	[Fact]
 	public void TheChatHistoryKeepsEachPlayersLinesByConversationWithQuotesIntact()
 	{
-		ScreenScene.LogIn("Chat'Keeper", 5, "0");
+		TestScene.LogIn("Chat'Keeper", 5, "0");
 		SQLiteManager history = SQLiteManager.Instance;
 		try
 		{
@@ -100,16 +95,16 @@ public class ScreenChatTests : IDisposable
 			Assert.False(lines[0].IsRead());
 			Assert.True(lines[2].IsRead());
 
-			ScreenScene.LogIn("Other", 5, "0");
+			TestScene.LogIn("Other", 5, "0");
 			Assert.Empty(history.GetChatData());
-			ScreenScene.LogIn("Chat'Keeper", 5, "0");
+			TestScene.LogIn("Chat'Keeper", 5, "0");
 			history.DeleteChatBySpeaker("Bob");
 			history.DeleteGroupChat("901");
 			Assert.Equal(new[] { "hi Bob" }, history.GetChatData().ConvertAll(l => l.GetContent()));
 		}
 		finally
 		{
-			ScreenScene.LogIn("Chat'Keeper", 5, "0");
+			TestScene.LogIn("Chat'Keeper", 5, "0");
 			history.DeleteChatBySpeaker("Bob");
 			history.DeleteChatBySpeaker("Cy");
 			history.DeleteChatBySpeaker("Chat'Keeper");

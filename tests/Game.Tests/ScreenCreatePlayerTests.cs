@@ -1,31 +1,26 @@
-using System;
 using UnityEngine;
 using Xunit;
 
-public class ScreenCreatePlayerTests : IDisposable
+public class ScreenCreatePlayerTests : SceneTests
 {
-	public ScreenCreatePlayerTests() { ScreenScene.Open(); }
-
-	public void Dispose() { ScreenScene.Close(); }
-
 	static string Confirm(Transform screen, string name)
 	{
-		ScreenScene.CloseMessage();
-		ScreenScene.Type(screen, "FirstUserPage/NameInput", name);
-		ScreenScene.Click(screen.Find("FirstUserPage/ConfirmBtn").gameObject);
-		return ScreenScene.Message();
+		TestScene.CloseMessage();
+		TestScene.Type(screen, "FirstUserPage/NameInput", name);
+		TestScene.Click(screen.Find("FirstUserPage/ConfirmBtn").gameObject);
+		return TestScene.Message();
 	}
 
 	[Fact]
 	public void ANameNeedsOneToTwelveUnitsWithAWideCharacterCountingTwo()
 	{
 		Transform screen = UIManager.instance.ShowUI<CreatePlayerUI>().UIGameObject.transform;
-		Assert.Equal(ScreenScene.Text(1205001), Confirm(screen, ""));
-		Assert.Equal(ScreenScene.Text(9000094), Confirm(screen, "abcdefghijklm"));
-		Assert.Equal(ScreenScene.Text(9000094), Confirm(screen, "王小明長名字ab"));
+		Assert.Equal(TestScene.Text(1205001), Confirm(screen, ""));
+		Assert.Equal(TestScene.Text(9000094), Confirm(screen, "abcdefghijklm"));
+		Assert.Equal(TestScene.Text(9000094), Confirm(screen, "王小明長名字ab"));
 		// Accepted names go on to the server; with no connection the screen says the server is down.
-		Assert.Equal(ScreenScene.Text(10000), Confirm(screen, "王小明abcd"));
-		Assert.Equal(ScreenScene.Text(10000), Confirm(screen, "王小明"));
+		Assert.Equal(TestScene.Text(10000), Confirm(screen, "王小明abcd"));
+		Assert.Equal(TestScene.Text(10000), Confirm(screen, "王小明"));
 	}
 
 	[Fact]
@@ -34,8 +29,8 @@ public class ScreenCreatePlayerTests : IDisposable
 		UIManager.instance.ShowUI<CreatePlayerUI>();
 		SAccountMessageData refusal = new SAccountMessageData();
 		refusal.setErrorCode((int)MessageErrorCode.ACCOUNT_CHARACTER_NAME_USED);
-		ScreenScene.Receive(MessageTypeID.S_ACCOUNT_MESSAGE, refusal);
-		ScreenScene.Frame();
-		Assert.Equal(ScreenScene.Text(10003), ScreenScene.Message());
+		TestScene.Receive(MessageTypeID.S_ACCOUNT_MESSAGE, refusal);
+		TestScene.Frame();
+		Assert.Equal(TestScene.Text(10003), TestScene.Message());
 	}
 }

@@ -5,16 +5,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ScreenDepositTests : IDisposable
+public class ScreenDepositTests : SceneTests
 {
 	readonly GameObject m_List = new GameObject("DepositList");
 
-	public ScreenDepositTests() { ScreenScene.Open(); }
-
-	public void Dispose()
+	public override void Dispose()
 	{
-		UnityEngine.Object.DestroyImmediate(m_List);
-		ScreenScene.Close();
+		TestScene.Close(m_List);
 	}
 
 	/// <summary>

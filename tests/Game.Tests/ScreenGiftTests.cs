@@ -1,19 +1,13 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class ScreenGiftTests : IDisposable
+public class ScreenGiftTests : SceneTests
 {
-	public ScreenGiftTests() { ScreenScene.Open(); }
-
-	public void Dispose() { ScreenScene.Close(); }
-
 	/// <summary>The gift screen of a player whose friend list has come.</summary>
 	static Transform OpenGifts(int level)
 	{
-		ScreenScene.LogIn("Amy", level, "5000");
+		TestScene.LogIn("Amy", level, "5000");
 		User.instance.chatRoomData.friendList = new EventList<PlayerSocialData>(new List<PlayerSocialData>());
 		return UIManager.instance.ShowUI<SendGiftUI>().UIGameObject.transform.Find("SendGroup");
 	}
@@ -33,26 +27,26 @@ public class ScreenGiftTests : IDisposable
 	{
 		Transform send = OpenGifts(0);
 		GameObject sendBtn = send.Find("BtnSend").gameObject;
-		ScreenScene.Click(sendBtn);
-		Assert.Equal(string.Format(ScreenScene.Text(6003006), 1), ScreenScene.Message());
+		TestScene.Click(sendBtn);
+		Assert.Equal(string.Format(TestScene.Text(6003006), 1), TestScene.Message());
 
 		User.instance.userData.Level = 1;
-		ScreenScene.Click(sendBtn);
-		Assert.Equal(ScreenScene.Text(6003007), ScreenScene.Message());
+		TestScene.Click(sendBtn);
+		Assert.Equal(TestScene.Text(6003007), TestScene.Message());
 
 		send.Find("SelectMoney/Giveout/money").GetComponent<CustomInputField>().text = "500";
-		ScreenScene.Click(sendBtn);
-		Assert.Equal(ScreenScene.Text(51047), ScreenScene.Message());
+		TestScene.Click(sendBtn);
+		Assert.Equal(TestScene.Text(51047), TestScene.Message());
 	}
 
 	[Fact]
 	public void TheBackpackOffersOnlyTradableItemsThatAreNeitherCoinsNorCrystalsNorUnrefinedGameCards()
 	{
-		ScreenScene.LogIn("Amy", 5, "5000");
+		TestScene.LogIn("Amy", 5, "5000");
 		UserData data = User.instance.userData;
 		foreach (SSimpleItem item in new[] { Held("a", "BOOM"), Held("b", "GOLD_COIN"), Held("c", "CRYSTAL"), Held("d", "ELF_BONUS_GAME"), Held("e", "DOGGY_FREE_GAME", 2) })
 			data.SortItemDic[item.getSn()] = item;
-		ScreenScene.Stars(Resources.Load<GameObject>("Prefabs/UI/ItemEntry").GetComponent<ItemBoxEntry>().m_ItemCardStar);
+		TestScene.Stars(Resources.Load<GameObject>("Prefabs/UI/ItemEntry").GetComponent<ItemBoxEntry>().m_ItemCardStar);
 		Transform send = OpenGifts(5);
 		SGItemBoxGroup backpack = send.Find("m_cpSGItemBoxGroup").GetComponent<SGItemBoxGroup>();
 		Assert.Equal(new[] { "a", "e" }, backpack.DicItemInBackpack.ConvertAll(i => i.getSn()));

@@ -1,17 +1,14 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ScreenItemTests : IDisposable
+public class ScreenItemTests : SceneTests
 {
-	public ScreenItemTests() { ScreenScene.Open(); }
-
-	public void Dispose()
+	public override void Dispose()
 	{
 		if (ItemBoxController.Instance.IsUseGameCard) ItemBoxController.Instance.CloseCancelGameCardBtn(false);
-		ScreenScene.Close();
+		base.Dispose();
 	}
 
 	static SSimpleItem Held(string sn, string itemId, int count, params object[] values)
@@ -27,7 +24,7 @@ public class ScreenItemTests : IDisposable
 	[Fact]
 	public void TheItemBoxShowsEachKnownHeldItemByNameAndCountAndOffersToCashGoldCards()
 	{
-		ScreenScene.LogIn("Amy", 5, "5000");
+		TestScene.LogIn("Amy", 5, "5000");
 		UserData data = User.instance.userData;
 		data.SortItemDic["g1"] = Held("g1", "GOLD_COIN", 2, 1000);
 		data.UnSortItemList.Add(Held("b1", "BOOM", 1));
@@ -47,12 +44,12 @@ public class ScreenItemTests : IDisposable
 	[Fact]
 	public void AGameCardWaitsForTheSpinAndLeavesTheItemsOnlyWhenASpinTakesIt()
 	{
-		ScreenScene.LogIn("Amy", 5, "5000");
+		TestScene.LogIn("Amy", 5, "5000");
 		UserData data = User.instance.userData;
 		SSimpleItem card = Held("c1", "ELF_BONUS_GAME", 1);
 		data.SortItemDic["c1"] = card;
 		data.ItemList["ELF_BONUS_GAME"] = 1;
-		ScreenScene.Stars(Resources.Load<GameObject>("Prefabs/UI/ItemAnimUI").transform.Find("CancelGameCard").GetComponent<ItemCardStar>());
+		TestScene.Stars(Resources.Load<GameObject>("Prefabs/UI/ItemAnimUI").transform.Find("CancelGameCard").GetComponent<ItemCardStar>());
 
 		ItemBoxController.Instance.UseGameCard(card);
 		Assert.True(ItemBoxController.Instance.IsUseGameCard);

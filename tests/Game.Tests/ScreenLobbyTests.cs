@@ -1,18 +1,13 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ScreenLobbyTests : IDisposable
+public class ScreenLobbyTests : SceneTests
 {
-	public ScreenLobbyTests() { ScreenScene.Open(); }
-
-	public void Dispose() { ScreenScene.Close(); }
-
 	[Fact]
 	public void TheLobbyShowsThePlayersGoldAndFollowsItsChanges()
 	{
-		ScreenScene.LogIn("Amy", 5, "1234567");
+		TestScene.LogIn("Amy", 5, "1234567");
 		MainStageUI lobby = UIManager.instance.ShowUI<MainStageUI>();
 		Transform info = lobby.UIGameObject.transform.Find("GameInfoUI");
 		Assert.Equal("1,234,567", info.Find("Money/txt").GetComponent<Text>().text);
@@ -26,7 +21,7 @@ public class ScreenLobbyTests : IDisposable
 	[Fact]
 	public void ATrialPlayerSeesTrialCoinsAndTheRegisterButton()
 	{
-		ScreenScene.LogIn("Guest", 0, "3000", trial: true);
+		TestScene.LogIn("Guest", 0, "3000", trial: true);
 		User.instance.userData.Money = 99;
 		Transform info = UIManager.instance.ShowUI<MainStageUI>().UIGameObject.transform.Find("GameInfoUI");
 		Assert.Equal("3,000", info.Find("Money/txt").GetComponent<Text>().text);

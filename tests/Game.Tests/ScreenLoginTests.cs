@@ -1,14 +1,9 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ScreenLoginTests : IDisposable
+public class ScreenLoginTests : SceneTests
 {
-	public ScreenLoginTests() { ScreenScene.Open(); }
-
-	public void Dispose() { ScreenScene.Close(); }
-
 	[Fact]
 	public void APasswordNeedsBothLettersAndDigitsAndNothingElse()
 	{
@@ -44,15 +39,15 @@ public class ScreenLoginTests : IDisposable
 		Transform login = UIManager.instance.ShowUI<LoginUI>().UIGameObject.transform;
 		GameObject loginBtn = login.Find("LoginPage/LoginBtn").gameObject;
 
-		ScreenScene.Type(login, "LoginPage/Account_Input", "");
-		ScreenScene.Type(login, "LoginPage/Password_Input", "abc123");
-		ScreenScene.Click(loginBtn);
-		Assert.Equal(ScreenScene.Text(1102013), ScreenScene.Message());
+		TestScene.Type(login, "LoginPage/Account_Input", "");
+		TestScene.Type(login, "LoginPage/Password_Input", "abc123");
+		TestScene.Click(loginBtn);
+		Assert.Equal(TestScene.Text(1102013), TestScene.Message());
 
-		ScreenScene.Type(login, "LoginPage/Account_Input", "amy");
-		ScreenScene.Type(login, "LoginPage/Password_Input", "");
-		ScreenScene.Click(loginBtn);
-		Assert.Equal(ScreenScene.Text(21923), ScreenScene.Message());
+		TestScene.Type(login, "LoginPage/Account_Input", "amy");
+		TestScene.Type(login, "LoginPage/Password_Input", "");
+		TestScene.Click(loginBtn);
+		Assert.Equal(TestScene.Text(21923), TestScene.Message());
 		Assert.True(loginBtn.GetComponent<Button>().interactable);
 	}
 
@@ -61,21 +56,21 @@ public class ScreenLoginTests : IDisposable
 	{
 		LoginUI login = UIManager.instance.ShowUI<LoginUI>();
 		login.CallLoginResult("{\"errcode\":\"1002\",\"errmsg\":\"bad account\"}");
-		Assert.Equal(ScreenScene.Text(1103005), ScreenScene.Message());
+		Assert.Equal(TestScene.Text(1103005), TestScene.Message());
 		login.CallLoginResult("{\"errcode\":\"9999\",\"errmsg\":\"platform closed\"}");
-		Assert.Equal("platform closed", ScreenScene.Message());
+		Assert.Equal("platform closed", TestScene.Message());
 		login.CallLoginResult("{\"errcode\":\"0\",\"errmsg\":\"\",\"open_id\":\"\"}");
-		Assert.Equal(ScreenScene.Text(1103004), ScreenScene.Message());
+		Assert.Equal(TestScene.Text(1103004), TestScene.Message());
 	}
 
 	static Transform OpenPhonePage(string number, string password, string confirm)
 	{
-		ScreenScene.CloseMessage();
+		TestScene.CloseMessage();
 		Transform page = UIManager.instance.ShowUI<RegisterUI>().UIGameObject.transform.Find("Phone_RegisterPage");
-		ScreenScene.Type(page, "Register_Number_Input", number);
-		ScreenScene.Type(page, "Password_Setting_Input", password);
-		ScreenScene.Type(page, "Password_Confirm_Input", confirm);
-		ScreenScene.Frame();   // the SMS button turns on once the three fields are filled
+		TestScene.Type(page, "Register_Number_Input", number);
+		TestScene.Type(page, "Password_Setting_Input", password);
+		TestScene.Type(page, "Password_Confirm_Input", confirm);
+		TestScene.Frame();   // the SMS button turns on once the three fields are filled
 		return page;
 	}
 
@@ -84,16 +79,16 @@ public class ScreenLoginTests : IDisposable
 	{
 		Transform page = OpenPhonePage("12345", "abc123", "abc123");
 		Assert.True(page.gameObject.activeInHierarchy);
-		ScreenScene.Click(page.Find("SMSBtn").gameObject);
-		Assert.Equal(ScreenScene.Text(1405019), ScreenScene.Message());
+		TestScene.Click(page.Find("SMSBtn").gameObject);
+		Assert.Equal(TestScene.Text(1405019), TestScene.Message());
 
 		OpenPhonePage("0912345678", "abc123", "abc124");
-		ScreenScene.Click(page.Find("SMSBtn").gameObject);
-		Assert.Equal(ScreenScene.Text(1102017), ScreenScene.Message());
+		TestScene.Click(page.Find("SMSBtn").gameObject);
+		Assert.Equal(TestScene.Text(1102017), TestScene.Message());
 
 		OpenPhonePage("0912345678", "123456", "123456");
-		ScreenScene.Click(page.Find("SMSBtn").gameObject);
-		Assert.Equal(ScreenScene.Text(1405022), ScreenScene.Message());
+		TestScene.Click(page.Find("SMSBtn").gameObject);
+		Assert.Equal(TestScene.Text(1405022), TestScene.Message());
 		Assert.True(page.Find("Register_Number_Input").GetComponent<InputField>().interactable);
 	}
 
@@ -102,7 +97,7 @@ public class ScreenLoginTests : IDisposable
 	{
 		RegisterUI register = UIManager.instance.ShowUI<RegisterUI>();
 		register.CallRegisterResult("{\"errcode\":\"1003\",\"errmsg\":\"taken\"}");
-		Assert.Equal(ScreenScene.Text(1103006), ScreenScene.Message());
+		Assert.Equal(TestScene.Text(1103006), TestScene.Message());
 		Assert.Equal("", PlayerPrefs.GetString("AccountKey", ""));
 	}
 }

@@ -1,30 +1,27 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ScreenSettingsTests : IDisposable
+public class ScreenSettingsTests : SceneTests
 {
-	public ScreenSettingsTests() { ScreenScene.Open(); }
-
-	public void Dispose()
+	public override void Dispose()
 	{
 		AudioManager.instance.EnableSound = true;
-		ScreenScene.Close();
+		base.Dispose();
 	}
 
 	[Fact]
 	public void EachSwitchFlipsItsSettingKeepsItAndShowsOnlyTheMatchingState()
 	{
-		ScreenScene.LogIn("Amy", 5, "5000");
+		TestScene.LogIn("Amy", 5, "5000");
 		AudioManager.instance.EnableSound = true;
 		SystemSettingUI settings = UIManager.instance.ShowUI<SystemSettingUI>();
 		Transform panel = settings.UIGameObject.transform;
 
-		ScreenScene.Click(panel.Find("ChatNotifyBtn/Open").gameObject);
+		TestScene.Click(panel.Find("ChatNotifyBtn/Open").gameObject);
 		Assert.False(ChatWindow.ChatSound);
 		Assert.Equal(0, PlayerPrefs.GetInt("SERVER_NOTIFY_CHAT", 1));
-		ScreenScene.Click(panel.Find("SoundBtn/Open").gameObject);
+		TestScene.Click(panel.Find("SoundBtn/Open").gameObject);
 		Assert.False(AudioManager.instance.EnableSound);
 
 		settings.hideUI();
@@ -34,7 +31,7 @@ public class ScreenSettingsTests : IDisposable
 		Assert.False(panel.Find("SoundBtn/Open").gameObject.activeSelf);
 		Assert.True(panel.Find("SoundBtn/Close").gameObject.activeSelf);
 
-		ScreenScene.Click(panel.Find("ChatNotifyBtn/Close").gameObject);
+		TestScene.Click(panel.Find("ChatNotifyBtn/Close").gameObject);
 		Assert.True(ChatWindow.ChatSound);
 		Assert.True(panel.Find("ChatNotifyBtn/Open").gameObject.activeSelf);
 	}
@@ -42,7 +39,7 @@ public class ScreenSettingsTests : IDisposable
 	[Fact]
 	public void ATrialAccountCannotSwitchCharacter()
 	{
-		ScreenScene.LogIn("Guest", 0, "3000", trial: true);
+		TestScene.LogIn("Guest", 0, "3000", trial: true);
 		User.instance.trialAccount = true;   // the account's flag, which the screen reads
 		Transform panel = UIManager.instance.ShowUI<SystemSettingUI>().UIGameObject.transform;
 		Assert.False(panel.Find("CharacterBtn").GetComponent<Button>().interactable);

@@ -1,13 +1,8 @@
-using System;
 using System.Collections.Generic;
 using Xunit;
 
-public class ScreenSocialTests : IDisposable
+public class ScreenSocialTests : SceneTests
 {
-	public ScreenSocialTests() { ScreenScene.Open(); }
-
-	public void Dispose() { ScreenScene.Close(); }
-
 	static List<string> Names(IEnumerable<PlayerSocialData> list)
 	{
 		List<string> names = new List<string>();
@@ -17,14 +12,14 @@ public class ScreenSocialTests : IDisposable
 
 	static void Social(int socialType, int operationType, string name)
 	{
-		ScreenScene.Receive(MessageTypeID.S_SOCIAL_CHANGE, new SocialMessage(socialType, operationType, name, "head2") { errorCode = 1 });
-		ScreenScene.Frame();
+		TestScene.Receive(MessageTypeID.S_SOCIAL_CHANGE, new SocialMessage(socialType, operationType, name, "head2") { errorCode = 1 });
+		TestScene.Frame();
 	}
 
 	[Fact]
 	public void AnAnsweredRequestLeavesThePendingListAndOnlyAYesMakesAFriendOnce()
 	{
-		ScreenScene.OpenChat();
+		TestScene.OpenChat();
 		ChatRoomData chat = User.instance.chatRoomData;
 		chat.admittedList.Add(new PlayerSocialData("Bob", true, false, "head2"));
 		chat.admittedList.Add(new PlayerSocialData("Cy", true, false, "head3"));
@@ -43,21 +38,21 @@ public class ScreenSocialTests : IDisposable
 	[Fact]
 	public void AMembersJoinOrLeaveIsToldInThatGroupsChatButNotThePlayersOwn()
 	{
-		ChatWindow window = ScreenScene.OpenChat();
+		ChatWindow window = TestScene.OpenChat();
 		User.instance.chatRoomData.m_PlayerGroupList.Add(new ChannelInfo("Team", 901) { createTime = 55 });
 
-		ScreenScene.Receive(MessageTypeID.S_GROUP_JOIN_LEAVE_NOTIFY, new ChatStatusNotify { playerName = "Bob", groupID = 901, playerStatus = 1 });
-		ScreenScene.Frame();
-		ScreenScene.Receive(MessageTypeID.S_GROUP_JOIN_LEAVE_NOTIFY, new ChatStatusNotify { playerName = "Amy", groupID = 901, playerStatus = 2 });
-		ScreenScene.Frame();
-		ScreenScene.Receive(MessageTypeID.S_GROUP_JOIN_LEAVE_NOTIFY, new ChatStatusNotify { playerName = "Cy", groupID = 902, playerStatus = 1 });
-		ScreenScene.Frame();
+		TestScene.Receive(MessageTypeID.S_GROUP_JOIN_LEAVE_NOTIFY, new ChatStatusNotify { playerName = "Bob", groupID = 901, playerStatus = 1 });
+		TestScene.Frame();
+		TestScene.Receive(MessageTypeID.S_GROUP_JOIN_LEAVE_NOTIFY, new ChatStatusNotify { playerName = "Amy", groupID = 901, playerStatus = 2 });
+		TestScene.Frame();
+		TestScene.Receive(MessageTypeID.S_GROUP_JOIN_LEAVE_NOTIFY, new ChatStatusNotify { playerName = "Cy", groupID = 902, playerStatus = 1 });
+		TestScene.Frame();
 
 		GroupsChatPlayer team = Assert.Single(window.m_GroupsGroup.m_GroupsChatPlayerList);
 		Assert.Equal(901, team.m_GroupsID);
 		Assert.Equal(55, team.m_createTime);
 		GroupsChatData line = Assert.Single(team.m_GroupsChatDataList);
-		Assert.Equal("Bob " + ScreenScene.Text(30134), line.Send_Word);
+		Assert.Equal("Bob " + TestScene.Text(30134), line.Send_Word);
 		Assert.Equal(chatType.System, line.Send_Type);
 	}
 }

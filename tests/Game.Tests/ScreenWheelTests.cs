@@ -5,12 +5,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class ScreenWheelTests : IDisposable
+public class ScreenWheelTests : SceneTests
 {
-	public ScreenWheelTests() { ScreenScene.Open(); }
-
-	public void Dispose() { ScreenScene.Close(); }
-
 	/// <summary>The daily wheel as the day's state opens it: eight slots, the spin landing on slot 3.</summary>
 	static Transform OpenWheel()
 	{
@@ -32,11 +28,11 @@ public class ScreenWheelTests : IDisposable
 		Transform wheel = turn.Find("m_Wheel");
 		Image spinButton = turn.Find("Btn").GetComponent<Image>();
 
-		ScreenScene.Click(turn.Find("Btn").gameObject);
+		TestScene.Click(turn.Find("Btn").gameObject);
 		Assert.False(spinButton.raycastTarget);   // the spin request went out
-		ScreenScene.Frame(1f);
+		TestScene.Frame(1f);
 		float midway = wheel.localRotation.eulerAngles.z;
-		for (int i = 0; i < 40; i++) ScreenScene.Frame(0.1f);
+		for (int i = 0; i < 40; i++) TestScene.Frame(0.1f);
 		Assert.NotEqual(midway, wheel.localRotation.eulerAngles.z, 1);
 		Assert.Equal(135f, wheel.localRotation.eulerAngles.z, 1);   // slot 3 of 8
 	}
@@ -47,10 +43,10 @@ public class ScreenWheelTests : IDisposable
 		Transform turn = OpenWheel().Find("TurnController");
 		TurnController wheel = turn.GetComponent<TurnController>();
 		wheel.OnBeginDrag(new PointerEventData(null) { position = new Vector2(0, 0) });
-		ScreenScene.Frame(0.5f);
+		TestScene.Frame(0.5f);
 		wheel.OnEndDrag(new PointerEventData(null) { position = new Vector2(0, 100) });   // 200 a second
 		Assert.True(turn.Find("Btn").GetComponent<Image>().raycastTarget);
 		Transform line = UIManager.instance.GetUI<MessageLineUI>().UIGameObject.transform;
-		Assert.Contains(ScreenScene.Text(60200459), Array.ConvertAll(line.GetComponentsInChildren<Text>(), t => t.text));
+		Assert.Contains(TestScene.Text(60200459), Array.ConvertAll(line.GetComponentsInChildren<Text>(), t => t.text));
 	}
 }

@@ -1,47 +1,45 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>
-/// What the screens need of the start scene (the camera, the canvas under SceneObjRoot, the
-/// "Application" object with its AudioController and ResourceCenter, a MessageHandler), built by the
-/// first test that needs them, with PlayerPrefs and SQLite in a temp folder. A test opens its screens
-/// through UIManager, runs frames as GameMain does, and calls Close, which unloads them and forgets
-/// the player.
+/// The program's start scene (the host's StartScene), built by the first test and kept for the run,
+/// as the game keeps it: UIManager, AudioManager, MessageHandler and GameMain hold on to what they
+/// find at the start. GameMain stays disabled, so the game does not start (StartTests start it);
+/// PlayerPrefs and SQLite live in a temp folder. A test opens its screens through UIManager or makes
+/// its objects, runs frames, and calls Close, which destroys what it made, unloads the screens and
+/// forgets the stage and the player.
 /// </summary>
-static class ScreenScene
+static class TestScene
 {
-	/// <summary>
-	/// Builds what is missing (another test class may have built the same objects already).
-	/// </summary>
 	public static void Open()
 	{
-		if (GameObject.Find("Application") == null)
+		if (StartScene.UIRoot == null)
 		{
-			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "screen-tests-" + Environment.ProcessId);
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 			string folder = Application.persistentDataPath;
 			AppDomain.CurrentDomain.ProcessExit += delegate { try { Directory.Delete(folder, true); } catch (IOException) { } };
-			GameObject camera = new GameObject("Camera");
-			camera.AddComponent<Camera>();
-			GameObject root = new GameObject("SceneObjRoot");
-			GameObject canvas = new GameObject("Canvas");
-			canvas.transform.SetParent(root.transform);
-			canvas.AddComponent<Canvas>().worldCamera = camera.GetComponent<Camera>();
-			GameObject app = new GameObject("Application");
-			app.AddComponent<AudioController>();
-			app.AddComponent<ResourceCenter>();
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			StartScene.Build();
+			GameMain.instance.enabled = false;
 		}
-		if (MessageHandler.instance == null)
-			new GameObject("MessageHandler").AddComponent<MessageHandler>();
 		Utility.CommonTool.CoroutineManager.Initialization();
 		UIManager.instance.init();
 	}
 
-	public static void Close()
+	public static void Close(params Object[] made)
 	{
+		foreach (Object o in made)
+			Object.DestroyImmediate(o is Component c ? c.gameObject : o);
+		if (StageManager.instance.getNowStage() != null)
+			StageManager.instance.getNowStage().suspend();
+		StageManager.instance.init();
 		UIManager.instance.unloadAllUIGObj();
 		GameEventManger.instance.removeAllEventListener();
 		HotKeyManager.Escmanger.Clear();
@@ -55,6 +53,12 @@ static class ScreenScene
 		LoginConfig.IsSetPassword = false;
 		PlayerPrefs.DeleteAll();
 		PlayerLoop.Frame(0f);
+	}
+
+	/// <summary>The lobby stage that the games play in (it collects their won scores).</summary>
+	public static void EnterLobby()
+	{
+		StageManager.instance.changeStage(StageType.STAGE_MAIN);
 	}
 
 	/// <summary>
@@ -119,6 +123,56 @@ static class ScreenScene
 		UIManager.instance.Update(seconds);
 	}
 
+	/// <summary>Runs frames of dt seconds until done() or the time runs out.</summary>
+	public static void Run(float seconds, Func<bool> done = null, float dt = 0.05f)
+	{
+		for (float t = 0; t < seconds && (done == null || !done()); t += dt)
+			PlayerLoop.Frame(dt);
+	}
+
+	/// <summary>Runs a coroutine of the game on the player loop to its end.</summary>
+	public static void Play(MonoBehaviour on, IEnumerator routine, float seconds = 60f)
+	{
+		bool ended = false;
+		on.StartCoroutine(Wrap(routine, () => ended = true));
+		Run(seconds, () => ended);
+		Assert.True(ended, "the coroutine did not end");
+	}
+
+	static IEnumerator Wrap(IEnumerator routine, Action onEnd)
+	{
+		yield return routine;
+		onEnd();
+	}
+
+	/// <summary>A component of type T on a blank prefab whose serialized references are blank objects; fill() sets what the prefab would (its arrays), then a copy enters the scene and wakes.</summary>
+	public static T Make<T>(Action<T> fill = null) where T : Component
+	{
+		T prefab = Placeholder.Prefab(typeof(T).Name).GetComponent<T>();
+		if (fill != null) fill(prefab);
+		return Object.Instantiate(prefab);
+	}
+
+	/// <summary>Points a prefab's reference at the object that the prefab links it to, in place of the blank one.</summary>
+	public static void Link<T>(ref T field, T target) where T : Component
+	{
+		if (field != null && field != target)
+			Object.DestroyImmediate(field.gameObject);
+		field = target;
+	}
+
+	public static T[] Children<T>(Transform parent, int count, string name = "Cell") where T : Component
+	{
+		T[] made = new T[count];
+		for (int i = 0; i < count; i++)
+		{
+			GameObject go = new GameObject(name + i);
+			go.transform.SetParent(parent, false);
+			made[i] = go.AddComponent<T>();
+		}
+		return made;
+	}
+
 	/// <summary>A server message as the network hands it to its listeners.</summary>
 	public static void Receive(MessageTypeID id, object data)
 	{
@@ -136,13 +190,9 @@ static class ScreenScene
 		screen.Find(path).GetComponent<InputField>().text = text;
 	}
 
-	/// <summary>The text of the message box's window on show, or null when none is.</summary>
-	public static string Message()
+	public static string Text(UIBase ui, string path)
 	{
-		if (!UIManager.instance.IsUIExistAndActive<MessageBoxUI>()) return null;
-		foreach (Text text in UIManager.instance.GetUI<MessageBoxUI>().UIGameObject.GetComponentsInChildren<Text>())
-			if (text.name == "Text" && text.transform.parent.name.StartsWith("Window")) return text.text;
-		return null;
+		return ui.GetUIComponent<Text>(path).text;
 	}
 
 	/// <summary>The string-table text of id, which must not be empty (or the test would prove nothing).</summary>
@@ -153,8 +203,31 @@ static class ScreenScene
 		return text;
 	}
 
+	/// <summary>The text of the message box's window on show, or null when none is.</summary>
+	public static string Message()
+	{
+		if (!UIManager.instance.IsUIExistAndActive<MessageBoxUI>()) return null;
+		foreach (Text text in UIManager.instance.GetUI<MessageBoxUI>().UIGameObject.GetComponentsInChildren<Text>())
+			if (text.name == "Text" && text.transform.parent.name.StartsWith("Window")) return text.text;
+		return null;
+	}
+
 	public static void CloseMessage()
 	{
 		if (UIManager.instance.IsUIExist<MessageBoxUI>()) UIManager.instance.GetUI<MessageBoxUI>().hideUI();
+	}
+}
+
+/// <summary>A test class whose every test opens the scene and closes it at its end.</summary>
+public abstract class SceneTests : IDisposable
+{
+	protected SceneTests()
+	{
+		TestScene.Open();
+	}
+
+	public virtual void Dispose()
+	{
+		TestScene.Close();
 	}
 }

@@ -1,0 +1,37 @@
+// The stand-in for the game's server: the Fruit slot's seats. The client sends no spin of this
+// game (its request class has no message id), so its machines are sat at and left (C_FRUIT_LEAVE)
+// only; the seat check gives the machine's 15 cells (symbols 1 to SYMBOLS drawn with
+// System.Random) and its spins since the last bonus.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public static class Fruit
+    {
+        public const string GAME = "FRUIT";
+        public const int CELLS = 15;
+        public const int SYMBOLS = 9;
+
+        public static void Register(Server server)
+        {
+            Seats.AddGame(GAME, SeatVerify);
+            server.On(MessageTypeID.C_FRUIT_LEAVE, (connection, message) => Seats.Leave(connection, message, MessageTypeID.S_FRUIT_LEAVE, new SFruitLeaveResponse()));
+        }
+
+        private static ISlotGameDoSeatVerifyResponse SeatVerify(Connection connection, Machine machine)
+        {
+            SlotGameDoSeatVerifyResponse response = new SlotGameDoSeatVerifyResponse();
+            if (machine == null)
+                return response;
+            if (machine.Symbols == null)
+            {
+                machine.Symbols = new List<int>();
+                for (int i = 0; i < CELLS; i++)
+                    machine.Symbols.Add(connection.World.Random.Next(1, SYMBOLS + 1));
+            }
+            response.setSymbol(new List<int>(machine.Symbols));
+            response.setUnfull(machine.UnfullCount);
+            return response;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// The stand-in for the game's server: the Xiang (KOWC) slot's seats. The client names no spin or
+// record request of this game, so its machines are sat at and left only; the seat check gives
+// the machine's 15 cells (3 rows of 5 reels, symbols 1 to SYMBOLS drawn with System.Random) and
+// its spins since the last bonus.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public static class Xiang
+    {
+        public const string GAME = "KOWC";
+        public const int CELLS = 15;
+        public const int SYMBOLS = 11;
+
+        public static void Register(Server server)
+        {
+            Seats.AddGame(GAME, SeatVerify);
+        }
+
+        private static ISlotGameDoSeatVerifyResponse SeatVerify(Connection connection, Machine machine)
+        {
+            SlotGameDoSeatVerifyResponse response = new SlotGameDoSeatVerifyResponse();
+            if (machine == null)
+                return response;
+            if (machine.Symbols == null)
+            {
+                machine.Symbols = new List<int>();
+                for (int i = 0; i < CELLS; i++)
+                    machine.Symbols.Add(connection.World.Random.Next(1, SYMBOLS + 1));
+            }
+            response.setSymbol(new List<int>(machine.Symbols));
+            response.setUnfull(machine.UnfullCount);
+            return response;
+        }
+    }
+}
