@@ -18,12 +18,12 @@ namespace GameServer
         /// <summary>
         /// The fees in cash points, how long they run, and their daily award in gold coins.
         /// </summary>
-        private const long MONTHLY_FEE_POINTS = 300;
-        private const long WEEKLY_FEE_POINTS = 100;
-        private const int MONTHLY_FEE_DAYS = 30;
-        private const int WEEKLY_FEE_DAYS = 7;
-        private const decimal MONTHLY_FEE_DAILY_AWARD = 1000m;
-        private const decimal WEEKLY_FEE_DAILY_AWARD = 1000m;
+        public const long MONTHLY_FEE_POINTS = 300;
+        public const long WEEKLY_FEE_POINTS = 100;
+        public const int MONTHLY_FEE_DAYS = 30;
+        public const int WEEKLY_FEE_DAYS = 7;
+        public const decimal MONTHLY_FEE_DAILY_AWARD = 1000m;
+        public const decimal WEEKLY_FEE_DAILY_AWARD = 1000m;
 
         /// <summary>
         /// BankBuyFeeRequest.type of the weekly fee (ExchangePage sends it).
@@ -33,7 +33,7 @@ namespace GameServer
         /// <summary>
         /// Gold coins a cash point changes into.
         /// </summary>
-        private const decimal GOLD_PER_POINT = 1m;
+        public const decimal GOLD_PER_POINT = 1m;
 
         /// <summary>
         /// How long the client waits before it asks for the reward list again.

@@ -34,6 +34,7 @@ namespace GameServer
             Accounts.Register(this);
             Lobby.Register(this);
             Bank.Register(this);
+            Deposit.Register(this);
             Chat.Register(this);
             Social.Register(this);
             Gifts.Register(this);

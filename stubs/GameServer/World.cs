@@ -246,6 +246,11 @@ namespace GameServer
         public readonly List<Bulletin> Bulletins = new List<Bulletin>();
 
         /// <summary>
+        /// The deposit screen's offers, the same for every player.
+        /// </summary>
+        public readonly List<SPurchaseItemInfo> Offers = Deposit.Catalogue();
+
+        /// <summary>
         /// The suspended accounts that the announcement screen lists.
         /// </summary>
         public readonly List<TerminatedAccountData> TerminatedAccounts = new List<TerminatedAccountData>();

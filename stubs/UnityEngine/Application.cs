@@ -5,7 +5,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Net.NetworkInformation;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
@@ -68,21 +67,11 @@ namespace UnityEngine
 			}
 		}
 
-		// Whether a network other than the loopback is up; the host or a test may set it instead.
+		// Reachable: the game's server stands on this machine, so the loopback is network enough. The
+		// host or a test may set it otherwise.
 		public static NetworkReachability internetReachability
 		{
-			get
-			{
-				if (s_Reachability.HasValue) return s_Reachability.Value;
-				try
-				{
-					foreach (NetworkInterface ni in NetworkInterface.GetAllNetworkInterfaces())
-						if (ni.OperationalStatus == OperationalStatus.Up && ni.NetworkInterfaceType != NetworkInterfaceType.Loopback)
-							return NetworkReachability.ReachableViaLocalAreaNetwork;
-				}
-				catch (NetworkInformationException) { }
-				return NetworkReachability.NotReachable;
-			}
+			get { return s_Reachability ?? NetworkReachability.ReachableViaLocalAreaNetwork; }
 			set { s_Reachability = value; }
 		}
 

@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -105,5 +109,57 @@ public class ScreenDepositTests : SceneTests
 		top = Shown();
 		top.Sort();
 		Assert.Equal(new[] { "atm", "card", "wallet" }, top);
+	}
+
+	[Fact]
+	public void TheServersOffersLoadIntoTheDepositListAndTheExchangeListByType()
+	{
+		GameServer.Server server = new GameServer.Server();
+		server.Start(0, 0);
+		int port = UtilityConfig.SERVER_PORT;
+		UtilityConfig.SERVER_PORT = server.Port;
+		try
+		{
+			MessageHandler.instance.SocketConnectServer();
+			Until(MessageAction.IsKeyChangeCompleted);
+			// The deposit screen, not yet shown: its PurchaseUpdate runs as its opening runs it.
+			GameObject screen = new GameObject("DepositUI");
+			screen.SetActive(false);
+			screen.transform.SetParent(m_List.transform, false);
+			DepositUIComponent deposit = screen.AddComponent<DepositUIComponent>();
+			IEnumerator purchaseUpdate = (IEnumerator)typeof(DepositUIComponent).GetMethod("PurchaseUpdate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(deposit, null);
+			MessageHandler.instance.StartCoroutine(purchaseUpdate);
+			Until(() => User.instance.ExchangeDataDic.Count > 0);
+
+			// Off the web payment, exchanges stay on the exchange page and the rest is bought in the store.
+			List<SPurchaseItemInfo> offers;
+			lock (server.World) offers = server.World.Offers;
+			Func<IPurchaseItemInfo, bool> exchange = o => o.getType() == (int)PurchaseType.EXCHANGE || o.getType() == (int)PurchaseType.FREE_EXCHANGE;
+			Assert.Equal(offers.Where(exchange).Select(o => o.getId()).OrderBy(id => id), User.instance.ExchangeDataDic.Keys.OrderBy(id => id));
+			Assert.Equal(offers.Where(o => !exchange(o)).Select(o => o.getId()).OrderBy(id => id), User.instance.PurchaseDataDic.Keys.OrderBy(id => id));
+			Assert.Contains(User.instance.PurchaseDataDic.Values, o => o.getType() == (int)PurchaseType.MONTH);
+			SPurchaseItemInfo sent = offers.First(o => o.getType() == (int)PurchaseType.DEPOSIT);
+			IPurchaseItemInfo got = User.instance.PurchaseDataDic[sent.getId()];
+			Assert.Equal(sent.getStoreProductId(), got.getStoreProductId());
+			Assert.Equal(sent.getToValueNum(), got.getToValueNum());
+		}
+		finally
+		{
+			MessageAction.Disconnect();
+			server.Stop();
+			UtilityConfig.SERVER_PORT = port;
+		}
+	}
+
+	/// <summary>Runs frames that take no time while the server answers in real time, until the condition holds.</summary>
+	static void Until(Func<bool> done)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!done())
+		{
+			Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
+			Thread.Sleep(5);
+			PlayerLoop.Frame(0f);
+		}
 	}
 }
