@@ -3,19 +3,18 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One public group in the group list that the player has not joined: its name, members and owner,
-/// with a Join button.
+/// with a Join button. FrameGroupsData_Owner is the same row for a group the player belongs to.
 /// </summary>
 public class FrameGroupsData : MonoBehaviour
 {
-    private ChatWindow m_ChatWindow;
+    protected ChatWindow m_ChatWindow;
 
-    private Text m_GroupName;
+    protected Text m_GroupName;
     private Text m_MemberCount;
     private Text m_OwnerName;
-    private GameObject m_JoinGroupBtn;
     private GameObject m_Info;
 
-    private int m_GroupID;
+    protected int m_GroupID;
 
     private Vector2 m_Info_Size_Ori = Vector2.zero;
     private Vector2 m_Info_Size_Por = new Vector2(718f, 128f);
@@ -43,10 +42,7 @@ public class FrameGroupsData : MonoBehaviour
         m_GroupName = m_Info.transform.Find("GroupName").GetComponent<Text>();
         m_MemberCount = m_Info.transform.Find("MemberCount").GetComponent<Text>();
         m_OwnerName = m_Info.transform.Find("OwnerName").GetComponent<Text>();
-        m_JoinGroupBtn = m_Info.transform.Find("JoinGroup").gameObject;
-
-        EventTriggerListener.Get(m_JoinGroupBtn).onClick += JoinGroup;
-        ButtonEffectSoundListener.SetButtonSound(m_JoinGroupBtn, EffectSound.UI_Pick, EffectSound.None);
+        WireButtons(m_Info);
 
         // The prefab's own layout is kept before either orientation is applied.
         m_Info_Size_Ori = m_Info.GetComponent<RectTransform>().sizeDelta;
@@ -60,7 +56,14 @@ public class FrameGroupsData : MonoBehaviour
         }
     }
 
-    public void SetGroupInfo(string groupName, int memberCount, int maxMember, string ownerName, int groupID, long createTime)
+    protected virtual void WireButtons(GameObject info)
+    {
+        GameObject joinGroupBtn = info.transform.Find("JoinGroup").gameObject;
+        EventTriggerListener.Get(joinGroupBtn).onClick += JoinGroup;
+        ButtonEffectSoundListener.SetButtonSound(joinGroupBtn, EffectSound.UI_Pick, EffectSound.None);
+    }
+
+    public virtual void SetGroupInfo(string groupName, int memberCount, int maxMember, string ownerName, int groupID, long createTime)
     {
         Init();
         m_GroupName.text = groupName;

@@ -672,6 +672,21 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The checks that open a spin of the game: the character sits at one of its machines, the
+        /// bet count is 1 to betMax (and the rest of the request is valid), and the coins cover the
+        /// bet, which is then taken. The error code of the first check that fails, else SUCCESS.
+        /// </summary>
+        public static int StartSpin(Connection connection, Character character, string game, int betCount, int betMax, decimal bet, bool requestValid, out Machine machine)
+        {
+            machine = SeatOf(character);
+            if (machine == null || machine.Game != game)
+                return Errors.SEAT_NOT_SEATED;
+            if (betCount <= 0 || betCount > betMax || !requestValid)
+                return Errors.SPIN_BAD_BET;
+            return TakeBet(connection, character, bet) ? Errors.SUCCESS : Errors.SPIN_NOT_ENOUGH_COINS;
+        }
+
+        /// <summary>
         /// Takes a spin's bet from the character's coins and tells its client; false (and nothing
         /// taken) when the bet is not positive or the coins do not cover it.
         /// </summary>

@@ -122,17 +122,10 @@ namespace GameServer
                 return;
             CMAGICSpinRequest request = (CMAGICSpinRequest)message;
             SMAGICSpinResponse response = new SMAGICSpinResponse();
-            Machine machine = Seats.SeatOf(me);
             int betCount = request.getBetcount();
             decimal bet = (decimal)betCount * ONE_BET_MONEY;
-            if (machine == null || machine.Game != GAME)
-                response.setErrorCode(Errors.SEAT_NOT_SEATED);
-            else if (betCount <= 0 || betCount > BET_MAX)
-                response.setErrorCode(Errors.SPIN_BAD_BET);
-            else if (!Seats.TakeBet(connection, me, bet))
-                response.setErrorCode(Errors.SPIN_NOT_ENOUGH_COINS);
-            else
-                response.setErrorCode(Errors.SUCCESS);
+            Machine machine;
+            response.setErrorCode(Seats.StartSpin(connection, me, GAME, betCount, BET_MAX, bet, true, out machine));
             if (response.getErrorCode() != Errors.SUCCESS)
             {
                 connection.Send(MessageTypeID.S_MAGIC_SLOT_SPIN, response);

@@ -142,18 +142,11 @@ namespace GameServer
                 return;
             CWARSHIPSpinRequest request = (CWARSHIPSpinRequest)message;
             SWARSHIPSpinResponse response = new SWARSHIPSpinResponse();
-            Machine machine = Seats.SeatOf(me);
             int betCount = request.getBetcount();
             decimal bet = (decimal)betCount * ONE_BET_MONEY;
             List<int> farms = request.getFarms();
-            if (machine == null || machine.Game != GAME)
-                response.setErrorCode(Errors.SEAT_NOT_SEATED);
-            else if (betCount <= 0 || betCount > BET_MAX || farms == null || farms.Count != 2 || farms.Exists(f => f < 0 || f > ROWS - FARM_ROWS))
-                response.setErrorCode(Errors.SPIN_BAD_BET);
-            else if (!Seats.TakeBet(connection, me, bet))
-                response.setErrorCode(Errors.SPIN_NOT_ENOUGH_COINS);
-            else
-                response.setErrorCode(Errors.SUCCESS);
+            Machine machine;
+            response.setErrorCode(Seats.StartSpin(connection, me, GAME, betCount, BET_MAX, bet, !(farms == null || farms.Count != 2 || farms.Exists(f => f < 0 || f > ROWS - FARM_ROWS)), out machine));
             if (response.getErrorCode() != Errors.SUCCESS)
             {
                 connection.Send(MessageTypeID.S_WARSHIP_SPIN, response);
