@@ -158,7 +158,7 @@ namespace UnityEngine
 			c.m_GameObject = this;
 			m_Components.Add(c);
 			if (m_IsPlaceholder) Placeholder.FillReferences(c);
-			if (activeInHierarchy) c.OnBecameActive();
+			if (activeInHierarchy) Placeholder.Wake(c);
 			return c;
 		}
 

@@ -30,8 +30,6 @@ public class GameBaccaratTests
 		table.selfBetTexts = TestScene.Children<Text>(table.transform, 5, "Self");
 		table.chipButtons = TestScene.Children<Button>(table.transform, 5, "Chip");
 		table.chipTexts = TestScene.Children<Text>(table.transform, 5, "ChipText");
-		Object.DestroyImmediate(console.pokerShow.ui.gameObject);
-		console.pokerShow.ui = console;
 		Bacr_PokerShow show = console.pokerShow;
 		show.sActionText = new Sprite[5];
 		show.DealPoker = new Bacr_PokerShow.PokerObject[6];

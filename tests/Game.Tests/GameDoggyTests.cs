@@ -2,6 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class GameDoggyTests
 {
@@ -34,7 +35,10 @@ public class GameDoggyTests
 			type.GetField("itemSprites", own).SetValue(d, sprites);
 			DoggyDigItem prototype = Placeholder.Prefab("Item").GetComponent<DoggyDigItem>();
 			object pool = type.GetField("itemPool", own).GetValue(d);
-			typeof(Pool<DoggyDigItem>).GetField("prototype", own).SetValue(pool, prototype);
+			FieldInfo field = typeof(Pool<DoggyDigItem>).GetField("prototype", own);
+			// The prefab links the pool to its item prefab, in place of the blank item made in the board.
+			Object.DestroyImmediate(((DoggyDigItem)field.GetValue(pool)).gameObject);
+			field.SetValue(pool, prototype);
 			for (int i = 0; i < 6; i++)
 			{
 				DoggyDigItem hole = d.transform.Find("Holes/Hole" + i).GetComponent<DoggyDigItem>();

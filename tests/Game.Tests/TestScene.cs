@@ -97,14 +97,6 @@ static class TestScene
 		chat.friendList = new EventList<PlayerSocialData>(new List<PlayerSocialData>());
 		chat.ignoreList = new List<PlayerSocialData>();
 		chat.admittedList = new List<PlayerSocialData>();
-		// What the chat window's prefab holds: its badges start at 0 and each room knows its type.
-		Transform prefab = Resources.Load<GameObject>("Prefabs/UI/ChatWindow").transform.Find("GroupMask/Group");
-		foreach (string badge in new[] { "ChatRemind", "FriendRemind", "CustomRemind" })
-			prefab.Find("Titles/" + badge + "/Text").GetComponent<Text>().text = "0";
-		prefab.Find("Group_Chat/ChatRoomUI").GetComponent<ChatRoomUI>().m_ChatRoomType = ChatRoomType.PUBLIC;
-		prefab.Find("Group_PrivateChatRoom/PrivateChatRoomUI").GetComponent<ChatRoomUI>().m_ChatRoomType = ChatRoomType.PRIVATE;
-		prefab.Find("Group_GroupsChatRoom/GroupsChatRoomUI").GetComponent<ChatRoomUI>().m_ChatRoomType = ChatRoomType.GROUPS;
-		prefab.Find("Group_OnlineService/ChatRoomUI").GetComponent<ChatRoomUI>().m_ChatRoomType = ChatRoomType.SERVICE;
 		return UIManager.instance.ShowUI<ChatWindow>();
 	}
 

@@ -12,13 +12,14 @@ using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
-	// A call set up in the editor: a method of the target, found by name, called with the event's
-	// arguments when it takes them, or with none.
+	// A call set up in the editor: a method of the target, found by name, called with the object
+	// argument set up with it, or with the event's arguments when it takes them, or with none.
 	[Serializable]
 	internal class PersistentCall
 	{
 		[SerializeField] internal Object m_Target;
 		[SerializeField] internal string m_MethodName;
+		[SerializeField] internal Object m_Argument;
 
 		internal void Invoke(object[] args)
 		{
@@ -29,6 +30,11 @@ namespace UnityEngine.Events
 				{
 					if (m.Name != m_MethodName) continue;
 					ParameterInfo[] ps = m.GetParameters();
+					if (m_Argument != null && ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(m_Argument))
+					{
+						m.Invoke(m_Target, new object[] { m_Argument });
+						return;
+					}
 					if (ps.Length == args.Length)
 					{
 						m.Invoke(m_Target, args);
@@ -53,6 +59,11 @@ namespace UnityEngine.Events
 		public int GetPersistentEventCount() { return m_PersistentCalls == null ? 0 : m_PersistentCalls.Count; }
 
 		public void RemoveAllListeners() { Listeners.Clear(); }
+
+		internal void AddPersistentCall(Object target, string methodName, Object argument)
+		{
+			m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName, m_Argument = argument });
+		}
 
 		List<Delegate> Listeners { get { return m_Listeners ?? (m_Listeners = new List<Delegate>()); } }
 
