@@ -44,6 +44,7 @@ namespace UnityEngine
 			{
 				m_ActiveSelf = source.m_ActiveSelf,
 				m_IsPlaceholder = source.m_IsPlaceholder,
+				m_IsBlank = source.m_IsBlank,
 				layer = source.layer,
 				tag = source.tag,
 			};

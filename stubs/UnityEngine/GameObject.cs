@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true;
 		internal bool m_IsAsset;          // a loaded prefab or asset: not in the scene, no life cycle
 		internal bool m_IsPlaceholder;    // stands for a prefab or child that is not shipped
+		internal bool m_IsBlank;          // made by a placeholder for a serialized reference
 		internal bool m_DontDestroyOnLoad;
 
 		public GameObject() : this("New Game Object") { }

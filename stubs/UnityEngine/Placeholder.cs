@@ -114,19 +114,28 @@ namespace UnityEngine
 
 		static Object Blank(Component owner, Type type, string name)
 		{
-			if (type == typeof(GameObject)) return Child(owner.transform, name);
-			if (type == typeof(Transform) || type == typeof(RectTransform)) return Child(owner.transform, name).transform;
-			if (typeof(Component).IsAssignableFrom(type))
+			if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) return Asset(type, name);
+			// The object of the field's name that the prefab's content made is the one it refers to.
+			Transform named = owner.transform.FindExisting(name);
+			GameObject go = named != null && !named.gameObject.m_IsBlank && named.m_Parent == owner.transform ? named.gameObject : null;
+			if (go == null && typeof(Component).IsAssignableFrom(type) && !Cloner.IsStandIn(type))
 			{
 				// A script that refers to a script of its prefab's parts above it (the screen that holds
 				// it) is linked to that one.
-				if (!Cloner.IsStandIn(type))
-					for (Transform t = owner.transform; t != null; t = t.m_Parent)
-						foreach (Component c in t.gameObject.m_Components)
-							if (c != owner && !c.m_Destroyed && type.IsInstanceOfType(c)) return c;
-				return type.IsAbstract ? null : Child(owner.transform, name).GetComponent(type);
+				for (Transform t = owner.transform; t != null; t = t.m_Parent)
+					foreach (Component c in t.gameObject.m_Components)
+						if (c != owner && !c.m_Destroyed && type.IsInstanceOfType(c)) return c;
 			}
-			return Asset(type, name);
+			if (go == null)
+			{
+				if (type.IsAbstract) return null;
+				go = Child(owner.transform, name);
+				go.m_IsBlank = true;
+			}
+			if (type == typeof(GameObject)) return go;
+			if (type == typeof(Transform) || type == typeof(RectTransform)) return go.transform;
+			return type.IsAbstract ? go.GetComponentNoPlaceholder(type) : go.GetComponent(type);
 		}
+
 	}
 }
