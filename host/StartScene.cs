@@ -4,8 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start scene, as the scene file would hold it: the UI camera, the UI root with its canvas,
-/// the event system, the "Application" object with the sound and resource managers, and GameMain
-/// with the message handler and the hot keys. GameMain's serialized fields are set before it wakes.
+/// the event system, the "Application" object with the sound and resource managers and the
+/// notifications, and GameMain with the message handler and the hot keys. GameMain's serialized fields are set before it wakes.
 /// </summary>
 public static class StartScene
 {
@@ -40,6 +40,7 @@ public static class StartScene
         GameObject application = new GameObject("Application");
         application.AddComponent<AudioController>();
         application.AddComponent<ResourceCenter>();
+        application.AddComponent<Notification>();
 
         GameObject main = new GameObject("GameMain");
         main.SetActive(false);

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: AndroidJavaObject, AndroidJavaClass and AndroidJavaRunnable, the
 // bridge to an Android device's Java VM. There is no Java VM here (the stand-in is the desktop
 // player), so this is a plain stand-in that lets the code run: each call, field read or runnable
-// handed over does nothing but log that no Android runtime is present, and a call that returns a
+// handed over does nothing but log (with its arguments) that no Android runtime is present, and a call that returns a
 // value gives the default of the asked type (null for an object).
 using System;
 
@@ -25,19 +25,19 @@ namespace UnityEngine
 			m_ClassName = className;
 		}
 
-		public void Call(string methodName, params object[] args) { NoRuntime(m_ClassName + "." + methodName); }
+		public void Call(string methodName, params object[] args) { NoRuntime(m_ClassName + "." + methodName + "(" + string.Join(", ", args) + ")"); }
 
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
-			NoRuntime(m_ClassName + "." + methodName);
+			NoRuntime(m_ClassName + "." + methodName + "(" + string.Join(", ", args) + ")");
 			return default(ReturnType);
 		}
 
-		public void CallStatic(string methodName, params object[] args) { NoRuntime(m_ClassName + "." + methodName); }
+		public void CallStatic(string methodName, params object[] args) { NoRuntime(m_ClassName + "." + methodName + "(" + string.Join(", ", args) + ")"); }
 
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
 		{
-			NoRuntime(m_ClassName + "." + methodName);
+			NoRuntime(m_ClassName + "." + methodName + "(" + string.Join(", ", args) + ")");
 			return default(ReturnType);
 		}
 

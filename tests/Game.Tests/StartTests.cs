@@ -159,6 +159,21 @@ public class StartTests : SceneTests
 		Assert.Equal(TestScene.Text(1103002), TestScene.Text(login, "LoginPage/RegisterBtn/Text"));
 		Assert.Equal(TestScene.Text(1103003), TestScene.Text(login, "LoginPage/ForgetBtn/Text"));
 		Assert.False(UIManager.instance.IsUIExistAndActive<LoadingUI>());
+
+		// The start scene's notifications: the window left lets the server push through; back, the
+		// reminders are cancelled and the push is blocked again (the Android stand-ins' log lines).
+		TextWriter error = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		PlayerLoop.SendApplicationMessage("OnApplicationPause", true);
+		string paused = log.ToString();
+		PlayerLoop.SendApplicationMessage("OnApplicationPause", false);
+		Console.SetError(error);
+		string resumed = log.ToString().Substring(paused.Length);
+		Assert.Matches(@"IAIDLClient\.setOption\([^,]*, [^,]*, False,", paused);
+		Assert.Contains("cancel notification 210", resumed);
+		Assert.Contains("cancel notification 220", resumed);
+		Assert.Matches(@"IAIDLClient\.setOption\([^,]*, [^,]*, True,", resumed);
 	}
 
 	[Fact]
