@@ -22,9 +22,12 @@ public class StartTests : SceneTests
 	readonly Server m_Server = new Server();
 	readonly int m_Port = UtilityConfig.SERVER_PORT;
 	readonly string m_Platform = UtilityConfig.PLAYER_PLATFORM_URL;
+	readonly TextWriter m_Error = Console.Error;
+	readonly StringWriter m_Log = new StringWriter();   // the engine's log, which no exception may reach
 
 	public StartTests()
 	{
+		Console.SetError(m_Log);
 		m_Server.Start(0, 0);
 		UtilityConfig.SERVER_PORT = m_Server.Port;
 		UtilityConfig.PLAYER_PLATFORM_URL = "http://127.0.0.1:" + m_Server.WebPort + "/";
@@ -49,6 +52,8 @@ public class StartTests : SceneTests
 		UtilityConfig.SERVER_PORT = m_Port;
 		UtilityConfig.PLAYER_PLATFORM_URL = m_Platform;
 		base.Dispose();
+		Console.SetError(m_Error);
+		Assert.DoesNotContain("[Exception]", m_Log.ToString());
 	}
 
 	/// <summary>One frame of the player loop that lasts as long as the real time since the last.</summary>
@@ -162,14 +167,11 @@ public class StartTests : SceneTests
 
 		// The start scene's notifications: the window left lets the server push through; back, the
 		// reminders are cancelled and the push is blocked again (the Android stand-ins' log lines).
-		TextWriter error = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
+		int start = m_Log.ToString().Length;
 		PlayerLoop.SendApplicationMessage("OnApplicationPause", true);
-		string paused = log.ToString();
+		string paused = m_Log.ToString().Substring(start);
 		PlayerLoop.SendApplicationMessage("OnApplicationPause", false);
-		Console.SetError(error);
-		string resumed = log.ToString().Substring(paused.Length);
+		string resumed = m_Log.ToString().Substring(start + paused.Length);
 		Assert.Matches(@"IAIDLClient\.setOption\([^,]*, [^,]*, False,", paused);
 		Assert.Contains("cancel notification 210", resumed);
 		Assert.Contains("cancel notification 220", resumed);
@@ -237,6 +239,20 @@ public class StartTests : SceneTests
 			Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
 		}
 		Until(() => TestScene.Text(lobby, "GameInfoUI/Money/txt") == "2,000");
+	}
+
+	[Fact]
+	public void AGamesSeatListShowsItsMachinesAndASeatsHistoryPage()
+	{
+		Account("amy01", "Amy", 5000);
+		EnterLobby("amy01");
+		Click("Grid/ZCJB/Game");
+		Until(() => UIManager.instance.IsUIExistAndActive<SeatListUI>());
+		SeatListUI seats = UIManager.instance.GetUI<SeatListUI>();
+		Until(() => TestScene.Text(seats, "loopScroll/content/SeatItem(Clone)/textNum") == "1");
+		Click("SeatItem(Clone)[2]");
+		Until(() => TestScene.Text(seats, "seatHistory/machineNun") == string.Format(StringTable_AMFConfig.instance.GetString("str_seat_num"), 3));
+		Assert.True(seats.seatList.seatHistory.stateButton.gameObject.activeInHierarchy);   // a free seat can be taken
 	}
 
 	[Fact]
