@@ -39,4 +39,10 @@ public enum MessageErrorCode
     PASSWORD_CREATE_NOT_YET = 130001,  //尚未建立密碼
     [StringValue("11217")]
     PASSWORD_ERROR_DISABLE_TIME = 130002,  //密碼輸入錯誤五次以上
+    [StringValue("1103005")]
+    PASSWORD_ERROR = 130003,  //密碼錯誤
+    [StringValue("11200")]
+    GOLD_NOT_ENOUGH = 130004,  //金幣不足
+    [StringValue("1102017")]
+    PASSWORD_NOT_SAME = 130006,  //兩次輸入的密碼不一致
 }

@@ -12,12 +12,12 @@ namespace GameServer
         // Player and zone (module 11).
         public const int ZONE_NOT_EXIST = 110001;
 
-        // Bank (module 13), after MessageErrorCode's PASSWORD_CREATE_NOT_YET and
-        // PASSWORD_ERROR_DISABLE_TIME.
-        public const int BANK_PASSWORD_WRONG = 130003;
-        public const int BANK_NOT_ENOUGH_GOLD = 130004;
+        // Bank (module 13): the client names the codes that it has a text for, after
+        // PASSWORD_CREATE_NOT_YET and PASSWORD_ERROR_DISABLE_TIME.
+        public const int BANK_PASSWORD_WRONG = (int)MessageErrorCode.PASSWORD_ERROR;
+        public const int BANK_NOT_ENOUGH_GOLD = (int)MessageErrorCode.GOLD_NOT_ENOUGH;
         public const int BANK_PASSWORD_ALREADY_SET = 130005;
-        public const int BANK_PASSWORDS_DIFFER = 130006;
+        public const int BANK_PASSWORDS_DIFFER = (int)MessageErrorCode.PASSWORD_NOT_SAME;
         public const int BANK_NOT_ENOUGH_POINTS = 130007;
         public const int BANK_NOTHING_TO_COLLECT = 130008;
 
