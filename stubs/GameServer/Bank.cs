@@ -202,7 +202,8 @@ namespace GameServer
 
         /// <summary>
         /// The bankbook's entries between the two times (milliseconds, either order, both left
-        /// out), newest first, a page at a time.
+        /// out), newest first, a page at a time; none found is no list (the client then shows the
+        /// entries it keeps).
         /// </summary>
         private static void Bankbook(Connection connection, object message)
         {
@@ -218,7 +219,7 @@ namespace GameServer
             SBankBookDetailsResponse response = new SBankBookDetailsResponse();
             response.errorCode = Errors.SUCCESS;
             response.hasDetailLeft = found.Count > BANKBOOK_PAGE;
-            response.bankBookDetails = found.GetRange(0, Math.Min(BANKBOOK_PAGE, found.Count));
+            response.bankBookDetails = found.Count > 0 ? found.GetRange(0, Math.Min(BANKBOOK_PAGE, found.Count)) : null;
             connection.Send(MessageTypeID.S_BANK_GET_BANKBOOK_DETAILS_RESPONSE, response);
         }
 

@@ -11,7 +11,6 @@ public class ScreenBankTests : SceneTests
 		LoginConfig.IsSetPassword = true;
 		Transform bank = UIManager.instance.ShowUI<BankUI>().UIGameObject.transform;
 		GameObject pwdWindow = bank.Find("PasswordWindow").gameObject;
-		TestScene.Click(bank.Find("PasswordWindow/CancelBtn").gameObject);   // closed, as in the prefab
 
 		foreach (string amount in new[] { "", "0" })
 		{
