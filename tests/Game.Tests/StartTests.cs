@@ -3,9 +3,11 @@ using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -239,5 +241,144 @@ public class StartTests : SceneTests
 		Assert.False(MessageAction.IsConnected());
 		Until(() => !Online(amy));
 		Assert.False(MessageHandler.instance.IsDisconnect);
+	}
+
+	/// <summary>The texts shown under the path of a screen.</summary>
+	static string[] Texts(UIBase ui, string path)
+	{
+		return ui.UIGameObject.transform.Find(path).GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+	}
+
+	/// <summary>A character of an account with a bank password, in the lobby with its bank open.</summary>
+	void OpenBank(decimal gold)
+	{
+		lock (m_Server.World) Account("amy01", "Amy", gold).Account.BankPassword = "ABC1";
+		EnterLobby("amy01");
+		Click("Function_Icon/Bank");
+	}
+
+	/// <summary>Deposits or withdraws (the button) an amount with the password.</summary>
+	static void Bank(string button, string amount, string password)
+	{
+		Type("GoldTool/GoldInput", amount);
+		Click("GoldTool/" + button);
+		Type("PasswordWindow/PasswordInput", password);
+		Click("PasswordWindow/ConfirmBtn");
+	}
+
+	[Fact]
+	public void TheBanksRecordsListADepositAndAWithdrawalNewestFirst()
+	{
+		OpenBank(5000);
+		Bank("DepositBtn", "3,000", "abc1");
+		Refused(21918);
+		Bank("WithdrawBtn", "1000", "abc1");
+		Refused(21919);
+		Click("BankRecordBtn");
+		BankUI bank = UIManager.instance.GetUI<BankUI>();
+		string Row(BankRecordItem row) => string.Join(" ", new[] { "ChangeWay", "ChangeValue", "AfterChange" }.Select(c => row.transform.Find(c).GetComponent<Text>().text));
+		string[] rows = null;
+		Until(() => (rows = bank.UIGameObject.GetComponentsInChildren<BankRecordItem>().Select(Row).ToArray()).Length == 2);
+		Assert.Equal(new[]
+		{
+			TestScene.Text(1308002) + " " + CoinConversion.NumbToStr(-1000m) + " " + CoinConversion.NumbToStr(2000m),
+			TestScene.Text(1308001) + " " + CoinConversion.NumbToStr(3000m) + " " + CoinConversion.NumbToStr(3000m),
+		}, rows);
+	}
+
+	[Fact]
+	public void ABankErrorShowsItsText()
+	{
+		OpenBank(1000);
+		Bank("DepositBtn", "3000", "abc1");
+		Refused(11200);   // more than the character carries
+		Type("PasswordWindow/PasswordInput", "abc2");
+		Click("PasswordWindow/ConfirmBtn");
+		Refused(1103005);
+	}
+
+	[Fact]
+	public void TheDepositScreenListsTheServersOffersAndAStorePurchaseIsAnsweredUnpaid()
+	{
+		Account("amy01", "Amy");
+		EnterLobby("amy01");
+		Click("GameInfoUI/Deposit");
+		Until(() => UIManager.instance.IsUIExistAndActive<DepositUI>());
+		DepositUI deposit = UIManager.instance.GetUI<DepositUI>();
+		string[] Offers(string page) => deposit.UIGameObject.transform.Find(page).GetComponentsInChildren<DepositGridItem>().Select(o => o.name).ToArray();
+		Until(() => Offers("pageGears/depositPage").Length > 0 && !UIManager.instance.IsUIExistAndActive<WaitingUI>());
+		// The fees first, then by price; the free amount first among the exchanges.
+		Assert.Equal(new[] { "monthly_fee", "weekly_fee", "deposit_150", "deposit_500", "deposit_1000" }, Offers("pageGears/depositPage"));
+		Assert.Equal(new[] { "exchange_any", "exchange_100", "exchange_500", "exchange_1000" }, Offers("pageGears/exchangePage"));
+		Assert.Equal(new[] { "TWD150", "150 Cash points", "" }, Texts(deposit, "pageGears/depositPage/scrollRect/m_Content/deposit_150"));
+
+		Click("m_Content/deposit_150");
+		Refused(1301060);
+	}
+
+	[Fact]
+	public void TheWebPaymentListsTheShownMethodsAndGoesIntoAndBackOutOfAMethodsSubMethods()
+	{
+		GameSetting setting = UtilityConfig.GetGameSetting();
+		DepositMode mode = setting.e_DepositMode;
+		setting.e_DepositMode = DepositMode.OfficalWeb;
+		try
+		{
+			Account("amy01", "Amy");
+			EnterLobby("amy01");
+			Click("GameInfoUI/Deposit");
+			Until(() => UIManager.instance.IsUIExistAndActive<DepositUI>());
+			DepositPage page = UIManager.instance.GetUI<DepositUI>().UIGameObject.GetComponent<DepositUIComponent>().depositPage;
+			Until(() => page.isActiveAndEnabled && !UIManager.instance.IsUIExistAndActive<WaitingUI>());
+			string[] Shown() => page.GetComponentsInChildren<DepositGridItem>().Select(o => o.name).OrderBy(n => n).ToArray();
+
+			// The methods as the platform would answer them (its stand-in offers none).
+			ApkDepositScrollRect list = (ApkDepositScrollRect)typeof(DepositPage).GetField("apkDepositScrollRect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			DepositMethods wallet = new DepositMethods
+			{
+				pm_id = "wallet",
+				childs = new[] { new DepositMethods { pm_id = "walletA" }, new DepositMethods { pm_id = "walletB", pm_hidden = "y" } },
+			};
+			list.UpdateGridItemList(new IPurchaseItemInfo[] { wallet, new DepositMethods { pm_id = "closed", pm_hidden = "y" }, new DepositMethods { pm_id = "card" } });
+			Assert.Equal(new[] { "card", "wallet" }, Shown());
+			Click("m_Content/wallet");
+			Assert.Equal(new[] { "walletA" }, Shown());
+			page.ClickBackBtn();
+			Assert.Equal(new[] { "card", "wallet" }, Shown());
+		}
+		finally
+		{
+			setting.e_DepositMode = mode;
+		}
+	}
+
+	[Fact]
+	public void TheGuidesPagesShowTheVipBenefitsTheHotKeysAndTheItems()
+	{
+		Account("amy01", "Amy");
+		EnterLobby("amy01");
+		Click("Function_Icon/Guide");
+		Until(() => UIManager.instance.IsUIExistAndActive<GuideUI>());
+		GuideUI guide = UIManager.instance.GetUI<GuideUI>();
+		string[] Page(int tag) => Texts(guide, "Frame/Frame/ScrollRect_Content/Viewport/Content/Content (" + tag + ")");
+		Click("Tag (1)");
+		Until(() => Page(1).Contains(TestScene.Text(6010318)));
+		Click("Tag (3)");
+		Until(() => Page(3).Contains(TestScene.Text(6001023)));
+		Assert.Empty(Page(1));
+		Click("Tag (4)");
+		Until(() => Page(4).Contains(TestScene.Text(60200113)));
+	}
+
+	[Fact]
+	public void TheLobbyShowsNoGoldAsZeroAndItsGameTilesNoDownloadButton()
+	{
+		Account("amy01", "Amy", 0);
+		EnterLobby("amy01");
+		MainStageUI lobby = UIManager.instance.GetUI<MainStageUI>();
+		LobbyGame[] tiles = null;
+		Until(() => (tiles = lobby.UIGameObject.GetComponentsInChildren<LobbyGame>()).Length > 0);
+		Assert.Equal("0", TestScene.Text(lobby, "GameInfoUI/Money/txt"));
+		Assert.All(tiles, tile => Assert.False(tile.transform.Find("Download").gameObject.activeSelf));
 	}
 }
