@@ -685,6 +685,9 @@ public class Bacr_PokerShow : MonoBehaviour {
     /// </summary>
     public Texture LoadTexture(string name)
 	{
+		// In RESOURCE mode no bundle is loaded: the art comes from Resources, as ResourceCenter.getResource takes it.
+		if (UtilityConfig.GetGameSetting().e_DataLoadingMode == eLOADINGMODE.RESOURCE)
+			return Resources.Load<Texture>("Assets/Art/Texture_Android/Bacr/5_3D/Poker/Texture/"+name);
 		return ResourceCenter.assetBundleTable [AssetBundleSource.BACR].LoadAsset<Texture>("Assets/Art/Texture_Android/Bacr/5_3D/Poker/Texture/"+name+".png");
     }
 

@@ -179,6 +179,8 @@ namespace GameServer
         /// </summary>
         private static readonly Dictionary<string, Handler> s_hallLists = new Dictionary<string, Handler>();
         private static readonly Dictionary<string, Handler> s_doSeats = new Dictionary<string, Handler>();
+        private static readonly Dictionary<string, Handler> s_seatVerifies = new Dictionary<string, Handler>();
+        private static readonly Dictionary<string, Handler> s_leaves = new Dictionary<string, Handler>();
 
         /// <summary>
         /// The game whose seat list each connection shows.
@@ -224,12 +226,17 @@ namespace GameServer
 
         /// <summary>
         /// A game whose hall list (C_LOBBY_HALL_MACHINEDATA_REQUEST) and seat request (C_SLOT_DM_DOSEAT)
-        /// are its own: its handlers answer them for it.
+        /// are its own: its handlers answer them for it, and the seat check (C_SLOT_DOSEAT_VERIFY)
+        /// and leaving (C_SLOT_GAMELEAVE) in its zone too when it names handlers for them.
         /// </summary>
-        public static void AddHall(string game, Handler hallList, Handler doSeat)
+        public static void AddHall(string game, Handler hallList, Handler doSeat, Handler seatVerify = null, Handler leave = null)
         {
             s_hallLists[game] = hallList;
             s_doSeats[game] = doSeat;
+            if (seatVerify != null)
+                s_seatVerifies[game] = seatVerify;
+            if (leave != null)
+                s_leaves[game] = leave;
         }
 
         /// <summary>
@@ -467,6 +474,12 @@ namespace GameServer
                 return;
             Machine machine = SeatOf(me);
             string game = GameOf(me);
+            Handler own;
+            if (game != null && s_seatVerifies.TryGetValue(game, out own))
+            {
+                own(connection, message);
+                return;
+            }
             SeatVerifier verifier;
             if (game == null || !s_verifiers.TryGetValue(game, out verifier))
             {
@@ -495,6 +508,13 @@ namespace GameServer
         /// </summary>
         public static void Leave(Connection connection, object message)
         {
+            Handler own;
+            string game = connection.Character == null ? null : GameOf(connection.Character);
+            if (game != null && s_leaves.TryGetValue(game, out own))
+            {
+                own(connection, message);
+                return;
+            }
             Leave(connection, message, MessageTypeID.S_SLOT_GAMELEAVEBACK, new SlotGameLeaveResponse());
         }
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class GameBaccaratTests
 {
@@ -13,54 +11,17 @@ public class GameBaccaratTests
 	static BacrMainConsole Table()
 	{
 		TestScene.Open();
-		// The card faces come from the game's bundle, loaded as the game's entry loads it.
-		string bundle = Path.Combine(Application.persistentDataPath, "bacr.unity3d");
-		File.WriteAllText(bundle, "UnityFS blank bundle");
-		AssetBundleCreateRequest load = AssetBundle.LoadFromFileAsync(bundle);
-		PlayerLoop.Frame(0f);
-		ResourceCenter.assetBundleTable[AssetBundleSource.BACR] = load.assetBundle;
-
-		// The table as the seat opens it: BacrUI's object carries the console, whose prefab fills the arrays.
+		// The table as the seat opens it: BacrUI's object carries the console, its prefab the rest.
 		BacrUI ui = UIManager.instance.GetUI<BacrUI>();
-		BacrMainConsole console = ui.UIGameObject.GetComponent<BacrMainConsole>();
-		console.waitTexts = new[] { new GameObject("Waiting"), new GameObject("Shuffle") };
-		Bacr_Table table = console.table;
-		table.areaButtons = TestScene.Children<Button>(table.transform, 5, "Area");
-		table.totalBetTexts = TestScene.Children<Text>(table.transform, 5, "Total");
-		table.selfBetTexts = TestScene.Children<Text>(table.transform, 5, "Self");
-		table.chipButtons = TestScene.Children<Button>(table.transform, 5, "Chip");
-		table.chipTexts = TestScene.Children<Text>(table.transform, 5, "ChipText");
-		Bacr_PokerShow show = console.pokerShow;
-		show.sActionText = new Sprite[5];
-		show.DealPoker = new Bacr_PokerShow.PokerObject[6];
-		for (int i = 0; i < show.DealPoker.Length; i++)
-			show.DealPoker[i] = Card(show, "Deal" + i);
-		show.mVeiwCard = Card(show, "View");
-		show.DisOnePoker = Card(show, "DisOne");
 		ui.RegisterMessage();
 		ui.ShowUI();
 		PlayerLoop.Frame(0f);
-		return console;
-	}
-
-	static Bacr_PokerShow.PokerObject Card(Bacr_PokerShow show, string name)
-	{
-		Transform card = show.transform.Find(name);
-		SkinnedMeshRenderer mesh = card.Find("Mesh").GetComponent<SkinnedMeshRenderer>();
-		// A card mesh has four materials, the face on the last.
-		Material[] materials = new Material[4];
-		for (int i = 0; i < materials.Length; i++)
-			materials[i] = (Material)Placeholder.Asset(typeof(Material), name + i);
-		mesh.materials = materials;
-		Poker_AnimEvent anim = card.GetComponent<Poker_AnimEvent>();
-		anim.Anim_Name = name;
-		return new Bacr_PokerShow.PokerObject { texture = mesh, mAnim = anim };
+		return ui.UIGameObject.GetComponent<BacrMainConsole>();
 	}
 
 	static void Close()
 	{
 		UIManager.instance.GetUI<BacrUI>().RemoveMessage();
-		ResourceCenter.assetBundleTable.Remove(AssetBundleSource.BACR);
 		TestScene.Close();
 	}
 
