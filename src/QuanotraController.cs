@@ -92,6 +92,58 @@ public class QuanotraController : MonoBehaviour
         }
     }
 
+    private void OnEnable()
+    {
+        MessageHandler.instance.AddBoradcastListener(MessageTypeID.S_SPIN_ROLLITEM_RESPONSE, OnItemsGot);
+    }
+
+    private void OnDisable()
+    {
+        MessageHandler.instance.RemoveBoradcastListener(MessageTypeID.S_SPIN_ROLLITEM_RESPONSE);
+    }
+
+    /// <summary>
+    /// The items got at the table (the vouchers bought) join the player's held items, by serial
+    /// number.
+    /// </summary>
+    private void OnItemsGot(object obj)
+    {
+        SpinRollItemDataResponse response = obj as SpinRollItemDataResponse;
+        if (response == null || response.getItemlist() == null)
+        {
+            return;
+        }
+        foreach (SSimpleItem item in response.getItemlist())
+        {
+            SSimpleItem held;
+            if (User.instance.userData.SortItemDic.TryGetValue(item.getSn(), out held))
+            {
+                held.setCount(held.getCount() + item.getCount());
+            }
+            else
+            {
+                User.instance.userData.SortItemDic[item.getSn()] = item;
+            }
+        }
+        UpdatePlayer_Voucher();
+    }
+
+    /// <summary>
+    /// The vouchers that a draw took leave the held items.
+    /// </summary>
+    private void TakeVouchers(int count)
+    {
+        string voucherId = HallOption.getQuanotraVoucherId();
+        foreach (SSimpleItem item in new List<SSimpleItem>(User.instance.userData.SortItemDic.Values))
+        {
+            while (count > 0 && item.getItemId() == voucherId && item.getCount() > 0)
+            {
+                ItemBoxController.Instance.TakeOne(item);
+                count--;
+            }
+        }
+    }
+
     /// <summary>
     /// The pool as the seat check gives it: every card shows one of the prizes left.
     /// </summary>
@@ -239,6 +291,7 @@ public class QuanotraController : MonoBehaviour
                 m_isPlaying = false;
                 return;
             }
+            TakeVouchers(count);
             onDrawn(response);
         }, delegate (object obj)
         {

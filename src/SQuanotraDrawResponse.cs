@@ -15,9 +15,19 @@ public class SQuanotraDrawResponse : IErrorCode
         return errorCode;
     }
 
+    public void setErrorCode(int errorCode)
+    {
+        this.errorCode = errorCode;
+    }
+
     public List<QuanotraDrawResult> getDrawItems()
     {
         return drawItems;
+    }
+
+    public void setDrawItems(List<QuanotraDrawResult> drawItems)
+    {
+        this.drawItems = drawItems;
     }
 
     public List<QuanotraDrawResult> getRestOfItems()
@@ -25,8 +35,18 @@ public class SQuanotraDrawResponse : IErrorCode
         return restOfItems;
     }
 
+    public void setRestOfItems(List<QuanotraDrawResult> restOfItems)
+    {
+        this.restOfItems = restOfItems;
+    }
+
     public int getDrawCount()
     {
         return drawCount;
+    }
+
+    public void setDrawCount(int drawCount)
+    {
+        this.drawCount = drawCount;
     }
 }

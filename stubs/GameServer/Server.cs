@@ -49,6 +49,8 @@ namespace GameServer
             Xiang.Register(this);
             Fruit.Register(this);
             Halloween.Register(this);
+            Baccarat.Register(this);
+            Quanotra.Register(this);
         }
 
         /// <summary>

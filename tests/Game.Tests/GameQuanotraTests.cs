@@ -32,15 +32,14 @@ public class GameQuanotraTests
 		hall.setQuanotraVoucherId("VOUCHER_100");
 		hall.setQuanotraVoucherNeedGoldCoin(50);
 		UIManager.instance.GetUI<QuanotraHallUI>().hallOptions = new List<QuanotraHallOption> { hall };
-		QuanotraController table = TestScene.Make<QuanotraController>(c =>
-		{
-			TestScene.Link(ref c.m_Shop.m_conTroller, c);
-			TestScene.Link(ref c.m_Record.main_Controller, c);
-			TestScene.Link(ref c.m_Speed.main_Controller, c);
-			c.m_Shop.gameObject.SetActive(false);
-			c.m_Speed.gameObject.SetActive(false);
-		});
-		Cardmove card = table.transform.Find("Card").GetComponent<Cardmove>();
+		// The table as the seat check opens it, with a pool of blank cards.
+		SQuanotraDoSeatVerifyResponse seat = new SQuanotraDoSeatVerifyResponse();
+		seat.setRestOfItems(new List<QuanotraDrawResult>());
+		for (int i = 0; i < 10; i++)
+			seat.getRestOfItems().Add(new QuanotraDrawResult());
+		seat.setHallRecords(new List<MarqueeTextContainer>());
+		QuanotraController table = UIManager.instance.ShowUI<QuanotraUI>(seat).m_Controller;
+		Cardmove card = table.m_Cards[0];
 
 		Hold("VOUCHER_100", "a", 2);
 		Hold("VOUCHER_100", "b", 1);
@@ -69,6 +68,6 @@ public class GameQuanotraTests
 		table.m_Shop.m_InputFile.text = "0";
 		table.m_Shop.CombinClick();
 		Assert.Contains(StringTable_AMFConfig.instance.GetString(6010023), Message());
-		TestScene.Close(table);
+		TestScene.Close();
 	}
 }
