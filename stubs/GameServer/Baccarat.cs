@@ -98,19 +98,31 @@ namespace GameServer
 
         public static void Register(Server server)
         {
-            s_world = server.World;
-            s_tables.Clear();
-            s_watchers.Clear();
-            AddTable("TRIAL_01", true, 100, 500, 1000, 5000, 10000);
-            AddTable("TRIAL_02", true, 100, 500, 1000, 5000, 10000);
-            AddTable("TABLE_01", false, 1000, 5000, 10000, 50000, 100000);
-            AddTable("TABLE_02", false, 1000, 5000, 10000, 50000, 100000);
+            // The tables are this server's from now on; a timer of an earlier server stops.
+            lock (s_world ?? server.World)
+            {
+                if (s_timer != null)
+                    s_timer.Dispose();
+                s_world = server.World;
+                s_tables.Clear();
+                s_watchers.Clear();
+                AddTable("TRIAL_01", true, 100, 500, 1000, 5000, 10000);
+                AddTable("TRIAL_02", true, 100, 500, 1000, 5000, 10000);
+                AddTable("TABLE_01", false, 1000, 5000, 10000, 50000, 100000);
+                AddTable("TABLE_02", false, 1000, 5000, 10000, 50000, 100000);
+            }
             Lobby.RunningGames.Add(GAME);
             Seats.AddHall(GAME, TableList, DoSeat, SeatVerify, Leave);
             server.On(MessageTypeID.C_BACR_PLAYER_BET, Bet);
-            if (s_timer != null)
-                s_timer.Dispose();
-            s_timer = new Timer(_ => { lock (server.World) Tick(); }, null, 100, 100);
+            World world = server.World;
+            s_timer = new Timer(_ =>
+            {
+                lock (world)
+                {
+                    if (s_world == world)
+                        Tick();
+                }
+            }, null, 100, 100);
         }
 
         private static void AddTable(string id, bool trial, params int[] chips)
