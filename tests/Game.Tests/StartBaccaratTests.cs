@@ -33,6 +33,10 @@ public partial class StartTests
 		Until(() => console.NowStep == Step.CALCULATE_SCORE);
 		List<BacrGameResult> road = InstanceMaker<Bacr_DataBase>.Instance.BacrGameResult;
 		BacrGameResult result = road[road.Count - 1];
+		// The result is the one of the hands dealt: the higher point wins.
+		Bacr_DataBase table = InstanceMaker<Bacr_DataBase>.Instance;
+		int player = Bacr_AMFConfig.instance.GetCardsValue(table.playerCards) % 10, banker = Bacr_AMFConfig.instance.GetCardsValue(table.bankerCards) % 10;
+		Assert.Equal(player > banker ? 0 : banker > player ? 3 : 4, result.Winner);
 		decimal paid = result.Winner == 0 ? 2000 : result.Winner == 4 ? 1000 : 0;
 		Until(() => TestScene.Text(lobby, "GameInfoUI/Money/txt") == (19000 + paid).ToString("N0"));
 		lock (m_Server.World) Assert.Equal(19000 + paid, amy.GoldCoin);
