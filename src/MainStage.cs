@@ -4,8 +4,9 @@ using System.Collections.Generic;
 using AMF;
 
 /// <summary>
-/// The lobby stage, entered once a character has logged into its zone. It reads the hall list,
-/// shows the lobby (MainStageUI) and keeps the player's data up to date from the server's notices:
+/// The lobby stage, entered once a character has logged into its zone. It shows the chat window,
+/// reads the hall list, shows the lobby (MainStageUI), opens the daily wheel when the day's turn
+/// waits, and keeps the player's data up to date from the server's notices:
 /// changed attributes, kicks and maintenance. Attribute changes that raise the balance while a slot
 /// machine's score is still to be collected (scoreController) are held until the machine collects
 /// it (UpdatePlayerAttribute()), so that the balance counts up then.
@@ -78,6 +79,9 @@ public class MainStage : BasicStage
         loadingUI.HandleProgress(0.5f);
 
         AddBroadcastListener();
+        // The chat window comes with the lobby: made on the zone login's reply, it hears the chat
+        // channel that the login put the character in (S_CHANNEL_JOIN); then the social lists.
+        UIManager.instance.ShowUI<ChatWindow>().SendServer_GetAllFriendList();
         MessageHandler.instance.send(MessageTypeID.C_LOBBY_HALLTYPELIST_REQUEST, MessageTypeID.S_LOBBY_HALLTYPELIST_RESPONSE, null, RecvHallTypeList, null, false, ModuleIDType.DYNAMIC, string.Empty, TimeoutState.TIMEOUT_RETURN_LOGIN);
     }
 
@@ -133,6 +137,7 @@ public class MainStage : BasicStage
 
         NotifyCenter.instance.CheckDailyReward();
         UpdateSendGiftNotifyData();
+        DailyWheelingRewardsUI.Port_DailyWheelingRewrd_Check();
 
         if (m_isReconnectIntoGame)
         {

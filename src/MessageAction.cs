@@ -107,23 +107,21 @@ public static class MessageAction
     }
 
     /// <summary>
-    /// Hands every message that arrived to its listeners; the main thread calls it once a frame.
-    /// A message ends the timeout of the request that it answers.
+    /// Hands the next message that arrived to its listeners; false when none has. The main thread
+    /// calls it each frame. A message ends the timeout of the request that it answers.
     /// </summary>
-    public static void DispatchReceived()
+    public static bool DispatchNext()
     {
-        while (true)
+        GameEventArgs evt;
+        lock (s_received)
         {
-            GameEventArgs evt;
-            lock (s_received)
-            {
-                if (s_received.Count == 0)
-                    return;
-                evt = s_received.Dequeue();
-            }
-            if (MessageHandler.instance != null)
-                MessageHandler.instance.RemoveTimeoutCB((MessageTypeID)evt.messageId);
-            GameEventManger.instance.dispatchEvent(evt);
+            if (s_received.Count == 0)
+                return false;
+            evt = s_received.Dequeue();
         }
+        if (MessageHandler.instance != null)
+            MessageHandler.instance.RemoveTimeoutCB((MessageTypeID)evt.messageId);
+        GameEventManger.instance.dispatchEvent(evt);
+        return true;
     }
 }

@@ -79,11 +79,20 @@ public class MessageReceive : MessageReceiveBase
     }
 
     /// <summary>
-    /// Runs the callbacks of the messages that arrived; MessageHandler.Update calls it each frame.
+    /// Hands on the messages that arrived and runs their callbacks; MessageHandler.Update calls it
+    /// each frame. A message's callbacks run before the next message goes to its listeners, so that
+    /// what a reply makes (the lobby's chat window, on the zone login) hears what follows it.
     /// </summary>
     public void MessageDequeue()
     {
-        MessageAction.DispatchReceived();
+        do
+        {
+            RunCallbacks();
+        } while (MessageAction.DispatchNext());
+    }
+
+    private void RunCallbacks()
+    {
         while (true)
         {
             GameEventArgs evt;

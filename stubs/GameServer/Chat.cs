@@ -41,10 +41,11 @@ namespace GameServer
             int channel = FreeChannel(server.World);
             if (channel != 0)
             {
+                // The channels' state first, so that the client knows the channel that it joins.
+                EnterChannel(server, character, channel, character.Connection);
                 ChatMessage join = new ChatMessage(channel, string.Empty);
                 join.errorCode = Errors.SUCCESS;
                 character.Connection.Send(MessageTypeID.S_CHANNEL_JOIN, join);
-                EnterChannel(server, character, channel, character.Connection);
             }
             Groups.OnLoginOrLogout(server, character);
         }

@@ -4,11 +4,13 @@ using Xunit;
 
 public class ScreenGiftTests : SceneTests
 {
-	/// <summary>The gift screen of a player whose friend list has come.</summary>
-	static Transform OpenGifts(int level)
+	/// <summary>The gift screen of a player whose friend list has come (to the chat window).</summary>
+	static Transform OpenGifts(int level, params SSimpleItem[] held)
 	{
-		TestScene.LogIn("Amy", level, "5000");
-		User.instance.chatRoomData.friendList = new EventList<PlayerSocialData>(new List<PlayerSocialData>());
+		TestScene.OpenChat();
+		User.instance.userData.Level = level;
+		foreach (SSimpleItem item in held)
+			User.instance.userData.SortItemDic[item.getSn()] = item;
 		return UIManager.instance.ShowUI<SendGiftUI>().UIGameObject.transform.Find("SendGroup");
 	}
 
@@ -42,12 +44,8 @@ public class ScreenGiftTests : SceneTests
 	[Fact]
 	public void TheBackpackOffersOnlyTradableItemsThatAreNeitherCoinsNorCrystalsNorUnrefinedGameCards()
 	{
-		TestScene.LogIn("Amy", 5, "5000");
-		UserData data = User.instance.userData;
-		foreach (SSimpleItem item in new[] { Held("a", "BOOM"), Held("b", "GOLD_COIN"), Held("c", "CRYSTAL"), Held("d", "ELF_BONUS_GAME"), Held("e", "DOGGY_FREE_GAME", 2) })
-			data.SortItemDic[item.getSn()] = item;
 		TestScene.Stars(Resources.Load<GameObject>("Prefabs/UI/ItemEntry").GetComponent<ItemBoxEntry>().m_ItemCardStar);
-		Transform send = OpenGifts(5);
+		Transform send = OpenGifts(5, Held("a", "BOOM"), Held("b", "GOLD_COIN"), Held("c", "CRYSTAL"), Held("d", "ELF_BONUS_GAME"), Held("e", "DOGGY_FREE_GAME", 2));
 		SGItemBoxGroup backpack = send.Find("m_cpSGItemBoxGroup").GetComponent<SGItemBoxGroup>();
 		Assert.Equal(new[] { "a", "e" }, backpack.DicItemInBackpack.ConvertAll(i => i.getSn()));
 	}

@@ -21,8 +21,11 @@ public class ScreenSocialTests : SceneTests
 	{
 		TestScene.OpenChat();
 		ChatRoomData chat = User.instance.chatRoomData;
-		chat.admittedList.Add(new PlayerSocialData("Bob", true, false, "head2"));
-		chat.admittedList.Add(new PlayerSocialData("Cy", true, false, "head3"));
+		TestScene.Receive(MessageTypeID.S_SOCIAL_ADMITTED, new PlayerSocialData("Bob", true, false, "head2"));
+		TestScene.Receive(MessageTypeID.S_SOCIAL_ADMITTED, new PlayerSocialData("Cy", true, false, "head3"));
+		TestScene.Frame();
+		TestScene.Frame();
+		Assert.Equal(new[] { "Bob", "Cy" }, Names(chat.admittedList));
 
 		Social(2, 0, "Bob");   // Bob's request accepted
 		Social(2, 1, "Cy");    // Cy's request refused

@@ -47,6 +47,7 @@ static class TestScene
 		HotKeyManager.MainHotKey.Clear();
 		HotKeyManager.ClearGameHotKey();
 		HotKeyManager.TextInput = false;
+		HotKeyManager.ChatInput = false;
 		HotKeyManager.MsgEsc = false;
 		User.instance.Clear_User_Instance();
 		InstanceMaker<GameLimitInfo>.Instance.SetLimitState(GameLimitInfo.Limit.Null);
@@ -93,11 +94,10 @@ static class TestScene
 	public static ChatWindow OpenChat()
 	{
 		LogIn("Amy", 5, "5000");
-		ChatRoomData chat = User.instance.chatRoomData;
-		chat.friendList = new EventList<PlayerSocialData>(new List<PlayerSocialData>());
-		chat.ignoreList = new List<PlayerSocialData>();
-		chat.admittedList = new List<PlayerSocialData>();
-		return UIManager.instance.ShowUI<ChatWindow>();
+		ChatWindow window = UIManager.instance.ShowUI<ChatWindow>();
+		Receive(MessageTypeID.S_GET_SOCIAL_LIST, new SocialDataListResponse { friendList = new List<PlayerSocialData>(), ignoreList = new List<PlayerSocialData>(), admittedList = new List<PlayerSocialData>() });
+		for (int i = 0; i < 100 && User.instance.chatRoomData.friendList == null; i++) Frame();
+		return window;
 	}
 
 	/// <summary>The five refine stars of an item card and their two faces, as its prefab holds them.</summary>

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The lobby's chat window, friends, gifts and daily wheel from the start. Another player in the
+/// lobby at the same time is a plain client of the game's own frames (OtherPlayer).
+/// </summary>
+public partial class StartTests
+{
+	const string Chat = "ChatWindow/GroupMask/Group/";
+	const string Channel = Chat + "Group_Chat/ChatRoomUI/InputContainer/";
+	const string Friends = Chat + "Group_FriendList/FriendList/Layout/Panel/Friend_ScrollGrid/Viewport/Content/";
+
+	/// <summary>Amy and, in the lobby before her, Bob; friends when asked.</summary>
+	OtherPlayer AmyAndBob(bool friends = false)
+	{
+		GameServer.Character bob = Account("bob01", "Bob");
+		GameServer.Character amy = Account("amy01", "Amy");
+		if (friends)
+			lock (m_Server.World) { amy.Friends.Add(bob); bob.Friends.Add(amy); }
+		OtherPlayer other = new OtherPlayer(m_Server, bob);
+		Until(() => Online(bob));
+		EnterLobby("amy01");
+		Wait(1);   // as a person takes in the lobby: the chat window hears the server's replies a frame each
+		return other;
+	}
+
+	static void Wait(double seconds)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		Until(() => clock.Elapsed.TotalSeconds >= seconds);
+	}
+
+	static string ScreenText(string path)
+	{
+		return TestScene.Text(UIManager.instance.GetUI<ChatWindow>(), path.Substring("ChatWindow/".Length));
+	}
+
+	[Fact]
+	public void TheLobbyShowsTheChatWindowInTheChannelThatTheLoginJoinedAndALineThereReachesAnotherPlayer()
+	{
+		using (OtherPlayer bob = AmyAndBob())
+		{
+			Assert.True(UIManager.instance.IsUIExistAndActive<ChatWindow>());
+			Click("ChatWindow/SwitchBtn/Open");
+			Until(() => ScreenText(Chat + "Group_Chat/NowChannel/Text") == "Channel 1");
+			Type(Channel + "talk_Background/InputField", "hello Bob");
+			Click(Channel + "SendChatBtn");
+			Until(() => bob.Heard(MessageTypeID.S_CHANNEL_CHAT, (ChatMessageResponse r) => r.chatMessageList[0].name == "Amy" && r.chatMessageList[0].words == "hello Bob"));
+		}
+	}
+
+	[Fact]
+	public void AStickerPickedTwiceIsSentToTheChannel()
+	{
+		using (OtherPlayer bob = AmyAndBob())
+		{
+			Click("ChatWindow/SwitchBtn/Open");
+			Click(Channel + "StickerThemeList/Scroll View/Viewport/StickerThemeListContent/Basic");
+			Click("StickerImageContainer/basic_03");
+			Click("StickerPreview/basic_03");
+			Until(() => bob.Heard(MessageTypeID.S_CHANNEL_CHAT, (ChatMessageResponse r) => r.chatMessageList[0].words == "[basic_03]"));
+		}
+	}
+
+	[Fact]
+	public void TheFriendTabListsTheFriendsThatTheServerHoldsAndAPrivateLineReachesOne()
+	{
+		using (OtherPlayer bob = AmyAndBob(true))
+		{
+			Click("ChatWindow/SwitchBtn/Open");
+			Click(Chat + "Titles/Friend");
+			Until(() => ScreenText(Friends + "0/Content/Info/PlayerName") == "Bob");
+			Click(Friends + "0");
+			Click(Chat + "Group_PlayerInformation/FunctionBtn/PrivateChat");
+			Type(Chat + "Group_PrivateChatRoom/PrivateChatRoomUI/InputContainer/talk_Background/InputField", "just you");
+			Click(Chat + "Group_PrivateChatRoom/PrivateChatRoomUI/InputContainer/SendChatBtn");
+			Until(() => bob.Heard(MessageTypeID.S_PRIVATE_CHAT, (ChatMessage m) => m.name == "Amy" && m.words == "just you"));
+		}
+	}
+
+	[Fact]
+	public void TheGiftScreenOffersTheFriendsThatTheServerHolds()
+	{
+		using (AmyAndBob(true))
+		{
+			Click("LobbyUI/Function_Icon/SendGift");
+			Click("SendGroup/SelectFriend/BtnSelect");
+			Click("SendGroup/SelectFriend/ScrollGrid/Viewport/Content/Bob");
+			Assert.Equal("Bob", TestScene.Text(UIManager.instance.GetUI<SendGiftUI>(), "SendGroup/SelectFriend/BtnSelect/FriendName"));
+		}
+	}
+
+	[Fact]
+	public void TheDailyWheelOpensInTheLobbyAndSpinsOnceADay()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 1000);
+		EnterLobby("amy01");
+		Until(() => UIManager.instance.IsUIExistAndActive<DailyWheelingRewardsUI>());
+		decimal prize;
+		lock (m_Server.World) prize = decimal.Parse(TestScene.Text(UIManager.instance.GetUI<DailyWheelingRewardsUI>(), "TurnController/m_Wheel/Slot" + amy.WheelSlot));
+		Click("DailyWheelingRewardsUI/TurnController/Btn");
+		Until(() => !UIManager.instance.IsUIExistAndActive<DailyWheelingRewardsUI>());
+		Assert.Equal((1000 + prize).ToString("#,0"), TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt"));
+
+		// The same day again: the day's state is asked for and the wheel stays shut.
+		MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("log in again");
+		EnterLobby("amy01");
+		Until(() => !MessageHandler.instance.IsInMessageType(MessageTypeID.C_REWARD_DAILY_ROULETTE_REQUEST));
+		Frame();
+		Assert.False(UIManager.instance.IsUIExistAndActive<DailyWheelingRewardsUI>());
+	}
+
+	/// <summary>
+	/// Another player in the lobby: a plain client of the game's own frames (NetSocketManager) on a
+	/// connection of its own, its character logged in with a login code given to its account on the
+	/// server; it keeps what the server tells it.
+	/// </summary>
+	sealed class OtherPlayer : IDisposable
+	{
+		readonly TcpClient m_Client;
+		readonly NetworkStream m_Stream;
+		readonly List<KeyValuePair<MessageTypeID, object>> m_Heard = new List<KeyValuePair<MessageTypeID, object>>();
+
+		public OtherPlayer(Server server, GameServer.Character character)
+		{
+			string code = Guid.NewGuid().ToString("N");
+			lock (server.World) character.Account.LoginCode = code;
+			m_Client = new TcpClient("127.0.0.1", server.Port);
+			m_Stream = m_Client.GetStream();
+			new Thread(Read) { IsBackground = true }.Start();
+			Send(MessageTypeID.C_KEY_EXCHANGE_REQUEST, code);
+			Send(MessageTypeID.C_PLAYER_LOGIN_ZONE_REQUEST, new CPlayerLoginZoneRequest(character.Guid, code));
+		}
+
+		void Send(MessageTypeID id, object message)
+		{
+			byte[] frame = NetSocketManager.EncodeFrame((int)id, string.Empty, message);
+			m_Stream.Write(frame, 0, frame.Length);
+		}
+
+		void Read()
+		{
+			try
+			{
+				int id;
+				string module;
+				object message;
+				while (NetSocketManager.ReadFrame(m_Stream, out id, out module, out message))
+					lock (m_Heard) m_Heard.Add(new KeyValuePair<MessageTypeID, object>((MessageTypeID)id, message));
+			}
+			catch (IOException) { }
+			catch (ObjectDisposedException) { }
+		}
+
+		/// <summary>Whether the server told it a message of this id that matches.</summary>
+		public bool Heard<T>(MessageTypeID id, Func<T, bool> match)
+		{
+			lock (m_Heard) return m_Heard.Exists(m => m.Key == id && match((T)m.Value));
+		}
+
+		public void Dispose()
+		{
+			m_Client.Close();
+		}
+	}
+}
