@@ -363,6 +363,13 @@ namespace GameServer
                 return;
             CGetPublicLatestMessagesRequest request = (CGetPublicLatestMessagesRequest)message;
             SGetPublicLatestMessagesResponse response = new SGetPublicLatestMessagesResponse();
+            // No public channel yet (the chat window asks as it is made, before the channel join).
+            if (request.getChannelID() < 1 || request.getChannelID() > World.PUBLIC_CHANNELS)
+            {
+                response.setErrorCode(Errors.CHAT_CHANNEL_NOT_EXIST);
+                connection.Send(MessageTypeID.S_GET_PUBLIC_LATEST_MESSAGES_RESPONSE, response);
+                return;
+            }
             List<ChatMessage> history;
             connection.World.ChannelHistory.TryGetValue(request.getChannelID(), out history);
             response.setErrorCode(Errors.SUCCESS);
