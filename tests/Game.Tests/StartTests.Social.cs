@@ -107,14 +107,14 @@ public partial class StartTests
 		decimal prize;
 		lock (m_Server.World) prize = decimal.Parse(TestScene.Text(UIManager.instance.GetUI<DailyWheelingRewardsUI>(), "TurnController/m_Wheel/Slot" + amy.WheelSlot));
 		Click("DailyWheelingRewardsUI/TurnController/Btn");
+		Until(() => TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt") == (1000 + prize).ToString("#,0"));
 		Until(() => !UIManager.instance.IsUIExistAndActive<DailyWheelingRewardsUI>());
-		Assert.Equal((1000 + prize).ToString("#,0"), TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt"));
 
 		// The same day again: the day's state is asked for and the wheel stays shut.
 		MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("log in again");
 		EnterLobby("amy01");
 		Until(() => !MessageHandler.instance.IsInMessageType(MessageTypeID.C_REWARD_DAILY_ROULETTE_REQUEST));
-		Frame();
+		Wait(1);
 		Assert.False(UIManager.instance.IsUIExistAndActive<DailyWheelingRewardsUI>());
 	}
 

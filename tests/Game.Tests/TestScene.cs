@@ -95,8 +95,10 @@ static class TestScene
 	{
 		LogIn("Amy", 5, "5000");
 		ChatWindow window = UIManager.instance.ShowUI<ChatWindow>();
-		Receive(MessageTypeID.S_GET_SOCIAL_LIST, new SocialDataListResponse { friendList = new List<PlayerSocialData>(), ignoreList = new List<PlayerSocialData>(), admittedList = new List<PlayerSocialData>() });
-		for (int i = 0; i < 100 && User.instance.chatRoomData.friendList == null; i++) Frame();
+		SocialDataListResponse lists = new SocialDataListResponse { friendList = new List<PlayerSocialData>(), ignoreList = new List<PlayerSocialData>(), admittedList = new List<PlayerSocialData>() };
+		Receive(MessageTypeID.S_GET_SOCIAL_LIST, lists);
+		// The window takes a message a frame, after those that came before.
+		for (int i = 0; i < 100 && User.instance.chatRoomData.admittedList != lists.admittedList; i++) Frame();
 		return window;
 	}
 
