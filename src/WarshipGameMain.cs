@@ -138,6 +138,12 @@ public class WarshipGameMain : MonoBehaviour
         {
             return;
         }
+        // Coins that do not cover the bet: the menu has asked for a deposit, and nothing is sent.
+        if (!slotMenu.CheckMoney())
+        {
+            slotMenu.Idle();
+            return;
+        }
         StopShowAllLine();
         m_isPlaying = true;
         // The auto-play count is what is left after this spin; the menu stops auto play at 0.

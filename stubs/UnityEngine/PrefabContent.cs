@@ -7,9 +7,10 @@
 //                    "Button": { "onClick": [ { "target": "", "method": "OnClick", "argument": "A/B" } ] } } ] }
 // Each entry names an object by its path under the prefab's root ("" is the root), whether it is
 // active, and components by their type's name with the values of their serialized fields or
-// properties: numbers, strings, enum names, an object's path for a GameObject, Transform or
-// component, a name for an asset (a blank one of that name), arrays, nested objects, and for an
-// event its persistent calls (a method of the target object's components, with an object argument).
+// properties (an array of such values for as many components of that type, in order): numbers,
+// strings, enum names, an object's path for a GameObject, Transform or component, a name for an
+// asset (a blank one of that name), arrays, nested objects, and for an event its persistent calls
+// (a method of the target object's components, with an object argument).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,7 +39,7 @@ namespace UnityEngine
 				{
 					GameObject go = Find(root, entry.GetProperty("path").GetString());
 					foreach (JsonProperty p in entry.EnumerateObject())
-						if (p.Name != "path" && p.Name != "active") go.GetComponent(ComponentType(p.Name));
+						if (p.Name != "path" && p.Name != "active") Components(go, p);
 				}
 				foreach (JsonElement entry in entries)
 				{
@@ -47,8 +48,9 @@ namespace UnityEngine
 					{
 						if (p.Name == "path") continue;
 						if (p.Name == "active") { go.m_ActiveSelf = p.Value.GetBoolean(); continue; }
-						Component c = go.GetComponent(ComponentType(p.Name));
-						SetMembers(root, c, p.Value);
+						List<Component> components = Components(go, p);
+						for (int i = 0; i < components.Count; i++)
+							SetMembers(root, components[i], p.Value.ValueKind == JsonValueKind.Array ? p.Value[i] : p.Value);
 					}
 				}
 			}
@@ -57,6 +59,16 @@ namespace UnityEngine
 		static GameObject Find(GameObject root, string path)
 		{
 			return string.IsNullOrEmpty(path) ? root : Placeholder.MakePath(root.transform, path).gameObject;
+		}
+
+		// The components of a type that an entry names: one, or as many as the array of their values.
+		static List<Component> Components(GameObject go, JsonProperty p)
+		{
+			Type type = ComponentType(p.Name);
+			List<Component> components = go.m_Components.Where(c => c.GetType() == type && !c.m_Destroyed).ToList();
+			int count = p.Value.ValueKind == JsonValueKind.Array ? p.Value.GetArrayLength() : 1;
+			while (components.Count < count) components.Add(go.AddComponent(type));
+			return components.GetRange(0, count);
 		}
 
 		static Type ComponentType(string name)

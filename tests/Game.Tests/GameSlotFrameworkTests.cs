@@ -69,19 +69,10 @@ public class GameSlotFrameworkTests
 
 public class GameSlotMenuTests
 {
+	/// <summary>The slot menu of the Warship screen, as a seat opens it.</summary>
 	static SlotMenu Menu()
 	{
-		return TestScene.Make<SlotMenu>(m =>
-		{
-			m.oneBetMoney = 50;
-			foreach (string gears in new[] { "start", "autoplay" })
-			{
-				GearsGameObject g = m.transform.Find(gears).GetComponent<GearsGameObject>();
-				g.array = new GameObject[4];
-				for (int i = 0; i < g.array.Length; i++)
-					g.array[i] = g.transform.Find("State" + i).gameObject;
-			}
-		});
+		return GameWarshipTests.Open().slotMenu;
 	}
 
 	static Button Button(SlotMenu menu, string name)
@@ -92,15 +83,14 @@ public class GameSlotMenuTests
 	[Fact]
 	public void TheBetButtonStepsTheBetUpToItsMaximumThenBackToOneAndABetOpensTheSpin()
 	{
-		TestScene.Open();
 		SlotMenu menu = Menu();
 		Button(menu, "bet").onClick.Invoke();
-		Assert.Equal("50", menu.getBetMoneyText.text);
+		Assert.Equal("100", menu.getBetMoneyText.text);
 		Assert.True(Button(menu, "spin").interactable);
 
 		Button(menu, "betMax").onClick.Invoke();
 		Assert.Equal(20, menu.SlotBet.Bet);
-		Assert.Equal("1000", menu.getBetMoneyText.text);
+		Assert.Equal("2000", menu.getBetMoneyText.text);
 		Button(menu, "bet").onClick.Invoke();
 		Assert.Equal(1, menu.SlotBet.Bet);
 
@@ -114,9 +104,8 @@ public class GameSlotMenuTests
 	[Fact]
 	public void AutoPlayStartsWithTheChosenRoundsAndStopsOnTheLastRoundOrAPassedWinOrCoinLimit()
 	{
-		TestScene.Open();
-		User.instance.userData.Money = User.instance.userData.TrialCoin = 100000;
 		SlotMenu menu = Menu();
+		User.instance.userData.Money = User.instance.userData.TrialCoin = 100000;
 		int spins = 0;
 		menu.onSpin.AddListener(m => spins++);
 		Button(menu, "bet").onClick.Invoke();
@@ -130,9 +119,9 @@ public class GameSlotMenuTests
 		Assert.Equal(1, spins);
 		Assert.True(menu.isAutoPlay);
 		Assert.Equal(3, menu.AutoCount);
-		// The bet of 50 sets the untouched limits: coins 200 bets up or down.
-		Assert.Equal(110000, menu.autoPlayData.valueCoinOver);
-		Assert.Equal(90000, menu.autoPlayData.valueCoinLess);
+		// The bet of 100 sets the untouched limits: coins 200 bets up or down.
+		Assert.Equal(120000, menu.autoPlayData.valueCoinOver);
+		Assert.Equal(80000, menu.autoPlayData.valueCoinLess);
 		Assert.True(menu.autoPlayData.isScoreover);
 		Assert.Equal(2000, menu.GetAutoPlayData<SlotOptionBase>().getBigScoreMoney());
 
@@ -167,7 +156,7 @@ public class GameSlotMenuTests
 	public void ABigWinShowsTheTierThatTheScoreReachesInBetsAndNoneBelowFiftyBets()
 	{
 		TestScene.Open();
-		SlotMenu menu = Menu();
+		SlotMenu menu = TestScene.Make<SlotMenu>();
 		BigWinAnim anim = TestScene.Make<BigWinAnim>();
 		SpriteSheetOld title = anim.transform.Find("title").GetComponent<SpriteSheetOld>();
 		for (int i = 0; i < 4; i++)

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using AMF;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,47 +8,13 @@ public class GameWarshipTests
 {
 	const int Scatter = 21;
 
-	static AnimationCurve Step(float seconds)
-	{
-		return new AnimationCurve(new Keyframe(0, 0), new Keyframe(seconds, 1));
-	}
-
-	static WarshipSlotMachine Machine()
+	/// <summary>The game as a seat opens it (its prefab, Prefabs/WarshipUI.json), showing a screen of symbol 1.</summary>
+	public static WarshipGameMain Open()
 	{
 		TestScene.Open();
-		return TestScene.Make<WarshipSlotMachine>(w =>
-		{
-			TestScene.Link(ref w.gamemain.slotMachine, w);
-			Fill(w);
-		});
-	}
-
-	/// <summary>What the prefab holds: five reels of seven cells, the scatter effects, the symbols, the curves, both farms on the top rows.</summary>
-	static void Fill(WarshipSlotMachine w)
-	{
-		TestScene.Link(ref w.gamemain.lines.slotMachine, w);
-		w.gamemain.farms = new[] { w.transform.Find("Farm0").GetComponent<Warship_DragFarm>(), w.transform.Find("Farm1").GetComponent<Warship_DragFarm>() };
-		foreach (Warship_DragFarm farm in w.gamemain.farms)
-			TestScene.Link(ref farm.m_GameMain, w.gamemain);
-		TestScene.Link(ref w.gamemain.farms[0].Other_DragFarm, w.gamemain.farms[1]);
-		TestScene.Link(ref w.gamemain.farms[1].Other_DragFarm, w.gamemain.farms[0]);
-		w.slotMachine.slots = new CurveSlotMachine.Slot[5];
-		w.Scatters = new Warship_Scatter[5];
-		for (int i = 0; i < 5; i++)
-		{
-			Transform column = w.slotMachine.transform.Find("Reel" + i);
-			TestScene.Children<Image>(column, 7);
-			GridLayoutGroup grid = column.GetComponent<GridLayoutGroup>();
-			grid.cellSize = new Vector2(100, 100);
-			w.slotMachine.slots[i] = new CurveSlotMachine.Slot { rectTransform = (RectTransform)column, gridLayoutGroup = grid };
-			w.Scatters[i] = w.transform.Find("Scatter" + i).GetComponent<Warship_Scatter>();
-			w.Scatters[i].SymbolEffects = TestScene.Children<Warship_symbolEffect>(w.Scatters[i].m_Parent.transform, 30, "Effect");
-		}
-		w.symbols = new Sprite[15];
-		for (int i = 0; i < w.symbols.Length; i++)
-			w.symbols[i] = (Sprite)Placeholder.Asset(typeof(Sprite), "symbol" + i);
-		w.loop = w.listenCurve = Step(0.05f);
-		w.stop = Step(0.1f);
+		SWARSHIPDoSeatVerifyResponse seat = new SWARSHIPDoSeatVerifyResponse();
+		seat.setSymbol(new List<int>(new int[30]));
+		return UIManager.instance.ShowUI<WarshipUI>(seat).UIGameObject.GetComponent<WarshipGameMain>();
 	}
 
 	/// <summary>Seconds from the result to the last reel's stop.</summary>
@@ -81,7 +43,8 @@ public class GameWarshipTests
 	[Fact]
 	public void TheReelsLandOnTheResultTopFirstAndTwoScattersInAFarmKeepTheLaterReelsSpinningLonger()
 	{
-		WarshipSlotMachine machine = Machine();
+		WarshipSlotMachine machine = Open().slotMachine;
+		TestScene.Run(10f);
 		float plain = Spin(machine, Screen(0));
 		Assert.InRange(plain, 4f, 6f);
 		// Reel 1 shows its six symbols below the cell that came in last; 12 to 19 show as symbol 0.
@@ -94,102 +57,73 @@ public class GameWarshipTests
 		Assert.InRange(suspense - plain, 5.5f, 6.5f);
 		// A scatter below the farm's rows counts for nothing.
 		Assert.InRange(Spin(machine, Screen(1, 10)) - plain, -0.5f, 0.5f);
-		TestScene.Close(machine);
+		TestScene.Close();
 	}
+}
 
+public partial class StartTests
+{
 	[Fact]
-	public void AutoPlayOfTwoRoundsAsksTheServerForTwoSpins()
+	public void AWarshipSeatSendsOneRequestASpinLandsTheServersScreenAndPaysItsWinAutoPlayPlaysItsRoundsAndTooFewCoinsAreRefused()
 	{
-		TestScene.Open();
-		TestScene.EnterLobby();
-		User.instance.userData.Money = User.instance.userData.TrialCoin = 100000;
-		using (SpinServer server = new SpinServer())
+		GameServer.Character amy = Account("amy01", "Amy", 5000);
+		EnterLobby("amy01");
+		Sit("WARSHIP");
+		Until(() => UIManager.instance.IsUIExistAndActive<WarshipUI>());
+		WarshipGameMain game = UIManager.instance.GetUI<WarshipUI>().UIGameObject.GetComponent<WarshipGameMain>();
+		// The slot menu asks for the machine's record as it opens; the reels land the seat's screen.
+		Until(() => game.slotMenu.mRecordAllData != null);
+		Play(() => !game.isPlaying);
+		Click("slotMenu/bet");
+		// Spins of 100 until one wins: each sends one spin and lands the server's screen.
+		int spins;
+		lock (m_Server.World) spins = GameServer.Seats.SeatOf(amy).Days.Count == 0 ? 0 : GameServer.Seats.SeatOf(amy).Days[0].Spins;
+		decimal before = 0;
+		for (int spin = 0; spin < 30 && game.slotMenu.Score == 0; spin++)
 		{
-			WarshipGameMain game = TestScene.Make<WarshipGameMain>(g =>
-			{
-				TestScene.Link(ref g.slotMachine.gamemain, g);
-				Fill(g.slotMachine);
-				foreach (string gears in new[] { "start", "autoplay" })
-				{
-					GearsGameObject stateGears = g.slotMenu.transform.Find(gears).GetComponent<GearsGameObject>();
-					stateGears.array = new[] { new GameObject("Idle"), new GameObject("On"), new GameObject("Score"), new GameObject("Count") };
-				}
-			});
-			game.slotMenu.transform.Find("bet").GetComponent<Button>().onClick.Invoke();
-			game.slotMenu.transform.Find("autoplaySet").GetComponent<Button>().onClick.Invoke();
-			AutoPlayUI ui = UIManager.instance.GetUI<AutoPlayUI>();
-			ui.SetAutoRound("2");
-			ui.GetUIComponent<Button>("StartBtn").onClick.Invoke();
-
-			// The replies come in real time: frames run with a pause until the rounds are over.
-			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-			while ((game.slotMenu.isAutoPlay || game.isPlaying) && clock.ElapsedMilliseconds < 20000)
-			{
-				PlayerLoop.Frame(0.1f);
-				Thread.Sleep(1);
-			}
-			TestScene.Run(1f);
-			Assert.False(game.isPlaying);
-			Assert.Equal(2, server.Spins);
-			TestScene.Close(game);
+			before = Gold(amy);
+			Click("slotMenu/spin");
+			Play(() => !game.isPlaying || game.slotMenu.scoreButton.gameObject.activeSelf);
+			lock (m_Server.World) Assert.Equal(spins + spin + 1, GameServer.Seats.SeatOf(amy).Days[0].Spins);
+			List<int> screen = Screen(amy);
+			// Each reel shows its six symbols below the cell that came in last; the wild and the
+			// scatter (20, 21) show as sprites 12 and 13.
+			for (int cell = 0; cell < 30; cell++)
+				Assert.Same(game.slotMachine.symbols[screen[cell] < 20 ? screen[cell] : screen[cell] - 8],
+					game.slotMachine.slotMachine.slots[cell / 6].rectTransform.GetChild(cell % 6 + 1).GetComponent<Image>().sprite);
 		}
-	}
+		Assert.Equal((Gold(amy) - (before - 100)).ToString(), TestScene.Text(UIManager.instance.GetUI<WarshipUI>(), "slotMenu/scoreMoney"));
+		Click("slotMenu/score");
+		Play(() => !game.isPlaying);
+		Until(() => Coins() == Gold(amy).ToString("#,0.##"));
 
-	/// <summary>The game server on this machine, as far as a Warship seat needs it: it takes the connection and answers each spin with a screen that wins nothing.</summary>
-	sealed class SpinServer : IDisposable
-	{
-		readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-		readonly string m_Host = UtilityConfig.SERVER_HOST;
-		readonly int m_Port = UtilityConfig.SERVER_PORT;
-		TcpClient m_Client;
-		public volatile int Spins;
+		// Two rounds of auto play: two more spins on the server.
+		lock (m_Server.World) spins = GameServer.Seats.SeatOf(amy).Days[0].Spins;
+		Click("slotMenu/autoplaySet");
+		UIManager.instance.GetUI<AutoPlayUI>().SetAutoRound("2");
+		Click("AutoPlayUI/StartBtn");
+		// The last round's win waits for the player to take it.
+		Play(() => !game.slotMenu.isAutoPlay && (!game.isPlaying || game.slotMenu.scoreButton.gameObject.activeSelf));
+		if (game.isPlaying)
+			Click("slotMenu/score");
+		Play(() => !game.isPlaying);
+		lock (m_Server.World) Assert.Equal(spins + 2, GameServer.Seats.SeatOf(amy).Days[0].Spins);
 
-		public SpinServer()
+		Leave(amy);
+		lock (m_Server.World)
 		{
-			m_Listener.Start();
-			UtilityConfig.SERVER_HOST = "127.0.0.1";
-			UtilityConfig.SERVER_PORT = ((IPEndPoint)m_Listener.LocalEndpoint).Port;
-			MessageHandler.instance.SocketConnectServer();
-			m_Client = m_Listener.AcceptTcpClient();
-			new Thread(Answer) { IsBackground = true }.Start();
-			for (int i = 0; i < 500 && !MessageAction.IsKeyChangeCompleted(); i++)
-				Thread.Sleep(10);
-			Assert.True(MessageAction.IsKeyChangeCompleted());
+			amy.GoldCoin = 50;
+			GameServer.Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
 		}
-
-		void Answer()
-		{
-			NetworkStream stream = m_Client.GetStream();
-			AMFObject reply = new AMFObject { ["errorCode"] = (int)MessageErrorCode.SUCCESS, ["symbol"] = new System.Collections.ArrayList(Screen()), ["winLines"] = new System.Collections.ArrayList() };
-			try
-			{
-				while (NetSocketManager.ReadFrame(stream, out int id, out string module, out object message))
-				{
-					if (id == (int)MessageTypeID.C_KEY_EXCHANGE_REQUEST)
-						Write(stream, MessageTypeID.S_KEY_EXCHANGE_RESPONSE, message);
-					if (id == (int)MessageTypeID.C_WARSHIP_SPIN)
-					{
-						Spins++;
-						Write(stream, MessageTypeID.S_WARSHIP_SPIN, AMFConvert.ChangeType(reply, typeof(SWARSHIPSpinResponse)));
-					}
-				}
-			}
-			catch (Exception) { }
-		}
-
-		static void Write(NetworkStream stream, MessageTypeID id, object message)
-		{
-			byte[] frame = NetSocketManager.EncodeFrame((int)id, string.Empty, message);
-			stream.Write(frame, 0, frame.Length);
-		}
-
-		public void Dispose()
-		{
-			MessageAction.Disconnect();
-			m_Client.Close();
-			m_Listener.Stop();
-			UtilityConfig.SERVER_HOST = m_Host;
-			UtilityConfig.SERVER_PORT = m_Port;
-		}
+		Until(() => Coins() == "50");
+		Sit("WARSHIP");
+		Until(() => UIManager.instance.IsUIExistAndActive<WarshipUI>());
+		Play(() => !game.isPlaying);
+		Click("slotMenu/bet");
+		Click("slotMenu/spin");
+		Until(() => TestScene.Message() == TestScene.Text(60200190));
+		Click("Window_Custom_2btn/NoBtn");
+		Assert.Equal(50, Gold(amy));
+		Leave(amy);
 	}
 }

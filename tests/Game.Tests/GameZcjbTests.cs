@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,49 +8,18 @@ using Xunit;
 public class GameZcjbTests
 {
 	/// <summary>
-	/// The game as the seat opens it: ZcjbUI on its prefab, whose ZcjbScene has the arrays that the
-	/// prefab fills (five reels of four, the spins, the 20 symbol cells with their sheets).
+	/// The game as a seat opens it (its prefab, Prefabs/ZcjbUI.json), with a bet placed; a test
+	/// hands the spins their replies.
 	/// </summary>
 	static ZcjbScene Open()
 	{
 		TestScene.Open();
 		TestScene.EnterLobby();
 		User.instance.userData.Money = User.instance.userData.TrialCoin = 100000;
-		ZcjbUI ui = UIManager.instance.GetUI<ZcjbUI>();
-		ZcjbScene scene = ui.UIGameObject.AddComponent<ZcjbScene>();
-		scene.SlotMachine = Reels.Machine(scene.transform, 5, 4, 13);
-		TurnGroup[] groups = { Reels.Group(-0.05f), Reels.Group(0.05f, 0.05f, 0.05f, 0.05f) };
-		scene.SpinAnimator = Reels.Animator(scene.SlotMachine, groups, Reels.Spin(0, 1, 0, 0, 0, 0, 0),
-			Reels.Spin(1, 4, 0, 1, 2, 3, 4), Reels.Spin(1, 4, 0, 0, 0, 0, 0), Reels.Spin(0, 1, 0, 0, 0, 0, 0), Reels.Spin(1, 4, 0, 0, 0, 0, 0));
-		Sprite[] sheet = { (Sprite)Placeholder.Asset(typeof(Sprite), "a"), (Sprite)Placeholder.Asset(typeof(Sprite), "b") };
-		foreach (GearsSprite cell in TestScene.Children<GearsSprite>(scene.Symbols, 20))
-		{
-			cell.array = scene.SlotMachine.GetComponentInChildren<GearsSprite>(true).array;
-			cell.gameObject.AddComponent<Image>();
-			for (int i = 0; i < 3; i++)
-				cell.gameObject.AddComponent<SpritSheet>().array = sheet;
-			cell.gameObject.AddComponent<Flash>();
-		}
-		TestScene.Children<Text>(scene.SymbolsScore, 20);
-		foreach (RectTransform bless in TestScene.Children<RectTransform>(scene.Bless, 20))
-			for (int i = 0; i < 3; i++)
-				bless.gameObject.AddComponent<SpritSheet>().array = sheet;
-		foreach (Gears<GameObject> gears in new[] { scene.GearsGameObjectStart, scene.GearsGameObjectAutoPlay })
-			gears.array = new[] { new GameObject("Spin"), new GameObject("Stop"), new GameObject("Score") };
-		scene.GearsGameObjectStart.index = 0;
-		foreach (Transform hidden in new[] { scene.WaitPlayer, scene.FreeGame, scene.FreeGameEnd })
-			hidden.gameObject.SetActive(false);
-		foreach (GearsSprite gears in new[] { scene.Background, scene.GearsSpriteSlotMachineTitle })
-			gears.array = sheet;
-		scene.TextScore.text = "0";
-		scene.FlashScore.GapList = new float[] { 0, 1e9f };
-		scene.FlashScore.EveryUpdateCoin = new float[] { 10 };
-		scene.FlashScore.NeedMiliSecond = new float[] { 10 };
-
 		SlotGameDoSeatVerifyResponse seat = new SlotGameDoSeatVerifyResponse();
 		seat.setUnfull(7);
 		seat.setSymbol(new List<int>(new int[20]));
-		UIManager.instance.ShowUI<ZcjbUI>(seat);
+		ZcjbScene scene = UIManager.instance.ShowUI<ZcjbUI>(seat).zcjbScene;
 		scene.ButtonBet.onClick.Invoke();
 		return scene;
 	}
@@ -165,5 +136,102 @@ public class GameZcjbTests
 		Assert.False(scene.spinFramework.isAutoPlay);
 		Assert.Equal(1, spins);
 		TestScene.Close();
+	}
+}
+
+/// <summary>The slot games run from the start: a seat taken from the game's seat list, against the server stand-in.</summary>
+public partial class StartTests
+{
+	/// <summary>Takes the third seat of the game's seat list (from the lobby).</summary>
+	static void Sit(string game)
+	{
+		Click("Grid/" + game + "/Game");
+		Click("SeatItem(Clone)[2]");
+		Click("seatHistory/stateButton");
+	}
+
+	/// <summary>Leaves the seat for the lobby by the lobby button, keeping no seat (the second button for a player past level 0).</summary>
+	void Leave(GameServer.Character character)
+	{
+		Click("LobbyDirectlyReturn");
+		Click("Window_Custom_2btn/NoBtn");
+		Until(() => UIManager.instance.GetUI<MainStageUI>().GetUIComponent<Transform>("LobbyUI").gameObject.activeSelf);
+		Until(() => { lock (m_Server.World) return GameServer.Seats.SeatOf(character) == null; });
+	}
+
+	/// <summary>
+	/// Runs the game's frames of 0.05 s as fast as they go (the reels, the shows, the count of the
+	/// score), with the server's replies coming in meanwhile, until done.
+	/// </summary>
+	static void Play(Func<bool> done)
+	{
+		for (int frame = 0; frame < 8000 && !done(); frame++)
+		{
+			PlayerLoop.Frame(0.05f);
+			Thread.Sleep(1);
+		}
+		Assert.True(done(), "the round did not end");
+	}
+
+	decimal Gold(GameServer.Character character)
+	{
+		lock (m_Server.World) return character.GoldCoin;
+	}
+
+	/// <summary>The symbols that the server dealt to the character's machine.</summary>
+	List<int> Screen(GameServer.Character character)
+	{
+		lock (m_Server.World) return new List<int>(GameServer.Seats.SeatOf(character).Symbols);
+	}
+
+	static string Coins()
+	{
+		return TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt");
+	}
+
+	[Fact]
+	public void AZcjbSeatRefusesASpinTheCoinsDoNotCoverAndItsSpinsLandTheServersScreenAndPayTheWinTheyShow()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 50);
+		EnterLobby("amy01");
+		Sit("ZCJB");
+		Until(() => UIManager.instance.IsUIExistAndActive<ZcjbUI>());
+		Click("ButtonInstruction");
+		Click("BtnRight");
+		Assert.Equal("2/5", TestScene.Text(UIManager.instance.GetUI<ZcjbIntroduction>(), "PageNum"));
+		Click("BtnExit");
+		Click("ButtonBet");
+		Click("ButtonSpin");
+		Until(() => TestScene.Message() == TestScene.Text(60200190));
+		Click("Window_Custom_2btn/NoBtn");
+		Assert.Equal(50, Gold(amy));
+		Leave(amy);
+
+		lock (m_Server.World)
+		{
+			amy.GoldCoin = 5000;
+			GameServer.Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
+		}
+		Until(() => Coins() == "5,000");
+		Sit("ZCJB");
+		Until(() => UIManager.instance.IsUIExistAndActive<ZcjbUI>());
+		ZcjbScene scene = UIManager.instance.GetUI<ZcjbUI>().zcjbScene;
+		Click("ButtonBet");
+		// Spins of 100 until one wins; each lands the server's screen.
+		decimal before = 0;
+		for (int spin = 0; spin < 30 && scene.TextScore.text == "0"; spin++)
+		{
+			before = Gold(amy);
+			Click("ButtonSpin");
+			Play(() => scene.ButtonScore.interactable || !scene.spinFramework.isPlaying);
+			List<int> screen = Screen(amy);
+			for (int reel = 0; reel < 5; reel++)
+				Assert.Equal(screen.GetRange(reel * 4, 4).ConvertAll(s => s - 1), Reels.Shown(scene.SlotMachine, reel));
+		}
+		decimal won = Gold(amy) - (before - 100);
+		Assert.Equal(won.ToString(), scene.TextScore.text);
+		Click("ButtonScore");
+		Until(() => Coins() == Gold(amy).ToString("#,0.##"));
+		Leave(amy);
 	}
 }
