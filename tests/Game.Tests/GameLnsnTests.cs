@@ -1,52 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class GameLnsnTests
 {
-	static T[] Blanks<T>(Transform parent, int count, string name) where T : Component
-	{
-		T[] made = TestScene.Children<T>(parent, count, name);
-		foreach (T t in made)
-			if (t is RectTransform || t is Image) t.gameObject.SetActive(false);
-		return made;
-	}
-
-	/// <summary>The machine with the arrays that its prefab fills: five reels of five cells, the dragons, the break effects.</summary>
-	static LNSNSlotMachine Machine()
-	{
-		TestScene.Open();
-		Sprite[] sprites = new Sprite[13];
-		for (int i = 0; i < sprites.Length; i++)
-			sprites[i] = (Sprite)Placeholder.Asset(typeof(Sprite), "smb" + i);
-		return TestScene.Make<LNSNSlotMachine>(m =>
-		{
-			m.slotList = new List<LNSNSlot>(TestScene.Children<LNSNSlot>(m.transform, 5, "Reel"));
-			foreach (LNSNSlot reel in m.slotList)
-			{
-				reel.psdnSymbolAry = TestScene.Children<SymbolBase>(reel.transform, 5, "Cell");
-				foreach (SymbolBase cell in reel.psdnSymbolAry)
-				{
-					cell.image = cell.gameObject.AddComponent<Image>();
-					cell.symbolSprites = sprites;
-					cell.winEffect = new GameObject("Win");
-					cell.winEffect.transform.SetParent(cell.transform);
-				}
-				reel.wildEffect = new GameObject("Wild");
-				reel.wildEffect.transform.SetParent(reel.transform);
-				reel.wildEffect.SetActive(false);
-			}
-			m.slotAryBG_Image = TestScene.Children<Image>(m.transform, 5, "ReelBG");
-			m.slotAryBG_Sprite = new[] { sprites[0], sprites[1] };
-			m.waitingSprite = new[] { sprites[0], sprites[1] };
-			m.swimDragonAry = TestScene.Children<Animator>(m.transform, 5, "SwimDragon");
-			m.dragonBreakSymbol_RectTransformAry = Blanks<RectTransform>(m.transform, 25, "DragonBreak");
-			m.wildBreakSymbol_RectTransformAry = Blanks<RectTransform>(m.transform, 25, "WildBreak");
-			m.jasperBreakSymbol_RectTransformAry = Blanks<RectTransform>(m.transform, 25, "JasperBreak");
-		});
-	}
-
 	static LNSNBingoWay Way(int symbol, int score, params int[] cells)
 	{
 		return new LNSNBingoWay { symbolid = symbol, score = score, screenidx = new List<int>(cells) };
@@ -56,7 +15,7 @@ public class GameLnsnTests
 	{
 		List<LNSNDragonInfo> dragons = new List<LNSNDragonInfo>();
 		for (int reel = 0; reel < 5; reel++)
-			dragons.Add(new LNSNDragonInfo { wheelidx = reel, showild = System.Array.IndexOf(wildReels, reel) >= 0 });
+			dragons.Add(new LNSNDragonInfo { wheelidx = reel, showild = Array.IndexOf(wildReels, reel) >= 0 });
 		return dragons;
 	}
 
@@ -71,9 +30,12 @@ public class GameLnsnTests
 	[Fact]
 	public void ARoundPaysItsWaysJoinedBySymbolTurnsTheDragonsReelsWildAndAddsItsBonusRounds()
 	{
-		LNSNSlotMachine machine = Machine();
-		LnsnUI ui = UIManager.instance.ShowUI<LnsnUI>();
-		machine.SetState(new LNSNNormalState(machine, ui), Screen().ToArray(), null, null);
+		TestScene.Open();
+		// The screen as a seat opens it (its prefab, Prefabs/LnsnUI.json); the test hands the spin its reply.
+		LnsnUI.ShowGame(3, 0, Screen().ToArray(), Dragons(), null);
+		TestScene.Run(1f, () => UIManager.instance.IsUIExistAndActive<LnsnUI>());
+		LnsnUI ui = UIManager.instance.GetUI<LnsnUI>();
+		LNSNSlotMachine machine = ui.UIGameObject.GetComponent<LNSNSlotMachine>();
 		machine.StartSpin(1);
 		TestScene.Run(0.5f);
 
@@ -101,6 +63,103 @@ public class GameLnsnTests
 		Assert.Equal("40", machine.bonusGameEnd_Text.text);
 		Assert.Equal(100, ui.Score);
 		Assert.Equal(new[] { 3, 4, 5, 4, 3 }, machine.slotList.ConvertAll(r => r.GridSize).ToArray());
-		TestScene.Close(machine);
+		TestScene.Close();
+	}
+}
+
+public partial class StartTests
+{
+	[Fact]
+	public void AnLnsnSeatRefusesASpinThatTheCoinsDoNotCoverLandsTheServersScreenAndPaysTheWinItShows()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 50);
+		EnterLobby("amy01");
+		Sit("LNSN");
+		Until(() => UIManager.instance.IsUIExistAndActive<LnsnUI>());
+		LnsnUI ui = UIManager.instance.GetUI<LnsnUI>();
+		LNSNSlotMachine machine = ui.UIGameObject.GetComponent<LNSNSlotMachine>();
+		// The reels show the machine's screen (five cells a reel, of which the reel's grid shows).
+		Action landed = () =>
+		{
+			List<int> screen = Screen(amy);
+			for (int reel = 0; reel < 5; reel++)
+				for (int row = 0; row < machine.slotList[reel].GridSize; row++)
+					Assert.Equal(screen[reel * 5 + row], machine.slotList[reel].psdnSymbolAry[row].SymbolID);
+		};
+		landed();
+		Click("LnsnUI/Bet");
+		Click("LnsnUI/Spin");
+		Until(() => TestScene.Message() == TestScene.Text(60200190));
+		Click("Window_Custom_2btn/NoBtn");
+		Assert.Equal(50, Gold(amy));
+
+		lock (m_Server.World)
+		{
+			amy.GoldCoin = 5000;
+			GameServer.Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
+		}
+		Until(() => Coins() == "5,000");
+		// Spins of 100 until one wins; each lands the server's screen.
+		decimal before = 0;
+		for (int spin = 0; spin < 30 && ui.Score == 0; spin++)
+		{
+			before = Gold(amy);
+			Click("LnsnUI/Spin");
+			Play(() => ui.UIState == LNSN_Game_State.SHOW_RESULT);
+			landed();
+		}
+		Assert.Equal(Gold(amy) - (before - 100), ui.Score);
+		Assert.Equal(ui.Score.ToString(), TestScene.Text(ui, "Score/Text"));
+		Assert.Equal(Gold(amy).ToString("#,0.##"), Coins());
+		Click("LnsnUI/GetScore");
+		Assert.Equal("0", TestScene.Text(ui, "Score/Text"));
+		Leave(amy);
+	}
+
+	/// <summary>Takes the third seat of the game's seat list (from the lobby).</summary>
+	static void Sit(string game)
+	{
+		Click("Grid/" + game + "/Game");
+		Click("SeatItem(Clone)[2]");
+		Click("seatHistory/stateButton");
+	}
+
+	/// <summary>Leaves the seat for the lobby, as the lobby button asks.</summary>
+	void Leave(GameServer.Character character)
+	{
+		Click("LobbyDirectlyReturn");
+		Click("Window_Custom_2btn/YesBtn");
+		Until(() => UIManager.instance.GetUI<MainStageUI>().GetUIComponent<Transform>("LobbyUI").gameObject.activeSelf);
+		Until(() => { lock (m_Server.World) return GameServer.Seats.SeatOf(character) == null; });
+	}
+
+	/// <summary>
+	/// Runs the game's frames of 0.05 s as fast as they go (the reels, the shows, the count of the
+	/// score), with the server's replies coming in meanwhile, until done.
+	/// </summary>
+	static void Play(Func<bool> done)
+	{
+		for (int frame = 0; frame < 4000 && !done(); frame++)
+		{
+			PlayerLoop.Frame(0.05f);
+			Thread.Sleep(1);
+		}
+		Assert.True(done(), "the round did not end");
+	}
+
+	decimal Gold(GameServer.Character character)
+	{
+		lock (m_Server.World) return character.GoldCoin;
+	}
+
+	/// <summary>The symbols that the server dealt to the character's machine.</summary>
+	List<int> Screen(GameServer.Character character)
+	{
+		lock (m_Server.World) return new List<int>(GameServer.Seats.SeatOf(character).Symbols);
+	}
+
+	static string Coins()
+	{
+		return TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt");
 	}
 }

@@ -41,6 +41,7 @@ static class TestScene
 			StageManager.instance.getNowStage().suspend();
 		StageManager.instance.init();
 		UIManager.instance.unloadAllUIGObj();
+		MainStageUI.GameInterface = null;
 		GameEventManger.instance.removeAllEventListener();
 		HotKeyManager.Escmanger.Clear();
 		HotKeyManager.HotkeyObjList.Clear();
