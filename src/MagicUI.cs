@@ -1,10 +1,11 @@
 using System;
 
 /// <summary>
-/// The screen of the Magic slot game (its spins, bonus games and records are MagicGameNetwork,
-/// the Magic* parts and MagicRecord). Its own screen file is not part of the project; it keeps the
-/// handler that a spin's reply goes to and the machine's control panel, and the lobby asks it
-/// whether the balance is counting up a score.
+/// The screen of the Magic slot game (its spins, bonus games and records are MagicGameMain,
+/// MagicGameNetwork, the Magic* parts and MagicRecord). Its own screen file is not part of the
+/// project; the seat flow opens it with the seat check's answer, whose screen it lays out on the
+/// reels; it keeps the handler that a spin's reply goes to and the machine's control panel, and
+/// the lobby asks it whether the balance is counting up a score.
 /// </summary>
 public class MagicUI : BgSlotUI
 {
@@ -31,5 +32,13 @@ public class MagicUI : BgSlotUI
     public override void init()
     {
         mMagicGameManager = UIGameObject.GetComponent<SlotMenu>();
+    }
+
+    public override void showUI(params object[] args)
+    {
+        base.showUI(args);
+        SlotGameDoSeatVerifyResponse seat = (SlotGameDoSeatVerifyResponse)args[0];
+        mMagicGameManager.SetMachineNum(User.instance.seatData.CurrentSeatData.getMachineid());
+        UIGameObject.GetComponent<MagicGameMain>().EnterGame(seat.getSymbol());
     }
 }

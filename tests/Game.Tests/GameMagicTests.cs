@@ -55,37 +55,67 @@ public class GameMagicTests
 		Assert.True(new Response(null).isError);
 		TestScene.Close();
 	}
+}
 
+public partial class StartTests
+{
 	[Fact]
-	public void TheMagicNumberBonusLightsAMultiplierForEachHiddenOneOpenedAndEndsOnThePrize()
+	public void AMagicSeatRefusesASpinThatTheCoinsDoNotCoverLandsTheServersScreenAndPaysTheWinItShows()
 	{
-		TestScene.Open();
-		MagicBonusD bonus = TestScene.Make<MagicBonusD>(b =>
-		{
-			b.multiples = TestScene.Children<Text>(b.transform, 3, "Multiple");
-			foreach (Text multiple in b.multiples)
-			{
-				multiple.gameObject.AddComponent<Shadow>();
-				multiple.gameObject.AddComponent<Shadow>();
-			}
-			b.items = new List<Button>();
-			for (int i = 0; i < 5; i++)
-				b.items.Add(b.transform.Find("Box" + i).GetComponent<Button>());
-		});
-		List<Button> boxes = new List<Button>(bonus.items);
-		foreach (Button box in boxes)
-			box.image = box.GetComponent<Image>();
-		int won = -1;
-		// Auto play opens the boxes in order: a multiplier, an empty box, the prize.
-		TestScene.Play(bonus, bonus.Play(new List<int> { 2, 3, 5 }, new List<int> { -1, 0, 30, -1, 7 }, () => true, score => won = score));
+		GameServer.Character amy = Account("amy01", "Amy", 50);
+		EnterLobby("amy01");
+		Sit("MAGIC");
+		Until(() => UIManager.instance.IsUIExistAndActive<MagicUI>());
+		Click("MagicUI/bet");
+		Click("MagicUI/spin");
+		Until(() => TestScene.Message() == TestScene.Text(60200190));
+		Click("Window_Custom_2btn/NoBtn");
+		Assert.Equal(50, Gold(amy));
+		Leave(amy);
 
-		Assert.Equal("X2", bonus.multiples[0].text);
-		Assert.Equal(2, bonus.multiple);
-		Assert.Equal(30, bonus.itemScore);
-		Assert.Equal(30, won);
-		// The boxes left show what they held.
-		Assert.Equal("X?", boxes[3].GetComponentInChildren<Text>().text);
-		Assert.Equal("7", boxes[4].GetComponentInChildren<Text>().text);
-		TestScene.Close(bonus);
+		lock (m_Server.World)
+		{
+			amy.GoldCoin = 5000;
+			GameServer.Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
+		}
+		Until(() => Coins() == "5,000");
+		Sit("MAGIC");
+		Until(() => UIManager.instance.IsUIExistAndActive<MagicUI>());
+		MagicUI ui = UIManager.instance.GetUI<MagicUI>();
+		SlotMenu menu = ui.mMagicGameManager;
+		SlotMachine machine = ui.UIGameObject.GetComponent<MagicGameMain>().spinAnimator.SlotMachine;
+		Button spinButton = ui.GetUIComponent<Button>("spin");
+		// The reels show the machine's screen: its rows from the top, the last one on the even
+		// reels only, a symbol one down on the reels.
+		System.Action landed = () =>
+		{
+			List<int> screen = Screen(amy);
+			for (int reel = 0; reel < 5; reel++)
+			{
+				List<int> shown = new List<int> { screen[reel] - 1, screen[5 + reel] - 1, screen[10 + reel] - 1 };
+				if (reel % 2 == 0)
+					shown.Add(screen[15 + reel / 2] - 1);
+				Assert.Equal(shown.ToArray(), Reels.Shown(machine, reel)[0..shown.Count]);
+			}
+		};
+		landed();
+		Click("MagicUI/bet");
+		// Spins of 100 until one wins; each lands the server's screen.
+		decimal before = 0;
+		for (int spin = 0; spin < 30 && menu.Score == 0; spin++)
+		{
+			before = Gold(amy);
+			Click("MagicUI/spin");
+			Play(() => menu.scoreButton.gameObject.activeSelf || spinButton.interactable);
+			landed();
+		}
+		Assert.Equal(Gold(amy) - (before - 100), menu.Score);
+		Assert.Equal(menu.Score.ToString(), TestScene.Text(ui, "scoreMoney"));
+		// The win goes into the coins as it is collected.
+		Assert.Equal((before - 100).ToString("#,0.##"), Coins());
+		Click("MagicUI/score");
+		Until(() => Coins() == Gold(amy).ToString("#,0.##") && spinButton.interactable);
+		Assert.Equal("0", TestScene.Text(ui, "scoreMoney"));
+		Leave(amy);
 	}
 }
