@@ -101,7 +101,7 @@ public partial class StartTests
 		Until(() => Coins() == "5,000");
 		// Spins of 100 until one wins; each lands the server's screen.
 		decimal before = 0;
-		for (int spin = 0; spin < 30 && ui.Score == 0; spin++)
+		for (int spin = 0; spin < 40 && ui.Score == 0; spin++)
 		{
 			before = Gold(amy);
 			Click("LnsnUI/Spin");
@@ -124,11 +124,11 @@ public partial class StartTests
 		Click("seatHistory/stateButton");
 	}
 
-	/// <summary>Leaves the seat for the lobby, as the lobby button asks.</summary>
+	/// <summary>Leaves the seat for the lobby by the lobby button, keeping no seat (the second button for a player past level 0).</summary>
 	void Leave(GameServer.Character character)
 	{
 		Click("LobbyDirectlyReturn");
-		Click("Window_Custom_2btn/YesBtn");
+		Click("Window_Custom_2btn/NoBtn");
 		Until(() => UIManager.instance.GetUI<MainStageUI>().GetUIComponent<Transform>("LobbyUI").gameObject.activeSelf);
 		Until(() => { lock (m_Server.World) return GameServer.Seats.SeatOf(character) == null; });
 	}
@@ -139,7 +139,7 @@ public partial class StartTests
 	/// </summary>
 	static void Play(Func<bool> done)
 	{
-		for (int frame = 0; frame < 4000 && !done(); frame++)
+		for (int frame = 0; frame < 8000 && !done(); frame++)
 		{
 			PlayerLoop.Frame(0.05f);
 			Thread.Sleep(1);

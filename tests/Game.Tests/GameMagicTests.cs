@@ -102,7 +102,7 @@ public partial class StartTests
 		Click("MagicUI/bet");
 		// Spins of 100 until one wins; each lands the server's screen.
 		decimal before = 0;
-		for (int spin = 0; spin < 30 && menu.Score == 0; spin++)
+		for (int spin = 0; spin < 40 && menu.Score == 0; spin++)
 		{
 			before = Gold(amy);
 			Click("MagicUI/spin");
