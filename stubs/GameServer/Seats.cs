@@ -1,5 +1,6 @@
 // The stand-in for the game's server: the machines of the slot games and their seats. Each running
-// game (Lobby.RunningGames) has one hall, NORMAL, of MACHINES machines; the seat list asks for
+// game (Lobby.RunningGames) has one hall of MACHINES machines (a machine sat at takes the hall
+// that the seat request names: NORMAL, or the MGDH hall picked); the seat list asks for
 // pages of them (SDM_SLOT_HALL_MACHINEDATA, 30 a page, as FruitSeatInfo, the seat info that every
 // seat-list game shares), and the doorman seats a character at one (SDM_SLOT_DOSEAT_BACK, with the
 // game's module to switch to). In the game's zone the seat check (S_SLOT_DOSEAT_VERIFY_BACK)
@@ -202,9 +203,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A game runs on this server from now on: the lobby shows it open, with its machines.
+        /// A game runs on this server from now on: the lobby shows it open, with its machines,
+        /// which are returned.
         /// </summary>
-        public static void AddGame(string game, SeatVerifier verifier)
+        public static List<Machine> AddGame(string game, SeatVerifier verifier)
         {
             Lobby.RunningGames.Add(game);
             s_verifiers[game] = verifier;
@@ -220,6 +222,7 @@ namespace GameServer
                 machines.Add(machine);
             }
             s_machines[game] = machines;
+            return machines;
         }
 
         /// <summary>
@@ -446,6 +449,7 @@ namespace GameServer
             }
             machine.Player = me;
             machine.Kept = false;
+            machine.Hall = request.getHalltype() ?? HALL;
             changed.Add(machine);
 
             response.setErrorCode(Errors.SUCCESS);
@@ -658,7 +662,7 @@ namespace GameServer
             return character.PlaysTrialCoin ? character.TrialCoin : character.GoldCoin;
         }
 
-        private static void AddCoins(Character character, decimal amount)
+        public static void AddCoins(Character character, decimal amount)
         {
             if (character.PlaysTrialCoin)
                 character.TrialCoin += amount;
@@ -666,7 +670,7 @@ namespace GameServer
                 character.GoldCoin += amount;
         }
 
-        private static void TellCoins(Connection connection, Character character)
+        public static void TellCoins(Connection connection, Character character)
         {
             Accounts.TellAttributes(character, connection, character.PlaysTrialCoin ? PlayerAttributeType.TRIAL_COIN : PlayerAttributeType.GOLD_COIN);
         }

@@ -49,6 +49,9 @@ namespace GameServer
             Xiang.Register(this);
             Fruit.Register(this);
             Halloween.Register(this);
+            Mahjong.Register(this);
+            Doggy.Register(this);
+            DebugCommands.Register(this);
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ using Xunit;
 /// started on the player loop in real time, the host's TextScreen clicking and typing by the paths
 /// that its show prints, against the server stand-in on free loopback ports.
 /// </summary>
-public class StartTests : SceneTests
+public partial class StartTests : SceneTests
 {
 	const string Password = "abc12345";
 	static readonly Stopwatch s_Clock = Stopwatch.StartNew();

@@ -1,0 +1,81 @@
+using System;
+using System.Linq;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// From the start: the mahjong halls and Doggy sat at and left, and the debug console.
+/// </summary>
+public partial class StartTests
+{
+	/// <summary>A character as a new player has it: at level 0, playing its trial coins.</summary>
+	GameServer.Character Newcomer(string account, string character)
+	{
+		GameServer.Character made = Account(account, character);
+		lock (m_Server.World) made.Level = 0;
+		return made;
+	}
+
+	/// <summary>Sits at the third seat of the list and, once in the game, leaves back to the list.</summary>
+	Machine SitAndLeave(GameServer.Character player, Func<bool> inGame)
+	{
+		Click("SeatItem(Clone)[2]");
+		Click("seatHistory/stateButton");
+		Until(inGame);
+		Machine seat;
+		lock (m_Server.World) seat = Seats.SeatOf(player);
+		Click("GameInfoUI/LobbyReturn");
+		Click("Window_Custom_2btn/YesBtn");
+		Until(() => UIManager.instance.IsUIExistAndActive<SeatListUI>() && !inGame());
+		lock (m_Server.World) Assert.Null(seat.Player);
+		return seat;
+	}
+
+	[Fact]
+	public void AMahjongHallIsPickedAndATableSatAtAndLeft()
+	{
+		GameServer.Character amy = Newcomer("amy01", "Amy");
+		EnterLobby("amy01");
+		Click("Grid/MGDH/Game");
+		Until(() => UIManager.instance.IsUIExistAndActive<GameLvUI>());
+		Assert.Equal("10000", TestScene.Text(UIManager.instance.GetUI<GameLvUI>(), "Lv2Info/PropertyNum"));   // NORMAL's entry money
+		Click("GameLvUI/NORMAL");
+		Machine table = SitAndLeave(amy, () => UIManager.instance.IsUIExistAndActive<MGDH_UI>());
+		Assert.Equal(new[] { "MGDH-3", "NORMAL" }, new[] { table.SeatId, table.Hall });
+	}
+
+	[Fact]
+	public void ADoggySeatIsTakenAndLeft()
+	{
+		GameServer.Character amy = Newcomer("amy01", "Amy");
+		EnterLobby("amy01");
+		Click("Grid/DOGGY/Game");
+		Assert.Equal("DOGGY-3", SitAndLeave(amy, () => UIManager.instance.IsUIExistAndActive<DoggyUI>()).SeatId);
+	}
+
+	[Fact]
+	public void TheDebugConsoleAddsMoneyAndNamesTheCommandsForAnUnknownOne()
+	{
+		GameSetting setting = UtilityConfig.GetGameSetting();
+		bool debug = setting.Debuglog;
+		setting.Debuglog = true;
+		try
+		{
+			Account("amy01", "Amy", 5000);
+			EnterLobby("amy01");
+			Click("MainStageUI/DebugUI");
+			Type("CommandInput", "addmoney 250");
+			Click("DebugCommandUI/Enter");
+			Type("CommandInput", "fly");
+			Click("DebugCommandUI/Enter");
+			DebugCommandUI console = UIManager.instance.GetUI<DebugCommandUI>();
+			Until(() => TestScene.Text(console, "DebugContent/Text").Contains("fly"));
+			Assert.Equal("addmoney 250: the coins are now 5250\nunknown command \"fly\"; the commands: addmoney N, submoney N", TestScene.Text(console, "DebugContent/Text"));
+			Assert.Equal("5,250", TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt"));
+		}
+		finally
+		{
+			setting.Debuglog = debug;
+		}
+	}
+}
