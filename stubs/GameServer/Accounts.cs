@@ -208,8 +208,8 @@ namespace GameServer
             player.setSilentExpireTime(character.SilentExpireTime);
             player.setinviteCode(character.InviteCode);
             player.setTotalExp(Coins(character.TotalExp));
-            player.setCurrentExp(Coins(character.TotalExp));
-            player.setToNextLevelExp("0");
+            player.setCurrentExp(Coins(Levels.CurrentExp(character)));
+            player.setToNextLevelExp(Coins(Levels.LevelUpNeedBet));
             player.setGender(character.Gender);
             player.setCrystal(character.Crystal);
             player.setBanTalkTime(character.BanTalkTime);
@@ -249,6 +249,14 @@ namespace GameServer
                     return character.Name;
                 case PlayerAttributeType.SILENT_EXPIRE_TIME:
                     return character.SilentExpireTime.ToString();
+                case PlayerAttributeType.LEVEL:
+                    return character.Level.ToString();
+                case PlayerAttributeType.TOTAL_EXP:
+                    return Coins(character.TotalExp);
+                case PlayerAttributeType.EXP_IN_CURRENT_LEVEL:
+                    return Coins(Levels.CurrentExp(character));
+                case PlayerAttributeType.EXP_TO_NEXT_LEVEL:
+                    return Coins(Levels.LevelUpNeedBet);
                 default:
                     throw new ArgumentException("no value kept for attribute " + type);
             }

@@ -691,15 +691,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Takes a spin's bet from the character's coins and tells its client; false (and nothing
-        /// taken) when the bet is not positive or the coins do not cover it.
+        /// Takes a spin's bet from the character's coins, adds it to the character's experience
+        /// (Levels), and tells its client both in one notice; false (and nothing taken) when the
+        /// bet is not positive or the coins do not cover it.
         /// </summary>
         public static bool TakeBet(Connection connection, Character character, decimal bet)
         {
             if (bet <= 0 || Coins(character) < bet)
                 return false;
+            List<int> told = new List<int> { character.PlaysTrialCoin ? PlayerAttributeType.TRIAL_COIN : PlayerAttributeType.GOLD_COIN };
             AddCoins(character, -bet);
-            TellCoins(connection, character);
+            told.AddRange(Levels.AddExp(character, bet));
+            Accounts.TellAttributes(character, connection, told.ToArray());
             return true;
         }
 

@@ -4,7 +4,8 @@ using GameServer;
 using Xunit;
 
 /// <summary>
-/// From the start: the mahjong halls and Doggy sat at and left, and the debug console.
+/// From the start: the mahjong halls and Doggy sat at and left, the debug console, and a level gained
+/// by betting.
 /// </summary>
 public partial class StartTests
 {
@@ -77,5 +78,34 @@ public partial class StartTests
 		{
 			setting.Debuglog = debug;
 		}
+	}
+
+	[Fact]
+	public void BetsRaiseTheLevelByTheTableAndTheLevelLetsTheCharacterSendAGift()
+	{
+		GameServer.Character amy = Newcomer("amy01", "Amy");
+		lock (m_Server.World) amy.TotalExp = Levels.LevelUpNeedBet - 100;   // one bet of 100 short of level 1
+		EnterLobby("amy01");
+		Click("LobbyUI/Function_Icon/SendGift");
+		Type("SelectMoney/Giveout/money", "100");
+		Click("SendGroup/BtnSend");
+		Until(() => TestScene.Message() == string.Format(TestScene.Text(6003006), 1));   // a gift needs level 1
+		Click("Window_OK/OKBtn");
+		Click("SendGiftUI/CloseBtn");
+
+		Click("Grid/ZCJB/Game");
+		Click("SeatItem(Clone)[2]");
+		Click("seatHistory/stateButton");
+		Click("ZcjbUI/ButtonBet");
+		Click("ZcjbUI/ButtonSpin");
+		Until(() => User.instance.userData.Level == 1);
+		lock (m_Server.World) Assert.Equal(Levels.LevelUpNeedBet, amy.TotalExp);
+
+		MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("back another time");   // the machine's reels never stop here
+		EnterLobby("amy01");
+		Click("LobbyUI/Function_Icon/SendGift");
+		Type("SelectMoney/Giveout/money", "100");
+		Click("SendGroup/BtnSend");
+		Refused(51047);   // past the level: the next check asks whom to give to
 	}
 }
