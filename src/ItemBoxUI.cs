@@ -6,7 +6,9 @@ using UnityEngine.UI;
 /// <summary>
 /// The item box: the items that the player holds, one ItemBoxEntry each. In a game, a click on a
 /// game card of that game sets it for the next spin (ItemBoxController.UseGameCard) and closes the
-/// box. "Get all coins" turns every gold coin card into coins: one use request per card, and
+/// box. A click on a change name card opens the rename window (ChangeNameWindow) for it, and one
+/// on a broadcast card sends the line typed in the box's broadcast input to every player's chat.
+/// "Get all coins" turns every gold coin card into coins: one use request per card, and
 /// Itembox_GetAllCoinWindow counts them up; while it runs (isChangeGoldCard) the list is left as
 /// it is, and the window refreshes it when it ends.
 /// </summary>
@@ -14,11 +16,13 @@ public class ItemBoxUI : UIBase
 {
     private const string ItemEntryPrefab = "ItemEntry";
     private const string GetAllCoinWindowPrefab = "Itembox_GetAllCoinWindow";
+    private const string ChangeNameWindowPrefab = "ChangeNameWindow";
 
     private GameObject m_CloseBtn;
     private GameObject m_BlockPage;
     private GameObject m_GetAllCoinBtn;
     private ScrollRect m_ItemList;
+    private InputField m_BroadcastInput;
 
     /// <summary>
     /// Set while the gold coin cards are being turned into coins.
@@ -35,6 +39,7 @@ public class ItemBoxUI : UIBase
         m_BlockPage = UIGameObject.transform.Find("BG/BlockPage").gameObject;
         m_GetAllCoinBtn = UIGameObject.transform.Find("GetAllCoinBtn").gameObject;
         m_ItemList = UIGameObject.transform.Find("ItemList").GetComponent<ScrollRect>();
+        m_BroadcastInput = UIGameObject.transform.Find("BroadcastInput").GetComponent<InputField>();
 
         AddButtonEvent(m_CloseBtn, ClickClose, EffectSound.UI_Close);
         AddButtonEvent(m_BlockPage, ClickClose, EffectSound.UI_Close);
@@ -110,10 +115,32 @@ public class ItemBoxUI : UIBase
     /// <summary>
     /// A game card is one whose table entry names a card type. It works in the game that it names
     /// (any game when it names none) and not in those that it rules out, and one card at a time.
+    /// A broadcast card leaves the items when the server has sent its line.
     /// </summary>
     private void ClickItem(SSimpleItem item)
     {
         ItemData data = ItemBoxController.Instance.GetItem(item.getItemId());
+        if (data != null && data.classId == ItemClass.CHANGE_NAME)
+        {
+            GameObject window = UnityEngine.Object.Instantiate(ResourceCenter.instance.getResource(ChangeNameWindowPrefab, ".prefab", "Prefabs/UI/") as GameObject);
+            window.transform.SetParent(UIGameObject.transform, false);
+            window.GetComponent<ChangeNameWindow>().setItemSn(item.getSn());
+            window.SetActive(true);
+            return;
+        }
+        if (data != null && data.classId == ItemClass.CHANNEL_BROADCAST_CARD && m_BroadcastInput.text != string.Empty)
+        {
+            MessageHandler.instance.send(MessageTypeID.C_ZONE_USE_BROADCAST_CARD_REQUEST, MessageTypeID.S_ZONE_USE_BROADCAST_CARD_RESPONSE,
+                new CUseBroadcastCardRequest(item.getSn(), m_BroadcastInput.text), o =>
+                {
+                    if (!MessageErrorCodeManager.instance.CheckReturnSucess(o.ToString(), MessageBoxPos.Msg))
+                        return;
+                    ItemBoxController.Instance.TakeOne(item);
+                    m_BroadcastInput.text = string.Empty;
+                    updatePlayerItem();
+                });
+            return;
+        }
         if (data == null || string.IsNullOrEmpty(data.gameCardType) || !GameManager.instance.IsInGame()
             || ItemBoxController.Instance.IsUseGameCard)
         {

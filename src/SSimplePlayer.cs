@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The player as the server sends it when the player logs into a zone. Money and experience are
-/// strings.
+/// strings; the items come as counts by item id (itemFields) and as the held items themselves,
+/// each with its serial number (items).
 /// </summary>
 public class SSimplePlayer
 {
@@ -21,6 +22,7 @@ public class SSimplePlayer
     private string trialCoin;
     private string luckyCoin;
     private List<ItemField> itemFields;
+    private List<SSimpleItem> items;
     private long silentExpireTime;
     private string inviteCode;
     private string totalExp;
@@ -184,6 +186,16 @@ public class SSimplePlayer
     public void setItemFields(List<ItemField> itemFields)
     {
         this.itemFields = itemFields;
+    }
+
+    public List<SSimpleItem> getItems()
+    {
+        return items;
+    }
+
+    public void setItems(List<SSimpleItem> items)
+    {
+        this.items = items;
     }
 
     public long getSilentExpireTime()

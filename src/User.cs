@@ -344,7 +344,7 @@ public class User
             else
                 userData.ItemList.Add(items[i].getItemId(), items[i].getCount());
         }
-       
+        userData.UnSortItemList = player.getItems();
 
 
 

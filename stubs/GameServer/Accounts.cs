@@ -205,6 +205,7 @@ namespace GameServer
                 items.Add(field);
             }
             player.setItemFields(items);
+            player.setItems(new List<SSimpleItem>(character.HeldItems.Values));
             player.setSilentExpireTime(character.SilentExpireTime);
             player.setinviteCode(character.InviteCode);
             player.setTotalExp(Coins(character.TotalExp));

@@ -3,8 +3,10 @@
 // (StreamingAssets/ItemBoxBin.json): a gold coin card adds its value (its first dynamic value) to
 // the gold coins, a silent card keeps its target from talking for its durationSec, an animation
 // card is shown to its target, a change name card renames the character under the rules of a new
-// name. Using one takes one away. Other kinds are used where the games use them (slot cards with
-// a spin), not from the item box.
+// name, a broadcast card sends its line to the chat of every player online (in the public
+// channel that each is in). Using one takes one away. Other kinds are used where the games use
+// them (slot cards with a spin), not from the item box. A new character starts holding one of
+// each item card of the table (s_cardClasses), as it starts with its trial coins.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,14 +16,34 @@ namespace GameServer
 {
     public static class Items
     {
-        private static JObject s_table;
+        /// <summary>
+        /// The classes of the item cards: animation, broadcast, silent, slot and change name cards.
+        /// </summary>
+        private static readonly int[] s_cardClasses =
+        {
+            ItemClass.ANIMATION_CARD, ItemClass.CHANNEL_BROADCAST_CARD, ItemClass.SILENT_CARD, ItemClass.SLOT_CARD, ItemClass.CHANGE_NAME,
+        };
+
+        private static readonly JObject s_table = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(UnityEngine.Application.streamingAssetsPath, "ItemBoxBin.json")))["itemMap"];
         private static int s_nextSerial = 1;
 
         public static void Register(Server server)
         {
-            s_table = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(UnityEngine.Application.streamingAssetsPath, "ItemBoxBin.json")))["itemMap"];
             server.On(MessageTypeID.C_ZONE_USE_ITEM_REQUEST, UseItem);
             server.On(MessageTypeID.C_ZONE_USE_CHANGE_NAME_CARD_REQUEST, UseChangeNameCard);
+            server.On(MessageTypeID.C_ZONE_USE_BROADCAST_CARD_REQUEST, UseBroadcastCard);
+        }
+
+        /// <summary>
+        /// The cards that a new character starts with: one of each item card of the table.
+        /// </summary>
+        public static void GiveStartingCards(Character character)
+        {
+            foreach (KeyValuePair<string, JToken> entry in s_table)
+            {
+                if (Array.IndexOf(s_cardClasses, entry.Value.Value<int>("classId")) >= 0)
+                    Give(character, entry.Key, 1, new List<object>());
+            }
         }
 
         private static JObject Entry(string itemId)
@@ -138,6 +160,42 @@ namespace GameServer
                 default:
                     connection.Send(MessageTypeID.S_ZONE_USE_ITEM_RESPONSE, Errors.ITEM_CANNOT_USE);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// A broadcast card's line goes to every player online, as a line of the card's user in
+        /// each one's public channel; the answer is the error code. A character that may not talk
+        /// (Chat.IsSilenced) may not broadcast either.
+        /// </summary>
+        private static void UseBroadcastCard(Connection connection, object message)
+        {
+            Character me = connection.Character;
+            if (me == null)
+                return;
+            CUseBroadcastCardRequest request = (CUseBroadcastCardRequest)message;
+            SSimpleItem item;
+            JObject entry = null;
+            if (request.getCardSn() != null && me.HeldItems.TryGetValue(request.getCardSn(), out item))
+                entry = Entry(item.getItemId());
+            int error = Errors.SUCCESS;
+            if (entry == null || entry.Value<int>("classId") != ItemClass.CHANNEL_BROADCAST_CARD)
+                error = Errors.ITEM_NOT_HELD;
+            else if (string.IsNullOrEmpty(request.getMessage()))
+                error = Errors.ITEM_CANNOT_USE;
+            else if (Chat.IsSilenced(me))
+                error = Errors.CHAT_BANNED;
+            connection.Send(MessageTypeID.S_ZONE_USE_BROADCAST_CARD_RESPONSE, error);
+            if (error != Errors.SUCCESS)
+                return;
+
+            Take(me, request.getCardSn(), 1);
+            foreach (Character player in connection.World.OnlineCharacters())
+            {
+                ChatMessageResponse line = new ChatMessageResponse();
+                line.errorCode = Errors.SUCCESS;
+                line.chatMessageList.Add(Chat.Line(me, player.ChannelId, request.getMessage(), string.Empty));
+                player.Connection.Send(MessageTypeID.S_CHANNEL_CHAT, line, connection);
             }
         }
 

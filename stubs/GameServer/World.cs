@@ -358,6 +358,7 @@ namespace GameServer
             character.SerialNum = account.NextSerialNum++;
             character.InviteCode = NewInviteCode();
             character.TrialCoin = NEW_CHARACTER_TRIAL_COIN;
+            Items.GiveStartingCards(character);
             account.Characters.Add(character);
             Characters.Add(character);
             return character;

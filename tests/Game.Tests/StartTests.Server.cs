@@ -4,8 +4,8 @@ using GameServer;
 using Xunit;
 
 /// <summary>
-/// From the start: the mahjong halls and Doggy sat at and left, the debug console, and a level gained
-/// by betting.
+/// From the start: the mahjong halls and Doggy sat at and left, the debug console, a level gained by
+/// betting, and the item cards that a new character holds.
 /// </summary>
 public partial class StartTests
 {
@@ -107,5 +107,59 @@ public partial class StartTests
 		Type("SelectMoney/Giveout/money", "100");
 		Click("SendGroup/BtnSend");
 		Refused(51047);   // past the level: the next check asks whom to give to
+	}
+
+	[Fact]
+	public void ANewCharactersItemBoxListsTheItemCardsOfTheTable()
+	{
+		GameServer.Character amy = Account("amy01", "Amy");
+		EnterLobby("amy01");
+		Click("GameInfoUI/ItemBox");
+		Until(() => UIManager.instance.IsUIExistAndActive<ItemBoxUI>());
+		string[] shown = UIManager.instance.GetUI<ItemBoxUI>().UIGameObject.GetComponentsInChildren<ItemBoxEntry>().Select(e => e.m_Name.text).ToArray();
+		Assert.Contains("改名卡", shown);
+		Assert.Contains("廣播卡", shown);
+		Assert.Contains("精靈紅利遊戲卡", shown);
+		lock (m_Server.World) Assert.Equal(amy.HeldItems.Count, shown.Length);
+	}
+
+	/// <summary>Amy in the lobby with her item box open at the card of the item id.</summary>
+	void OpenCard(GameServer.Character amy, string itemId)
+	{
+		EnterLobby("amy01");
+		Click("GameInfoUI/ItemBox");
+		lock (m_Server.World) Click("ItemList/m_Content/" + amy.HeldItems.Values.First(i => i.getItemId() == itemId).getSn());
+	}
+
+	[Fact]
+	public void AChangeNameCardRenamesTheCharacter()
+	{
+		GameServer.Character amy = Account("amy01", "Amy");
+		OpenCard(amy, "CHANGE_NAME");
+		Type("ChangeNameWindow(Clone)/ContentInput", "Amelia");
+		Click("ChangeNameWindow(Clone)/UseBtn");
+		Until(() => TestScene.Message() == TestScene.Text(6010501));
+		lock (m_Server.World)
+		{
+			Assert.Equal("Amelia", amy.Name);
+			Assert.DoesNotContain(amy.HeldItems.Values, i => i.getItemId() == "CHANGE_NAME");
+		}
+	}
+
+	[Fact]
+	public void ABroadcastCardSendsItsLineToEveryPlayersChat()
+	{
+		GameServer.Character bob = Account("bob01", "Bob");
+		GameServer.Character amy = Account("amy01", "Amy");
+		using (OtherPlayer other = new OtherPlayer(m_Server, bob))
+		{
+			Until(() => Online(bob));
+			OpenCard(amy, "BROADCAST");   // nothing typed in the box's broadcast input: nothing is sent
+			Type("ItemBoxUI/BroadcastInput", "hello all");
+			lock (m_Server.World) Click("ItemList/m_Content/" + amy.HeldItems.Values.First(i => i.getItemId() == "BROADCAST").getSn());
+			Until(() => other.Heard(MessageTypeID.S_CHANNEL_CHAT, (ChatMessageResponse r) => r.chatMessageList[0].name == "Amy" && r.chatMessageList[0].words == "hello all"));
+			Until(() => UIManager.instance.GetUI<ItemBoxUI>().UIGameObject.GetComponentsInChildren<ItemBoxEntry>().All(e => e.m_Name.text != "廣播卡"));
+			lock (m_Server.World) Assert.DoesNotContain(amy.HeldItems.Values, i => i.getItemId() == "BROADCAST");
+		}
 	}
 }

@@ -82,6 +82,7 @@ static class TestScene
 		player.setCurrentExp("0");
 		player.setToNextLevelExp("100");
 		player.setItemFields(new List<ItemField>());
+		player.setItems(new List<SSimpleItem>());
 		player.isVerifiedMember = true;
 		InstanceMaker<GameLimitInfo>.Instance.SetLimitState(player);
 		User.instance.SetUserInfo(player);
