@@ -123,12 +123,20 @@ public partial class StartTests
 		lock (m_Server.World) Assert.Equal(amy.HeldItems.Count, shown.Length);
 	}
 
+	/// <summary>A click on the item box's entry of the character's card of the item id.</summary>
+	void ClickCard(GameServer.Character amy, string itemId)
+	{
+		string sn;
+		lock (m_Server.World) sn = amy.HeldItems.Values.First(i => i.getItemId() == itemId).getSn();
+		Click("ItemList/m_Content/" + sn);
+	}
+
 	/// <summary>Amy in the lobby with her item box open at the card of the item id.</summary>
 	void OpenCard(GameServer.Character amy, string itemId)
 	{
 		EnterLobby("amy01");
 		Click("GameInfoUI/ItemBox");
-		lock (m_Server.World) Click("ItemList/m_Content/" + amy.HeldItems.Values.First(i => i.getItemId() == itemId).getSn());
+		ClickCard(amy, itemId);
 	}
 
 	[Fact]
@@ -156,7 +164,7 @@ public partial class StartTests
 			Until(() => Online(bob));
 			OpenCard(amy, "BROADCAST");   // nothing typed in the box's broadcast input: nothing is sent
 			Type("ItemBoxUI/BroadcastInput", "hello all");
-			lock (m_Server.World) Click("ItemList/m_Content/" + amy.HeldItems.Values.First(i => i.getItemId() == "BROADCAST").getSn());
+			ClickCard(amy, "BROADCAST");
 			Until(() => other.Heard(MessageTypeID.S_CHANNEL_CHAT, (ChatMessageResponse r) => r.chatMessageList[0].name == "Amy" && r.chatMessageList[0].words == "hello all"));
 			Until(() => UIManager.instance.GetUI<ItemBoxUI>().UIGameObject.GetComponentsInChildren<ItemBoxEntry>().All(e => e.m_Name.text != "廣播卡"));
 			lock (m_Server.World) Assert.DoesNotContain(amy.HeldItems.Values, i => i.getItemId() == "BROADCAST");
