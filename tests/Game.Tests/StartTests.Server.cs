@@ -73,6 +73,8 @@ public partial class StartTests
 			Until(() => TestScene.Text(console, "DebugContent/Text").Contains("fly"));
 			Assert.Equal("addmoney 250: the coins are now 5250\nunknown command \"fly\"; the commands: addmoney N, submoney N", TestScene.Text(console, "DebugContent/Text"));
 			Assert.Equal("5,250", TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt"));
+			Click("MainStageUI/DebugUI");   // closed again, the hot keys are back
+			Assert.False(HotKeyManager.CloseHotKey);
 		}
 		finally
 		{
