@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using GameServer;
 using Xunit;
@@ -15,6 +16,13 @@ public partial class StartTests
 		GameServer.Character made = Account(account, character);
 		lock (m_Server.World) made.Level = 0;
 		return made;
+	}
+
+	/// <summary>The lobby as a person takes it in for a second: the screens hear the server's first replies.</summary>
+	static void LookAround()
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		Until(() => clock.Elapsed.TotalSeconds >= 1);
 	}
 
 	/// <summary>Sits at the third seat of the list and, once in the game, leaves back to the list.</summary>
@@ -88,6 +96,7 @@ public partial class StartTests
 		GameServer.Character amy = Newcomer("amy01", "Amy");
 		lock (m_Server.World) amy.TotalExp = Levels.LevelUpNeedBet - 100;   // one bet of 100 short of level 1
 		EnterLobby("amy01");
+		LookAround();   // the gift screen's friend picker lists the friends that the lobby asked for
 		Click("LobbyUI/Function_Icon/SendGift");
 		Type("SelectMoney/Giveout/money", "100");
 		Click("SendGroup/BtnSend");
@@ -105,6 +114,7 @@ public partial class StartTests
 
 		MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("back another time");   // the machine's reels never stop here
 		EnterLobby("amy01");
+		LookAround();
 		Click("LobbyUI/Function_Icon/SendGift");
 		Type("SelectMoney/Giveout/money", "100");
 		Click("SendGroup/BtnSend");
