@@ -51,6 +51,9 @@ namespace GameServer
             Halloween.Register(this);
             Baccarat.Register(this);
             Quanotra.Register(this);
+            Mahjong.Register(this);
+            Doggy.Register(this);
+            DebugCommands.Register(this);
         }
 
         /// <summary>

@@ -1,0 +1,185 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// From the start: the mahjong halls and Doggy sat at and left, the debug console, a level gained by
+/// betting, and the item cards that a new character holds.
+/// </summary>
+public partial class StartTests
+{
+	/// <summary>A character as a new player has it: at level 0, playing its trial coins.</summary>
+	GameServer.Character Newcomer(string account, string character)
+	{
+		GameServer.Character made = Account(account, character);
+		lock (m_Server.World) made.Level = 0;
+		return made;
+	}
+
+	/// <summary>The lobby as a person takes it in for a second: the screens hear the server's first replies.</summary>
+	static void LookAround()
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		Until(() => clock.Elapsed.TotalSeconds >= 1);
+	}
+
+	/// <summary>Sits at the third seat of the list and, once in the game, leaves back to the list.</summary>
+	Machine SitAndLeave(GameServer.Character player, Func<bool> inGame)
+	{
+		Click("SeatItem(Clone)[2]");
+		Click("seatHistory/stateButton");
+		Until(inGame);
+		Machine seat;
+		lock (m_Server.World) seat = Seats.SeatOf(player);
+		Click("GameInfoUI/LobbyReturn");
+		Click("Window_Custom_2btn/YesBtn");
+		Until(() => UIManager.instance.IsUIExistAndActive<SeatListUI>() && !inGame());
+		lock (m_Server.World) Assert.Null(seat.Player);
+		return seat;
+	}
+
+	[Fact]
+	public void AMahjongHallIsPickedAndATableSatAtAndLeft()
+	{
+		GameServer.Character amy = Newcomer("amy01", "Amy");
+		EnterLobby("amy01");
+		Click("Grid/MGDH/Game");
+		Until(() => UIManager.instance.IsUIExistAndActive<GameLvUI>());
+		Assert.Equal("10000", TestScene.Text(UIManager.instance.GetUI<GameLvUI>(), "Lv2Info/PropertyNum"));   // NORMAL's entry money
+		Click("GameLvUI/NORMAL");
+		Machine table = SitAndLeave(amy, () => UIManager.instance.IsUIExistAndActive<MGDH_UI>());
+		Assert.Equal(new[] { "MGDH-3", "NORMAL" }, new[] { table.SeatId, table.Hall });
+	}
+
+	[Fact]
+	public void ADoggySeatIsTakenAndLeft()
+	{
+		GameServer.Character amy = Newcomer("amy01", "Amy");
+		EnterLobby("amy01");
+		Click("Grid/DOGGY/Game");
+		Assert.Equal("DOGGY-3", SitAndLeave(amy, () => UIManager.instance.IsUIExistAndActive<DoggyUI>()).SeatId);
+	}
+
+	[Fact]
+	public void TheDebugConsoleAddsMoneyAndNamesTheCommandsForAnUnknownOne()
+	{
+		GameSetting setting = UtilityConfig.GetGameSetting();
+		bool debug = setting.Debuglog;
+		setting.Debuglog = true;
+		try
+		{
+			Account("amy01", "Amy", 5000);
+			EnterLobby("amy01");
+			Click("MainStageUI/DebugUI");
+			Type("CommandInput", "addmoney 250");
+			Click("DebugCommandUI/Enter");
+			Type("CommandInput", "fly");
+			Click("DebugCommandUI/Enter");
+			DebugCommandUI console = UIManager.instance.GetUI<DebugCommandUI>();
+			Until(() => TestScene.Text(console, "DebugContent/Text").Contains("fly"));
+			Assert.Equal("addmoney 250: the coins are now 5250\nunknown command \"fly\"; the commands: addmoney N, submoney N", TestScene.Text(console, "DebugContent/Text"));
+			Assert.Equal("5,250", TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt"));
+			Click("MainStageUI/DebugUI");   // closed again, the hot keys are back
+			Assert.False(HotKeyManager.CloseHotKey);
+		}
+		finally
+		{
+			setting.Debuglog = debug;
+		}
+	}
+
+	[Fact]
+	public void BetsRaiseTheLevelByTheTableAndTheLevelLetsTheCharacterSendAGift()
+	{
+		GameServer.Character amy = Newcomer("amy01", "Amy");
+		lock (m_Server.World) amy.TotalExp = Levels.LevelUpNeedBet - 100;   // one bet of 100 short of level 1
+		EnterLobby("amy01");
+		LookAround();   // the gift screen's friend picker lists the friends that the lobby asked for
+		Click("LobbyUI/Function_Icon/SendGift");
+		Type("SelectMoney/Giveout/money", "100");
+		Click("SendGroup/BtnSend");
+		Until(() => TestScene.Message() == string.Format(TestScene.Text(6003006), 1));   // a gift needs level 1
+		Click("Window_OK/OKBtn");
+		Click("SendGiftUI/CloseBtn");
+
+		Click("Grid/ZCJB/Game");
+		Click("SeatItem(Clone)[2]");
+		Click("seatHistory/stateButton");
+		Click("ZcjbUI/ButtonBet");
+		Click("ZcjbUI/ButtonSpin");
+		Until(() => User.instance.userData.Level == 1);
+		lock (m_Server.World) Assert.Equal(Levels.LevelUpNeedBet, amy.TotalExp);
+
+		MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("back another time");   // the machine's reels never stop here
+		EnterLobby("amy01");
+		LookAround();
+		Click("LobbyUI/Function_Icon/SendGift");
+		Type("SelectMoney/Giveout/money", "100");
+		Click("SendGroup/BtnSend");
+		Refused(51047);   // past the level: the next check asks whom to give to
+	}
+
+	[Fact]
+	public void ANewCharactersItemBoxListsTheItemCardsOfTheTable()
+	{
+		GameServer.Character amy = Account("amy01", "Amy");
+		EnterLobby("amy01");
+		Click("GameInfoUI/ItemBox");
+		Until(() => UIManager.instance.IsUIExistAndActive<ItemBoxUI>());
+		string[] shown = UIManager.instance.GetUI<ItemBoxUI>().UIGameObject.GetComponentsInChildren<ItemBoxEntry>().Select(e => e.m_Name.text).ToArray();
+		Assert.Contains("改名卡", shown);
+		Assert.Contains("廣播卡", shown);
+		Assert.Contains("精靈紅利遊戲卡", shown);
+		lock (m_Server.World) Assert.Equal(amy.HeldItems.Count, shown.Length);
+	}
+
+	/// <summary>A click on the item box's entry of the character's card of the item id.</summary>
+	void ClickCard(GameServer.Character amy, string itemId)
+	{
+		string sn;
+		lock (m_Server.World) sn = amy.HeldItems.Values.First(i => i.getItemId() == itemId).getSn();
+		Click("ItemList/m_Content/" + sn);
+	}
+
+	/// <summary>Amy in the lobby with her item box open at the card of the item id.</summary>
+	void OpenCard(GameServer.Character amy, string itemId)
+	{
+		EnterLobby("amy01");
+		Click("GameInfoUI/ItemBox");
+		ClickCard(amy, itemId);
+	}
+
+	[Fact]
+	public void AChangeNameCardRenamesTheCharacter()
+	{
+		GameServer.Character amy = Account("amy01", "Amy");
+		OpenCard(amy, "CHANGE_NAME");
+		Type("ChangeNameWindow(Clone)/ContentInput", "Amelia");
+		Click("ChangeNameWindow(Clone)/UseBtn");
+		Until(() => TestScene.Message() == TestScene.Text(6010501));
+		lock (m_Server.World)
+		{
+			Assert.Equal("Amelia", amy.Name);
+			Assert.DoesNotContain(amy.HeldItems.Values, i => i.getItemId() == "CHANGE_NAME");
+		}
+	}
+
+	[Fact]
+	public void ABroadcastCardSendsItsLineToEveryPlayersChat()
+	{
+		GameServer.Character bob = Account("bob01", "Bob");
+		GameServer.Character amy = Account("amy01", "Amy");
+		using (OtherPlayer other = new OtherPlayer(m_Server, bob))
+		{
+			Until(() => Online(bob));
+			OpenCard(amy, "BROADCAST");   // nothing typed in the box's broadcast input: nothing is sent
+			Type("ItemBoxUI/BroadcastInput", "hello all");
+			ClickCard(amy, "BROADCAST");
+			Until(() => other.Heard(MessageTypeID.S_CHANNEL_CHAT, (ChatMessageResponse r) => r.chatMessageList[0].name == "Amy" && r.chatMessageList[0].words == "hello all"));
+			Until(() => UIManager.instance.GetUI<ItemBoxUI>().UIGameObject.GetComponentsInChildren<ItemBoxEntry>().All(e => e.m_Name.text != "廣播卡"));
+			lock (m_Server.World) Assert.DoesNotContain(amy.HeldItems.Values, i => i.getItemId() == "BROADCAST");
+		}
+	}
+}
