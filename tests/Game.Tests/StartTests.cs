@@ -67,13 +67,13 @@ public partial class StartTests : SceneTests
 		s_LastFrame = now;
 	}
 
-	/// <summary>Runs frames until the condition holds; after 15 s the test fails with the screen.</summary>
+	/// <summary>Runs frames until the condition holds; after 30 s (a baccarat round steps on the server's timer) the test fails with the screen.</summary>
 	static void Until(Func<bool> done)
 	{
 		Stopwatch clock = Stopwatch.StartNew();
 		while (!done())
 		{
-			if (clock.Elapsed.TotalSeconds > 15)
+			if (clock.Elapsed.TotalSeconds > 30)
 			{
 				TextWriter console = Console.Out;
 				StringWriter screen = new StringWriter();
