@@ -346,16 +346,17 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The rules of a character's name: 1 to 12 units (NameUnits), a letter or digit first and
-        /// last, and no other character by that name (the one renamed aside).
+        /// The rules of a typed name: 1 to 12 units (NameUnits), a letter or digit first and last,
+        /// no '#' (it starts the code that the server adds), and no other character that typed it
+        /// (the one renamed aside).
         /// </summary>
         public static MessageErrorCode CheckName(World world, string name, Character renamed)
         {
             if (NameUnits(name) == 0 || NameUnits(name) > 12)
                 return MessageErrorCode.ACCOUNT_S_MORE_THAN_NAME_LENGTH;
-            if (!char.IsLetterOrDigit(name[0]) || !char.IsLetterOrDigit(name[name.Length - 1]))
+            if (!char.IsLetterOrDigit(name[0]) || !char.IsLetterOrDigit(name[name.Length - 1]) || name.Contains('#'))
                 return MessageErrorCode.ACCOUNT_S_CAN_NOT_START_OR_END_WITH_ILLEGAL_CHARACTER;
-            Character holder = world.FindCharacterByName(name);
+            Character holder = world.FindCharacterByTypedName(name);
             if (holder != null && holder != renamed)
                 return MessageErrorCode.ACCOUNT_CHARACTER_NAME_USED;
             return MessageErrorCode.SUCCESS;

@@ -135,7 +135,7 @@ namespace GameServer
             message.channelData = new Dictionary<int, ChannelInfo>();
             for (int id = 1; id <= World.PUBLIC_CHANNELS; id++)
             {
-                ChannelInfo info = new ChannelInfo("Channel " + id, id);
+                ChannelInfo info = new ChannelInfo(ChannelName(id), id);
                 info.length = Members(world, id).Count;
                 info.maxMember = World.PUBLIC_CHANNEL_MAX_MEMBERS;
                 message.channelData[id] = info;
@@ -204,7 +204,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A line to the writer's public channel, or to one of its groups (id 901 and up).
+        /// The name of a public channel.
+        /// </summary>
+        public static string ChannelName(int id)
+        {
+            return "Channel " + id;
+        }
+
+        /// <summary>
+        /// A line to the writer's public channel, or to one of its groups (id 901 and up); the line
+        /// names the channel or group it went to.
         /// </summary>
         private static void ChannelChat(Connection connection, object message)
         {
@@ -220,7 +229,7 @@ namespace GameServer
                 return;
             }
 
-            ChatMessage line = Line(me, request.channel, request.words, string.Empty);
+            ChatMessage line = Line(me, request.channel, request.words, ChannelName(request.channel));
             if (request.channel >= World.FIRST_GROUP_ID)
             {
                 Groups.Say(connection, me, request.channel, line);

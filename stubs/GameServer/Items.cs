@@ -219,7 +219,7 @@ namespace GameServer
             if (response.getErrorCode() == Errors.SUCCESS)
             {
                 Take(me, request.getItemSn(), 1);
-                me.Name = name;
+                me.Name = name + World.NameCode(me.Name);
             }
             connection.Send(MessageTypeID.S_ZONE_USE_CHANGE_NAME_CARD_RESPONSE, response);
             if (response.getErrorCode() == Errors.SUCCESS)

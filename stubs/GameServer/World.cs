@@ -53,6 +53,11 @@ namespace GameServer
     {
         public GUID Guid;
         public Account Account;
+
+        /// <summary>
+        /// The name as the client has it: the name typed, then '#' and a code of four characters
+        /// that no other character on the server has (User.NickNamePure and OnlyNickName part it there).
+        /// </summary>
         public string Name;
 
         /// <summary>
@@ -331,6 +336,30 @@ namespace GameServer
             return Characters.Find(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>
+        /// The character whose name was typed so, its code aside.
+        /// </summary>
+        public Character FindCharacterByTypedName(string typed)
+        {
+            return Characters.Find(c => string.Equals(TypedName(c.Name), typed, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// A name without its code ("Bob#1234" gives "Bob").
+        /// </summary>
+        public static string TypedName(string name)
+        {
+            return name.Substring(0, name.LastIndexOf('#'));
+        }
+
+        /// <summary>
+        /// The code of a name, with its '#' ("Bob#1234" gives "#1234").
+        /// </summary>
+        public static string NameCode(string name)
+        {
+            return name.Substring(name.LastIndexOf('#'));
+        }
+
         public Character FindCharacterByInviteCode(string code)
         {
             return Characters.Find(c => string.Equals(c.InviteCode, code, StringComparison.OrdinalIgnoreCase));
@@ -352,7 +381,7 @@ namespace GameServer
             Character character = new Character();
             character.Guid = NewGuid(KIND_CHARACTER, m_nextCharacter++);
             character.Account = account;
-            character.Name = name;
+            character.Name = name + NewNameCode();
             character.Gender = gender;
             character.FacePhoto = facePhoto;
             character.SerialNum = account.NextSerialNum++;
@@ -382,6 +411,16 @@ namespace GameServer
                 string text = new string(code);
                 if (FindCharacterByInviteCode(text) == null)
                     return text;
+            }
+        }
+
+        private string NewNameCode()
+        {
+            while (true)
+            {
+                string code = "#" + Random.Next(10000).ToString("D4");
+                if (!Characters.Exists(c => NameCode(c.Name) == code))
+                    return code;
             }
         }
 

@@ -27,7 +27,8 @@ sealed class OtherPlayer : IDisposable
 		Send(MessageTypeID.C_PLAYER_LOGIN_ZONE_REQUEST, new CPlayerLoginZoneRequest(character.Guid, code));
 	}
 
-	void Send(MessageTypeID id, object message)
+	/// <summary>A request of this player's client.</summary>
+	public void Send(MessageTypeID id, object message)
 	{
 		byte[] frame = NetSocketManager.EncodeFrame((int)id, string.Empty, message);
 		m_Stream.Write(frame, 0, frame.Length);

@@ -19,7 +19,7 @@ public class ScreenChatTests : SceneTests
 	[Fact]
 	public void APublicLineArrivingShowsInThePublicRoomWithItsSender()
 	{
-		RectTransform row = PublicLine(TestScene.OpenChat(), "Bob", "hello there");
+		RectTransform row = PublicLine(TestScene.OpenChat(), "Bob#0001", "hello there");
 		Assert.NotNull(row);
 		Assert.Equal("hello there", row.Find("Bubble/Text").GetComponent<EmoticonText>().text);
 		Assert.Contains("Bob", row.Find("Name").GetComponent<Text>().text);
@@ -28,7 +28,7 @@ public class ScreenChatTests : SceneTests
 	[Fact]
 	public void AStickerLineShowsItsImageInPlaceOfText()
 	{
-		RectTransform row = PublicLine(TestScene.OpenChat(), "Bob", "[animal_03]");
+		RectTransform row = PublicLine(TestScene.OpenChat(), "Bob#0001", "[animal_03]");
 		Assert.True(row.Find("Bubble/Image").gameObject.activeSelf);
 		Assert.False(row.Find("Bubble/Text").gameObject.activeSelf);
 		Assert.Equal("animal_03", row.Find("Bubble/Image").GetComponent<Image>().sprite.name);

@@ -155,13 +155,15 @@ public partial class StartTests
 	public void AChangeNameCardRenamesTheCharacter()
 	{
 		GameServer.Character amy = Account("amy01", "Amy");
+		string code;
+		lock (m_Server.World) code = World.NameCode(amy.Name);
 		OpenCard(amy, "CHANGE_NAME");
 		Type("ChangeNameWindow(Clone)/ContentInput", "Amelia");
 		Click("ChangeNameWindow(Clone)/UseBtn");
 		Until(() => TestScene.Message() == TestScene.Text(6010501));
 		lock (m_Server.World)
 		{
-			Assert.Equal("Amelia", amy.Name);
+			Assert.Equal("Amelia" + code, amy.Name);   // the code stays
 			Assert.DoesNotContain(amy.HeldItems.Values, i => i.getItemId() == "CHANGE_NAME");
 		}
 	}
@@ -177,7 +179,7 @@ public partial class StartTests
 			OpenCard(amy, "BROADCAST");   // nothing typed in the box's broadcast input: nothing is sent
 			Type("ItemBoxUI/BroadcastInput", "hello all");
 			ClickCard(amy, "BROADCAST");
-			Until(() => other.Heard(MessageTypeID.S_CHANNEL_CHAT, (ChatMessageResponse r) => r.chatMessageList[0].name == "Amy" && r.chatMessageList[0].words == "hello all"));
+			Until(() => other.Heard(MessageTypeID.S_CHANNEL_CHAT, (ChatMessageResponse r) => r.chatMessageList[0].name == Named("Amy") && r.chatMessageList[0].words == "hello all"));
 			Until(() => UIManager.instance.GetUI<ItemBoxUI>().UIGameObject.GetComponentsInChildren<ItemBoxEntry>().All(e => e.m_Name.text != "廣播卡"));
 			lock (m_Server.World) Assert.DoesNotContain(amy.HeldItems.Values, i => i.getItemId() == "BROADCAST");
 		}

@@ -32,6 +32,12 @@ public partial class StartTests
 		return other;
 	}
 
+	/// <summary>The name that the server gave the character whose name was typed so (its code added).</summary>
+	string Named(string typed)
+	{
+		lock (m_Server.World) return m_Server.World.FindCharacterByTypedName(typed).Name;
+	}
+
 	static void Wait(double seconds)
 	{
 		Stopwatch clock = Stopwatch.StartNew();
@@ -53,7 +59,24 @@ public partial class StartTests
 			Until(() => ScreenText(Chat + "Group_Chat/NowChannel/Text") == "Channel 1");
 			Type(Channel + "talk_Background/InputField", "hello Bob");
 			Click(Channel + "SendChatBtn");
-			Until(() => bob.Heard(MessageTypeID.S_CHANNEL_CHAT, (ChatMessageResponse r) => r.chatMessageList[0].name == "Amy" && r.chatMessageList[0].words == "hello Bob"));
+			Until(() => bob.Heard(MessageTypeID.S_CHANNEL_CHAT, (ChatMessageResponse r) => r.chatMessageList[0].name == Named("Amy") && r.chatMessageList[0].words == "hello Bob"));
+		}
+	}
+
+	[Fact]
+	public void AnotherPlayersLineShowsInTheReminderWhileTheChatIsClosedAndItsSendersFaceOpensTheirCard()
+	{
+		using (OtherPlayer bob = AmyAndBob())
+		{
+			bob.Send(MessageTypeID.C_CHANNEL_CHAT, new ChatMessage(1, "hi Amy", string.Empty, Named("Bob"), "head1"));
+			RemindChatWindow reminder = UIManager.instance.GetUI<RemindChatWindow>();
+			Until(() => UIManager.instance.IsUIExistAndActive<RemindChatWindow>() && TestScene.Text(reminder, "Background/Text").Contains("hi Amy"));
+			Assert.Contains("Channel 1】Bob<", TestScene.Text(reminder, "Background/Text"));
+			Assert.Contains(World.NameCode(Named("Bob")) + "</size>", TestScene.Text(reminder, "Background/Text"));
+
+			Click("ChatWindow/SwitchBtn/Open");
+			Click(Chat + "Group_Chat/ChatRoomUI/scrollRect/m_Content/serverRectPrefab(Clone)/Facephoto_GO");
+			Until(() => ScreenText(Chat + "Group_PlayerInformation/Info/Name") == User.NickNameFormat(Named("Bob"), "#C00000", 18));
 		}
 	}
 
@@ -77,12 +100,12 @@ public partial class StartTests
 		{
 			Click("ChatWindow/SwitchBtn/Open");
 			Click(Chat + "Titles/Friend");
-			Until(() => ScreenText(Friends + "0/Content/Info/PlayerName") == "Bob");
+			Until(() => ScreenText(Friends + "0/Content/Info/PlayerName") == User.NickNameFormat(Named("Bob"), "#83e0f1", 24));
 			Click(Friends + "0");
 			Click(Chat + "Group_PlayerInformation/FunctionBtn/PrivateChat");
 			Type(Chat + "Group_PrivateChatRoom/PrivateChatRoomUI/InputContainer/talk_Background/InputField", "just you");
 			Click(Chat + "Group_PrivateChatRoom/PrivateChatRoomUI/InputContainer/SendChatBtn");
-			Until(() => bob.Heard(MessageTypeID.S_PRIVATE_CHAT, (ChatMessage m) => m.name == "Amy" && m.words == "just you"));
+			Until(() => bob.Heard(MessageTypeID.S_PRIVATE_CHAT, (ChatMessage m) => m.name == Named("Amy") && m.words == "just you"));
 		}
 	}
 
@@ -93,8 +116,8 @@ public partial class StartTests
 		{
 			Click("LobbyUI/Function_Icon/SendGift");
 			Click("SendGroup/SelectFriend/BtnSelect");
-			Click("SendGroup/SelectFriend/ScrollGrid/Viewport/Content/Bob");
-			Assert.Equal("Bob", TestScene.Text(UIManager.instance.GetUI<SendGiftUI>(), "SendGroup/SelectFriend/BtnSelect/FriendName"));
+			Click("SendGroup/SelectFriend/ScrollGrid/Viewport/Content/" + Named("Bob"));
+			Assert.Equal(Named("Bob"), User.NickNamePure(TestScene.Text(UIManager.instance.GetUI<SendGiftUI>(), "SendGroup/SelectFriend/BtnSelect/FriendName")));
 		}
 	}
 

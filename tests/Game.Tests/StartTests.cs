@@ -220,7 +220,7 @@ public partial class StartTests : SceneTests
 		Type("FirstUserPage/NameInput", "王小明ab");
 		Click("FirstUserPage/ConfirmBtn");
 		Until(() => UIManager.instance.IsUIExistAndActive<MainStageUI>());
-		lock (m_Server.World) Assert.True(m_Server.World.FindCharacterByName("王小明ab").IsOnline);
+		lock (m_Server.World) Assert.True(m_Server.World.FindCharacterByTypedName("王小明ab").IsOnline);
 	}
 
 	[Fact]
@@ -233,7 +233,7 @@ public partial class StartTests : SceneTests
 		Assert.Equal("1,234,567", TestScene.Text(lobby, "GameInfoUI/Money/txt"));
 		Click("GameInfoUI/Head");
 		Until(() => UIManager.instance.IsUIExistAndActive<PlayerInfoUI>());
-		Assert.Equal("Amy", TestScene.Text(UIManager.instance.GetUI<PlayerInfoUI>(), "Frame/Info/Name"));
+		lock (m_Server.World) Assert.Equal(amy.Name, TestScene.Text(UIManager.instance.GetUI<PlayerInfoUI>(), "Frame/Info/Name"));
 
 		lock (m_Server.World)
 		{
