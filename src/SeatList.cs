@@ -178,6 +178,7 @@ public class SeatList : MonoBehaviour
         SetHall(hall);
         CloseSeatInfo();
         seatHistory.gameObject.SetActive(false);
+        keepSeat.gameObject.SetActive(false);
 
         loopScroll.totalCount = seatListData.seats == null ? 0 : seatListData.totalSeat;
         loopScroll.RefillCells();

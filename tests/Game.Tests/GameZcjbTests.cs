@@ -159,6 +159,25 @@ public partial class StartTests
 		Until(() => { lock (m_Server.World) return GameServer.Seats.SeatOf(character) == null; });
 	}
 
+	[Fact]
+	public void ASeatKeptOnLeavingZcjbShowsInTheKeepPanelOfItsSeatListWhichSitsBackAtIt()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 5000);
+		EnterLobby("amy01");
+		Sit("ZCJB");
+		Until(() => UIManager.instance.IsUIExistAndActive<ZcjbUI>());
+		Click("LobbyDirectlyReturn");
+		Click("Window_Custom_2btn/YesBtn");   // keeps the seat
+		Until(() => UIManager.instance.GetUI<MainStageUI>().GetUIComponent<Transform>("LobbyUI").gameObject.activeSelf);
+
+		Click("Grid/ZCJB/Game");
+		Click("keepSeat/Keep0");
+		Assert.Equal("ZCJB-3", TestScene.Text(UIManager.instance.GetUI<SeatListUI>(), "keepSeat/Keep0/seatText"));
+		Until(() => UIManager.instance.IsUIExistAndActive<ZcjbUI>());
+		lock (m_Server.World) Assert.Equal("ZCJB-3", GameServer.Seats.SeatOf(amy).SeatId);
+		Leave(amy);
+	}
+
 	/// <summary>
 	/// Runs the game's frames of 0.05 s as fast as they go (the reels, the shows, the count of the
 	/// score), with the server's replies coming in meanwhile, until done.
