@@ -55,8 +55,8 @@ namespace GameServer
         public Account Account;
 
         /// <summary>
-        /// The name as the client has it: the name typed, then '#' and a code of four characters
-        /// that no other character on the server has (User.NickNamePure and OnlyNickName part it there).
+        /// The name as the client has it: the name typed, then '#' and a code of four digits that
+        /// no other character on the server has (User.NickNamePure and OnlyNickName part it there).
         /// </summary>
         public string Name;
 
