@@ -89,16 +89,9 @@ public partial class StartTests
 		landed();
 		Click("LnsnUI/Bet");
 		Click("LnsnUI/Spin");
-		Until(() => TestScene.Message() == TestScene.Text(60200190));
-		Click("Window_Custom_2btn/NoBtn");
-		Assert.Equal(50, Gold(amy));
+		SpinRefused(amy, 50);
 
-		lock (m_Server.World)
-		{
-			amy.GoldCoin = 5000;
-			GameServer.Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
-		}
-		Until(() => Coins() == "5,000");
+		SetGold(amy, 5000);
 		// Spins of 100 until one wins; each lands the server's screen.
 		decimal before = 0;
 		for (int spin = 0; spin < 40 && ui.Score == 0; spin++)

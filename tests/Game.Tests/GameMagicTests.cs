@@ -68,17 +68,10 @@ public partial class StartTests
 		Until(() => UIManager.instance.IsUIExistAndActive<MagicUI>());
 		Click("MagicUI/bet");
 		Click("MagicUI/spin");
-		Until(() => TestScene.Message() == TestScene.Text(60200190));
-		Click("Window_Custom_2btn/NoBtn");
-		Assert.Equal(50, Gold(amy));
+		SpinRefused(amy, 50);
 		Leave(amy);
 
-		lock (m_Server.World)
-		{
-			amy.GoldCoin = 5000;
-			GameServer.Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
-		}
-		Until(() => Coins() == "5,000");
+		SetGold(amy, 5000);
 		Sit("MAGIC");
 		Until(() => UIManager.instance.IsUIExistAndActive<MagicUI>());
 		MagicUI ui = UIManager.instance.GetUI<MagicUI>();

@@ -110,20 +110,13 @@ public partial class StartTests
 		lock (m_Server.World) Assert.Equal(spins + 2, GameServer.Seats.SeatOf(amy).Days[0].Spins);
 
 		Leave(amy);
-		lock (m_Server.World)
-		{
-			amy.GoldCoin = 50;
-			GameServer.Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
-		}
-		Until(() => Coins() == "50");
+		SetGold(amy, 50);
 		Sit("WARSHIP");
 		Until(() => UIManager.instance.IsUIExistAndActive<WarshipUI>());
 		Play(() => !game.isPlaying);
 		Click("slotMenu/bet");
 		Click("slotMenu/spin");
-		Until(() => TestScene.Message() == TestScene.Text(60200190));
-		Click("Window_Custom_2btn/NoBtn");
-		Assert.Equal(50, Gold(amy));
+		SpinRefused(amy, 50);
 		Leave(amy);
 	}
 }

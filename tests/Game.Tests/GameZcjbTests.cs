@@ -203,6 +203,25 @@ public partial class StartTests
 		lock (m_Server.World) return new List<int>(GameServer.Seats.SeatOf(character).Symbols);
 	}
 
+	/// <summary>A spin that the coins do not cover is refused with the deposit prompt, and nothing is taken.</summary>
+	void SpinRefused(GameServer.Character character, decimal gold)
+	{
+		Until(() => TestScene.Message() == TestScene.Text(60200190));
+		Click("Window_Custom_2btn/NoBtn");
+		Assert.Equal(gold, Gold(character));
+	}
+
+	/// <summary>The server sets the character's gold coins and tells the client, whose lobby bar shows them.</summary>
+	void SetGold(GameServer.Character character, decimal gold)
+	{
+		lock (m_Server.World)
+		{
+			character.GoldCoin = gold;
+			GameServer.Accounts.TellAttributes(character, null, PlayerAttributeType.GOLD_COIN);
+		}
+		Until(() => Coins() == gold.ToString("#,0.##"));
+	}
+
 	static string Coins()
 	{
 		return TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt");
@@ -221,17 +240,10 @@ public partial class StartTests
 		Click("BtnExit");
 		Click("ButtonBet");
 		Click("ButtonSpin");
-		Until(() => TestScene.Message() == TestScene.Text(60200190));
-		Click("Window_Custom_2btn/NoBtn");
-		Assert.Equal(50, Gold(amy));
+		SpinRefused(amy, 50);
 		Leave(amy);
 
-		lock (m_Server.World)
-		{
-			amy.GoldCoin = 5000;
-			GameServer.Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
-		}
-		Until(() => Coins() == "5,000");
+		SetGold(amy, 5000);
 		Sit("ZCJB");
 		Until(() => UIManager.instance.IsUIExistAndActive<ZcjbUI>());
 		ZcjbScene scene = UIManager.instance.GetUI<ZcjbUI>().zcjbScene;

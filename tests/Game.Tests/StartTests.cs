@@ -235,12 +235,7 @@ public partial class StartTests : SceneTests
 		Until(() => UIManager.instance.IsUIExistAndActive<PlayerInfoUI>());
 		lock (m_Server.World) Assert.Equal(amy.Name, TestScene.Text(UIManager.instance.GetUI<PlayerInfoUI>(), "Frame/Info/Name"));
 
-		lock (m_Server.World)
-		{
-			amy.GoldCoin = 2000;
-			Accounts.TellAttributes(amy, null, PlayerAttributeType.GOLD_COIN);
-		}
-		Until(() => TestScene.Text(lobby, "GameInfoUI/Money/txt") == "2,000");
+		SetGold(amy, 2000);   // the server's notice of the coins
 	}
 
 	[Fact]
