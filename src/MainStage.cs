@@ -244,6 +244,9 @@ public class MainStage : BasicStage
                     break;
                 case PlayerAttributeType.LEVEL:
                     userData.Level = int.Parse(attribute.value);
+                    // The game limit (which coin is played) follows the level.
+                    InstanceMaker<GameLimitInfo>.Instance.m_simplePlayer.setLevel(userData.Level);
+                    InstanceMaker<GameLimitInfo>.Instance.StateUpdate();
                     break;
                 case PlayerAttributeType.VIP:
                     userData.VIP = int.Parse(attribute.value);

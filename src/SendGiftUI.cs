@@ -86,6 +86,7 @@ public class SendGiftUI : UIBase
     private void Open(string tab)
     {
         base.showUI();
+        MessageHandler.instance.AddBoradcastListener(MessageTypeID.S_GIFT_FIRST_SEND_RESPONSE, RecvSendGift);
         HotKeyManager.Escmanger.Remove(hideUI);
         HotKeyManager.Escmanger.Add(hideUI);
         EnableRedDotSG(NotifyCenter.instance.SendGiftMessage);
@@ -140,6 +141,28 @@ public class SendGiftUI : UIBase
             }
         }
         return text.ToString();
+    }
+
+    /// <summary>
+    /// The answer to a gift sent (its error code): a refusal shows its text; a gift given takes the
+    /// chosen items from the player's items, the send tab starts over and the gift lists are asked
+    /// for again, so the records list it.
+    /// </summary>
+    private void RecvSendGift(object obj)
+    {
+        if (!MessageErrorCodeManager.instance.CheckReturnSucess(obj.ToString(), MessageBoxPos.Msg))
+        {
+            return;
+        }
+        foreach (SSimpleItem item in m_SendGroup.GetComponentInChildren<SGSelectItemGroup>().DicSelectItem)
+        {
+            for (int i = 0; i < item.getCount(); i++)
+            {
+                ItemBoxController.Instance.TakeOne(item);
+            }
+        }
+        (StageManager.instance.getStageByType(StageType.STAGE_MAIN) as MainStage).UpdateSendGiftNotifyData();
+        ShowTab(TabSend);
     }
 
     private void ClickTab(GameObject obj)

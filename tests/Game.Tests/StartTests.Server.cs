@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// From the start: the mahjong halls and Doggy sat at and left, the debug console, a level gained by
-/// betting, and the item cards that a new character holds.
+/// betting and a gift then given to a friend, and the item cards that a new character holds.
 /// </summary>
 public partial class StartTests
 {
@@ -91,34 +91,49 @@ public partial class StartTests
 	}
 
 	[Fact]
-	public void BetsRaiseTheLevelByTheTableAndTheLevelLetsTheCharacterSendAGift()
+	public void BetsRaiseTheLevelByTheTableAndTheRisenCharacterGivesAFriendAnItemCard()
 	{
+		GameServer.Character bob = Account("bob01", "Bob");
 		GameServer.Character amy = Newcomer("amy01", "Amy");
-		lock (m_Server.World) amy.TotalExp = Levels.LevelUpNeedBet - 100;   // one bet of 100 short of level 1
-		EnterLobby("amy01");
-		LookAround();   // the gift screen's friend picker lists the friends that the lobby asked for
-		Click("LobbyUI/Function_Icon/SendGift");
-		Type("SelectMoney/Giveout/money", "100");
-		Click("SendGroup/BtnSend");
-		Until(() => TestScene.Message() == string.Format(TestScene.Text(6003006), 1));   // a gift needs level 1
-		Click("Window_OK/OKBtn");
-		Click("SendGiftUI/CloseBtn");
+		string card;
+		lock (m_Server.World)
+		{
+			amy.TotalExp = Levels.LevelUpNeedBet - 100;   // one bet of 100 short of level 1
+			amy.Friends.Add(bob);
+			bob.Friends.Add(amy);
+			card = amy.HeldItems.Values.First(i => i.getItemId() == "GOOD_LUCK").getSn();
+		}
+		using (OtherPlayer other = new OtherPlayer(m_Server, bob))
+		{
+			Until(() => Online(bob));
+			EnterLobby("amy01");
+			LookAround();   // the gift screen's friend picker lists the friends that the lobby asked for
+			Click("LobbyUI/Function_Icon/SendGift");
+			Type("SelectMoney/Giveout/money", "100");
+			Click("SendGroup/BtnSend");
+			Until(() => TestScene.Message() == string.Format(TestScene.Text(6003006), 1));   // a gift needs level 1
+			Click("Window_OK/OKBtn");
+			Click("SendGiftUI/CloseBtn");
 
-		Click("Grid/ZCJB/Game");
-		Click("SeatItem(Clone)[2]");
-		Click("seatHistory/stateButton");
-		Click("ZcjbUI/ButtonBet");
-		Click("ZcjbUI/ButtonSpin");
-		Until(() => User.instance.userData.Level == 1);
-		lock (m_Server.World) Assert.Equal(Levels.LevelUpNeedBet, amy.TotalExp);
+			Sit("ZCJB");
+			Click("ZcjbUI/ButtonBet");
+			Click("ZcjbUI/ButtonSpin");
+			Until(() => User.instance.userData.Level == 1);
+			Assert.False(User.instance.userData.IsFreePlayer());   // from the rise on it plays gold coins
+			lock (m_Server.World) Assert.Equal(Levels.LevelUpNeedBet, amy.TotalExp);
+			MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("back another time");   // a win may go on in free games
+			EnterLobby("amy01");
+			LookAround();
 
-		MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("back another time");   // the machine's reels never stop here
-		EnterLobby("amy01");
-		LookAround();
-		Click("LobbyUI/Function_Icon/SendGift");
-		Type("SelectMoney/Giveout/money", "100");
-		Click("SendGroup/BtnSend");
-		Refused(51047);   // past the level: the next check asks whom to give to
+			Click("LobbyUI/Function_Icon/SendGift");
+			Click("SendGroup/SelectFriend/BtnSelect");
+			Click("SendGroup/SelectFriend/ScrollGrid/Viewport/Content/Bob");
+			Click("m_cpSGItemBoxGroup/m_ScrollRect/m_Content/" + card);
+			Click("SendGroup/BtnSend");
+			Until(() => other.Heard(MessageTypeID.S_SPIN_ROLLITEM_RESPONSE, (SpinRollItemDataResponse r) => r.getItemlist()[0].getItemId() == "GOOD_LUCK"));
+			lock (m_Server.World) Assert.DoesNotContain(amy.HeldItems.Values, i => i.getSn() == card);
+			Until(() => !User.instance.userData.SortItemDic.ContainsKey(card));   // and the screen takes it from the backpack
+		}
 	}
 
 	[Fact]
