@@ -360,11 +360,12 @@ public partial class StartTests : SceneTests
 			Click("GameInfoUI/Deposit");
 			Until(() => UIManager.instance.IsUIExistAndActive<DepositUI>());
 			DepositPage page = UIManager.instance.GetUI<DepositUI>().UIGameObject.GetComponent<DepositUIComponent>().depositPage;
-			Until(() => page.isActiveAndEnabled && !UIManager.instance.IsUIExistAndActive<WaitingUI>());
+			ApkDepositScrollRect list = (ApkDepositScrollRect)typeof(DepositPage).GetField("apkDepositScrollRect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+			FieldInfo listed = typeof(ApkDepositScrollRect).GetField("depositMethods", BindingFlags.Instance | BindingFlags.NonPublic);
+			Until(() => listed.GetValue(list) != null);   // the platform has answered the page's query (the waiting box may close before)
 			string[] Shown() => page.GetComponentsInChildren<DepositGridItem>().Select(o => o.name).OrderBy(n => n).ToArray();
 
 			// The methods as the platform would answer them (its stand-in offers none).
-			ApkDepositScrollRect list = (ApkDepositScrollRect)typeof(DepositPage).GetField("apkDepositScrollRect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
 			DepositMethods wallet = new DepositMethods
 			{
 				pm_id = "wallet",
