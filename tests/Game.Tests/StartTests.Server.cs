@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using GameServer;
 using Xunit;
@@ -16,13 +15,6 @@ public partial class StartTests
 		GameServer.Character made = Account(account, character);
 		lock (m_Server.World) made.Level = 0;
 		return made;
-	}
-
-	/// <summary>The lobby as a person takes it in for a second: the screens hear the server's first replies.</summary>
-	static void LookAround()
-	{
-		Stopwatch clock = Stopwatch.StartNew();
-		Until(() => clock.Elapsed.TotalSeconds >= 1);
 	}
 
 	/// <summary>Sits at the third seat of the list and, once in the game, leaves back to the list.</summary>
@@ -107,7 +99,7 @@ public partial class StartTests
 		{
 			Until(() => Online(bob));
 			EnterLobby("amy01");
-			LookAround();   // the gift screen's friend picker lists the friends that the lobby asked for
+			Until(() => User.instance.chatRoomData.friendList != null);   // the friends that the lobby asks for, which the gift screen lists
 			Click("LobbyUI/Function_Icon/SendGift");
 			Type("SelectMoney/Giveout/money", "100");
 			Click("SendGroup/BtnSend");
@@ -123,7 +115,7 @@ public partial class StartTests
 			lock (m_Server.World) Assert.Equal(Levels.LevelUpNeedBet, amy.TotalExp);
 			MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("back another time");   // a win may go on in free games
 			EnterLobby("amy01");
-			LookAround();
+			Until(() => User.instance.chatRoomData.friendList != null);
 
 			Click("LobbyUI/Function_Icon/SendGift");
 			Click("SendGroup/SelectFriend/BtnSelect");
