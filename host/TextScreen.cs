@@ -145,7 +145,10 @@ public static class TextScreen
         Transform found = nth < 0 ? all.FirstOrDefault(t => PathOf(t) == path) : null;
         if (found == null)
         {
-            List<Transform> ends = all.Where(t => ("/" + PathOf(t)).EndsWith("/" + path)).ToList();
+            // A '*' stands for any part of a name (a player's name with its code: Player02#*).
+            System.Text.RegularExpressions.Regex end = new System.Text.RegularExpressions.Regex(
+                "/" + System.Text.RegularExpressions.Regex.Escape(path).Replace("\\*", "[^/]*") + "$");
+            List<Transform> ends = all.Where(t => end.IsMatch("/" + PathOf(t))).ToList();
             if (nth >= 0) ends = nth < ends.Count ? new List<Transform> { ends[nth] } : new List<Transform>();
             if (ends.Count > 1) throw new ArgumentException(path + " names " + ends.Count + " objects (PATH[n] picks one): " + string.Join(", ", ends.Select(PathOf)));
             found = ends.FirstOrDefault();

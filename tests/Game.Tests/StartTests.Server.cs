@@ -119,7 +119,7 @@ public partial class StartTests
 
 			Click("LobbyUI/Function_Icon/SendGift");
 			Click("SendGroup/SelectFriend/BtnSelect");
-			Click("SendGroup/SelectFriend/ScrollGrid/Viewport/Content/Bob");
+			Click("SendGroup/SelectFriend/ScrollGrid/Viewport/Content/" + Named("Bob"));
 			Click("m_cpSGItemBoxGroup/m_ScrollRect/m_Content/" + card);
 			Click("SendGroup/BtnSend");
 			Until(() => other.Heard(MessageTypeID.S_SPIN_ROLLITEM_RESPONSE, (SpinRollItemDataResponse r) => r.getItemlist()[0].getItemId() == "GOOD_LUCK"));
