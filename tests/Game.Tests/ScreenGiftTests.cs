@@ -44,7 +44,6 @@ public class ScreenGiftTests : SceneTests
 	[Fact]
 	public void TheBackpackOffersOnlyTradableItemsThatAreNeitherCoinsNorCrystalsNorUnrefinedGameCards()
 	{
-		TestScene.Stars(Resources.Load<GameObject>("Prefabs/UI/ItemEntry").GetComponent<ItemBoxEntry>().m_ItemCardStar);
 		Transform send = OpenGifts(5, Held("a", "BOOM"), Held("b", "GOLD_COIN"), Held("c", "CRYSTAL"), Held("d", "ELF_BONUS_GAME"), Held("e", "DOGGY_FREE_GAME", 2));
 		SGItemBoxGroup backpack = send.Find("m_cpSGItemBoxGroup").GetComponent<SGItemBoxGroup>();
 		Assert.Equal(new[] { "a", "e" }, backpack.DicItemInBackpack.ConvertAll(i => i.getSn()));

@@ -49,7 +49,6 @@ public class ScreenItemTests : SceneTests
 		SSimpleItem card = Held("c1", "ELF_BONUS_GAME", 1);
 		data.SortItemDic["c1"] = card;
 		data.ItemList["ELF_BONUS_GAME"] = 1;
-		TestScene.Stars(Resources.Load<GameObject>("Prefabs/UI/ItemAnimUI").transform.Find("CancelGameCard").GetComponent<ItemCardStar>());
 
 		ItemBoxController.Instance.UseGameCard(card);
 		Assert.True(ItemBoxController.Instance.IsUseGameCard);

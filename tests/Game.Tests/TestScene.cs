@@ -104,14 +104,6 @@ static class TestScene
 		return window;
 	}
 
-	/// <summary>The five refine stars of an item card and their two faces, as its prefab holds them.</summary>
-	public static void Stars(ItemCardStar stars)
-	{
-		stars.starsprit = new[] { (Sprite)Placeholder.Asset(typeof(Sprite), "off"), (Sprite)Placeholder.Asset(typeof(Sprite), "on") };
-		stars.stars = new Image[5];
-		for (int i = 0; i < 5; i++) stars.stars[i] = stars.transform.Find("Star" + i).GetComponent<Image>();
-	}
-
 	/// <summary>One frame of the player loop and of the screens, as GameMain runs them.</summary>
 	public static void Frame(float seconds = 0.1f)
 	{
