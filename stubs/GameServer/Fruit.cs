@@ -2,7 +2,7 @@
 // game (its request class has no message id), so its machines are sat at and left (C_FRUIT_LEAVE)
 // only; the seat check gives the machine's 15 cells (symbols 1 to SYMBOLS drawn with
 // System.Random) and its spins since the last bonus.
-using System.Collections.Generic;
+using System.Linq;
 
 namespace GameServer
 {
@@ -20,18 +20,8 @@ namespace GameServer
 
         private static ISlotGameDoSeatVerifyResponse SeatVerify(Connection connection, Machine machine)
         {
-            SlotGameDoSeatVerifyResponse response = new SlotGameDoSeatVerifyResponse();
-            if (machine == null)
-                return response;
-            if (machine.Symbols == null)
-            {
-                machine.Symbols = new List<int>();
-                for (int i = 0; i < CELLS; i++)
-                    machine.Symbols.Add(connection.World.Random.Next(1, SYMBOLS + 1));
-            }
-            response.setSymbol(new List<int>(machine.Symbols));
-            response.setUnfull(machine.UnfullCount);
-            return response;
+            return Seats.ScreenVerify(new SlotGameDoSeatVerifyResponse(), machine,
+                () => Enumerable.Range(0, CELLS).Select(cell => connection.World.Random.Next(1, SYMBOLS + 1)).ToList());
         }
     }
 }

@@ -205,6 +205,21 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The seat check of a slot machine: the machine's screen (drawn by screen at its first
+        /// check, then kept) and its spins since the last bonus; with no machine, the reply as made.
+        /// </summary>
+        public static T ScreenVerify<T>(T response, Machine machine, Func<List<int>> screen) where T : SlotGameDoSeatVerifyResponse
+        {
+            if (machine == null)
+                return response;
+            if (machine.Symbols == null)
+                machine.Symbols = screen();
+            response.setSymbol(new List<int>(machine.Symbols));
+            response.setUnfull(machine.UnfullCount);
+            return response;
+        }
+
+        /// <summary>
         /// A game runs on this server from now on: the lobby shows it open, with its machines,
         /// which are returned.
         /// </summary>

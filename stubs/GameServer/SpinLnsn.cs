@@ -66,17 +66,13 @@ namespace GameServer
         /// </summary>
         private static ISlotGameDoSeatVerifyResponse SeatVerify(Connection connection, Machine machine)
         {
-            SLNSNDoSeatVerifyResponse response = new SLNSNDoSeatVerifyResponse();
-            if (machine == null)
-                return response;
-            if (machine.Symbols == null)
+            SLNSNDoSeatVerifyResponse response = Seats.ScreenVerify(new SLNSNDoSeatVerifyResponse(), machine, () =>
             {
-                machine.Symbols = Screen(connection.World.Random, s_normalRows);
                 machine.State = Dragons(connection.World.Random);
-            }
-            response.setSymbol(new List<int>(machine.Symbols));
-            response.setUnfull(machine.UnfullCount);
-            response.setDragon((List<LNSNDragonInfo>)machine.State);
+                return Screen(connection.World.Random, s_normalRows);
+            });
+            if (machine != null)
+                response.setDragon((List<LNSNDragonInfo>)machine.State);
             return response;
         }
 

@@ -53,14 +53,7 @@ namespace GameServer
 
         private static ISlotGameDoSeatVerifyResponse SeatVerify(Connection connection, Machine machine)
         {
-            SlotGameDoSeatVerifyResponse response = new SlotGameDoSeatVerifyResponse();
-            if (machine == null)
-                return response;
-            if (machine.Symbols == null)
-                machine.Symbols = Screen(connection.World.Random);
-            response.setSymbol(new List<int>(machine.Symbols));
-            response.setUnfull(machine.UnfullCount);
-            return response;
+            return Seats.ScreenVerify(new SlotGameDoSeatVerifyResponse(), machine, () => Screen(connection.World.Random));
         }
 
         private static List<int> Screen(Random random)
