@@ -2,7 +2,9 @@
 // bundle is decoded: bytes that start with an asset bundle signature make a blank bundle, whose
 // assets come back as blank placeholders of the asked type (the same object for the same name
 // and type); a missing file or other bytes give null, as in the engine. The asset named
-// "AssetBundleManifest" is the bundle's manifest; a blank bundle's lists no bundles.
+// "AssetBundleManifest" is the bundle's manifest: it lists the bundles that the lines after the
+// signature name, each line a bundle's name and its hash (32 hexadecimal digits), the placeholder
+// form of a manifest bundle; a blank bundle's lists none.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +17,7 @@ namespace UnityEngine
 
 		[NonSerialized] readonly Dictionary<string, List<Object>> m_Loaded = new Dictionary<string, List<Object>>();
 		[NonSerialized] AssetBundleManifest m_Manifest;
+		[NonSerialized] string[] m_Lines;
 		bool m_Unloaded;
 
 		AssetBundle() { }
@@ -27,7 +30,7 @@ namespace UnityEngine
 				Debug.LogError("The AssetBundle '" + name + "' can't be loaded because it was not built with the right version or build target.");
 				return null;
 			}
-			return new AssetBundle { name = name };
+			return new AssetBundle { name = name, m_Lines = System.Text.Encoding.ASCII.GetString(data).Split('\n') };
 		}
 
 		internal static AssetBundle LoadFromFile(string path)
@@ -61,13 +64,25 @@ namespace UnityEngine
 				return null;
 			}
 			if (name == ManifestAssetName && (type == typeof(Object) || type == typeof(AssetBundleManifest)))
-				return m_Manifest ?? (m_Manifest = new AssetBundleManifest(null) { name = ManifestAssetName });
+				return m_Manifest ?? (m_Manifest = new AssetBundleManifest(Listed()) { name = ManifestAssetName });
 			if (!m_Loaded.TryGetValue(name, out List<Object> loaded)) m_Loaded[name] = loaded = new List<Object>();
 			Object cached = Resources.Loaded(loaded, type);
 			if (cached != null) return cached;
 			Object asset = Placeholder.Asset(type == typeof(Object) ? null : type, Path.GetFileNameWithoutExtension(name));
 			if (!ReferenceEquals(asset, null)) loaded.Add(asset);
 			return asset;
+		}
+
+		// The bundles and hashes that the lines after the signature name.
+		Dictionary<string, Hash128> Listed()
+		{
+			Dictionary<string, Hash128> bundles = new Dictionary<string, Hash128>();
+			for (int i = 1; i < m_Lines.Length; i++)
+			{
+				string[] parts = m_Lines[i].Trim().Split(' ');
+				if (parts.Length == 2 && parts[1].Length == 32) bundles[parts[0]] = Hash128.Parse(parts[1]);
+			}
+			return bundles;
 		}
 
 		// Loaded on the next frame.
@@ -129,6 +144,15 @@ namespace UnityEngine
 			m_U32_1 = u32_1;
 			m_U32_2 = u32_2;
 			m_U32_3 = u32_3;
+		}
+
+		// The hash that ToString wrote.
+		public static Hash128 Parse(string hashString)
+		{
+			uint[] u = new uint[4];
+			for (int i = 0; i < 32; i += 2)
+				u[i / 8] |= Convert.ToUInt32(hashString.Substring(i, 2), 16) << (i % 8 * 4);
+			return new Hash128(u[0], u[1], u[2], u[3]);
 		}
 
 		public override string ToString()
