@@ -3,7 +3,11 @@
 // being texted), registration by phone or mail, login by account and password or by open id
 // (each login hands out a new login code, which the game server then takes for the account), the
 // certification page (a visit certifies the account) and the payment queries, which answer that
-// no payment method is offered (the stand-in takes no money).
+// no payment method is offered (the stand-in takes no money). It stands in for the content
+// servers too, from the Web folder beside it: the asset bundles at ASSETBUNDLE_URL_* (bundles/,
+// each game's bundle and its .manifest as blank placeholders; a folder's address gives the
+// manifest bundle of the bundles in it) and the ads at ACTIVE_ADS_PATH (ads/: banner.json, each
+// ad's ad.json and blank banner images; the time windows in the JSON hold the day it is served).
 // An error answer carries errmsg and the errcode that the client maps to its own text
 // (MultiCountryDataBin's platformErrorMsgMap: 1002 wrong account or password, 1003 account taken).
 using System;
@@ -16,6 +20,7 @@ using System.Text;
 using System.Threading;
 using System.Web;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
@@ -83,6 +88,8 @@ namespace GameServer
         private void Answer(HttpListenerContext context)
         {
             string api = context.Request.Url.AbsolutePath.Trim('/');
+            if (context.Request.HttpMethod == "GET" && Serve(context, api))
+                return;
             NameValueCollection fields;
             if (context.Request.HttpMethod == "POST")
             {
@@ -149,6 +156,52 @@ namespace GameServer
             {
                 Server.Log("web answer failed: " + e.Message);
             }
+        }
+
+        /// <summary>
+        /// A file or folder of the Web folder: false when there is none.
+        /// </summary>
+        private static bool Serve(HttpListenerContext context, string api)
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, "Web", api);
+            byte[] body;
+            if (Directory.Exists(path))
+            {
+                StringBuilder manifest = new StringBuilder("UnityFS\n");
+                foreach (string file in Directory.GetFiles(path, "*.manifest"))
+                {
+                    string text = File.ReadAllText(file);
+                    manifest.Append(Path.GetFileNameWithoutExtension(file) + " " + text.Substring(text.IndexOf("Hash: ") + 6, 32) + "\n");
+                }
+                body = Encoding.ASCII.GetBytes(manifest.ToString());
+            }
+            else if (path.EndsWith(".json") && File.Exists(path))
+            {
+                JToken json = JToken.Parse(File.ReadAllText(path));
+                long today = new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds();
+                foreach (JValue begin in json.SelectTokens("$..beginTime"))
+                    begin.Value = today;
+                foreach (JValue end in json.SelectTokens("$..endTime"))
+                    end.Value = today + 2 * 86400;
+                body = Encoding.UTF8.GetBytes(json.ToString(Formatting.None));
+            }
+            else if (File.Exists(path))
+                body = File.ReadAllBytes(path);
+            else
+                return false;
+
+            Server.Log("web GET /" + api + " -> " + body.Length + " bytes");
+            try
+            {
+                context.Response.ContentLength64 = body.Length;
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception e)
+            {
+                Server.Log("web answer failed: " + e.Message);
+            }
+            return true;
         }
 
         private Dictionary<string, object> Sms(NameValueCollection fields)
