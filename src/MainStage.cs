@@ -82,6 +82,15 @@ public class MainStage : BasicStage
         // The chat window comes with the lobby: made on the zone login's reply, it hears the chat
         // channel that the login put the character in (S_CHANNEL_JOIN); then the social lists.
         UIManager.instance.ShowUI<ChatWindow>().SendServer_GetAllFriendList();
+        // With asset bundles, the manifest and the lobby bundle are checked first.
+        if (UtilityConfig.GetGameSetting().e_DataLoadingMode == eLOADINGMODE.ASSET_BUNDLE)
+            ResourceCenter.instance.StartCoroutine(AssetBundleManger.GetManifest(RequestHallTypeList));
+        else
+            RequestHallTypeList(null);
+    }
+
+    private void RequestHallTypeList(object obj)
+    {
         MessageHandler.instance.send(MessageTypeID.C_LOBBY_HALLTYPELIST_REQUEST, MessageTypeID.S_LOBBY_HALLTYPELIST_RESPONSE, null, RecvHallTypeList, null, false, ModuleIDType.DYNAMIC, string.Empty, TimeoutState.TIMEOUT_RETURN_LOGIN);
     }
 

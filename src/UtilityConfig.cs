@@ -25,10 +25,10 @@ public static class UtilityConfig
     /// </summary>
     public static float SOCKET_TIMEOUT = GetSettingSection("UtilityConfig").Value<float>("SOCKET_TIMEOUT");
 
-    public static readonly string ASSETBUNDLE_URL_ALPHA = GetLocation("ASSETBUNDLE_URL_ALPHA");
-    public static readonly string ASSETBUNDLE_URL_BETA = GetLocation("ASSETBUNDLE_URL_BETA");
-    public static readonly string ASSETBUNDLE_URL_RELEASE = GetLocation("ASSETBUNDLE_URL_RELEASE");
-    public static readonly string ASSETBUNDLE_URL_FORMAL = GetLocation("ASSETBUNDLE_URL_FORMAL");
+    public static string ASSETBUNDLE_URL_ALPHA = GetLocation("ASSETBUNDLE_URL_ALPHA");
+    public static string ASSETBUNDLE_URL_BETA = GetLocation("ASSETBUNDLE_URL_BETA");
+    public static string ASSETBUNDLE_URL_RELEASE = GetLocation("ASSETBUNDLE_URL_RELEASE");
+    public static string ASSETBUNDLE_URL_FORMAL = GetLocation("ASSETBUNDLE_URL_FORMAL");
 
     /// <summary>
     /// Base address of the account platform's web API.
