@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The screen and the input as plain text. show lists the active objects under the UI root that a
 /// person reads or uses (each Text, InputField and Toggle with its value, each Button or other object that takes a click,
-/// each image that shows a sprite, such as a reel's symbol, with the sprite's name), by their
+/// each image that shows a sprite, such as a reel's symbol, with the sprite's name, and a tinted one with its colour), by their
 /// path from the root; click, type and key act on them as the engine's input module and a keyboard
 /// would. A path is the full one that show prints, or its end when only one object has that end;
 /// PATH[n] is the n-th object (from 0) that the path names, where several have the same path.
@@ -42,6 +42,8 @@ public static class TextScreen
             // sprite, named after the field that it fills, is no picture.
             Image image = Get<Image>(go);
             if (image != null && image.enabled && image.sprite != null && !string.IsNullOrEmpty(image.sprite.name) && image.sprite.name != "m_Sprite") parts.Add("sprite \"" + image.sprite.name + "\"");
+            // An image that the code tints (a seat's lights): its colour, where it is not white.
+            if (image != null && image.enabled && image.color != Color.white) parts.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "color {0:0.##},{1:0.##},{2:0.##},{3:0.##}", image.color.r, image.color.g, image.color.b, image.color.a));
             // The layers and the screens on them are always listed, so that a screen without text shows too.
             if (parts.Count > 0 || t.parent == StartScene.UIRoot || t.parent.parent == StartScene.UIRoot)
                 sb.AppendLine((PathOf(t) + "  " + string.Join(" ", parts)).TrimEnd());

@@ -45,4 +45,8 @@ public enum MessageErrorCode
     GOLD_NOT_ENOUGH = 130004,  //金幣不足
     [StringValue("1102017")]
     PASSWORD_NOT_SAME = 130006,  //兩次輸入的密碼不一致
+
+    // Slot machines (module 20)
+    [StringValue("50029")]
+    SEAT_TAKEN = 200003,  //座位已有人使用
 }

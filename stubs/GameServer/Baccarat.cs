@@ -525,6 +525,7 @@ namespace GameServer
         /// The Banker's rule: with no natural, when the Player stood the Banker draws on 0 to 5;
         /// when the Player drew, the Banker draws on 0 to 2, on 3 unless the Player's third card is
         /// an 8, on 4 against 2 to 7, on 5 against 4 to 7, on 6 against 6 or 7, and stands on 7.
+        /// Before it is dealt, the Player's third card is the shoe's next.
         /// </summary>
         private static bool BankerDraws(BaccaratTable table)
         {
@@ -533,9 +534,7 @@ namespace GameServer
             int banker = Point(table.BankerCards.GetRange(0, 2));
             if (!PlayerDraws(table))
                 return banker <= 5;
-            if (table.PlayerCards.Count < 3)
-                return false;
-            int third = Bacr_AMFConfig.instance.GetCardInfor(table.PlayerCards[2].index).value;
+            int third = Bacr_AMFConfig.instance.GetCardInfor(table.PlayerCards.Count > 2 ? table.PlayerCards[2].index : table.Shoe[table.Next]).value;
             switch (banker)
             {
                 case 0:

@@ -1,8 +1,9 @@
 // The stand-in for the game's server: the error codes of its answers. 1 is success
-// (MessageErrorCode.SUCCESS); the account and bank codes that the client names are in
-// MessageErrorCode. The others below are this server's, numbered by module as the client numbers
-// its own (module * 10000 + n); the client shows a code it does not name as an unknown error
-// with the number, except the two chat codes that it acts on.
+// (MessageErrorCode.SUCCESS); the codes that the client names with a text are in MessageErrorCode
+// (a gift or a bet that the coins do not cover is GOLD_NOT_ENOUGH). The others below are this
+// server's, numbered by module as the client numbers its own (module * 10000 + n); the client
+// shows a code it does not name as an unknown error with the number, except the two chat codes
+// that it acts on.
 namespace GameServer
 {
     public static class Errors
@@ -27,7 +28,7 @@ namespace GameServer
 
         // Gifts (module 15).
         public const int GIFT_NO_TARGET = 150001;
-        public const int GIFT_NOT_ENOUGH = 150002;
+        public const int GIFT_NOT_ENOUGH = (int)MessageErrorCode.GOLD_NOT_ENOUGH;
 
         // Chat (module 16). ChatWindow resets the public chat on CHAT_NOT_IN_CHANNEL; Group_Groups
         // goes back to the group list on CHAT_GROUP_NOT_EXIST.
@@ -53,9 +54,9 @@ namespace GameServer
         // Slot machines (module 20).
         public const int SEAT_GAME_CLOSED = 200001;
         public const int SEAT_NOT_EXIST = 200002;
-        public const int SEAT_TAKEN = 200003;
+        public const int SEAT_TAKEN = (int)MessageErrorCode.SEAT_TAKEN;
         public const int SEAT_NOT_SEATED = 200004;
-        public const int SPIN_NOT_ENOUGH_COINS = 200005;
+        public const int SPIN_NOT_ENOUGH_COINS = (int)MessageErrorCode.GOLD_NOT_ENOUGH;
         public const int SPIN_BAD_BET = 200006;
 
         // Rewards (module 27).

@@ -194,7 +194,7 @@ namespace GameServer
             {
                 ChatMessageResponse line = new ChatMessageResponse();
                 line.errorCode = Errors.SUCCESS;
-                line.chatMessageList.Add(Chat.Line(me, player.ChannelId, request.getMessage(), string.Empty));
+                line.chatMessageList.Add(Chat.Line(me, player.ChannelId, request.getMessage(), Chat.ChannelName(player.ChannelId)));
                 player.Connection.Send(MessageTypeID.S_CHANNEL_CHAT, line, connection);
             }
         }

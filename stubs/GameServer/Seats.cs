@@ -2,7 +2,7 @@
 // game (Lobby.RunningGames) has one hall of MACHINES machines (a machine sat at takes the hall
 // that the seat request names: NORMAL, or the MGDH hall picked); the seat list asks for
 // pages of them (SDM_SLOT_HALL_MACHINEDATA, 30 a page, as FruitSeatInfo, the seat info that every
-// seat-list game shares), and the doorman seats a character at one (SDM_SLOT_DOSEAT_BACK, with the
+// seat-list game shares; Halloween's with their lights), and the doorman seats a character at one (SDM_SLOT_DOSEAT_BACK, with the
 // game's module to switch to). In the game's zone the seat check (S_SLOT_DOSEAT_VERIFY_BACK)
 // answers with the machine as it stands, in the reply class of the game; leaving gives the seat up
 // or keeps it for the character for KEEP_MINUTES. A seat's state (FruitSeatInfo.stat): 0 free,
@@ -406,7 +406,7 @@ namespace GameServer
             response.setTotalseat(machines.Count);
             response.setSeatData(seats);
             response.setGainRateDatas(new List<SGainRateData> { rate });
-            connection.Send(MessageTypeID.SDM_SLOT_HALL_MACHINEDATA, response);
+            connection.Send(MessageTypeID.SDM_SLOT_HALL_MACHINEDATA, request.getGamename() == Halloween.GAME ? Halloween.SeatList(response) : (object)response);
         }
 
         /// <summary>
@@ -699,7 +699,12 @@ namespace GameServer
 
         public static void AddCoins(Character character, decimal amount)
         {
-            if (character.PlaysTrialCoin)
+            AddCoins(character, amount, character.PlaysTrialCoin);
+        }
+
+        public static void AddCoins(Character character, decimal amount, bool trial)
+        {
+            if (trial)
                 character.TrialCoin += amount;
             else
                 character.GoldCoin += amount;
@@ -735,6 +740,7 @@ namespace GameServer
             if (bet <= 0 || Coins(character) < bet)
                 return false;
             List<int> told = new List<int> { character.PlaysTrialCoin ? PlayerAttributeType.TRIAL_COIN : PlayerAttributeType.GOLD_COIN };
+            character.BetTrialCoin = character.PlaysTrialCoin;
             AddCoins(character, -bet);
             told.AddRange(Levels.AddExp(character, bet));
             Accounts.TellAttributes(character, connection, told.ToArray());
@@ -742,16 +748,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Pays a spin's win into the character's coins and tells its client (after the spin's
-        /// reply, so that the client counts it up when the score is collected), and logs the round
+        /// Pays a spin's win into the coins its bet was taken from and tells its client (after the
+        /// spin's reply, so that the client counts it up when the score is collected), and logs the round
         /// for the character's daily record.
         /// </summary>
         public static void PayWin(Connection connection, Character character, Machine machine, decimal bet, decimal win)
         {
             if (win > 0)
             {
-                AddCoins(character, win);
-                TellCoins(connection, character);
+                AddCoins(character, win, character.BetTrialCoin);
+                Accounts.TellAttributes(character, connection, character.BetTrialCoin ? PlayerAttributeType.TRIAL_COIN : PlayerAttributeType.GOLD_COIN);
             }
             GameLogInfo log = new GameLogInfo();
             log.machineId = machine.MachineId;

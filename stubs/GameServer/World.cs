@@ -175,6 +175,11 @@ namespace GameServer
         {
             get { return !UsedInviteCode && Level <= 0 && Vip <= 0; }
         }
+
+        /// <summary>
+        /// Whether its last bet was taken in trial coins (its win is paid in them).
+        /// </summary>
+        public bool BetTrialCoin;
     }
 
     public class Bulletin
