@@ -42,8 +42,8 @@ public static class TextScreen
             // sprite, named after the field that it fills, is no picture.
             Image image = Get<Image>(go);
             if (image != null && image.enabled && image.sprite != null && !string.IsNullOrEmpty(image.sprite.name) && image.sprite.name != "m_Sprite") parts.Add("sprite \"" + image.sprite.name + "\"");
-            // An image that the code tints (a seat's lights): its colour, where it is not white.
-            if (image != null && image.enabled && image.color != Color.white) parts.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "color {0:0.##},{1:0.##},{2:0.##},{3:0.##}", image.color.r, image.color.g, image.color.b, image.color.a));
+            // An image that the code tints (a seat's lights): its colour, where it is neither white nor clear.
+            if (image != null && image.enabled && image.color != Color.white && image.color.a > 0) parts.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "color {0:0.##},{1:0.##},{2:0.##},{3:0.##}", image.color.r, image.color.g, image.color.b, image.color.a));
             // The layers and the screens on them are always listed, so that a screen without text shows too.
             if (parts.Count > 0 || t.parent == StartScene.UIRoot || t.parent.parent == StartScene.UIRoot)
                 sb.AppendLine((PathOf(t) + "  " + string.Join(" ", parts)).TrimEnd());
