@@ -342,6 +342,8 @@ namespace GameServer
 
             Character character = world.AddCharacter(account, name, request.isGender(), string.IsNullOrEmpty(request.getFacephoto()) ? "head1" : request.getFacephoto());
             character.UsedInviteCode = inviter != null;
+            if (inviter != null)
+                inviter.Invitees.Add(character);
             connection.Send(MessageTypeID.S_ACCOUNT_CHARACTER_CREATE_SUCCESS, character.Guid);
         }
 

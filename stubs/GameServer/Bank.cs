@@ -57,7 +57,7 @@ namespace GameServer
             server.On(MessageTypeID.C_GET_WEEKLY_DAILY_AWARD_REBATE_REQUEST, (c, m) => Collect(c, MessageTypeID.S_GET_WEEKLY_DAILY_AWARD_REBATE_RESPONSE, false, true));
             server.On(MessageTypeID.C_GET_ALL_REBATE_REQUEST, (c, m) => Collect(c, MessageTypeID.S_GET_ALL_REBATE_RESPONS, true, true));
             server.On(MessageTypeID.C_GET_COMMISON_REBATE_REQUEST, (c, m) => NothingToCollect(c, MessageTypeID.S_GET_COMMISON_REBATE_RESPONSE));
-            server.On(MessageTypeID.C_GET_UPLINE_INVITE_REWARD_REQUEST, (c, m) => NothingToCollect(c, MessageTypeID.S_GET_UPLINE_INVITE_REWARD_RESPONSE));
+            server.On(MessageTypeID.C_GET_UPLINE_INVITE_REWARD_REQUEST, CollectInviteReward);
         }
 
         private static void Info(Connection connection, object message)
@@ -291,8 +291,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The rewards waiting in the bank: the fees' daily awards. This server keeps no
-        /// commissions or invite rewards, so those lists are empty.
+        /// The rewards waiting in the bank: the fees' daily awards, and what each character made
+        /// with the asker's invite code has earned it. This server keeps no commissions.
         /// </summary>
         private static void RewardList(Connection connection, object message)
         {
@@ -308,6 +308,12 @@ namespace GameServer
                 response.weeklyFeeDailyAwardRebate = Award(RebateType.WEEKLY_FEE_DAILY_PAY, WEEKLY_FEE_DAILY_AWARD);
             response.commisonRebates = new List<SRebateData>();
             response.uplineInviteRewardRebate = new List<SRebateData>();
+            foreach (Character invitee in me.Invitees.FindAll(c => c.InviteReward > 0))
+            {
+                SRebateData reward = Award(RebateType.UPLINE_INVITE_AWARD, invitee.InviteReward);
+                reward.downloadId = invitee.GuidString;
+                response.uplineInviteRewardRebate.Add(reward);
+            }
             connection.Send(MessageTypeID.S_CHECK_HAS_REBATE_RESPONSE, response);
         }
 
@@ -341,7 +347,31 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Commissions and invite rewards: this server keeps none.
+        /// The reward that the invited character named (by its guid) has earned, into the bank,
+        /// once.
+        /// </summary>
+        private static void CollectInviteReward(Connection connection, object message)
+        {
+            Character me = connection.Character;
+            if (me == null)
+                return;
+            Character invitee = me.Invitees.Find(c => c.GuidString == message as string);
+            if (invitee == null || invitee.InviteReward <= 0)
+            {
+                NothingToCollect(connection, MessageTypeID.S_GET_UPLINE_INVITE_REWARD_RESPONSE);
+                return;
+            }
+            me.BankCoin += invitee.InviteReward;
+            Log(me, BankMoneyChangeWayType.ADD_UPLINE_INVITE_REWARD, invitee.InviteReward);
+            invitee.InviteReward = 0;
+            SGetRebateCoinResponse response = new SGetRebateCoinResponse();
+            response.errorCode = Errors.SUCCESS;
+            response.bankGold = Accounts.Coins(me.BankCoin);
+            connection.Send(MessageTypeID.S_GET_UPLINE_INVITE_REWARD_RESPONSE, response);
+        }
+
+        /// <summary>
+        /// Commissions: this server keeps none.
         /// </summary>
         private static void NothingToCollect(Connection connection, MessageTypeID reply)
         {

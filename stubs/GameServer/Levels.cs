@@ -4,7 +4,9 @@
 // raise the level by one; the level never falls. The client is told (with the bet's coins) the new
 // experience, the part of it in the current level and the span of a level, and the level when it
 // rose. What a level allows is the table's row that it reaches (playerlv: groups, Groups.Limit),
-// and a gift needs the level that CommonSettings names (Gifts).
+// and a gift needs the level that CommonSettings names (Gifts). A bet of a character made with an
+// invite code earns the inviter the part of it that the commission range of the character's level
+// gives (LevelInfo_AMFConfig), which the inviter collects into its bank (Bank).
 using System;
 using System.IO;
 using Newtonsoft.Json.Linq;
@@ -41,6 +43,8 @@ namespace GameServer
             if (bet <= 0 || s_levelUpNeedBet <= 0)
                 return new int[0];
             character.TotalExp += bet;
+            if (character.UsedInviteCode)
+                character.InviteReward += bet * (decimal)LevelInfo_AMFConfig.instance.GetCommissionRate(character.Level);
             int level = (int)Math.Min(int.MaxValue, Math.Floor(character.TotalExp / s_levelUpNeedBet));
             int[] exp = { PlayerAttributeType.TOTAL_EXP, PlayerAttributeType.EXP_IN_CURRENT_LEVEL, PlayerAttributeType.EXP_TO_NEXT_LEVEL };
             if (level <= character.Level)

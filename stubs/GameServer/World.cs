@@ -69,6 +69,13 @@ namespace GameServer
         public int SerialNum;
         public string InviteCode;
         public bool UsedInviteCode;
+
+        /// <summary>
+        /// The characters made with its invite code, and the reward that its own play has earned
+        /// the character whose code it was made with, not yet collected (Levels, Bank).
+        /// </summary>
+        public readonly List<Character> Invitees = new List<Character>();
+        public decimal InviteReward;
         public int Level;
         public int Vip;
         public long VipExp;

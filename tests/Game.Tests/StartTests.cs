@@ -324,6 +324,27 @@ public partial class StartTests : SceneTests
 	}
 
 	[Fact]
+	public void TheInviterCollectsOnceTheRewardThatTheInvitedCharactersBetsEarnedIt()
+	{
+		GameServer.Character amy = Account("amy01", "Amy"), bob = Account("bob01", "Bob");
+		lock (m_Server.World)
+		{
+			amy.Account.BankPassword = "ABC1";
+			bob.UsedInviteCode = true;
+			amy.Invitees.Add(bob);
+			Levels.AddExp(bob, 2000);   // at level 3: 1 %
+		}
+		EnterLobby("amy01");
+		Click("Function_Icon/Bank");
+		Until(() => GameObject.Find("Reward_0") != null);
+		Click("Reward_0");
+		Until(() => TestScene.Message() == string.Format(TestScene.Text(1905005), "20.00"));
+		Click("Window_OK/OKBtn");
+		lock (m_Server.World) Assert.Equal(20, amy.BankCoin);
+		Assert.Null(GameObject.Find("Reward_0"));
+	}
+
+	[Fact]
 	public void TheDepositScreenListsTheServersOffersAndAStorePurchaseIsAnsweredUnpaid()
 	{
 		Account("amy01", "Amy");
