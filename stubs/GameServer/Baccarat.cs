@@ -505,7 +505,7 @@ namespace GameServer
                 paid += ", " + bets.Key.Name + " bet " + bet + " won " + win.ToString("0.##", CultureInfo.InvariantCulture);
             }
             table.Bets.Clear();
-            Server.Log("BACR " + table.Id + " round " + table.Round + ": player " + player + ", banker " + banker + " -> " + (Bacr_RoadMapRule.ScoreType)(result.Winner == PLAYER ? 1 : result.Winner == BANKER ? 2 : 3) + paid);
+            Server.Log("BACR " + table.Id + " round " + table.Round + ": player " + player + " (" + table.PlayerCards.Count + " cards), banker " + banker + " (" + table.BankerCards.Count + " cards) -> " + (Bacr_RoadMapRule.ScoreType)(result.Winner == PLAYER ? 1 : result.Winner == BANKER ? 2 : 3) + paid);
 
             SBacrDoormanTableGameResultUpdate update = new SBacrDoormanTableGameResultUpdate();
             update.tableId = table.Id;

@@ -21,8 +21,7 @@ public partial class StartTests
 		// The 50,000 chip is more than the 20,000 coins held.
 		Click("Chips/Chip3");
 		Click("table/Banker");
-		Until(() => TestScene.Message() != null);
-		Click("Window_OK/OKBtn");
+		Refused(11200);
 		Assert.Equal("", TestScene.Text(UIManager.instance.GetUI<BacrUI>(), "table/Banker/Self"));
 		Click("Chips/Chip0");
 		Click("table/Player");
