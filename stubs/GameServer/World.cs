@@ -69,6 +69,13 @@ namespace GameServer
         public int SerialNum;
         public string InviteCode;
         public bool UsedInviteCode;
+
+        /// <summary>
+        /// The characters made with its invite code, and the reward that its own play has earned
+        /// the character whose code it was made with, not yet collected (Levels, Bank).
+        /// </summary>
+        public readonly List<Character> Invitees = new List<Character>();
+        public decimal InviteReward;
         public int Level;
         public int Vip;
         public long VipExp;
@@ -175,6 +182,11 @@ namespace GameServer
         {
             get { return !UsedInviteCode && Level <= 0 && Vip <= 0; }
         }
+
+        /// <summary>
+        /// Whether its last bet was taken in trial coins (its win is paid in them).
+        /// </summary>
+        public bool BetTrialCoin;
     }
 
     public class Bulletin
