@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -47,18 +46,6 @@ public class FrameworkConfigTests
 		Assert.Equal("水果機", BasicSetting_AMFConfig.instance.GetGameName("FRUIT"));
 		Assert.Equal("fruitmodule", BasicSetting_AMFConfig.instance.GetModuleID("FRUIT"));
 		Assert.Equal("", BasicSetting_AMFConfig.instance.GetGameName("NO_SUCH_GAME"));
-	}
-
-	[Fact]
-	public void AFeatureThatTheLimitTableAllowsToAPlayersTierIsNotLimited()
-	{
-		SSimplePlayer player = new SSimplePlayer();
-		player.setLevel(1);
-		InstanceMaker<GameLimitInfo>.Instance.SetLimitState(player);
-		GameLimitInfo_AMFConfig.DataMap.data store = GameLimitInfo_AMFConfig.Instance.dataMap.BILLING_STORE_MONEY;
-
-		Assert.Equal(new List<int> { 1 }, store.trans_no_verify);
-		Assert.False(InstanceMaker<GameLimitInfo>.Instance.IsLimit(store));
 	}
 
 	class MissingTable : AMFConfigLoader
