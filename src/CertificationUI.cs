@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// made at the account platform: the go button opens the platform's certification page for the
 /// player's open id, and the done button asks the game server to read the account's certification
 /// from the platform again (CRefreshImmedicateAuthDataRequest); once it is certified, the lobby
-/// shows the account as certified.
+/// shows the account as certified and the game's limits (GameLimitInfo) take its certified tier.
 /// </summary>
 public class CertificationUI : UIBase
 {
@@ -93,6 +93,8 @@ public class CertificationUI : UIBase
         }
 
         User.instance.userData.Verified = true;
+        InstanceMaker<GameLimitInfo>.Instance.m_simplePlayer.isVerifiedMember = true;
+        InstanceMaker<GameLimitInfo>.Instance.StateUpdate();
         UIManager.instance.GetUI<MainStageUI>().UpdatePlayerAttr();
         hideUI();
     }

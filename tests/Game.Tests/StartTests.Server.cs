@@ -98,6 +98,7 @@ public partial class StartTests
 		using (OtherPlayer other = new OtherPlayer(m_Server, bob))
 		{
 			Until(() => Online(bob));
+			Certify("amy01");   // a gift needs a certified account
 			EnterLobby("amy01");
 			Until(() => User.instance.chatRoomData.friendList != null);   // the friends that the lobby asks for, which the gift screen lists
 			Click("LobbyUI/Function_Icon/SendGift");

@@ -275,10 +275,19 @@ public partial class StartTests : SceneTests
 		return ui.UIGameObject.transform.Find(path).GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
 	}
 
+	/// <summary>The account certified at the platform's certification page, as the browser that the lobby's certification opens visits it.</summary>
+	void Certify(string account)
+	{
+		string openId;
+		lock (m_Server.World) openId = m_Server.World.FindAccount(account).OpenId;
+		new System.Net.Http.HttpClient().GetStringAsync(UtilityConfig.PLAYER_PLATFORM_URL + "certification?open_id=" + openId).Wait();
+	}
+
 	/// <summary>A character of an account with a bank password, in the lobby with its bank open.</summary>
 	void OpenBank(decimal gold)
 	{
 		lock (m_Server.World) Account("amy01", "Amy", gold).Account.BankPassword = "ABC1";
+		Certify("amy01");
 		EnterLobby("amy01");
 		Click("Function_Icon/Bank");
 	}
@@ -321,6 +330,31 @@ public partial class StartTests : SceneTests
 		Type("PasswordWindow/PasswordInput", "abc2");
 		Click("PasswordWindow/ConfirmBtn");
 		Refused(1103005);
+	}
+
+	[Fact]
+	public void AnUncertifiedCharacterIsRefusedTheBankUntilTheLobbysCertificationPageCertifiesTheAccount()
+	{
+		Account("amy01", "Amy");
+		EnterLobby("amy01");
+		void SetPassword()
+		{
+			Click("Function_Icon/Bank");
+			Click("Window_YesSkip/YesBtn");
+			Type("Input_Password", "abc1");
+			Type("Input_rePassword", "abc1");
+			Click("CreateBankPasswordUI/ConfirmBtn");
+		}
+		SetPassword();
+		Refused(6003003);   // 完成認證後才能使用此功能
+		Click("CreateBankPasswordUI/CloseBtn");
+		Click("GameInfoUI/Certification");
+		Click("Frame/GoBtn");
+		Certify("amy01");
+		Click("Frame/DoneBtn");
+		Until(() => !UIManager.instance.IsUIExistAndActive<CertificationUI>());
+		SetPassword();
+		Refused(21926);
 	}
 
 	[Fact]
