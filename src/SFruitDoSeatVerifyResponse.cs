@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// Server reply to a seat check: reel symbols, line lists, machine jackpot value and gain-rate
 /// data, with plain get/set pairs for each field.
 /// </summary>
-public class SFruitDoSeatVerifyResponse : IGainRateDatas, IGainRateID{
+public class SFruitDoSeatVerifyResponse : ISlotGameDoSeatVerifyResponse, IGainRateDatas, IGainRateID{
 	
 	private List<int> symbol;
 	private List<string> cherryline;
@@ -13,12 +13,6 @@ public class SFruitDoSeatVerifyResponse : IGainRateDatas, IGainRateID{
     private string useItemId;
     private int gainRateID;
     private List<SGainRateData> gainRateDatas;
-
-    /// <summary>
-    /// Defaults to 0 until set; callers read it through getErrorCode to decide whether the rest of
-    /// the reply holds data.
-    /// </summary>
-    private int errorCode;
 
     public SFruitDoSeatVerifyResponse()
     {
@@ -72,16 +66,6 @@ public class SFruitDoSeatVerifyResponse : IGainRateDatas, IGainRateID{
     public void setMachineJp(int machineJp)
     {
         this.machineJp = machineJp;
-    }
-
-    public int getErrorCode()
-    {
-        return this.errorCode;
-    }
-
-    public void setErrorCode(int errorCode)
-    {
-        this.errorCode = errorCode;
     }
 
     public string getUseItemId()

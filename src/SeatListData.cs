@@ -42,14 +42,15 @@ public partial class SeatListData
     /// Sits at seatId (null lets the server pick a free seat) through the doorman with this game's
     /// seat reply, at the gain rate of that seat as the list holds it. When the game's zone has
     /// checked the seat, its answer opens the game: with rollBack, and always for MGDH, the table
-    /// comes back as it stands (MGDHRollback); otherwise the seat list goes and SGJS, Halloween and
-    /// LNSN open their own screens, any other game gameNameUI. A refused seat only takes the waiting
-    /// screen down.
+    /// comes back as it stands (MGDHRollback); otherwise the seat list goes and SGJS, Halloween,
+    /// LNSN and Fruit open their own screens, any other game gameNameUI. Fruit sits and checks its
+    /// seat with its own requests. A refused seat only takes the waiting screen down.
     /// </summary>
     public void DoSeat(string seatId, bool rollBack)
     {
-        InstanceMaker<DoSeatManager>.Instance.StartDoSeat((MessageTypeID)SDM_GAMENAME_DOSEAT_BACK, typeof(SDMDoSeatRequest),
-            GetGainRateID(seatId), seatId, o => OnDoSeat(o, rollBack), typeof(SlotGameDoSeatVerifyRequest));
+        bool fruit = gameName == "FRUIT";
+        InstanceMaker<DoSeatManager>.Instance.StartDoSeat((MessageTypeID)SDM_GAMENAME_DOSEAT_BACK, fruit ? typeof(CDMFruitDoSeatRequest) : typeof(SDMDoSeatRequest),
+            GetGainRateID(seatId), seatId, o => OnDoSeat(o, rollBack), fruit ? typeof(CFruitSeatVerifyRequest) : typeof(SlotGameDoSeatVerifyRequest));
     }
 
     /// <summary>
@@ -90,6 +91,9 @@ public partial class SeatListData
                 break;
             case "LNSN":
                 OnLnsnSeatVerify(result);
+                break;
+            case "FRUIT":
+                OnFruitSeatVerify(result);
                 break;
             default:
                 UIManager.instance.SetWaitingUIshow(false, 0);
