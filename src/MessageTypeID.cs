@@ -433,6 +433,14 @@ public enum MessageTypeID
     C_FRUIT_LEAVE = 121001,
     [StringValue("121001")]
     S_FRUIT_LEAVE = 221002,
+    [StringValue("221004")]
+    C_FRUIT_SPIN = 121003,
+    [StringValue("121003")]
+    S_FRUIT_SPIN = 221004,
+    [StringValue("221006")]
+    C_FRUIT_HISTORY_DATA = 121005,
+    [StringValue("121005")]
+    S_FRUIT_HISTORY_DATA = 221006,
 
     // MGDH (module 22)
     [StringValue("222002")]

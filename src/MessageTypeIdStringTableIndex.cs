@@ -141,6 +141,10 @@ public enum MessageTypeIdStringTableIndex
     [StringValue("")]
     C_FRUIT_LEAVE = 121001,
     [StringValue("")]
+    C_FRUIT_SPIN = 121003,
+    [StringValue("")]
+    C_FRUIT_HISTORY_DATA = 121005,
+    [StringValue("")]
     C_MGDH_GAME_LEAVESEAT = 122001,
     [StringValue("")]
     C_MAGIC_SLOT_SPIN = 123001,
