@@ -63,3 +63,61 @@ public class GameFruitTests
 		Assert.Equal(new[] { 7 }, Spins(none));
 	}
 }
+
+public partial class StartTests
+{
+	[Fact]
+	public void AFruitSeatIsCheckedWithItsOwnReplyItsSpinsLandTheServersTrayAndPayTheirWinAutoPlayPlaysItsRoundsAndTooFewCoinsAreRefused()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 10000);
+		EnterLobby("amy01");
+		Sit("FRUIT");
+		Until(() => UIManager.instance.IsUIExistAndActive<FruitTrayUI>());
+		FruitTrayUI ui = UIManager.instance.GetUI<FruitTrayUI>();
+		SlotMenu menu = ui.slotMenu;
+		Assert.IsType<SFruitDoSeatVerifyResponse>(User.instance.seatData.CurrentSeatData);
+		// Each cell shows the sprite of its symbol on the machine's tray.
+		System.Action landed = () =>
+		{
+			List<int> tray = Screen(amy);
+			for (int cell = 0; cell < FruitTrayUI.CELLS; cell++)
+			{
+				GearsSprite gears = ui.GetUIComponent<GearsSprite>("Tray/Cell" + cell);
+				Assert.Same(gears.array[tray[cell] - 1], gears.image.sprite);
+			}
+		};
+		landed();
+		Click("slotMenu/bet");
+		// Spins of 100 until one wins; each lands the server's tray.
+		decimal before = 0;
+		for (int spin = 0; spin < 60 && menu.Score == 0; spin++)
+		{
+			before = Gold(amy);
+			Click("slotMenu/spin");
+			Play(() => !ui.isPlaying || menu.scoreButton.gameObject.activeSelf);
+			landed();
+		}
+		Assert.Equal(Gold(amy) - (before - 100), menu.Score);
+		Assert.Equal(menu.Score.ToString(), FruitController.Instance.SpinResult.getResult().getScore());
+		Click("slotMenu/score");
+		Until(() => Coins() == Gold(amy).ToString("#,0.##") && !ui.isPlaying);
+
+		// Two rounds of auto play: two more spins on the server.
+		int spins;
+		lock (m_Server.World) spins = GameServer.Seats.SeatOf(amy).Days[0].Spins;
+		Click("slotMenu/autoplaySet");
+		UIManager.instance.GetUI<AutoPlayUI>().SetAutoRound("2");
+		Click("AutoPlayUI/StartBtn");
+		Play(() => !menu.isAutoPlay && (!ui.isPlaying || menu.scoreButton.gameObject.activeSelf));
+		if (ui.isPlaying)
+			Click("slotMenu/score");
+		Play(() => !ui.isPlaying);
+		Assert.Equal(2, FruitController.Instance.AutoPlayData.playcount);
+		lock (m_Server.World) Assert.Equal(spins + 2, GameServer.Seats.SeatOf(amy).Days[0].Spins);
+
+		SetGold(amy, 50);
+		Click("slotMenu/spin");
+		SpinRefused(amy, 50);
+		Leave(amy);
+	}
+}
