@@ -55,7 +55,7 @@ public partial class StartTests : SceneTests
 		UtilityConfig.PLAYER_PLATFORM_URL = m_Platform;
 		base.Dispose();
 		Console.SetError(m_Error);
-		Assert.DoesNotContain("[Exception]", m_Log.ToString());
+		Assert.True(!m_Log.ToString().Contains("[Exception]"), m_Log.ToString().Substring(Math.Max(0, m_Log.ToString().IndexOf("[Exception]"))));
 	}
 
 	/// <summary>One frame of the player loop that lasts as long as the real time since the last.</summary>
