@@ -13,7 +13,7 @@ using UnityEngine.UI;
 /// each image that shows a sprite, such as a reel's symbol, with the sprite's name, and a tinted one with its colour), by their
 /// path from the root; click, type and key act on them as the engine's input module and a keyboard
 /// would. A path is the full one that show prints, or its end when only one object has that end;
-/// PATH[n] is the n-th object (from 0) that the path names, where several have the same path.
+/// PATH[n] is the n-th object (from 0; PATH[-1] the last) that the path names, where several have the same path.
 /// </summary>
 public static class TextScreen
 {
@@ -136,22 +136,23 @@ public static class TextScreen
     static GameObject Find(string path)
     {
         path = path.Trim('"');
-        // PATH[n]: the n-th (from 0, in the order show lists them) of the objects that PATH names.
-        int nth = -1;
+        // PATH[n]: the n-th (from 0, in the order show lists them; from -1, the last) of the objects that PATH names.
+        int nth = int.MinValue;
         if (path.EndsWith("]") && path.LastIndexOf('[') > 0)
         {
             nth = int.Parse(path.Substring(path.LastIndexOf('[') + 1).TrimEnd(']'));
             path = path.Substring(0, path.LastIndexOf('['));
         }
         List<Transform> all = Active(StartScene.UIRoot).ToList();
-        Transform found = nth < 0 ? all.FirstOrDefault(t => PathOf(t) == path) : null;
+        Transform found = nth == int.MinValue ? all.FirstOrDefault(t => PathOf(t) == path) : null;
         if (found == null)
         {
             // A '*' stands for any part of a name (a player's name with its code: Player02#*).
             System.Text.RegularExpressions.Regex end = new System.Text.RegularExpressions.Regex(
                 "/" + System.Text.RegularExpressions.Regex.Escape(path).Replace("\\*", "[^/]*") + "$");
             List<Transform> ends = all.Where(t => end.IsMatch("/" + PathOf(t))).ToList();
-            if (nth >= 0) ends = nth < ends.Count ? new List<Transform> { ends[nth] } : new List<Transform>();
+            if (nth < 0 && nth != int.MinValue) nth += ends.Count;
+            if (nth != int.MinValue) ends = nth >= 0 && nth < ends.Count ? new List<Transform> { ends[nth] } : new List<Transform>();
             if (ends.Count > 1) throw new ArgumentException(path + " names " + ends.Count + " objects (PATH[n] picks one): " + string.Join(", ", ends.Select(PathOf)));
             found = ends.FirstOrDefault();
         }

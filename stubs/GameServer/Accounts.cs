@@ -5,7 +5,8 @@
 // game's module and back, the character switches zone and logs into the zone with the code that
 // the switch gave. A character's name is checked as the client's CreatePlayerUI checks it
 // (at most 12 units, a character of more than one UTF-8 byte counting 2), must begin and end with
-// a letter or digit, and must be unused (MessageErrorCode).
+// a letter or digit, and must be unused (MessageErrorCode). A character that dropped during an
+// offline auto play (Seats.PlayOffline) shows so in the list, and its login brings the result.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -142,6 +143,9 @@ namespace GameServer
             result.setResult((int)MessageErrorCode.SUCCESS);
             result.setPlayer(SimplePlayer(character));
             connection.Send(MessageTypeID.S_PLAYER_LOGIN_ZONE_RESULT, result);
+            if (character.OfflineSpin != null)
+                connection.Send(MessageTypeID.S_OFFLINE_SPIN_RESULT, character.OfflineSpin);
+            character.OfflineSpin = null;
             if (!again)
             {
                 Chat.OnLogin(connection.Server, character);
@@ -159,6 +163,7 @@ namespace GameServer
             if (character != null && character.Connection == connection)
             {
                 character.Connection = null;
+                Seats.PlayOffline(connection.World, character);
                 Chat.OnLogout(connection.Server, character);
                 Social.OnLogout(connection.Server, character);
             }
@@ -294,7 +299,7 @@ namespace GameServer
                 info.vip = character.Vip;
                 info.facephoto = character.FacePhoto;
                 info.isOnline = character.IsOnline;
-                info.isOfflineSpin = false;
+                info.isOfflineSpin = character.OfflineSpin != null;
                 info.serialNum = character.SerialNum;
                 response.characters.Add(info);
             }

@@ -57,6 +57,14 @@ namespace GameServer
         public readonly List<MachineDay> Days = new List<MachineDay>();
 
         /// <summary>
+        /// The auto play's settings that its last spin carried (null when none, or when the auto
+        /// play ended), with that spin's bet count and bet.
+        /// </summary>
+        public SlotOptionBase AutoPlay;
+        public int AutoBetCount;
+        public decimal AutoBet;
+
+        /// <summary>
         /// 0 free, 1 played, 2 kept.
         /// </summary>
         public int Stat
@@ -142,6 +150,12 @@ namespace GameServer
     /// </summary>
     public delegate ISlotGameDoSeatVerifyResponse SeatVerifier(Connection connection, Machine machine);
 
+    /// <summary>
+    /// A game's part of offline play: one spin at the machine's auto play bet, recorded on the
+    /// machine; its win, and whether it gave a bonus game.
+    /// </summary>
+    public delegate decimal OfflineRound(Random random, Machine machine, out bool bonus);
+
     public static class Seats
     {
         public const string HALL = "NORMAL";
@@ -170,9 +184,20 @@ namespace GameServer
         /// </summary>
         private const int NO_PLAYER_DATA = 17038;
 
+        /// <summary>
+        /// Why offline spins stopped (string-table ids): the rounds were played, the coins did not
+        /// cover the bet, a stop setting of the auto play was met. An auto play without a count
+        /// plays MAX_OFFLINE_ROUNDS offline.
+        /// </summary>
+        private const int STOP_ROUNDS_PLAYED = 1904016;
+        private const int STOP_NO_COINS = 11200;
+        private const int STOP_SETTING = 1904017;
+        private const int MAX_OFFLINE_ROUNDS = 1000;
+
         private static readonly Dictionary<string, List<Machine>> s_machines = new Dictionary<string, List<Machine>>();
         private static readonly Dictionary<string, SeatVerifier> s_verifiers = new Dictionary<string, SeatVerifier>();
         private static readonly Dictionary<string, string> s_modules = new Dictionary<string, string>();
+        private static readonly Dictionary<string, OfflineRound> s_offlineRounds = new Dictionary<string, OfflineRound>();
 
         /// <summary>
         /// The games whose hall list or seat request is answered otherwise (a table game's hall,
@@ -201,7 +226,7 @@ namespace GameServer
             server.On(MessageTypeID.C_SLOT_GAMELEAVE, Leave);
             server.On(MessageTypeID.C_SLOT_COMMON_DM_SEAT_PLAYER_INFO_REQUEST, SeatPlayerInfo);
             server.On(MessageTypeID.C_SLOT_MARQUEEPOST, NoAnswer);
-            server.On(MessageTypeID.C_SLOT_COMMON_STOP_AUTO_SPIN_OPTION_REQUEST, NoAnswer);
+            server.On(MessageTypeID.C_SLOT_COMMON_STOP_AUTO_SPIN_OPTION_REQUEST, StopAutoPlay);
         }
 
         /// <summary>
@@ -221,12 +246,14 @@ namespace GameServer
 
         /// <summary>
         /// A game runs on this server from now on: the lobby shows it open, with its machines,
-        /// which are returned.
+        /// which are returned; with an offline round, its auto play goes on offline (PlayOffline).
         /// </summary>
-        public static List<Machine> AddGame(string game, SeatVerifier verifier)
+        public static List<Machine> AddGame(string game, SeatVerifier verifier, OfflineRound offline = null)
         {
             Lobby.RunningGames.Add(game);
             s_verifiers[game] = verifier;
+            if (offline != null)
+                s_offlineRounds[game] = offline;
             List<Machine> machines = new List<Machine>();
             for (int i = 1; i <= MACHINES; i++)
             {
@@ -258,10 +285,80 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The notices that need no answer (the marquee of a big win, the end of an auto play).
+        /// The notices that need no answer (the marquee of a big win).
         /// </summary>
         private static void NoAnswer(Connection connection, object message)
         {
+        }
+
+        /// <summary>
+        /// The end of an auto play: the seat keeps its settings no more.
+        /// </summary>
+        private static void StopAutoPlay(Connection connection, object message)
+        {
+            Machine machine = connection.Character == null ? null : SeatOf(connection.Character);
+            if (machine != null)
+                machine.AutoPlay = null;
+        }
+
+        /// <summary>
+        /// A character that drops while its auto play runs with the offline option: the rounds left
+        /// are played at its machine by the game's rule, each bet taken from its coins and each win
+        /// paid in, until they are played, the coins do not cover the bet or a stop setting is met;
+        /// what they came to waits for its next login (Character.OfflineSpin).
+        /// </summary>
+        public static void PlayOffline(World world, Character character)
+        {
+            Machine machine = SeatOf(character);
+            SlotOptionBase option = machine == null ? null : machine.AutoPlay;
+            OfflineRound round;
+            if (option == null || !option.getIsOfflinespin() || !s_offlineRounds.TryGetValue(machine.Game, out round))
+                return;
+            machine.AutoPlay = null;
+            OfflineSpinResult result = new OfflineSpinResult();
+            result.setGameType(machine.Game);
+            result.setMachineID(machine.MachineId);
+            result.setStartTime(World.Now / 1000);
+            result.setSingleBet((long)machine.AutoBet);
+            result.setStartMoney(Accounts.Coins(Coins(character)));
+            decimal best = 0, gain = 0;
+            int spins = 0, bonuses = 0, reason = STOP_ROUNDS_PLAYED;
+            for (int left = Math.Min(option.getRound(), MAX_OFFLINE_ROUNDS); left > 0 && reason == STOP_ROUNDS_PLAYED; left--)
+            {
+                decimal coins = Coins(character);
+                if (option.getStopMaxMoney() > 0 && coins > option.getStopMaxMoney() || coins < option.getStopMinMoney())
+                {
+                    reason = STOP_SETTING;
+                    break;
+                }
+                if (!TakeBet(null, character, machine.AutoBet))
+                {
+                    reason = STOP_NO_COINS;
+                    break;
+                }
+                bool bonus;
+                decimal win = round(world.Random, machine, out bonus);
+                PayWin(null, character, machine, machine.AutoBet, win);
+                spins++;
+                bonuses += bonus ? 1 : 0;
+                best = Math.Max(best, win);
+                gain += win - machine.AutoBet;
+                if (option.getBigScoreMoney() > 0 && win > option.getBigScoreMoney() || bonus && option.getIsbounsgame())
+                    reason = STOP_SETTING;
+            }
+            if (spins == 0)
+                return;
+            result.setStopTime(World.Now / 1000);
+            result.setSpinCount(spins);
+            result.setIsBonusFull(bonuses > 0);
+            result.setBonusCount(bonuses);
+            result.setStopReason(reason);
+            result.setMaxSingleSpinScore(Accounts.Coins(best));
+            result.setGain(Accounts.Coins(gain));
+            result.setStopMoney(Accounts.Coins(Coins(character)));
+            character.OfflineSpin = new SOfflineSpinResultMessage();
+            character.OfflineSpin.setResult(result);
+            Server.Log(character.Name + " played " + spins + " rounds of " + machine.Game + " offline");
         }
 
         /// <summary>
@@ -551,6 +648,7 @@ namespace GameServer
                 connection.Send(reply, response);
                 return;
             }
+            machine.AutoPlay = null;
             if (((IIsKeep)message).Iskeep())
             {
                 machine.Kept = true;

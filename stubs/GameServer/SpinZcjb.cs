@@ -7,7 +7,8 @@
 // cells. Three coins or more anywhere give free games (5, 8 or 10 for 3, 4, 5 and more coins);
 // in a free game each bless is a multiplying wild (1 to 3) and the free game's ways are multiplied
 // by every one of them, and two coins or more give RETRIGGER more free games. The bet is the bet
-// count times ONE_BET_MONEY (SlotBetControllerWitchCard(20, 100) in ZcjbScene).
+// count times ONE_BET_MONEY (SlotBetControllerWitchCard(20, 100) in ZcjbScene). A spin leaves its
+// auto play settings on the machine, whose rounds left go on offline by the same rule (Seats.PlayOffline).
 using System;
 using System.Collections.Generic;
 
@@ -46,7 +47,7 @@ namespace GameServer
 
         public static void Register(Server server)
         {
-            Seats.AddGame(GAME, SeatVerify);
+            Seats.AddGame(GAME, SeatVerify, Offline);
             server.On(MessageTypeID.C_ZCJB_SLOT_SPIN, Spin);
             server.On(MessageTypeID.C_ZCJB_HISTORY_DATA, History);
         }
@@ -151,24 +152,12 @@ namespace GameServer
             return bonus;
         }
 
-        private static void Spin(Connection connection, object message)
+        /// <summary>
+        /// One spin at the machine, recorded on it: the reply's screen, ways, free games and score.
+        /// </summary>
+        private static SZCJBSpinResponse Round(Random random, Machine machine, int betCount)
         {
-            Character me = connection.Character;
-            if (me == null)
-                return;
-            CZCJBSpinRequest request = (CZCJBSpinRequest)message;
             SZCJBSpinResponse response = new SZCJBSpinResponse();
-            int betCount = request.getBetcount();
-            decimal bet = (decimal)betCount * ONE_BET_MONEY;
-            Machine machine;
-            response.setErrorCode(Seats.StartSpin(connection, me, GAME, betCount, BET_MAX, bet, true, out machine));
-            if (response.getErrorCode() != Errors.SUCCESS)
-            {
-                connection.Send(MessageTypeID.S_ZCJB_SLOT_SPIN, response);
-                return;
-            }
-
-            Random random = connection.World.Random;
             List<int> screen = Screen(random);
             ZCJBWayResult ways = Ways(screen, betCount);
             List<int> coins = Coins(screen);
@@ -176,16 +165,50 @@ namespace GameServer
             int win = (ways == null ? 0 : ways.totalscore) + (bonus == null ? 0 : bonus.totalscore);
 
             machine.Symbols = screen;
-            machine.Record(bet, win, bonus != null);
+            machine.Record((decimal)betCount * ONE_BET_MONEY, win, bonus != null);
             response.setScreensymbol(screen);
             response.setWay(ways);
             response.setBouns(bonus);
             response.setScore(win.ToString());
+            return response;
+        }
+
+        /// <summary>
+        /// A round of the auto play that the machine's player left running offline.
+        /// </summary>
+        private static decimal Offline(Random random, Machine machine, out bool bonus)
+        {
+            SZCJBSpinResponse response = Round(random, machine, machine.AutoBetCount);
+            bonus = response.getBouns() != null;
+            return decimal.Parse(response.getScore());
+        }
+
+        private static void Spin(Connection connection, object message)
+        {
+            Character me = connection.Character;
+            if (me == null)
+                return;
+            CZCJBSpinRequest request = (CZCJBSpinRequest)message;
+            int betCount = request.getBetcount();
+            decimal bet = (decimal)betCount * ONE_BET_MONEY;
+            Machine machine;
+            int error = Seats.StartSpin(connection, me, GAME, betCount, BET_MAX, bet, true, out machine);
+            SZCJBSpinResponse response = error == Errors.SUCCESS ? Round(connection.World.Random, machine, betCount) : new SZCJBSpinResponse();
+            response.setErrorCode(error);
+            if (error != Errors.SUCCESS)
+            {
+                connection.Send(MessageTypeID.S_ZCJB_SLOT_SPIN, response);
+                return;
+            }
+
+            machine.AutoPlay = request.getOption();
+            machine.AutoBetCount = betCount;
+            machine.AutoBet = bet;
             response.setUnfullCount(machine.UnfullCount);
             response.setHistory(new List<ZCJBDayHistory> { Day(machine.Days[0]) });
             response.setUnopen(machine.Unopen());
             connection.Send(MessageTypeID.S_ZCJB_SLOT_SPIN, response);
-            Seats.PayWin(connection, me, machine, bet, win);
+            Seats.PayWin(connection, me, machine, bet, int.Parse(response.getScore()));
             Seats.TellHistory(connection, machine);
         }
 

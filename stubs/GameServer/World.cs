@@ -76,6 +76,11 @@ namespace GameServer
         /// </summary>
         public readonly List<Character> Invitees = new List<Character>();
         public decimal InviteReward;
+
+        /// <summary>
+        /// What its last offline spins came to (Seats.PlayOffline), until its next login shows it.
+        /// </summary>
+        public SOfflineSpinResultMessage OfflineSpin;
         public int Level;
         public int Vip;
         public long VipExp;

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -176,6 +177,34 @@ public partial class StartTests
 		Until(() => UIManager.instance.IsUIExistAndActive<ZcjbUI>());
 		lock (m_Server.World) Assert.Equal("ZCJB-3", GameServer.Seats.SeatOf(amy).SeatId);
 		Leave(amy);
+	}
+
+	[Fact]
+	public void AnAutoPlayWithTheOfflineOptionPlaysItsRoundsLeftWhenThePlayerDropsAndTheNextLoginShowsWhatTheyCameTo()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 5000);
+		EnterLobby("amy01");
+		Sit("ZCJB");
+		Click("ZcjbUI/ButtonBet");
+		Click("ZcjbUI/ButtonAutoPlay");
+		Click("Options/Option8/Select");   // keep playing offline
+		Click("AutoRound/Custom");
+		Type("AutoRound/InputField", "6");
+		Click("AutoPlayUI/StartBtn");
+		GameServer.Machine seat = null;
+		Until(() => { lock (m_Server.World) return (seat = GameServer.Seats.SeatOf(amy)) != null && seat.AutoPlay != null; });
+		MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("the host ends");
+		Until(() => !Online(amy));
+
+		LogIn("amy01", Password);
+		Click("GridGroup/Grid1");
+		Until(() => TestScene.Message() == TestScene.Text(1204015));   // it plays offline: enter all the same?
+		Click("Window_YesNo/YesBtn");
+		Until(() => UIManager.instance.IsUIExistAndActive<OfflineSpinResultUI>());
+		OfflineSpinResultUI result = UIManager.instance.GetUI<OfflineSpinResultUI>();
+		lock (m_Server.World)
+			Assert.Equal(new[] { "5", "100", TestScene.Text(1904016), GameServer.Accounts.Coins(amy.GoldCoin) }, new[] { "Game_Round_Value", "Bet_Money_Value", "End_Reason_Value", "Own_Coin_Value" }.Select(v => TestScene.Text(result, "Frame/BG_White/" + v + "/Text")).ToArray());
+		lock (m_Server.World) Assert.Equal(6, seat.Days[0].Spins);   // the spin played online and the 5 left
 	}
 
 	/// <summary>
