@@ -690,8 +690,8 @@ public class ChatWindow : UIBase {
     }
     public void OpenGroupsListPage(GameObject obj) {
         RefreshRoomScreen();
-        m_GroupsGroup.ShowGroupsList();
         m_GroupsGroup.m_GroupsList.SetActive(true);
+        m_GroupsGroup.ShowGroupsList();
     }
 
     public void OpenGroupsChatRoom(int channel_id,long createTime=0L) {
