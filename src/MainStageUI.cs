@@ -1801,6 +1801,8 @@ public class MainStageUI : UIBase
         }
         MainStageUI.Notifytype poptype = MainStageUI.Notifytype.Announcement;
         SetNotifyByType(poptype, pmnum + zvnum);
+        UIManager.instance.GetUI<AnnouncementUI>().SetNotifyByType(MainStageUI.Notifytype.Announcement_Event, pmnum);
+        UIManager.instance.GetUI<AnnouncementUI>().SetNotifyByType(MainStageUI.Notifytype.Announcement_System, zvnum);
 
     }
 
