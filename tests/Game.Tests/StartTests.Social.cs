@@ -110,6 +110,26 @@ public partial class StartTests
 	}
 
 	[Fact]
+	public void AGroupsOwnerInvitesAFriendFromItsMemberList()
+	{
+		using (OtherPlayer bob = AmyAndBob(true))
+		{
+			Click("ChatWindow/SwitchBtn/Open");
+			Click(Chat + "Titles/Chat");
+			Click("GroupsListBtn");
+			Click("FunctionBar/CreateGroup");
+			Type("Info/GroupsName", "Club");
+			Click("FunctionBar/CreateBtn");
+			Click("GroupSetting_Owner");
+			Until(() => GroupsMemberList.m_MemberList.Count == 1);
+			Click("Title_FriendList/Arrow");
+			Click("FriendList_ScrollGrid/Viewport/Content/0/Content/SelectBtn");
+			Click(Chat + "Group_GroupsMemberList/FunctionBar/ConfirmBtn");
+			Until(() => bob.Heard(MessageTypeID.S_INVITE_INFO, (GroupMessage m) => m.groupName == "Club"));
+		}
+	}
+
+	[Fact]
 	public void TheGiftScreenOffersTheFriendsThatTheServerHolds()
 	{
 		using (AmyAndBob(true))

@@ -390,11 +390,33 @@ public partial class StartTests : SceneTests
 		string[] Page(int tag) => Texts(guide, "Frame/Frame/ScrollRect_Content/Viewport/Content/Content (" + tag + ")");
 		Click("Tag (1)");
 		Until(() => Page(1).Contains(TestScene.Text(6010318)));
+		Assert.Equal("500", TestScene.Text(guide, "Frame/Frame/ScrollRect_Content/Viewport/Content/Content (1)/m_ParentObj_LvNeedExp/Lv9"));
 		Click("Tag (3)");
 		Until(() => Page(3).Contains(TestScene.Text(6001023)));
 		Assert.Empty(Page(1));
 		Click("Tag (4)");
 		Until(() => Page(4).Contains(TestScene.Text(60200113)));
+	}
+
+	[Fact]
+	public void TheBulletinsSystemTabShowsTheUnreadAndTheSettingsKeepAChosenTone()
+	{
+		Account("amy01", "Amy");
+		EnterLobby("amy01");
+		Click("Function_Icon/Announcement");
+		Until(() => UIManager.instance.IsUIExistAndActive<AnnouncementUI>());
+		GameObject badge = UIManager.instance.GetUI<AnnouncementUI>().UIGameObject.transform.Find("Frame/Tabs/System/Notify").gameObject;
+		Until(() => badge.activeSelf);
+		Click("Tabs/System");
+		Assert.False(badge.activeSelf);
+		Click("AnnouncementUI/Frame/CloseBtn");
+
+		PlayerPrefs.SetInt("NotifySound", 0);
+		Click("GameInfoUI/SystemSetting");
+		Click("SystemSettingUI/NotifySoundBtn");
+		Click("ScrollGrid/Viewport/Content/2/Sound1");
+		Click("SelectNotifySound/ConfirmBtn");
+		Assert.Equal(5, PlayerPrefs.GetInt("NotifySound"));
 	}
 
 	[Fact]
