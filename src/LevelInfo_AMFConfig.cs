@@ -162,12 +162,12 @@ public class LevelInfo_AMFConfig : AMFConfigLoader
     //取得VIP升級等級陣列中的最大等級
     public int GetMaxVipLevel()
     {
-        //先將陣列由大到小作排序
+        //先將陣列由小到大作排序
         vipLevelUpInfoList.Sort(delegate(VIPLevelUpInfo x, VIPLevelUpInfo y)
         {
-            return -x.getLevel().CompareTo(y.getLevel());
+            return x.getLevel().CompareTo(y.getLevel());
         });
-        return vipLevelUpInfoList[0].getLevel();
+        return vipLevelUpInfoList[vipLevelUpInfoList.Count - 1].getLevel();
     }
 
     // 取得指定等級的VIP升級等級資訊

@@ -61,6 +61,13 @@ public class FrameworkConfigTests
 		Assert.False(InstanceMaker<GameLimitInfo>.Instance.IsLimit(store));
 	}
 
+	[Fact]
+	public void TheHighestVipLevelLeavesTheRowThatALevelReaches()
+	{
+		Assert.Equal(9, LevelInfo_AMFConfig.instance.GetMaxVipLevel());
+		Assert.Equal(1, LevelInfo_AMFConfig.instance.GetVIPInfoByLevel(3).getLevel());   // the row of player level 1, the highest that 3 reaches
+	}
+
 	class MissingTable : AMFConfigLoader
 	{
 		public MissingTable()
