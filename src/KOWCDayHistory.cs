@@ -9,6 +9,18 @@ public class KOWCDayHistory : ISlotHistory
     private long totalbet;
     private long payout;
 
+    /// <summary>
+    /// A day as the server sends it: its start (seconds), bonus rounds, spins, bet and payout.
+    /// </summary>
+    public KOWCDayHistory(long date, int bounscount, int spin, long totalbet, long payout)
+    {
+        this.date = date;
+        this.bounscount = bounscount;
+        this.spin = spin;
+        this.totalbet = totalbet;
+        this.payout = payout;
+    }
+
     public int getBounscount()
     {
         return bounscount;

@@ -608,4 +608,14 @@ public enum MessageTypeID
     C_LNSN_SLOT_SPIN = 131001,
     [StringValue("131001")]
     S_LNSN_SLOT_SPIN = 231002,
+
+    // KOWC slot (module 32)
+    [StringValue("232002")]
+    C_KOWC_SLOT_SPIN = 132001,
+    [StringValue("132001")]
+    S_KOWC_SLOT_SPIN = 232002,
+    [StringValue("232004")]
+    C_KOWC_HISTORY_DATA = 132003,
+    [StringValue("132003")]
+    S_KOWC_HISTORY_DATA = 232004,
 }

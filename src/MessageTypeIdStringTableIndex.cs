@@ -188,4 +188,8 @@ public enum MessageTypeIdStringTableIndex
     C_WARSHIP_HISTORY_DATA = 130003,
     [StringValue("")]
     C_LNSN_SLOT_SPIN = 131001,
+    [StringValue("")]
+    C_KOWC_SLOT_SPIN = 132001,
+    [StringValue("")]
+    C_KOWC_HISTORY_DATA = 132003,
 }

@@ -16,6 +16,11 @@ public class SKOWCHistoryDataResponse : IHistoryDataResponse, IErrorCode
         return errorCode;
     }
 
+    public void setErrorCode(int errorCode)
+    {
+        this.errorCode = errorCode;
+    }
+
     public List<int> getUnopen()
     {
         return unopen;

@@ -84,6 +84,14 @@ namespace UnityEngine
 					if (f.IsInitOnly || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !Serializable(f.FieldType)) continue;
 					if (!standIn && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 					object value = f.GetValue(source);
+					// A serialized plain class is read into the instance that the constructor made,
+					// which keeps what is not serialized (its delegates).
+					object made = f.GetValue(target);
+					if (value != null && made != null && made.GetType() == value.GetType() && IsSerializableClass(f.FieldType) && depth < MaxDepth)
+					{
+						CopyFields(value, made, made.GetType(), map, depth + 1);
+						continue;
+					}
 					// The engine's serializer never leaves a serialized plain class null.
 					if (value == null && IsSerializableClass(f.FieldType)) value = Activator.CreateInstance(f.FieldType, true);
 					f.SetValue(target, Copy(value, map, depth));
