@@ -45,12 +45,7 @@ static class OldReels
 		return machine;
 	}
 
-	/// <summary>The symbol of a reel's cell, and whether its win animation plays.</summary>
-	public static int Symbol(SlotMechine machine, int reel, int cell)
-	{
-		return machine.listSlot[reel].stateSpriteSheets[cell].gears.Index;
-	}
-
+	/// <summary>Whether the win animation of a reel's cell plays.</summary>
 	public static bool Playing(SlotMechine machine, int reel, int cell)
 	{
 		return machine.listSlot[reel].stateSpriteSheets[cell].gears.Gear.IsInvoking("OnChange");
