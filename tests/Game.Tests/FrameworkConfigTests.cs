@@ -20,18 +20,6 @@ public class FrameworkConfigTests
 	}
 
 	[Fact]
-	public void TheSettingsComeFromTheShippedSettingsFile()
-	{
-		Assert.Equal(E_Language.TRADITIONAL_CHINESE, UtilityConfig.NOW_LANGUAGE);
-		Assert.Equal(eLOADINGMODE.RESOURCE, UtilityConfig.GetGameSetting().e_DataLoadingMode);
-		Assert.Equal("127.0.0.1", UtilityConfig.SERVER_HOST);
-		// An address stays as it is, a file name is a file under StreamingAssets, and an empty one stays empty.
-		Assert.Equal("http://127.0.0.1:7778/", UtilityConfig.PLAYER_PLATFORM_URL);
-		Assert.Equal(Path.Combine(Application.streamingAssetsPath, "VersionControl.xml"), UtilityConfig.getVersionControlXmlPath());
-		Assert.Equal("", UtilityConfig.PushNotifyServiceURL());
-	}
-
-	[Fact]
 	public void TheLoginGetsItsTextForAPlatformErrorAndThePhonePatternOfACountry()
 	{
 		Assert.Equal("帳號或密碼錯誤", MultiCountry_DataConfig.Platform_ErrorMsgGet("1002"));

@@ -194,68 +194,8 @@ public class GameSlotMenuTests
 	}
 }
 
-/// <summary>
-/// Reels as a slot prefab lays them out: a SlotMachine of Slot reels, each a strip of GearsSprite
-/// cells over the symbol sprites, and a SpinAnimator over them with its turn groups and spins.
-/// </summary>
 static class Reels
 {
-	public static SlotMachine Machine(Transform parent, int reels, int cells, int symbols)
-	{
-		Sprite[] sprites = new Sprite[symbols];
-		for (int i = 0; i < symbols; i++)
-			sprites[i] = (Sprite)Placeholder.Asset(typeof(Sprite), "symbol" + i);
-		GameObject machine = new GameObject("SlotMachine");
-		machine.transform.SetParent(parent, false);
-		for (int r = 0; r < reels; r++)
-		{
-			GameObject slot = new GameObject("Slot" + r);
-			slot.transform.SetParent(machine.transform, false);
-			GameObject strip = new GameObject("Strip");
-			strip.AddComponent<RectTransform>();
-			strip.transform.SetParent(slot.transform, false);
-			strip.AddComponent<VerticalLayoutGroup>();
-			strip.AddComponent<LayoutElement>().minHeight = 100;
-			foreach (GearsSprite cell in TestScene.Children<GearsSprite>(strip.transform, cells))
-				cell.array = sprites;
-			slot.AddComponent<Slot>();
-		}
-		return machine.AddComponent<SlotMachine>();
-	}
-
-	/// <summary>Each turn given as its speed, negative for a turn that loops.</summary>
-	public static TurnGroup Group(params float[] turns)
-	{
-		List<Turn> list = new List<Turn>();
-		foreach (float t in turns)
-			list.Add(new Turn { Speed = Math.Abs(t), Loop = t < 0, Ease = DG.Tweening.Ease.Linear });
-		return new TurnGroup { Turns = list.ToArray() };
-	}
-
-	/// <summary>A spin of the turn group (of that many turns) on every reel, each reel waiting its delay in turns.</summary>
-	public static Spin Spin(int group, int turns, params int[] delayTurns)
-	{
-		Spin spin = new Spin { TurnGroupIndex = group, Enable = new bool[delayTurns.Length], DelayTurn = delayTurns, OnStart = new UnityEngine.Events.UnityEvent(), OnEnd = new UnityEngine.Events.UnityEvent(), TurnGroupsEvent = new TurnGroupEvent[delayTurns.Length] };
-		for (int r = 0; r < delayTurns.Length; r++)
-		{
-			spin.Enable[r] = true;
-			spin.TurnGroupsEvent[r] = new TurnGroupEvent { OnStart = new UnityEngine.Events.UnityEvent(), OnEnd = new UnityEngine.Events.UnityEvent(), TurnsEvent = new TurnEvent[turns] };
-			for (int t = 0; t < turns; t++)
-				spin.TurnGroupsEvent[r].TurnsEvent[t] = new TurnEvent { OnStart = new UnityEngine.Events.UnityEvent(), OnEnd = new UnityEngine.Events.UnityEvent() };
-		}
-		return spin;
-	}
-
-	public static SpinAnimator Animator(SlotMachine machine, TurnGroup[] groups, params Spin[] spins)
-	{
-		SpinAnimator animator = machine.gameObject.AddComponent<SpinAnimator>();
-		animator.SlotMachine = machine;
-		animator.TurnGroups = groups;
-		animator.array = spins;
-		animator.OnEnd = new UnityEngine.Events.UnityEvent();
-		return animator;
-	}
-
 	/// <summary>The symbol of each cell of a reel, top first.</summary>
 	public static int[] Shown(SlotMachine machine, int reel)
 	{
@@ -263,37 +203,39 @@ static class Reels
 	}
 }
 
-public class GameSpinAnimatorTests
+public class GameSpinAnimatorTests : SceneTests
 {
 	[Fact]
 	public void TheStopSpinTakesOverAfterItsDelayTurnsAndLaysEachReelsQueuedResultOutTopFirst()
 	{
-		SlotMachine machine = Reels.Machine(null, 2, 4, 10);
-		// Group 0 loops; group 1 stops in four turns, one result symbol a turn.
-		TurnGroup[] groups = { Reels.Group(-0.1f), Reels.Group(0.1f, 0.1f, 0.1f, 0.1f) };
-		SpinAnimator animator = Reels.Animator(machine, groups, Reels.Spin(0, 1, 0, 0), Reels.Spin(1, 4, 0, 3));
+		TestScene.EnterLobby();
+		SlotGameDoSeatVerifyResponse seat = new SlotGameDoSeatVerifyResponse();
+		seat.setSymbol(new List<int>(new int[20]));
+		// ZCJB's reels as its prefab lays them out: spin 0 loops, spin 1 stops reel r after r turns, in four turns.
+		SlotMachine machine = UIManager.instance.ShowUI<ZcjbUI>(seat).zcjbScene.SlotMachine;
+		SpinAnimator animator = machine.GetComponent<SpinAnimator>();
 		List<int> stopped = new List<int>();
-		for (int r = 0; r < 2; r++)
+		for (int r = 0; r < 5; r++)
 		{
 			int reel = r;
 			animator.array[1].TurnGroupsEvent[r].OnEnd.AddListener(() => stopped.Add(reel));
 		}
 		int ends = 0;
 		animator.OnEnd.AddListener(() => ends++);
-		PlayerLoop.Frame(0f);
 
 		animator.index = 0;
 		TestScene.Run(1f);
 		Assert.Equal(0, ends);
 		// Queued bottom first, as a game queues a screen.
-		animator.result = new[] { new Queue<int>(new[] { 7, 6, 5, 4 }), new Queue<int>(new[] { 3, 2, 1, 0 }) };
+		animator.result = new Queue<int>[5];
+		for (int r = 0; r < 5; r++)
+			animator.result[r] = new Queue<int>(new[] { r + 3, r + 2, r + 1, r });
 		animator.index = 1;
-		TestScene.Run(3f, () => ends > 0);
+		TestScene.Run(5f, () => ends > 0);
 
-		Assert.Equal(new[] { 0, 1 }, stopped);
+		Assert.Equal(new[] { 0, 1, 2, 3, 4 }, stopped);
 		Assert.Equal(1, ends);
-		Assert.Equal(new[] { 4, 5, 6, 7 }, Reels.Shown(machine, 0));
-		Assert.Equal(new[] { 0, 1, 2, 3 }, Reels.Shown(machine, 1));
-		Object.DestroyImmediate(machine.gameObject);
+		Assert.Equal(new[] { 0, 1, 2, 3 }, Reels.Shown(machine, 0));
+		Assert.Equal(new[] { 4, 5, 6, 7 }, Reels.Shown(machine, 4));
 	}
 }

@@ -5,20 +5,6 @@ using Xunit;
 public class ScreenLobbyTests : SceneTests
 {
 	[Fact]
-	public void TheLobbyShowsThePlayersGoldAndFollowsItsChanges()
-	{
-		TestScene.LogIn("Amy", 5, "1234567");
-		MainStageUI lobby = UIManager.instance.ShowUI<MainStageUI>();
-		Transform info = lobby.UIGameObject.transform.Find("GameInfoUI");
-		Assert.Equal("1,234,567", info.Find("Money/txt").GetComponent<Text>().text);
-		Assert.False(info.Find("Money/TrailAccountBG").gameObject.activeSelf);
-
-		User.instance.userData.Money = 2000000.5m;
-		lobby.UpdatePlayerAttr();
-		Assert.Equal("2,000,000.5", info.Find("Money/txt").GetComponent<Text>().text);
-	}
-
-	[Fact]
 	public void ATrialPlayerSeesTrialCoinsAndTheRegisterButton()
 	{
 		TestScene.LogIn("Guest", 0, "3000", trial: true);

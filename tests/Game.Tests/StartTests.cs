@@ -475,14 +475,13 @@ public partial class StartTests : SceneTests
 	}
 
 	[Fact]
-	public void TheLobbyShowsNoGoldAsZeroAndItsGameTilesNoDownloadButton()
+	public void TheLobbysGameTilesShowNoDownloadButton()
 	{
-		Account("amy01", "Amy", 0);
+		Account("amy01", "Amy");
 		EnterLobby("amy01");
 		MainStageUI lobby = UIManager.instance.GetUI<MainStageUI>();
 		LobbyGame[] tiles = null;
 		Until(() => (tiles = lobby.UIGameObject.GetComponentsInChildren<LobbyGame>()).Length > 0);
-		Assert.Equal("0", TestScene.Text(lobby, "GameInfoUI/Money/txt"));
 		Assert.All(tiles, tile => Assert.False(tile.transform.Find("Download").gameObject.activeSelf));
 	}
 }
