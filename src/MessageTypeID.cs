@@ -608,4 +608,8 @@ public enum MessageTypeID
     C_LNSN_SLOT_SPIN = 131001,
     [StringValue("131001")]
     S_LNSN_SLOT_SPIN = 231002,
+    [StringValue("231004")]
+    C_LNSN_HISTORY_DATA = 131003,
+    [StringValue("131003")]
+    S_LNSN_HISTORY_DATA = 231004,
 }

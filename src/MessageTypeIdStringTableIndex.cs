@@ -188,4 +188,6 @@ public enum MessageTypeIdStringTableIndex
     C_WARSHIP_HISTORY_DATA = 130003,
     [StringValue("")]
     C_LNSN_SLOT_SPIN = 131001,
+    [StringValue("")]
+    C_LNSN_HISTORY_DATA = 131003,
 }

@@ -1,12 +1,14 @@
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
 /// Spin reply of the LNSN slot. The screen is 25 symbol ids (LNSN_SMB), five a reel (cell = reel
 /// * 5 + row; a reel shows as many rows as its grid size, 3,4,5,4,3, and the rest are 0). The
 /// dragons (one a reel) say which reels turn wild. The score is everything the spin pays: its ways
-/// and its bonus rounds.
+/// and its bonus rounds. The machine history after this spin comes with it (today's day first,
+/// the current unopened count first).
 /// </summary>
-public class SLNSNSpinResponse : IErrorCode
+public class SLNSNSpinResponse : IErrorCode, ISpinResponseHistory
 {
     private int errorCode;
     private List<int> screensymbol;
@@ -15,6 +17,8 @@ public class SLNSNSpinResponse : IErrorCode
     private LNSNBounsResult bouns;
     private int score;
     private int unfullCount;
+    private List<SimpleHistoryData> history;
+    private List<int> unopen;
 
     public int getErrorCode()
     {
@@ -87,5 +91,25 @@ public class SLNSNSpinResponse : IErrorCode
     public void setUnfullCount(int unfullCount)
     {
         this.unfullCount = unfullCount;
+    }
+
+    public IList getHistory()
+    {
+        return history;
+    }
+
+    public void setHistory(List<SimpleHistoryData> history)
+    {
+        this.history = history;
+    }
+
+    public List<int> getUnopen()
+    {
+        return unopen;
+    }
+
+    public void setUnopen(List<int> unopen)
+    {
+        this.unopen = unopen;
     }
 }

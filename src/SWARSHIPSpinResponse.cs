@@ -1,11 +1,13 @@
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
 /// A Warship spin's result: the 30 symbols (reel by reel, 6 a reel, top first), the winning lines
 /// as the cells they cross (the first leftLineCount run from the left reel, the others from the
-/// right), the score won and the spins since the last bonus.
+/// right), the score won, the spins since the last bonus and the machine history after this spin
+/// (today's day first, the current unopened count first).
 /// </summary>
-public class SWARSHIPSpinResponse : IErrorCode
+public class SWARSHIPSpinResponse : IErrorCode, ISpinResponseHistory
 {
     private int errorCode;
     private List<int> symbol;
@@ -13,6 +15,8 @@ public class SWARSHIPSpinResponse : IErrorCode
     private int leftLineCount;
     private int score;
     private int unfull;
+    private List<SimpleHistoryData> history;
+    private List<int> unopen;
 
     public int getErrorCode()
     {
@@ -72,5 +76,25 @@ public class SWARSHIPSpinResponse : IErrorCode
     public void setUnfull(int unfull)
     {
         this.unfull = unfull;
+    }
+
+    public IList getHistory()
+    {
+        return history;
+    }
+
+    public void setHistory(List<SimpleHistoryData> history)
+    {
+        this.history = history;
+    }
+
+    public List<int> getUnopen()
+    {
+        return unopen;
+    }
+
+    public void setUnopen(List<int> unopen)
+    {
+        this.unopen = unopen;
     }
 }

@@ -189,8 +189,8 @@ public class WarshipGameMain : MonoBehaviour
     }
 
     /// <summary>
-    /// After the reels stop: the winning lines and score, the collect, then the next auto spin or
-    /// the idle menu.
+    /// After the reels stop: the winning lines and score, the collect (which adds the round to the
+    /// record), then the next auto spin or the idle menu.
     /// </summary>
     private IEnumerator RoundEnd(SWARSHIPSpinResponse result)
     {
@@ -201,6 +201,7 @@ public class WarshipGameMain : MonoBehaviour
             m_winLines = result.getWinLines() ?? new List<List<int>>();
             m_leftLineCount = result.getLeftLineCount();
             ShowFarmsAllLine(true);
+            MagicRecord.SetOneData(result, ref slotMenu.mOneRecordData);
             slotMenu.Score = result.getScore();
             yield return slotMenu.WaitScore();
         }

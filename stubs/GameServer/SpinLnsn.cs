@@ -8,7 +8,8 @@
 // each of those reels, times the bet count, and covers all its cells. Three bonus symbols or more
 // start the bonus game (LNSNBonusState): a reel layout (BOUNS_333, BOUNS_343 or BOUNS_345) and
 // BONUS_ROUNDS rounds, each a screen of that layout with its dragons and ways, paid the same way.
-// The bet is the bet count times ONE_BET_MONEY (LnsnUI.ONE_BET_MONEY).
+// The bet is the bet count times ONE_BET_MONEY (LnsnUI.ONE_BET_MONEY). The machine's record
+// (C_LNSN_HISTORY_DATA, the slot menu's) gives its days and its spins between bonus games.
 using System;
 using System.Collections.Generic;
 
@@ -59,6 +60,7 @@ namespace GameServer
         {
             Seats.AddGame(GAME, SeatVerify);
             server.On(MessageTypeID.C_LNSN_SLOT_SPIN, Spin);
+            server.On(MessageTypeID.C_LNSN_HISTORY_DATA, (connection, message) => Seats.SendRecord(connection, GAME, MessageTypeID.S_LNSN_HISTORY_DATA));
         }
 
         /// <summary>
@@ -204,6 +206,8 @@ namespace GameServer
             response.setBouns(bonus);
             response.setScore(win);
             response.setUnfullCount(machine.UnfullCount);
+            response.setHistory(new List<SimpleHistoryData> { Seats.SimpleDay(machine.Days[0]) });
+            response.setUnopen(machine.Unopen());
             connection.Send(MessageTypeID.S_LNSN_SLOT_SPIN, response);
             Seats.PayWin(connection, me, machine, bet, win);
             Seats.TellHistory(connection, machine);

@@ -4,9 +4,17 @@
 // System.Random: 1 to 10 pay, 11 is the wild that stands in for any of them. It pays by lines, as
 // the client reads them (MAGICBingoLine: the line's id, its cells from the left and how many of
 // them make the win): a line wins with the same symbol (or the wild) on its first 3, 4 or 5
-// cells, paying its symbol's pay for that count times the bet count. The bet is the bet count
-// times ONE_BET_MONEY. The machine's seat check gives its last screen; its record
-// (C_MAGIC_HISTORY_DATA, the slot menu's) its days and its spins between bonus games.
+// cells, paying its symbol's pay for that count times the bet count. 13, the bonus symbol, is drawn
+// on the odd reels (1 and 3) only; one on each of them starts a bonus game, one of A to D drawn
+// with equal chance, whose money adds to the lines': A, the wild round, a screen of its own (no
+// bonus symbol) on which each bonus symbol's wild cube turns a drawn cell wild, paying its lines;
+// B, a pick of five crystals; C, three picks of five and a final pick of five, of money or a
+// multiplier (2 or 3) of the picks' sum; D, the magic number, nine boxes opened in a drawn order
+// (three multipliers lighting X2, X3, X5 in turn, three empty, three prizes) up to the first prize,
+// which pays times the last multiplier lit. The money on offer is the bet count times s_picks,
+// s_finals and s_prizes. The bet is the bet count times ONE_BET_MONEY. The machine's seat check
+// gives its last screen; its record (C_MAGIC_HISTORY_DATA, the slot menu's) its days and its spins
+// between bonus games.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +28,14 @@ namespace GameServer
         public const int BET_MAX = 20;
 
         private const int WILD = 11;
+        private const int BONUS = 13;
+        private const int PICKS = 5;
+        private const int C_ROUNDS = 3;
+
+        private static readonly int[] s_picks = { 5, 10, 20, 50, 100 };
+        private static readonly int[] s_finals = { -2, -3, 50, 100, 200 };
+        private static readonly int[] s_prizes = { -1, -1, -1, 0, 0, 0, 20, 50, 100 };
+        private static readonly List<int> s_multiples = new List<int> { 2, 3, 5 };
 
         /// <summary>
         /// The lines, each five cells from the left column to the right one.
@@ -38,9 +54,9 @@ namespace GameServer
         };
 
         /// <summary>
-        /// The weight of each symbol (1 to 11) in a cell's draw.
+        /// The weight of each symbol (1 to 13) in a cell's draw.
         /// </summary>
-        private static readonly int[] s_weights = { 0, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 3 };
+        private static readonly int[] s_weights = { 0, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 3, 0, 17 };
 
         /// <summary>
         /// The pay of each symbol (1 to 10) for 3, 4 and 5 cells, a bet count each.
@@ -62,15 +78,107 @@ namespace GameServer
 
         private static ISlotGameDoSeatVerifyResponse SeatVerify(Connection connection, Machine machine)
         {
-            return Seats.ScreenVerify(new SlotGameDoSeatVerifyResponse(), machine, () => Screen(connection.World.Random));
+            return Seats.ScreenVerify(new SlotGameDoSeatVerifyResponse(), machine, () => Screen(connection.World.Random, false));
         }
 
-        private static List<int> Screen(Random random)
+        /// <summary>
+        /// Whether a cell is on reel 1 or 3 (cells 15 to 17 are on the even reels).
+        /// </summary>
+        private static bool OddReel(int cell)
+        {
+            return cell < 15 && cell % 5 % 2 == 1;
+        }
+
+        private static List<int> Screen(Random random, bool noBonus)
         {
             List<int> screen = new List<int>();
             for (int cell = 0; cell < CELLS; cell++)
-                screen.Add(Seats.Draw(random, s_weights, 0));
+                screen.Add(Seats.Draw(random, s_weights, noBonus || !OddReel(cell) ? BONUS : 0));
             return screen;
+        }
+
+        /// <summary>
+        /// The values in a drawn order, each a bet count (a negative one stays as it is).
+        /// </summary>
+        private static List<int> Shuffled(Random random, int[] values, int betCount)
+        {
+            List<int> list = new List<int>();
+            foreach (int value in values)
+                list.Insert(random.Next(list.Count + 1), value > 0 ? value * betCount : value);
+            return list;
+        }
+
+        /// <summary>
+        /// The bonus game that a screen with a bonus symbol on reels 1 and 3 starts, and its money.
+        /// </summary>
+        private static MAGICBounsResult Bonus(Random random, List<int> screen, int betCount, out int win)
+        {
+            MAGICBounsResult bonus = new MAGICBounsResult();
+            switch (random.Next(4))
+            {
+                case 0:
+                    bonus.bonusA = new MAGICBonusAData();
+                    List<int> cubes = new List<int>();
+                    for (int cell = 0; cell < CELLS; cell++)
+                        if (screen[cell] == BONUS && !cubes.Exists(c => c % 5 == cell % 5))
+                            cubes.Add(cell);
+                    List<int> wildScreen = Screen(random, true);
+                    List<int> wilds = new List<int>();
+                    while (wilds.Count < cubes.Count)
+                    {
+                        int cell = random.Next(CELLS);
+                        if (!wilds.Contains(cell))
+                            wilds.Add(cell);
+                        wildScreen[cell] = WILD;
+                    }
+                    MAGICLineResult lines = Lines(wildScreen, betCount);
+                    bonus.bonusA.setScreen(wildScreen);
+                    bonus.bonusA.setWild(cubes);
+                    bonus.bonusA.setBonusWildIdxList(wilds);
+                    bonus.bonusA.setLineResult(lines);
+                    win = lines == null ? 0 : lines.totalscore;
+                    break;
+                case 1:
+                    bonus.bonusB = new MAGICBonusBData();
+                    List<int> crystals = Shuffled(random, s_picks, betCount);
+                    bonus.bonusB.setSelectMoney(win = crystals[0]);
+                    bonus.bonusB.setOtherMoneys(crystals.GetRange(1, PICKS - 1));
+                    break;
+                case 2:
+                    MAGICBonusCData c = bonus.bonusC = new MAGICBonusCData();
+                    c.setResultList(new List<MAGICBonusCResult>());
+                    int sum = 0;
+                    for (int round = 0; round < C_ROUNDS; round++)
+                    {
+                        List<int> picks = Shuffled(random, s_picks, betCount);
+                        MAGICBonusCResult result = new MAGICBonusCResult();
+                        result.setSelectMoney(picks[0]);
+                        result.setOtherMoneys(picks.GetRange(1, PICKS - 1));
+                        c.getResultList().Add(result);
+                        sum += picks[0];
+                    }
+                    List<MAGICBonusCFinalResult> finals = Shuffled(random, s_finals, betCount).ConvertAll(v =>
+                    {
+                        MAGICBonusCFinalResult final = new MAGICBonusCFinalResult();
+                        final.setMultiple(v < 0);
+                        final.setValue(Math.Abs(v));
+                        return final;
+                    });
+                    c.setFinalSelect(finals[0]);
+                    c.setFinalOtherList(finals.GetRange(1, PICKS - 1));
+                    c.setTotalScore(win = finals[0].isMultiple() ? sum * finals[0].getValue() : sum + finals[0].getValue());
+                    break;
+                default:
+                    bonus.bonusD = new MAGICBonusDData();
+                    List<int> boxes = Shuffled(random, s_prizes, betCount);
+                    int prize = boxes.Find(b => b > 0);
+                    int lit = boxes.GetRange(0, boxes.IndexOf(prize)).FindAll(b => b < 0).Count;
+                    bonus.bonusD.setMultipleList(s_multiples);
+                    bonus.bonusD.setResultList(boxes);
+                    bonus.bonusD.setTotalScore(win = lit == 0 ? prize : prize * s_multiples[lit - 1]);
+                    break;
+            }
+            return bonus;
         }
 
         /// <summary>
@@ -96,7 +204,7 @@ namespace GameServer
                 int count = 0;
                 while (count < cells.Length && (screen[cells[count]] == symbol || screen[cells[count]] == WILD))
                     count++;
-                if (count < 3)
+                if (count < 3 || symbol == BONUS)
                     continue;
                 MAGICBingoLine line = new MAGICBingoLine();
                 line.lineid = id;
@@ -125,13 +233,20 @@ namespace GameServer
                 return;
             }
 
-            List<int> screen = Screen(connection.World.Random);
+            Random random = connection.World.Random;
+            List<int> screen = Screen(random, false);
             MAGICLineResult lines = Lines(screen, betCount);
             int win = lines == null ? 0 : lines.totalscore;
+            MAGICBounsResult bonus = null;
+            int bonusWin = 0;
+            if (screen.IndexOf(BONUS) % 5 != screen.LastIndexOf(BONUS) % 5)
+                bonus = Bonus(random, screen, betCount, out bonusWin);
+            win += bonusWin;
             machine.Symbols = screen;
-            machine.Record(bet, win, false);
+            machine.Record(bet, win, bonus != null);
             response.setScreensymbol(screen);
             response.setLine(lines);
+            response.setBouns(bonus);
             response.setScore(win.ToString());
             response.setUnfullCount(machine.UnfullCount);
             response.setHistory(new List<SimpleHistoryData> { Seats.SimpleDay(machine.Days[0]) });

@@ -210,6 +210,8 @@ namespace GameServer
             response.setLeftLineCount(leftLines.Count);
             response.setScore(win);
             response.setUnfull(machine.UnfullCount);
+            response.setHistory(new List<SimpleHistoryData> { Seats.SimpleDay(machine.Days[0]) });
+            response.setUnopen(machine.Unopen());
             connection.Send(MessageTypeID.S_WARSHIP_SPIN, response);
             Seats.PayWin(connection, me, machine, bet, win);
             Seats.TellHistory(connection, machine);

@@ -90,9 +90,12 @@ public partial class StartTests
 		Click("LnsnUI/Bet");
 		Click("LnsnUI/Spin");
 		SpinRefused(amy, 50);
+		Leave(amy);
 
 		SetGold(amy, 5000);
-		// Spins of 100 until one wins; each lands the server's screen.
+		Sit("LNSN");
+		Until(() => UIManager.instance.IsUIExistAndActive<LnsnUI>());
+		// Spins of 100 (the bet kept) until one wins; each lands the server's screen.
 		decimal before = 0;
 		for (int spin = 0; spin < 40 && ui.Score == 0; spin++)
 		{
@@ -103,9 +106,40 @@ public partial class StartTests
 		}
 		Assert.Equal(Gold(amy) - (before - 100), ui.Score);
 		Assert.Equal(ui.Score.ToString(), TestScene.Text(ui, "Score/Text"));
-		Assert.Equal(Gold(amy).ToString("#,0.##"), Coins());
+		// The win comes into the coins as the score is taken.
+		Assert.Equal((before - 100).ToString("#,0.##"), Coins());
 		Click("LnsnUI/GetScore");
 		Assert.Equal("0", TestScene.Text(ui, "Score/Text"));
+		Until(() => Coins() == Gold(amy).ToString("#,0.##"));
+		Leave(amy);
+	}
+
+	[Fact]
+	public void AnLnsnAutoPlayFromTheSlotMenuPlaysItsRoundsTakingTheirScoresAndTheMenuOpensTheRecordAndRules()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 5000);
+		EnterLobby("amy01");
+		Sit("LNSN");
+		Until(() => UIManager.instance.IsUIExistAndActive<LnsnUI>());
+		LnsnUI ui = UIManager.instance.GetUI<LnsnUI>();
+		LNSNGameData data = ui.UIGameObject.GetComponent<LNSNSlotMachine>().gameData;
+		SlotMenu menu = ui.GetUIComponent<SlotMenu>("slotMenu");
+		Until(() => menu.mRecordAllData != null);
+		Click("LnsnUI/Bet");
+		Click("slotMenu/autoplaySet");
+		UIManager.instance.GetUI<AutoPlayUI>().SetAutoRound("3");
+		Click("AutoPlayUI/StartBtn");
+		Play(() => !data.AutoPlayData.IsAutoPlay);
+		Assert.Equal("0", TestScene.Text(ui, "slotMenu/autocount"));
+		Assert.Equal("0", TestScene.Text(ui, "Score/Text"));
+		Until(() => Coins() == Gold(amy).ToString("#,0.##"));
+		Click("slotMenu/history");
+		Until(() => UIManager.instance.IsUIExistAndActive<MagicRecord>());
+		Assert.Equal("3", TestScene.Text(UIManager.instance.GetUI<MagicRecord>(), "BackGround/Tables/Table (1)/Item (0)/TotalRotation"));
+		Click("MagicRecord/CloseBtn");
+		Click("slotMenu/introduction");
+		Assert.True(menu.GetComponentInChildren<ResourcePrefab>().haveObject);
+		Click("slotMenu/introduction");
 		Leave(amy);
 	}
 }

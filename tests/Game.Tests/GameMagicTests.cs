@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Xunit;
@@ -85,9 +86,11 @@ public partial class StartTests
 			List<int> screen = Screen(amy);
 			for (int reel = 0; reel < 5; reel++)
 			{
-				List<int> shown = new List<int> { screen[reel] - 1, screen[5 + reel] - 1, screen[10 + reel] - 1 };
+				// The bonus symbol (13) shows as 11.
+				List<int> shown = new List<int> { screen[reel], screen[5 + reel], screen[10 + reel] };
 				if (reel % 2 == 0)
-					shown.Add(screen[15 + reel / 2] - 1);
+					shown.Add(screen[15 + reel / 2]);
+				shown = shown.ConvertAll(s => s == 13 ? 11 : s - 1);
 				Assert.Equal(shown.ToArray(), Reels.Shown(machine, reel)[0..shown.Count]);
 			}
 		};
@@ -109,6 +112,59 @@ public partial class StartTests
 		Click("MagicUI/score");
 		Until(() => Coins() == Gold(amy).ToString("#,0.##") && spinButton.interactable);
 		Assert.Equal("0", TestScene.Text(ui, "scoreMoney"));
+		Leave(amy);
+	}
+
+	[Fact]
+	public void AMagicBonusGameThatTheServerDrawsIsPickedByThePlayerShowsItsTotalUntilNextIsPaidAndRecorded()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 100000);
+		EnterLobby("amy01");
+		Sit("MAGIC");
+		Until(() => UIManager.instance.IsUIExistAndActive<MagicUI>());
+		MagicUI ui = UIManager.instance.GetUI<MagicUI>();
+		SlotMenu menu = ui.mMagicGameManager;
+		MagicGameMain game = ui.UIGameObject.GetComponent<MagicGameMain>();
+		GameServer.Machine seat;
+		lock (m_Server.World) seat = GameServer.Seats.SeatOf(amy);
+		Click("MagicUI/bet");
+		// Spins of 100 until the server draws a bonus game (a bonus symbol on reels 1 and 3).
+		int spins = 0;
+		decimal before = 0;
+		Func<bool> bonus = () => { lock (m_Server.World) return seat.Unfull.Count > 1; };
+		while (!bonus() && spins++ < 100)
+		{
+			if (menu.scoreButton.gameObject.activeSelf)
+				Click("MagicUI/score");
+			Play(() => ui.GetUIComponent<Button>("spin").interactable);
+			before = Gold(amy);
+			Click("MagicUI/spin");
+			Play(() => bonus() || menu.scoreButton.gameObject.activeSelf || ui.GetUIComponent<Button>("spin").interactable);
+		}
+		// The player picks a crystal or a box until the bonus game's total shows; it stays until next.
+		Play(() =>
+		{
+			if (game.crystal.gameObject.activeSelf)
+				game.crystals[2].onClick.Invoke();
+			foreach (MagicBonusD boxes in ui.UIGameObject.GetComponentsInChildren<MagicBonusD>())
+				if (boxes.items[0].interactable)
+					boxes.items[0].onClick.Invoke();
+			return game.bonusTotal.gameObject.activeSelf && !game.crystal.gameObject.activeSelf && ui.UIGameObject.GetComponentsInChildren<MagicBonusD>().Length == 0;
+		});
+		UnityEngine.PlayerLoop.Frame(5f);
+		Assert.True(game.bonusTotal.gameObject.activeSelf);
+		string total = !string.IsNullOrEmpty(game.bonusTotal.textScore.text) ? game.bonusTotal.textScore.text.Substring(1) : game.bonusTotal.textScoreOnly.text;
+		Click("bonusTotal/next");
+		Play(() => menu.scoreButton.gameObject.activeSelf || ui.GetUIComponent<Button>("spin").interactable);
+		Assert.Equal(Gold(amy) - (before - 100), menu.Score);
+		Assert.InRange(int.Parse(total, System.Globalization.NumberStyles.AllowThousands), 0, menu.Score);
+		if (menu.Score > 0)
+			Click("MagicUI/score");
+		Until(() => Coins() == Gold(amy).ToString("#,0.##"));
+		Click("MagicUI/history");
+		Until(() => UIManager.instance.IsUIExistAndActive<MagicRecord>());
+		lock (m_Server.World) Assert.Equal(seat.Days[0].Spins.ToString(), TestScene.Text(UIManager.instance.GetUI<MagicRecord>(), "BackGround/Tables/Table (1)/Item (0)/TotalRotation"));
+		Click("MagicRecord/CloseBtn");
 		Leave(amy);
 	}
 }
