@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// lines are drawn; B: a crystal picked; C: three crystals and a final one picked; D: MagicBonusD's
 /// boxes), each ending on its total, which stays until the next button (MagicEvent's) unless auto
 /// play goes on; then the won score is collected through the slot menu. Under auto play the picks
-/// are made for the player.
+/// are made for the player, unless it stops at bonus games.
 /// </summary>
 public class MagicGameMain : MonoBehaviour
 {
@@ -248,6 +248,8 @@ public class MagicGameMain : MonoBehaviour
         ShowLines(response.lineResult);
         if (response.spinResponse.getBouns() != null)
         {
+            // Auto play set to stop at a bonus game leaves its picks to the player.
+            yield return slotMenu.CheckAutoPlayBonusStop();
             yield return Bonus(response, response.spinResponse.getBouns());
         }
         slotMenu.Score = int.Parse(response.spinResponse.getScore());

@@ -32,9 +32,9 @@ namespace GameServer
         private const int PICKS = 5;
         private const int C_ROUNDS = 3;
 
-        private static readonly int[] s_picks = { 5, 10, 20, 50, 100 };
-        private static readonly int[] s_finals = { -2, -3, 50, 100, 200 };
-        private static readonly int[] s_prizes = { -1, -1, -1, 0, 0, 0, 20, 50, 100 };
+        private static readonly int[] s_picks = { 50, 100, 200, 500, 1000 };
+        private static readonly int[] s_finals = { -2, -3, 500, 1000, 2000 };
+        private static readonly int[] s_prizes = { -1, -1, -1, 0, 0, 0, 200, 500, 1000 };
         private static readonly List<int> s_multiples = new List<int> { 2, 3, 5 };
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace GameServer
         /// <summary>
         /// The weight of each symbol (1 to 13) in a cell's draw.
         /// </summary>
-        private static readonly int[] s_weights = { 0, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 3, 0, 17 };
+        private static readonly int[] s_weights = { 0, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 10, 0, 30 };
 
         /// <summary>
         /// The pay of each symbol (1 to 10) for 3, 4 and 5 cells, a bet count each.

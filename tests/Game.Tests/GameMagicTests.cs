@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -60,6 +61,27 @@ public class GameMagicTests
 
 public partial class StartTests
 {
+	/// <summary>
+	/// Plays a Magic round on from its spin as the player: a crystal or a box when the bonus game
+	/// offers them, and next on its total (or, without next, until the total waits for it).
+	/// </summary>
+	static void MagicRound(MagicUI ui, bool next)
+	{
+		MagicGameMain game = ui.UIGameObject.GetComponent<MagicGameMain>();
+		Play(() =>
+		{
+			if (game.crystal.gameObject.activeSelf)
+				game.crystals[2].onClick.Invoke();
+			foreach (MagicBonusD boxes in ui.UIGameObject.GetComponentsInChildren<MagicBonusD>())
+				if (boxes.items[0].interactable)
+					boxes.items[0].onClick.Invoke();
+			bool total = game.bonusTotal.gameObject.activeSelf && !game.crystal.gameObject.activeSelf && ui.UIGameObject.GetComponentsInChildren<MagicBonusD>().Length == 0;
+			if (total && next)
+				game.Next();
+			return total && !next || ui.mMagicGameManager.scoreButton.gameObject.activeSelf || ui.GetUIComponent<Button>("spin").interactable;
+		});
+	}
+
 	[Fact]
 	public void AMagicSeatRefusesASpinThatTheCoinsDoNotCoverLandsTheServersScreenAndPaysTheWinItShows()
 	{
@@ -96,17 +118,21 @@ public partial class StartTests
 		};
 		landed();
 		Click("MagicUI/bet");
-		// Spins of 100 until one wins; each lands the server's screen.
+		// Spins of 100 until one wins a line; each lands the server's screen.
 		decimal before = 0;
-		for (int spin = 0; spin < 40 && menu.Score == 0; spin++)
+		for (int spin = 0; spin < 40 && ui.GetUIComponent<Transform>("lines").childCount == 0; spin++)
 		{
+			if (menu.scoreButton.gameObject.activeSelf)
+				Click("MagicUI/score");
+			Play(() => spinButton.interactable);
 			before = Gold(amy);
 			Click("MagicUI/spin");
-			Play(() => menu.scoreButton.gameObject.activeSelf || spinButton.interactable);
+			MagicRound(ui, true);
 			landed();
 		}
 		Assert.Equal(Gold(amy) - (before - 100), menu.Score);
 		Assert.Equal(menu.Score.ToString(), TestScene.Text(ui, "scoreMoney"));
+		Assert.NotEqual(0, ui.GetUIComponent<Transform>("lines").childCount);   // the lines won
 		// The win goes into the coins as it is collected.
 		Assert.Equal((before - 100).ToString("#,0.##"), Coins());
 		Click("MagicUI/score");
@@ -129,10 +155,9 @@ public partial class StartTests
 		lock (m_Server.World) seat = GameServer.Seats.SeatOf(amy);
 		Click("MagicUI/bet");
 		// Spins of 100 until the server draws a bonus game (a bonus symbol on reels 1 and 3).
-		int spins = 0;
 		decimal before = 0;
 		Func<bool> bonus = () => { lock (m_Server.World) return seat.Unfull.Count > 1; };
-		while (!bonus() && spins++ < 100)
+		for (int spins = 0; !bonus() && spins < 100; spins++)
 		{
 			if (menu.scoreButton.gameObject.activeSelf)
 				Click("MagicUI/score");
@@ -141,16 +166,7 @@ public partial class StartTests
 			Click("MagicUI/spin");
 			Play(() => bonus() || menu.scoreButton.gameObject.activeSelf || ui.GetUIComponent<Button>("spin").interactable);
 		}
-		// The player picks a crystal or a box until the bonus game's total shows; it stays until next.
-		Play(() =>
-		{
-			if (game.crystal.gameObject.activeSelf)
-				game.crystals[2].onClick.Invoke();
-			foreach (MagicBonusD boxes in ui.UIGameObject.GetComponentsInChildren<MagicBonusD>())
-				if (boxes.items[0].interactable)
-					boxes.items[0].onClick.Invoke();
-			return game.bonusTotal.gameObject.activeSelf && !game.crystal.gameObject.activeSelf && ui.UIGameObject.GetComponentsInChildren<MagicBonusD>().Length == 0;
-		});
+		MagicRound(ui, false);
 		UnityEngine.PlayerLoop.Frame(5f);
 		Assert.True(game.bonusTotal.gameObject.activeSelf);
 		string total = !string.IsNullOrEmpty(game.bonusTotal.textScore.text) ? game.bonusTotal.textScore.text.Substring(1) : game.bonusTotal.textScoreOnly.text;
