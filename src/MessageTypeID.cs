@@ -616,6 +616,10 @@ public enum MessageTypeID
     C_LNSN_SLOT_SPIN = 131001,
     [StringValue("131001")]
     S_LNSN_SLOT_SPIN = 231002,
+    [StringValue("231004")]
+    C_LNSN_HISTORY_DATA = 131003,
+    [StringValue("131003")]
+    S_LNSN_HISTORY_DATA = 231004,
 
     // KOWC slot (module 32)
     [StringValue("232002")]

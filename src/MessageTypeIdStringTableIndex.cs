@@ -193,6 +193,8 @@ public enum MessageTypeIdStringTableIndex
     [StringValue("")]
     C_LNSN_SLOT_SPIN = 131001,
     [StringValue("")]
+    C_LNSN_HISTORY_DATA = 131003,
+    [StringValue("")]
     C_KOWC_SLOT_SPIN = 132001,
     [StringValue("")]
     C_KOWC_HISTORY_DATA = 132003,

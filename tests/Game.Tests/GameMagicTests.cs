@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -59,6 +61,27 @@ public class GameMagicTests
 
 public partial class StartTests
 {
+	/// <summary>
+	/// Plays a Magic round on from its spin as the player: a crystal or a box when the bonus game
+	/// offers them, and next on its total (or, without next, until the total waits for it).
+	/// </summary>
+	static void MagicRound(MagicUI ui, bool next)
+	{
+		MagicGameMain game = ui.UIGameObject.GetComponent<MagicGameMain>();
+		Play(() =>
+		{
+			if (game.crystal.gameObject.activeSelf)
+				game.crystals[2].onClick.Invoke();
+			foreach (MagicBonusD boxes in ui.UIGameObject.GetComponentsInChildren<MagicBonusD>())
+				if (boxes.items[0].interactable)
+					boxes.items[0].onClick.Invoke();
+			bool total = game.bonusTotal.gameObject.activeSelf && !game.crystal.gameObject.activeSelf && ui.UIGameObject.GetComponentsInChildren<MagicBonusD>().Length == 0;
+			if (total && next)
+				game.Next();
+			return total && !next || ui.mMagicGameManager.scoreButton.gameObject.activeSelf || ui.GetUIComponent<Button>("spin").interactable;
+		});
+	}
+
 	[Fact]
 	public void AMagicSeatRefusesASpinThatTheCoinsDoNotCoverLandsTheServersScreenAndPaysTheWinItShows()
 	{
@@ -85,30 +108,79 @@ public partial class StartTests
 			List<int> screen = Screen(amy);
 			for (int reel = 0; reel < 5; reel++)
 			{
-				List<int> shown = new List<int> { screen[reel] - 1, screen[5 + reel] - 1, screen[10 + reel] - 1 };
+				// The bonus symbol (13) shows as 11.
+				List<int> shown = new List<int> { screen[reel], screen[5 + reel], screen[10 + reel] };
 				if (reel % 2 == 0)
-					shown.Add(screen[15 + reel / 2] - 1);
+					shown.Add(screen[15 + reel / 2]);
+				shown = shown.ConvertAll(s => s == 13 ? 11 : s - 1);
 				Assert.Equal(shown.ToArray(), Reels.Shown(machine, reel)[0..shown.Count]);
 			}
 		};
 		landed();
 		Click("MagicUI/bet");
-		// Spins of 100 until one wins; each lands the server's screen.
+		// Spins of 100 until one wins a line; each lands the server's screen.
 		decimal before = 0;
-		for (int spin = 0; spin < 40 && menu.Score == 0; spin++)
+		for (int spin = 0; spin < 40 && ui.GetUIComponent<Transform>("lines").childCount == 0; spin++)
 		{
+			if (menu.scoreButton.gameObject.activeSelf)
+				Click("MagicUI/score");
+			Play(() => spinButton.interactable);
 			before = Gold(amy);
 			Click("MagicUI/spin");
-			Play(() => menu.scoreButton.gameObject.activeSelf || spinButton.interactable);
+			MagicRound(ui, true);
 			landed();
 		}
 		Assert.Equal(Gold(amy) - (before - 100), menu.Score);
 		Assert.Equal(menu.Score.ToString(), TestScene.Text(ui, "scoreMoney"));
+		Assert.NotEqual(0, ui.GetUIComponent<Transform>("lines").childCount);   // the lines won
 		// The win goes into the coins as it is collected.
 		Assert.Equal((before - 100).ToString("#,0.##"), Coins());
 		Click("MagicUI/score");
 		Until(() => Coins() == Gold(amy).ToString("#,0.##") && spinButton.interactable);
 		Assert.Equal("0", TestScene.Text(ui, "scoreMoney"));
+		Leave(amy);
+	}
+
+	[Fact]
+	public void AMagicBonusGameThatTheServerDrawsIsPickedByThePlayerShowsItsTotalUntilNextIsPaidAndRecorded()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 100000);
+		EnterLobby("amy01");
+		Sit("MAGIC");
+		Until(() => UIManager.instance.IsUIExistAndActive<MagicUI>());
+		MagicUI ui = UIManager.instance.GetUI<MagicUI>();
+		SlotMenu menu = ui.mMagicGameManager;
+		MagicGameMain game = ui.UIGameObject.GetComponent<MagicGameMain>();
+		GameServer.Machine seat;
+		lock (m_Server.World) seat = GameServer.Seats.SeatOf(amy);
+		Click("MagicUI/bet");
+		// Spins of 100 until the server draws a bonus game (a bonus symbol on reels 1 and 3).
+		decimal before = 0;
+		Func<bool> bonus = () => { lock (m_Server.World) return seat.Unfull.Count > 1; };
+		for (int spins = 0; !bonus() && spins < 100; spins++)
+		{
+			if (menu.scoreButton.gameObject.activeSelf)
+				Click("MagicUI/score");
+			Play(() => ui.GetUIComponent<Button>("spin").interactable);
+			before = Gold(amy);
+			Click("MagicUI/spin");
+			Play(() => bonus() || menu.scoreButton.gameObject.activeSelf || ui.GetUIComponent<Button>("spin").interactable);
+		}
+		MagicRound(ui, false);
+		UnityEngine.PlayerLoop.Frame(5f);
+		Assert.True(game.bonusTotal.gameObject.activeSelf);
+		string total = !string.IsNullOrEmpty(game.bonusTotal.textScore.text) ? game.bonusTotal.textScore.text.Substring(1) : game.bonusTotal.textScoreOnly.text;
+		Click("bonusTotal/next");
+		Play(() => menu.scoreButton.gameObject.activeSelf || ui.GetUIComponent<Button>("spin").interactable);
+		Assert.Equal(Gold(amy) - (before - 100), menu.Score);
+		Assert.InRange(int.Parse(total, System.Globalization.NumberStyles.AllowThousands), 0, menu.Score);
+		if (menu.Score > 0)
+			Click("MagicUI/score");
+		Until(() => Coins() == Gold(amy).ToString("#,0.##"));
+		Click("MagicUI/history");
+		Until(() => UIManager.instance.IsUIExistAndActive<MagicRecord>());
+		lock (m_Server.World) Assert.Equal(seat.Days[0].Spins.ToString(), TestScene.Text(UIManager.instance.GetUI<MagicRecord>(), "BackGround/Tables/Table (1)/Item (0)/TotalRotation"));
+		Click("MagicRecord/CloseBtn");
 		Leave(amy);
 	}
 }
