@@ -147,6 +147,7 @@ public class MainStage : BasicStage
         NotifyCenter.instance.CheckDailyReward();
         UpdateSendGiftNotifyData();
         DailyWheelingRewardsUI.Port_DailyWheelingRewrd_Check();
+        mainStageUI.OpenActiveDepositAdsUI();
 
         if (m_isReconnectIntoGame)
         {

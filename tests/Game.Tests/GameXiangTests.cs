@@ -147,7 +147,7 @@ public partial class StartTests
 		int spins;
 		lock (m_Server.World) spins = GameServer.Seats.SeatOf(amy).Days[0].Spins;
 		Assert.Equal(spins.ToString(), TestScene.Text(UIManager.instance.GetUI<XiangRecord>(), "BackGround/BGRight/Item (0)/TotalRotation"));
-		Click("CloseBtn");
+		Click("XiangRecord/CloseBtn");
 		Leave(amy);
 	}
 }

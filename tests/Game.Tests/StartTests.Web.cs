@@ -43,7 +43,7 @@ public partial class StartTests
 	}
 
 	[Fact]
-	public void TheLobbyShowsTheServedAdWhosePopUpOpensItsGame()
+	public void TheLobbyShowsTheDepositAdAndTheServedAdWhosePopUpsOpenTheDepositScreenAndTheAdsGame()
 	{
 		string path = ActiveAdsController.activeAdsPath;
 		ActiveAdsController.activeAdsPath = "http://127.0.0.1:" + m_Server.WebPort + "/ads/";
@@ -51,6 +51,10 @@ public partial class StartTests
 		{
 			Account("amy01", "Amy");
 			EnterLobby("amy01");
+			Until(() => UIManager.instance.IsUIExistAndActive<ActiveDepositAdsUI>());   // under 5,000 coins
+			Click("ActiveDepositAdsUI/AdImage/DepositNowtBtn");
+			Until(() => UIManager.instance.IsUIExistAndActive<DepositUI>());
+			Assert.False(UIManager.instance.IsUIExistAndActive<ActiveDepositAdsUI>());
 			Image ad = UIManager.instance.GetUI<MainStageUI>().UIGameObject.transform.Find("LobbyUI/ActiveAdsBtn").GetComponent<Image>();
 			Until(() => ad.sprite != null && ad.sprite.texture.height == 2 && ad.GetComponent<Button>().interactable);   // the vertical banner, 1 x 2
 			Click("ActiveAdsBtn");

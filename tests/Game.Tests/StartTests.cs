@@ -135,6 +135,9 @@ public partial class StartTests : SceneTests
 		LogIn(account, Password);
 		Click("GridGroup/Grid1");
 		Until(() => UIManager.instance.IsUIExistAndActive<MainStageUI>());
+		// The deposit ad loads in the next frames, and the client loads one screen at a time.
+		int frames = 0;
+		Until(() => ++frames > 5);
 	}
 
 	/// <summary>An account on the server, with a character of that name if one is given.</summary>
