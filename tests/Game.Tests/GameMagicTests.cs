@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -65,6 +66,11 @@ public partial class StartTests
 	/// Plays a Magic round on from its spin as the player: a crystal or a box when the bonus game
 	/// offers them, and next on its total (or, without next, until the total waits for it).
 	/// </summary>
+	int Bonuses(GameServer.Character character)
+	{
+		lock (m_Server.World) return GameServer.Seats.SeatOf(character).Days.Sum(day => day.Bonus);
+	}
+
 	static void MagicRound(MagicUI ui, bool next)
 	{
 		MagicGameMain game = ui.UIGameObject.GetComponent<MagicGameMain>();
@@ -124,11 +130,13 @@ public partial class StartTests
 		{
 			if (menu.scoreButton.gameObject.activeSelf)
 				Click("MagicUI/score");
-			Play(() => spinButton.interactable);
+			Play(() => spinButton.interactable && !menu.scoreButton.gameObject.activeSelf);
 			before = Gold(amy);
+			int bonuses = Bonuses(amy);
 			Click("MagicUI/spin");
 			MagicRound(ui, true);
-			landed();
+			if (Bonuses(amy) == bonuses)   // bonus game A leaves a screen of its own
+				landed();
 		}
 		Assert.Equal(Gold(amy) - (before - 100), menu.Score);
 		Assert.Equal(menu.Score.ToString(), TestScene.Text(ui, "scoreMoney"));
