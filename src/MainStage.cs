@@ -13,10 +13,28 @@ using AMF;
 /// </summary>
 public class MainStage : BasicStage
 {
+    private static SlotMenu s_scoreController = null;
+
     /// <summary>
-    /// The slot machine panel now open (SlotMenu registers itself while enabled).
+    /// The slot machine panel now open (SlotMenu registers itself while enabled). When it goes,
+    /// the changes still held for it are applied: a machine left with no score to collect gives
+    /// the balance no collect to count up to.
     /// </summary>
-    public static SlotMenu scoreController = null;
+    public static SlotMenu scoreController
+    {
+        get { return s_scoreController; }
+        set
+        {
+            s_scoreController = value;
+            MainStage stage = value == null ? StageManager.instance.getStageByType(StageType.STAGE_MAIN) as MainStage : null;
+            if (stage != null && stage.m_heldAttributes.Count > 0)
+            {
+                List<UpdateAttribute> held = new List<UpdateAttribute>(stage.m_heldAttributes);
+                stage.m_heldAttributes.Clear();
+                stage.UpdatePlayerAttribute(held);
+            }
+        }
+    }
 
     /// <summary>
     /// Set when a collected score is applied: the lobby animates the next balance change once.

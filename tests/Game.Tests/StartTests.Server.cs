@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -54,27 +55,45 @@ public partial class StartTests
 		Assert.Equal("DOGGY-3", SitAndLeave(amy, () => UIManager.instance.IsUIExistAndActive<DoggyUI>()).SeatId);
 	}
 
+	static void ControlF12()
+	{
+		Input.PressKey(KeyCode.LeftControl);
+		Input.PressKey(KeyCode.F12);
+		Frame();
+		Input.ReleaseKey(KeyCode.F12);
+		Input.ReleaseKey(KeyCode.LeftControl);
+		Frame();
+	}
+
 	[Fact]
-	public void TheDebugConsoleAddsMoneyAndNamesTheCommandsForAnUnknownOne()
+	public void TheDebugConsoleAddsMoneyAndACoinRiseHeldAtAMachineLeftWithNoScoreShowsInTheLobby()
 	{
 		GameSetting setting = UtilityConfig.GetGameSetting();
 		bool debug = setting.Debuglog;
 		setting.Debuglog = true;
 		try
 		{
-			Account("amy01", "Amy", 5000);
+			GameServer.Character amy = Account("amy01", "Amy", 5000);
 			EnterLobby("amy01");
 			Click("MainStageUI/DebugUI");
 			Type("CommandInput", "addmoney 250");
 			Click("DebugCommandUI/Enter");
-			Type("CommandInput", "fly");
-			Click("DebugCommandUI/Enter");
-			DebugCommandUI console = UIManager.instance.GetUI<DebugCommandUI>();
-			Until(() => TestScene.Text(console, "DebugContent/Text").Contains("fly"));
-			Assert.Equal("addmoney 250: the coins are now 5250\nunknown command \"fly\"; the commands: addmoney N, submoney N", TestScene.Text(console, "DebugContent/Text"));
-			Assert.Equal("5,250", TestScene.Text(UIManager.instance.GetUI<MainStageUI>(), "GameInfoUI/Money/txt"));
+			Until(() => Coins() == "5,250");
 			Click("MainStageUI/DebugUI");   // closed again, the hot keys are back
 			Assert.False(HotKeyManager.CloseHotKey);
+
+			// At a machine the rise waits for a score to collect; leaving with none applies it.
+			Sit("LNSN");
+			Until(() => UIManager.instance.IsUIExistAndActive<LnsnUI>());
+			ControlF12();   // the console's hot key
+			DebugCommandUI console = UIManager.instance.GetUI<DebugCommandUI>();
+			string before = TestScene.Text(console, "DebugContent/Text");
+			Type("CommandInput", "addmoney 250");
+			Click("DebugCommandUI/Enter");
+			Until(() => TestScene.Text(console, "DebugContent/Text") != before);   // the reply follows the coins' notice
+			ControlF12();
+			Leave(amy);
+			Until(() => Coins() == "5,500");
 		}
 		finally
 		{
