@@ -22,6 +22,7 @@ public class MagicBonusTotalScore : MonoBehaviour
     public IEnumerator Start(int n1, int n2 = -1, int n3 = -1, int n4 = -1)
     {
         // Uses -1 as the unused marker, so a real negative value in n2 or n4 picks another layout.
+        text.text = textScore.text = textScoreOnly.text = string.Empty;
         if (n2 < 0)
         {
             textScoreOnly.text = n1.ToString("N0");

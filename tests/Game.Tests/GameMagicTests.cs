@@ -46,6 +46,19 @@ public class GameMagicTests
 	}
 
 	[Fact]
+	public void ABonusTotalShowsOnlyItsOwnFiguresAfterAnEarlierTotalOfAnotherLayout()
+	{
+		MagicBonusTotalScore total = new GameObject("bonusTotal").AddComponent<MagicBonusTotalScore>();
+		total.text = new GameObject("text").AddComponent<Text>();
+		total.textScore = new GameObject("textScore").AddComponent<Text>();
+		total.textScoreOnly = new GameObject("textScoreOnly").AddComponent<Text>();
+		total.Start(100, 3, 300).MoveNext();
+		Assert.Equal("100X3", total.text.text);
+		total.Start(1500).MoveNext();
+		Assert.Equal(new[] { "", "", "1,500" }, new[] { total.text.text, total.textScore.text, total.textScoreOnly.text });
+	}
+
+	[Fact]
 	public void AFailedReplyIsAnErrorAndLaysNothingOut()
 	{
 		TestScene.Open();
