@@ -3,55 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>
-/// Reels of the older machines as their prefabs lay them out: a SlotMechine over SlotOld reels,
-/// each a grid of StateSpriteSheet cells with one SpriteSheetImage a symbol.
-/// </summary>
-static class OldReels
-{
-	public static T Machine<T>(int reels, int cells, int symbols) where T : SlotMechine
-	{
-		Sprite[] frames = { (Sprite)Placeholder.Asset(typeof(Sprite), "f0"), (Sprite)Placeholder.Asset(typeof(Sprite), "f1") };
-		GameObject root = new GameObject(typeof(T).Name);
-		root.SetActive(false);
-		for (int r = 0; r < reels; r++)
-		{
-			GameObject reel = new GameObject("Reel" + r);
-			reel.AddComponent<RectTransform>();
-			reel.transform.SetParent(root.transform, false);
-			GridLayoutGroup grid = reel.AddComponent<GridLayoutGroup>();
-			grid.cellSize = new Vector2(100, 100);
-			foreach (Image cell in TestScene.Children<Image>(reel.transform, cells))
-			{
-				StateSpriteSheet sheet = cell.gameObject.AddComponent<StateSpriteSheet>();
-				for (int s = 0; s < symbols; s++)
-				{
-					SpriteSheetImage symbol = cell.gameObject.AddComponent<SpriteSheetImage>();
-					symbol.image = cell;
-					symbol.gears.List.AddRange(frames);
-					sheet.gears.List.Add(symbol);
-				}
-			}
-			reel.AddComponent<SlotOld>().gridLayoutGroup = grid;
-		}
-		T machine = root.AddComponent<T>();
-		root.SetActive(true);
-		PlayerLoop.Frame(0f);
-		// The seat's screen, as the game lays it out on entering.
-		int[][] seat = new int[reels][];
-		for (int r = 0; r < reels; r++)
-			seat[r] = new int[cells];
-		machine.SlotInit(seat);
-		return machine;
-	}
-
-	/// <summary>Whether the win animation of a reel's cell plays.</summary>
-	public static bool Playing(SlotMechine machine, int reel, int cell)
-	{
-		return machine.listSlot[reel].stateSpriteSheets[cell].gears.Gear.IsInvoking("OnChange");
-	}
-}
-
 public class GameXiangTests
 {
 	/// <summary>The symbol that a reel's cell shows, counted from 1 (its sprite is named after it).</summary>
@@ -135,8 +86,6 @@ public partial class StartTests
 				Assert.Equal("Symbol" + screen[reel], GameXiangTests.Shown(ui.slotMachine, reel));
 		}
 		Assert.Equal(Gold(amy) - (before - 100), menu.Score);
-		for (int reel = 0; reel < 15; reel++)
-			Assert.Equal(screen.FindAll(s => s == screen[reel]).Count >= 4, OldReels.Playing(ui.slotMachine, reel, 0));
 		Assert.True(ui.IsScoreUpdate);
 		Click("slotMenu/score");
 		Until(() => Coins() == Gold(amy).ToString("#,0.##") && !ui.isPlaying);

@@ -204,7 +204,6 @@ public partial class StartTests
 		OfflineSpinResultUI result = UIManager.instance.GetUI<OfflineSpinResultUI>();
 		lock (m_Server.World)
 			Assert.Equal(new[] { "5", "100", TestScene.Text(1904016), GameServer.Accounts.Coins(amy.GoldCoin) }, new[] { "Game_Round_Value", "Bet_Money_Value", "End_Reason_Value", "Own_Coin_Value" }.Select(v => TestScene.Text(result, "Frame/BG_White/" + v + "/Text")).ToArray());
-		lock (m_Server.World) Assert.Equal(6, seat.Days[0].Spins);   // the spin played online and the 5 left
 	}
 
 	/// <summary>

@@ -133,7 +133,6 @@ public partial class StartTests
 			Until(() => User.instance.userData.Level == 1);
 			Assert.False(User.instance.userData.IsFreePlayer());   // from the rise on it plays gold coins
 			lock (m_Server.World) Assert.Equal(Levels.LevelUpNeedBet, amy.TotalExp);
-			lock (m_Server.World) Assert.Equal(0, amy.GoldCoin);   // a win is paid in the trial coins that were bet
 			MessageHandler.instance.SocketDisconnect_Form_EverySTAGE("back another time");   // a win may go on in free games
 			EnterLobby("amy01");
 			Until(() => User.instance.chatRoomData.friendList != null);

@@ -116,10 +116,15 @@ public partial class StartTests : SceneTests
 	}
 
 	/// <summary>The message box shows the string-table text of id; OK closes it.</summary>
-	static void Refused(int id)
+	static void Told(int id)
 	{
 		Until(() => TestScene.Message() == TestScene.Text(id));
 		Click("Window_OK/OKBtn");
+	}
+
+	static void Refused(int id)
+	{
+		Told(id);
 	}
 
 	static void LogIn(string account, string password)
@@ -309,9 +314,9 @@ public partial class StartTests : SceneTests
 	{
 		OpenBank(5000);
 		Bank("DepositBtn", "3,000", "abc1");
-		Refused(21918);
+		Told(21918);
 		Bank("WithdrawBtn", "1000", "abc1");
-		Refused(21919);
+		Told(21919);
 		Click("BankRecordBtn");
 		BankUI bank = UIManager.instance.GetUI<BankUI>();
 		string Row(BankRecordItem row) => string.Join(" ", new[] { "ChangeWay", "ChangeValue", "AfterChange" }.Select(c => row.transform.Find(c).GetComponent<Text>().text));
@@ -344,7 +349,7 @@ public partial class StartTests : SceneTests
 			amy.Account.BankPassword = "ABC1";
 			bob.UsedInviteCode = true;
 			amy.Invitees.Add(bob);
-			Levels.AddExp(bob, 2000);   // at level 3: 1 %
+			bob.InviteReward = 20;   // what Bob's bets earned Amy
 		}
 		EnterLobby("amy01");
 		Click("Function_Icon/Bank");
@@ -378,7 +383,7 @@ public partial class StartTests : SceneTests
 		Click("Frame/DoneBtn");
 		Until(() => !UIManager.instance.IsUIExistAndActive<CertificationUI>());
 		SetPassword();
-		Refused(21926);
+		Told(21926);
 	}
 
 	[Fact]

@@ -141,26 +141,6 @@ static class TestScene
 		return Object.Instantiate(prefab);
 	}
 
-	/// <summary>Points a prefab's reference at the object that the prefab links it to, in place of the blank one.</summary>
-	public static void Link<T>(ref T field, T target) where T : Component
-	{
-		if (field != null && field != target)
-			Object.DestroyImmediate(field.gameObject);
-		field = target;
-	}
-
-	public static T[] Children<T>(Transform parent, int count, string name = "Cell") where T : Component
-	{
-		T[] made = new T[count];
-		for (int i = 0; i < count; i++)
-		{
-			GameObject go = new GameObject(name + i);
-			go.transform.SetParent(parent, false);
-			made[i] = go.AddComponent<T>();
-		}
-		return made;
-	}
-
 	/// <summary>A server message as the network hands it to its listeners.</summary>
 	public static void Receive(MessageTypeID id, object data)
 	{
