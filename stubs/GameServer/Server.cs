@@ -53,6 +53,7 @@ namespace GameServer
             Quanotra.Register(this);
             Mahjong.Register(this);
             Doggy.Register(this);
+            Sgjs.Register(this);
             DebugCommands.Register(this);
         }
 
