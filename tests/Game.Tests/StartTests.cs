@@ -256,6 +256,25 @@ public partial class StartTests : SceneTests
 	}
 
 	[Fact]
+	public void ASeatTakenByAnotherPlayerOpensTheirCardWithTheFriendButtonsFromItsHistoryPage()
+	{
+		using (OtherPlayer bob = AmyAndBob())
+		{
+			SlotBasicDMMessageRequest seat = new SlotBasicDMMessageRequest();
+			seat.setGamename("ZCJB");
+			seat.setSeatid("ZCJB-3");
+			bob.Send(MessageTypeID.C_SLOT_DM_DOSEAT, seat);
+			Until(() => bob.Heard(MessageTypeID.SDM_SLOT_DOSEAT_BACK, (SDMFruitDoSeatResponse r) => r.getSeatID() == "ZCJB-3"));
+			Click("Grid/ZCJB/Game");
+			Click("SeatItem(Clone)[2]");
+			Click("seatHistory/playerInfoButton");
+			SeatListUI seats = UIManager.instance.GetUI<SeatListUI>();
+			Until(() => TestScene.Text(seats, "seatHistory/playerInfo/Info/Name") == User.NickNameFormat(Named("Bob"), "#C00000", 18));
+			Assert.True(seats.seatList.seatHistory.playerInfo.transform.Find("FunctionBtn/AddFriend").gameObject.activeInHierarchy);
+		}
+	}
+
+	[Fact]
 	public void QuitAsksForConfirmationThenDisconnectsCleanly()
 	{
 		GameServer.Character amy = Account("amy01", "Amy");
