@@ -398,6 +398,15 @@ public partial class StartTests : SceneTests
 
 		Click("m_Content/deposit_150");
 		Refused(1301060);
+
+		// The VIP pages open on VIP 1 (at VIP 0) and turn; the close button closes the screen.
+		Click("DepositUI/IntroductionBtn");
+		Click("vipIntroduction/NextBtn");
+		Assert.Equal("2  /  9", TestScene.Text(deposit, "vipIntroduction/pageText"));
+		Click("vipIntroduction/BackBtn");
+		Assert.Equal("1  /  9", TestScene.Text(deposit, "vipIntroduction/pageText"));
+		Click("DepositUI/CloseBtn");
+		Assert.False(UIManager.instance.IsUIExistAndActive<DepositUI>());
 	}
 
 	[Fact]
