@@ -90,6 +90,7 @@ public static class Program
         {
             case "show": TextScreen.Show(); return null;
             case "click": return TextScreen.Click(rest);
+            case "drag": return TextScreen.Drag(rest);
             case "type": return TextScreen.Type(rest);
             case "key": return TextScreen.Key(rest);
             case "wait": return Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
@@ -97,7 +98,7 @@ public static class Program
             case "resume": return SetPaused(false);
             case "quit": Application.Quit(); return null;
         }
-        Console.WriteLine("! unknown command: " + verb + " (show, click PATH, type PATH TEXT, key KEYCODE, wait SECONDS, pause, resume, quit)");
+        Console.WriteLine("! unknown command: " + verb + " (show, click PATH, drag PATH DX DY, type PATH TEXT, key KEYCODE, wait SECONDS, pause, resume, quit)");
         return null;
     }
 

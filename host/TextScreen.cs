@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// The screen and the input as plain text. show lists the active objects under the UI root that a
 /// person reads or uses (each Text, InputField and Toggle with its value, each Button or other object that takes a click,
 /// each image that shows a sprite, such as a reel's symbol, with the sprite's name, and a tinted one with its colour), by their
-/// path from the root; click, type and key act on them as the engine's input module and a keyboard
+/// path from the root; click, drag, type and key act on them as the engine's input module and a keyboard
 /// would. A path is the full one that show prints, or its end when only one object has that end;
 /// PATH[n] is the n-th object (from 0; PATH[-1] the last) that the path names, where several have the same path.
 /// </summary>
@@ -66,6 +66,33 @@ public static class TextScreen
         ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler);
         if (pressed == ExecuteEvents.GetEventHandler<IPointerClickHandler>(go))
             ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerClickHandler);
+    }
+
+    /// <summary>
+    /// A press on the object, a move by DX, DY screen units over five frames and a release, as the input
+    /// module sends them: pointer down, begin drag, a drag a frame with that frame's move, pointer up, end drag.
+    /// </summary>
+    public static IEnumerator Drag(string args)
+    {
+        string[] words = args.Split(' ');
+        GameObject go = Find(string.Join(" ", words.Take(words.Length - 2)));
+        Vector2 move = new Vector2(float.Parse(words[words.Length - 2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[words.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = go.transform.position };
+        Hover(go, data);
+        GameObject pressed = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
+        GameObject dragged = ExecuteEvents.GetEventHandler<IDragHandler>(go);
+        ExecuteEvents.Execute(dragged, data, ExecuteEvents.beginDragHandler);
+        for (int i = 0; i < 5; i++)
+        {
+            yield return null;
+            data.delta = move / 5f;
+            data.position += data.delta;
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
+        }
+        yield return null;
+        data.delta = Vector2.zero;
+        ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.Execute(dragged, data, ExecuteEvents.endDragHandler);
     }
 
     /// <summary>

@@ -9,7 +9,7 @@
 // Three scatters or more in one farm pay SCATTER_PAYS times the bet's money and count as the
 // machine's bonus. The bet is the bet count times ONE_BET_MONEY (SlotMenu.oneBetMoney in the
 // Warship screen). The record (C_WARSHIP_HISTORY_DATA, the slot menu's) gives the machine's days
-// and its spins between bonus games.
+// and its spins between bonus games. Each spin's farm rows and winning lines are printed.
 using System;
 using System.Collections.Generic;
 
@@ -205,6 +205,8 @@ namespace GameServer
             machine.Record(bet, win, bonus);
             List<List<int>> lines = new List<List<int>>(leftLines);
             lines.AddRange(rightLines);
+            Server.Log(me.Name + " spins WARSHIP with the farms on rows " + string.Join(", ", farms) + ": lines (reel/row) "
+                + (lines.Count == 0 ? "none" : string.Join("; ", lines.ConvertAll(l => string.Join(" ", l.ConvertAll(c => c / ROWS + "/" + c % ROWS))))) + ", win " + win);
             response.setSymbol(screen);
             response.setWinLines(lines);
             response.setLeftLineCount(leftLines.Count);

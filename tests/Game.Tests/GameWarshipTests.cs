@@ -119,4 +119,23 @@ public partial class StartTests
 		SpinRefused(amy, 50);
 		Leave(amy);
 	}
+
+	[Fact]
+	public void AWarshipFarmDraggedDownARowIsSpunOnThatRow()
+	{
+		GameServer.Character amy = Account("amy01", "Amy", 5000);
+		EnterLobby("amy01");
+		Sit("WARSHIP");
+		Until(() => UIManager.instance.IsUIExistAndActive<WarshipUI>());
+		WarshipGameMain game = UIManager.instance.GetUI<WarshipUI>().UIGameObject.GetComponent<WarshipGameMain>();
+		Play(() => !game.isPlaying);
+		// The left farm, dragged 80 down from the top row, settles on the next row (y 28).
+		Command(() => TextScreen.Drag("Farm0/m_Farm 0 -80"));
+		Play(() => game.farms[0].m_Farm.transform.localPosition.y == 28);
+		Click("slotMenu/bet");
+		Click("slotMenu/spin");
+		Play(() => !game.isPlaying || game.slotMenu.scoreButton.gameObject.activeSelf);
+		// The spin carried the farms' rows, left farm first: the server played the left farm's lines on rows 1 to 3.
+		lock (m_Server.World) Assert.Equal(new List<int> { 1, 0 }, GameServer.Seats.SeatOf(amy).State);
+	}
 }
