@@ -2,29 +2,29 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The T components of the children of a transform, taken once when the list is made: by child
-/// index, or by the child's transform.
+/// The T components of the children of a transform: by the child's index as the children stand
+/// now (a reel turns its cells round, so the index of a row's cell stays the row's), or by the
+/// child's transform.
 /// </summary>
 public class ChildList<T>
 {
-    private readonly List<T> m_List = new List<T>();
+    private readonly Transform m_Parent;
 
     private readonly Dictionary<Transform, T> m_ByChild = new Dictionary<Transform, T>();
 
     public ChildList(Transform parent)
     {
+        m_Parent = parent;
         for (int i = 0; i < parent.childCount; i++)
         {
             Transform child = parent.GetChild(i);
-            T component = child.GetComponent<T>();
-            m_List.Add(component);
-            m_ByChild.Add(child, component);
+            m_ByChild.Add(child, child.GetComponent<T>());
         }
     }
 
     public T this[int index]
     {
-        get { return m_List[index]; }
+        get { return m_ByChild[m_Parent.GetChild(index)]; }
     }
 
     public T this[Transform child]

@@ -47,10 +47,10 @@ public class GameWarshipTests
 		TestScene.Run(10f);
 		float plain = Spin(machine, Screen(0));
 		Assert.InRange(plain, 4f, 6f);
-		// Reel 1 shows its six symbols below the cell that came in last; 12 to 19 show as symbol 0.
+		// Reel 1 shows its six symbols top down (the stop bounces, bringing no cell in); 12 to 19 show as symbol 0.
 		Transform reel = machine.slotMachine.slots[1].rectTransform;
 		for (int row = 0; row < 6; row++)
-			Assert.Same(machine.symbols[Screen(0)[6 + row]], reel.GetChild(row + 1).GetComponent<Image>().sprite);
+			Assert.Same(machine.symbols[Screen(0)[6 + row]], reel.GetChild(row).GetComponent<Image>().sprite);
 
 		// Scatters in the left farm (rows 0 to 2) on reels 0 and 1: reels 2, 3 and 4 wait 2, 4 and 6 seconds more.
 		float suspense = Spin(machine, Screen(1, 8));
@@ -86,11 +86,11 @@ public partial class StartTests
 			Play(() => !game.isPlaying || game.slotMenu.scoreButton.gameObject.activeSelf);
 			lock (m_Server.World) Assert.Equal(spins + spin + 1, GameServer.Seats.SeatOf(amy).Days[0].Spins);
 			List<int> screen = Screen(amy);
-			// Each reel shows its six symbols below the cell that came in last; the wild and the
+			// Each reel shows its six symbols top down; the wild and the
 			// scatter (20, 21) show as sprites 12 and 13.
 			for (int cell = 0; cell < 30; cell++)
 				Assert.Same(game.slotMachine.symbols[screen[cell] < 20 ? screen[cell] : screen[cell] - 8],
-					game.slotMachine.slotMachine.slots[cell / 6].rectTransform.GetChild(cell % 6 + 1).GetComponent<Image>().sprite);
+					game.slotMachine.slotMachine.slots[cell / 6].rectTransform.GetChild(cell % 6).GetComponent<Image>().sprite);
 		}
 		Assert.Equal((Gold(amy) - (before - 100)).ToString(), TestScene.Text(UIManager.instance.GetUI<WarshipUI>(), "slotMenu/scoreMoney"));
 		Click("slotMenu/score");
@@ -137,5 +137,9 @@ public partial class StartTests
 		Play(() => !game.isPlaying || game.slotMenu.scoreButton.gameObject.activeSelf);
 		// The spin carried the farms' rows, left farm first: the server played the left farm's lines on rows 1 to 3.
 		lock (m_Server.World) Assert.Equal(new List<int> { 1, 0 }, GameServer.Seats.SeatOf(amy).State);
+		// A line through a cell is drawn over the cell that shows the cell's row, however the reels turned.
+		List<int> screen = Screen(amy);
+		for (int cell = 0; cell < 30; cell++)
+			Assert.Same(game.slotMachine.symbols[screen[cell] < 20 ? screen[cell] : screen[cell] - 8], game.slotMachine.SymbolAnims[cell / 6][cell % 6].sprite);
 	}
 }
