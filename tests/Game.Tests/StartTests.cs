@@ -276,6 +276,8 @@ public partial class StartTests : SceneTests
 			SeatListUI seats = UIManager.instance.GetUI<SeatListUI>();
 			Until(() => TestScene.Text(seats, "seatHistory/playerInfo/Info/Name") == User.NickNameFormat(Named("Bob"), "#C00000", 18));
 			Assert.True(seats.seatList.seatHistory.playerInfo.transform.Find("FunctionBtn/AddFriend").gameObject.activeInHierarchy);
+			Click("playinfoclose");
+			Assert.False(seats.seatList.seatHistory.playerInfo.gameObject.activeSelf);
 		}
 	}
 
