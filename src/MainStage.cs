@@ -27,12 +27,8 @@ public class MainStage : BasicStage
         {
             s_scoreController = value;
             MainStage stage = value == null ? StageManager.instance.getStageByType(StageType.STAGE_MAIN) as MainStage : null;
-            if (stage != null && stage.m_heldAttributes.Count > 0)
-            {
-                List<UpdateAttribute> held = new List<UpdateAttribute>(stage.m_heldAttributes);
-                stage.m_heldAttributes.Clear();
-                stage.UpdatePlayerAttribute(held);
-            }
+            if (stage != null)
+                stage.ApplyHeldAttributes();
         }
     }
 
@@ -326,12 +322,19 @@ public class MainStage : BasicStage
     {
         if (m_heldAttributes.Count > 0)
         {
-            List<UpdateAttribute> held = new List<UpdateAttribute>(m_heldAttributes);
-            m_heldAttributes.Clear();
             lockScore = true;
-            UpdatePlayerAttribute(held);
+            ApplyHeldAttributes();
         }
         yield break;
+    }
+
+    private void ApplyHeldAttributes()
+    {
+        if (m_heldAttributes.Count == 0)
+            return;
+        List<UpdateAttribute> held = new List<UpdateAttribute>(m_heldAttributes);
+        m_heldAttributes.Clear();
+        UpdatePlayerAttribute(held);
     }
 
     private void RecvUpdateAttribute(object obj)
