@@ -285,8 +285,8 @@ public class ActiveAdsController
             }
             else
             {
-                // If the text parses to null, the Where below throws; the catch only logs it, and
-                // the finish callback is never called.
+                // If the text parses to null, the Where below throws; the catch logs it and reports
+                // the load as failed.
                 activeList = JsonConvert.DeserializeObject<List<ActiveData>>(www.text);
 
                 long startTime = User.instance.GameTime / sMilliSecond;
@@ -307,6 +307,7 @@ public class ActiveAdsController
         {
             Debuger.LogError(ex.ToString());
             Debuger.LogError(ex.Message);
+            onFinishAction(false);
         }
     }
 
@@ -384,6 +385,8 @@ public class ActiveAdsController
         {
             Debuger.LogError(ex.ToString());
             Debuger.LogError(ex.Message);
+            activeData = null;
+            onFinishAction(false);
         }
     }
 
@@ -448,7 +451,7 @@ public class ActiveAdsController
             {
                 // Tells which image arrived by matching its name in the URL; if one name holds the
                 // other, the vertical branch always wins.
-                if (www.url.Contains(adData.verticalBanner))
+                if (www.url.Contains(adData.verticalBanner) || www.url.Contains(Uri.EscapeUriString(adData.verticalBanner)))
                 {
                     verticalSprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
 
@@ -456,7 +459,7 @@ public class ActiveAdsController
                     // sprites exist.
                     setAdDataSpriteCallBack(loadAdDataSprite, adData.HorizontalBanner);
                 }
-                else if (www.url.Contains(adData.HorizontalBanner))
+                else if (www.url.Contains(adData.HorizontalBanner) || www.url.Contains(Uri.EscapeUriString(adData.HorizontalBanner)))
                 {
                     horizontalSprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
 
