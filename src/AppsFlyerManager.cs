@@ -23,7 +23,7 @@ public class AppsFlyerManager : MonoBehaviour
     // Use this for initialization
     public void Start()
     {
-        AndroidJavaObject telephonyManager = new AndroidJavaObject("android.telephony.TelephonyManager");
+        AndroidJavaObject telephonyManager = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getSystemService", "phone");
         string IMEI = telephonyManager.Call<string>("getDeviceId");
         Debuger.Log("AppsFlyerManager get IMEI = " + IMEI);
 
