@@ -106,8 +106,8 @@ public class AssetBundleManger : InstanceMaker<AssetBundleManger>
         WWW ManifestOtherWWW = new WWW(url);
         yield return ManifestOtherWWW;
         string sText = ManifestOtherWWW != null ? ManifestOtherWWW.text : string.Empty;
-        // GetPrefabsList expects an "Assets:" section in the manifest text; text without it makes
-        // Substring throw.
+        // GetPrefabsList expects an "Assets:" section in the manifest text; text without it gives
+        // an empty list.
         List<string> prefabsList = GetPrefabsList(sText);
 
         if (!ResourceCenter.assetBundlePrefabsList.ContainsKey(str))
@@ -298,14 +298,15 @@ public class AssetBundleManger : InstanceMaker<AssetBundleManger>
             PredownloadABWWW = new WebClient();
 
             PredownloadABWWW.DownloadFileCompleted += DownloadFileCompleted(CommonFunc.GetStringValue(abs) + ".manifest", PredownloadABWWW);
-            // Progress for the manifest is stored under name + ".manifest", while the loop below
-            // still reads the bundle's own entry, which is already at 1 or 99.
+            // Progress for the manifest is stored under name + ".manifest", which the loop below
+            // reads.
+            AssetBundlePercent[CommonFunc.GetStringValue(abs) + ".manifest"] = 0.0f;
             PredownloadABWWW.DownloadProgressChanged += DownLoadProgressChanged(CommonFunc.GetStringValue(abs) + ".manifest");
             PredownloadABWWW.Disposed += Disposed;
             PreloadABResourcePercent = 0f;//每次下載前歸零
             PredownloadABWWW.DownloadFileAsync(new System.Uri(url + ".manifest"), DownloadPath + CommonFunc.GetStringValue(abs) + ".manifest");
 
-            while (AssetBundlePercent[CommonFunc.GetStringValue(abs)] < 1f)
+            while (AssetBundlePercent[CommonFunc.GetStringValue(abs) + ".manifest"] < 1f)
             {
                 if (LoadtoMemory)
                 {
@@ -317,9 +318,9 @@ public class AssetBundleManger : InstanceMaker<AssetBundleManger>
             yield return null;
 
 
-            // Only the bundle failure path sets 99; any value of 99 or more is treated as a failed
-            // download.
-            if (AssetBundlePercent[CommonFunc.GetStringValue(abs)] >= 99f)//AB下載時將停留在99% 直到下載manifest完畢才轉為100% 若保持為99% 則判定下載失敗
+            // A failed bundle or manifest download sets 99; any value of 99 or more is treated as a
+            // failed download.
+            if (AssetBundlePercent[CommonFunc.GetStringValue(abs)] >= 99f || AssetBundlePercent[CommonFunc.GetStringValue(abs) + ".manifest"] >= 99f)//AB下載時將停留在99% 直到下載manifest完畢才轉為100% 若保持為99% 則判定下載失敗
             {
                 UIManager.instance.GetUI<MessageLineUI>().MessagLineShow(StringTable_AMFConfig.instance.GetString(8000241), true);//載入失敗 請檢查網路是否安全連線
                 AssetBundleIsNewest[CommonFunc.GetStringValue(abs)] = false;
@@ -577,6 +578,10 @@ public class AssetBundleManger : InstanceMaker<AssetBundleManger>
         // Only lines after the last "Assets:" are read; each asset path is split on "- " and
         // newlines.
         int startIndex = sText.LastIndexOf("Assets:");
+        if (startIndex < 0)
+        {
+            return prefabsList;
+        }
         string result = sText.Substring(startIndex);
         string[] resultArray = result.Split(new string[2] { "- ", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
         foreach (string s in resultArray)
