@@ -18,7 +18,7 @@ namespace Assets.Script
             foreach (string i in loopMember)
             {
                 string[] m = i.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
-                if (m.Count() == 1)
+                if (m.Count() < 2)
                 {
                     continue;
                 }
