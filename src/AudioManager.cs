@@ -577,9 +577,9 @@ public class AudioManager
 	
 	public bool IsPlaying(int audioID)
 	{
-        // The name keeps its ".ogg" extension here, unlike the play and stop paths.
+        // The ".ogg" extension is stripped here, as in the play and stop paths.
         AudioInfo data = AudioTable_AMFConfig.instance.getAudioItemData(audioID);
-		string audioName = data.getAudioName();
+		string audioName = data.getAudioName().Replace(".ogg", string.Empty);
 		return AudioController.IsPlaying(audioName);
     }
 
