@@ -92,8 +92,8 @@ public class BacrArrangement
     /// </summary>
     public void RandomPostion()
     {
-        // RandomPos refers to the same array as Position, so shuffling also reorders Position.
-        RandomPos = Position;
+        // RandomPos is a copy of Position, so shuffling leaves Position in its order.
+        RandomPos = (BacrBetAreaInfo[])Position.Clone();
         int length = RandomPos.Length;
         // A new Random per call is seeded from the clock, so two calls very close together can
         // give the same order.
