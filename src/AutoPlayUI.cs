@@ -53,12 +53,12 @@ public class AutoPlayUI : UIBase
 
     }
     /// <summary>
-    /// BetValue is only overwritten while it is not 1; once it holds 1 the incoming bet is ignored
-    /// and the local argument is zeroed instead, which has no further effect.
+    /// BetValue is overwritten whenever the incoming bet differs; otherwise the local argument is
+    /// zeroed instead, which has no further effect.
     /// </summary>
     public void AutoPlaySetting(Action<AutoPlayData> callBack, int _BetValue, bool hasJP, bool hasBouns = true)
     {
-        if (BetValue != 1)
+        if (BetValue != _BetValue)
         {
             BetValue = _BetValue;
         }
