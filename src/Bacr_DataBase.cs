@@ -223,6 +223,11 @@ public class Bacr_DataBase : InstanceMaker<Bacr_DataBase>
             User.instance.ModuleID = _response.targeModuleID;
             MessageHandler.instance.send(MessageTypeID.C_PLAYER_SWITCH_ZONE_REQUEST, MessageTypeID.S_ZONE_SWITCH_VERIFYCODE_RESPONSE, request, LoginZone, null, true, ModuleIDType.LOBBY, string.Empty, TimeoutState.TIMEOUT_NONE);
         }
+        else
+        {
+            UIManager.instance.GetUI<BacrUI>().RemoveMessage();
+            UIManager.instance.GetUI<BacrUI>().hideUI();
+        }
     }
     /// <summary>
     /// 進桌驗證
@@ -236,6 +241,11 @@ public class Bacr_DataBase : InstanceMaker<Bacr_DataBase>
             User.instance.verifyCode = _response.getVerifyCode();
             CPlayerLoginZoneRequest request = new CPlayerLoginZoneRequest(User.instance.guid, User.instance.verifyCode);
             MessageHandler.instance.send(MessageTypeID.C_PLAYER_LOGIN_ZONE_REQUEST, MessageTypeID.S_PLAYER_LOGIN_ZONE_RESULT, request, DoSeatVerify, null, true, ModuleIDType.GAME_TYPE_ONLY, User.instance.ModuleID, TimeoutState.TIMEOUT_NONE);
+        }
+        else
+        {
+            UIManager.instance.GetUI<BacrUI>().RemoveMessage();
+            UIManager.instance.GetUI<BacrUI>().hideUI();
         }
     }
     /// <summary>
@@ -271,7 +281,11 @@ public class Bacr_DataBase : InstanceMaker<Bacr_DataBase>
                  }
              }, null, true, ModuleIDType.GAME_TYPE_ONLY, User.instance.ModuleID, TimeoutState.NONE);
         }
-
+        else
+        {
+            UIManager.instance.GetUI<BacrUI>().RemoveMessage();
+            UIManager.instance.GetUI<BacrUI>().hideUI();
+        }
     }
     /// <summary>
     /// 離開桌子
