@@ -180,7 +180,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
     /// <summary>
     /// Uses the cached reward list until the server's next check time; after that it asks the
     /// server again. The waiting overlay opened here is closed by ResizeRewardListGridGoup or a
-    /// null reply.
+    /// null or error reply.
     /// </summary>
     private void initRewardList()
     {
@@ -367,7 +367,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         // another colour. For example, "12,345.67" gives "12,345" and "67". With no point, the
         // fraction part is empty.
         String[] numarray = CoinConversion.NumbToStr(CoinConversion.Parse(m_NowBalanceValue)).Split('.');
-        String NumStr = String.Format(@"<color=#{4}>{0}</color><color={2}><size={3}>.{1}</size></color>", numarray[0], numarray.Length > 1 ? numarray[1] : String.Empty, "FFFFFFFF", 20, "00DEFFFF");
+        String NumStr = String.Format(@"<color=#{4}>{0}</color><color=#{2}><size={3}>.{1}</size></color>", numarray[0], numarray.Length > 1 ? numarray[1] : String.Empty, "FFFFFFFF", 20, "00DEFFFF");
         m_Balance.text = String.Format(StringTable_AMFConfig.instance.GetString(21927), NumStr);
         m_GoldInput.text = String.Empty;
     }
@@ -487,7 +487,10 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
 
         //檢查錯誤碼
         if (!GetResponseError(rspInfo.errorCode))
+        {
+            UIManager.instance.SetWaitingUIshow(false);
             return;
+        }
 
         // The list is static, so it outlives this screen instance. That lets the cached path in
         // initRewardList reuse it.
@@ -922,7 +925,10 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
             return false;
         }
 
-        value = Convert.ToInt64(text.Replace(",", String.Empty));
+        if (!long.TryParse(text.Replace(",", String.Empty), out value))
+        {
+            return false;
+        }
 
         if (value <= 0)
         {

@@ -12,7 +12,7 @@ public class ScreenBankTests : SceneTests
 		Transform bank = UIManager.instance.ShowUI<BankUI>().UIGameObject.transform;
 		GameObject pwdWindow = bank.Find("PasswordWindow").gameObject;
 
-		foreach (string amount in new[] { "", "0" })
+		foreach (string amount in new[] { "", "0", "1.5" })
 		{
 			TestScene.Type(bank, "GoldTool/GoldInput", amount);
 			TestScene.Click(bank.Find("GoldTool/DepositBtn").gameObject);
