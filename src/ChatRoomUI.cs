@@ -1225,9 +1225,10 @@ public class ChatRoomUI : MonoBehaviour {
 	// 訊息達到上限則刪除最舊一則
 	private void CheckChatCount()
 	{
-		if(chatRectList.Count >= maxChatCount)
+		while(chatRectList.Count >= maxChatCount)
 		{
 			inf.Remove(0);
+			chatRectList.RemoveAt(0);
 		}
 	}
 
