@@ -119,6 +119,7 @@ public class ChatWindow : UIBase {
     public int m_OpenChatChannelID = 0;
 
     MobileTurnType m_NowTurnType = MobileTurnType.LANDSCAPE;
+    MobileTurnType m_OpenTurnType = MobileTurnType.LANDSCAPE;
 
     bool m_SwitchBtnCanDrag = false;
     bool m_SwitchBtnDraging = false;
@@ -580,10 +581,11 @@ public class ChatWindow : UIBase {
         m_SwitchBtnCanDrag = false;
 
         RectTransform rect = obj.GetComponent<RectTransform>();
-        Rect r = rect.rect;
-        // The pointer y is flipped to a top-left origin before the test. Only a press that
+        // The pointer is tested in screen space against the button's rect. Only a press that
         // actually dragged and ended inside the rect keeps the next click suppressed.
-        if (m_SwitchBtnDraging && r.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y), true)) {
+        Canvas canvas = rect.GetComponentInParent<Canvas>();
+        Camera cam = (canvas == null || canvas.renderMode == RenderMode.ScreenSpaceOverlay) ? null : canvas.worldCamera;
+        if (m_SwitchBtnDraging && RectTransformUtility.RectangleContainsScreenPoint(rect, Input.mousePosition, cam)) {
             m_CanOpenWindow = false;
         } else {
             m_CanOpenWindow = true;
@@ -604,6 +606,7 @@ public class ChatWindow : UIBase {
         HotKeyManager.ChatInput = true;
         RegisterHotKeyEnter();
 
+        m_OpenTurnType = m_NowTurnType;
         Vector3 v3 = new Vector3();
         switch (m_NowTurnType) {
             case MobileTurnType.LANDSCAPE:
@@ -656,11 +659,11 @@ public class ChatWindow : UIBase {
         };
     }
     /// <summary>
-    /// Subtracts the same offset OpenChatWindow added, chosen by the current orientation.
+    /// Subtracts the same offset OpenChatWindow added, chosen by the orientation at open time.
     /// </summary>
     private void CloseChatWindow(GameObject obj) {
         Vector3 v3 = new Vector3();
-        switch (m_NowTurnType) {
+        switch (m_OpenTurnType) {
             case MobileTurnType.LANDSCAPE:
                 v3 = m_OpenPos;
                 break;

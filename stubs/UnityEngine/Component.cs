@@ -33,6 +33,16 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
 
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				Component c = t.gameObject.GetComponentNoPlaceholder(typeof(T));
+				if (c != null) return (T)(object)c;
+			}
+			return default(T);
+		}
+
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
