@@ -14,11 +14,11 @@ using Engine.Scene;
 public  class CoinConversion  {
 	
 	/// <summary>
-	/// decimal.Parse uses the current culture and throws on null or malformed text. Callers pass
+	/// decimal.Parse uses the invariant culture and throws on null or malformed text. Callers pass
 	/// server strings directly.
 	/// </summary>
 	public static decimal  Parse(String coin){
-		return decimal.Parse (coin);
+		return decimal.Parse (coin, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 
