@@ -244,6 +244,7 @@ public class CreatePlayerUI : UIBase
             //已經有角色，在新建角色
 
             m_ForemSelectPage_NameInput.text = string.Empty;
+            m_FirstPage_InviteCodeInput.text = string.Empty;
             m_ForemSelectPage.SetActive(true);
         }
     }
@@ -437,7 +438,7 @@ public class CreatePlayerUI : UIBase
         CAccountCharacterCreateRequest newMsg = new CAccountCharacterCreateRequest(name, m_Gender, facephoto, m_FirstPage_InviteCodeInput.text);
 
         // The invite code is always taken from the first page's field. On the select page it is
-        // the value left from earlier, or the empty string set in CheckFromSelectPage.
+        // the empty string set in CheckFromSelectPage.
         bool result = MessageHandler.instance.send(MessageTypeID.C_ACCOUNT_CHARACTER_CREATE_REQUEST, newMsg, CreatePlayerTimeOutCB);
         //如果Socket關閉
         if (result == false)
