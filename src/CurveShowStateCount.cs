@@ -31,6 +31,7 @@ public class CurveShowStateCount : CurveShowState
     public override void Init()
     {
         allStop = false;
+        dicCount.Clear();
     }
 
     /// <summary>
