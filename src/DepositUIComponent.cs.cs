@@ -114,7 +114,7 @@ public class ApkDepositScrollRect : DepositScrollRect
 
         // With no product list the method is a leaf and payment is sent; otherwise the products
         // become a new level.
-        if (result.payment_products == null)
+        if (result.payment_products == null || !result.payment_products.Any())
         {
             (StageManager.instance.getStageByType(StageType.STAGE_MAIN) as MainStage).GetUserOpenID(() =>
             {
