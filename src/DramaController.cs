@@ -47,7 +47,7 @@ public class DramaController : MonoBehaviour
     }
 
     /// <summary>
-    /// Scripts marked isPlayOnce are skipped. If every script is play-once, the skip loops never
+    /// Scripts marked isPlayOnce are skipped. If every script is play-once and IsLoop is set, the skip loops never
     /// end, and an empty list with IsLoop set fails on the modulo by zero.
     /// </summary>
     public void PlayNextDramaScirpt()
@@ -82,7 +82,12 @@ public class DramaController : MonoBehaviour
             while (dramaScriptList[dramaIndex].isPlayOnce)
             {
                 dramaIndex++;
-                dramaIndex %= dramaScriptList.Count;
+                if (dramaIndex == dramaScriptList.Count)
+                {
+                    dramaIndex--;
+                    PlayNextDramaScirpt();
+                    return;
+                }
             }
             curDrama = dramaScriptList[dramaIndex];
             curDrama.Begin();
