@@ -29,7 +29,7 @@ public class EXStringApply : MonoBehaviour {
                     textLabel.text = exStr.Replace("\\n","\n");
 
                 // Runs on every Start, so args stay null until StringFormat provides them.
-                if (stringFormat)
+                if (stringFormat && args != null)
                     textLabel.text = string.Format(textLabel.text, args);
             }
             else
