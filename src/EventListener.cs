@@ -48,8 +48,15 @@ public class EventListener
     public UnityAction<BaseEventData> Add(Action<BaseEventData> call, EventTriggerType eventType = EventTriggerType.PointerClick)
     {
         UnityAction<BaseEventData> unityAction;
-        unityAction = new UnityAction<BaseEventData>(call);
-        this.Add(eventType, unityAction);
+        var button = eventTrigger.GetComponent<Button>();
+        unityAction = (baseEventData) =>
+        {
+            if (button == null || button.interactable)
+            {
+                call(baseEventData);
+            }
+        };
+        this.Add(eventType, unityAction, false);
         return unityAction;
     }
     /// <summary>
@@ -130,7 +137,15 @@ public class EventListener
     /// <param name="eventType"></param>
     public void Invoke(EventTriggerType eventType = EventTriggerType.PointerClick)
     {
-        eventTrigger.OnPointerClick(null);
+        if (eventTrigger.triggers == null)
+        {
+            return;
+        }
+        foreach (var entry in eventTrigger.triggers)
+        {
+            if (entry.eventID == eventType && entry.callback != null)
+                entry.callback.Invoke(null);
+        }
     }
     /// <summary>
     /// Returns the last entry with this event type, or null when there is none.
