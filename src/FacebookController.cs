@@ -96,6 +96,8 @@ public class FacebookController
         Debuger.LogError("FacebookController loginFailedEvent :  error = " + error);
         // A failed login also ends any half-open session so the next login attempt starts clean.
         CallFBLogout();
+        UserData = new FacebookUserData(null);
+        if (loginCompleteHandler != null) loginCompleteHandler(UserData);
     }
 
     private void GetFBUserID()
@@ -106,11 +108,13 @@ public class FacebookController
 
     private void GetFBUserIDCallBack(string errorMsg, FacebookMeResult result)
     {
-        // On error the handler is never called, so callers waiting on login get no failure signal
-        // from this path.
+        // On error the handler is called with an empty user record, so callers waiting on login
+        // see the failure.
         if (!string.IsNullOrEmpty(errorMsg))
         {
             Debuger.LogError("Error Response:" + errorMsg);
+            UserData = new FacebookUserData(null);
+            if (loginCompleteHandler != null) loginCompleteHandler(UserData);
         }
         else if (result != null)
         {
