@@ -99,6 +99,7 @@ namespace FactoryTest
             else if (TryEnqueue(action))
             {
                 Interlocked.Increment(ref m_actionEnqueues);
+                DequeueTask();
                 return true;
             }
 
@@ -150,18 +151,17 @@ namespace FactoryTest
         private void DequeueTask()
         {
             Action action;
-            if (!m_queueAction.TryDequeue(out action))
+            // Goes on while a worker is idle, so an action put back just as a worker returned (and
+            // found the queue empty) is taken again.
+            while (m_queueWorker.Count > 0 && m_queueAction.TryDequeue(out action))
             {
-                return;
+                if (!TryAction(action))
+                {
+                    // With no idle worker, the action goes to the back of the queue, so queued
+                    // order is not kept.
+                    m_queueAction.Enqueue(action);
+                }
             }
-
-            if (!TryAction(action))
-            {
-                // With no idle worker, the action goes to the back of the queue, so queued order
-                // is not kept.
-                m_queueAction.Enqueue(action);
-            }
-
         }
 
         /// <summary>
