@@ -16,6 +16,10 @@ public class FlashMachine : MonoBehaviour
     /// </summary>
     bool isEnd;
     /// <summary>
+    /// 每次停止递增, 旧的闪烁协程据此退出
+    /// </summary>
+    int flashRun;
+    /// <summary>
     /// 闪动物件集合
     /// </summary>
     List<Transform> m_list = new List<Transform>();
@@ -106,7 +110,8 @@ public class FlashMachine : MonoBehaviour
     /// </summary>
     IEnumerator FlashCoroutine(float delay, float rateShow, float rateHide, int[] flash)
     {
-        while (!isEnd && (delay -= Time.deltaTime) > 0) yield return null;
+        int run = flashRun;
+        while (!isEnd && run == flashRun && (delay -= Time.deltaTime) > 0) yield return null;
 
         // Toggling rather than setting means each pass flips the lamps, so two passes make one
         // on/off cycle.
@@ -115,10 +120,10 @@ public class FlashMachine : MonoBehaviour
 
 
         float rateShowTemp = rateShow;
-        while (!isEnd && (rateShowTemp -= Time.deltaTime) > 0) yield return null;
+        while (!isEnd && run == flashRun && (rateShowTemp -= Time.deltaTime) > 0) yield return null;
 
         // Once stopped, the listed children are left hidden whatever state the toggle had reached.
-        if (isEnd)
+        if (isEnd || run != flashRun)
         {
             foreach (var item in flash)
                 m_list[item].gameObject.SetActive(false);
@@ -132,6 +137,7 @@ public class FlashMachine : MonoBehaviour
     public void Stop()
     {
         isEnd = true;
+        flashRun++;
         // Children are hidden here only when the stepping Flash loop was running.
         if (invokeCoroutine != null)
         {
