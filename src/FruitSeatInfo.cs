@@ -109,7 +109,7 @@ public class FruitSeatInfo:ISeatInfo,ISeatInfoHistory
     List<int> ISeatInfoHistory.GetHistorysCount()
     {
         // Copies the list so that removing the current count does not change the stored history.
-        List<int> list = new List<int>(getUnopenlist());
+        List<int> list = getUnopenlist() == null ? new List<int>() : new List<int>(getUnopenlist());
         if (list.Count > 0)
             list.RemoveAt(list.Count - 1);
 
