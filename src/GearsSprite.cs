@@ -5,6 +5,8 @@ public class GearsSprite : Gears<Sprite>
 	public Image image;
 	public override void OnChange(Sprite sprite)
 	{
-		(image=image??GetComponent<Image>()??gameObject.AddComponent<Image>()).sprite = sprite;
+		if (image == null) image = GetComponent<Image>();
+		if (image == null) image = gameObject.AddComponent<Image>();
+		image.sprite = sprite;
 	}
 }
