@@ -1025,15 +1025,15 @@ public class Group_Groups
         {
             if (GroupsChatInfo.m_createTime == m_createTime && GroupsChatInfo.m_GroupsID == m_enter_channel_id)
             {
-                // The last page: every message from nextindex+1 down to 0 is shown and paging
-                // ends. Worked example: nextindex 4 and eachload 10 show indices 5 down to 0.
+                // The last page: every message from nextindex down to 0 is shown and paging
+                // ends. Worked example: nextindex 4 and eachload 10 show indices 4 down to 0.
                 if (nextindex < ChatWindow.eachload)
                 {
                     m_ChatWindow.m_Groups_ChatRoom.GetComponentInChildren<ChatRoomUI>().inf.ClearUnactive();
 
                     m_ChatWindow.m_Groups_ChatRoom.GetComponentInChildren<ChatRoomUI>().inf.topbuilding = true;
 
-                    for (int i = nextindex + 1; i > -1; i--)
+                    for (int i = nextindex; i > -1; i--)
                     {
                         m_ChatWindow.m_Groups_ChatRoom.Auto_SendChatMsg(GroupsChatInfo.m_GroupsChatDataList[i], true, false, i,true);
                     }
@@ -1051,10 +1051,10 @@ public class Group_Groups
 
                     m_ChatWindow.m_Groups_ChatRoom.GetComponentInChildren<ChatRoomUI>().inf.topbuilding = true;
 
-                    // A full page covers nextindex+1 down to nextindex-eachload+1. Worked example:
-                    // nextindex 29 and eachload 10 show 30 down to 21, after which nextindex
+                    // A full page covers nextindex down to nextindex-eachload+1. Worked example:
+                    // nextindex 29 and eachload 10 show 29 down to 20, after which nextindex
                     // becomes 19.
-                    for (int i = nextindex + 1; i > nextindex - ChatWindow.eachload; i--)
+                    for (int i = nextindex; i > nextindex - ChatWindow.eachload; i--)
                     {
                         m_ChatWindow.m_Groups_ChatRoom.Auto_SendChatMsg(GroupsChatInfo.m_GroupsChatDataList[i], true, false, i,true);
                     }

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Threading;
 using GameServer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -17,6 +18,7 @@ public partial class StartTests
 	const string Chat = "ChatWindow/GroupMask/Group/";
 	const string Channel = Chat + "Group_Chat/ChatRoomUI/InputContainer/";
 	const string Friends = Chat + "Group_FriendList/FriendList/Layout/Panel/Friend_ScrollGrid/Viewport/Content/";
+	const string GroupRoom = Chat + "Group_GroupsChatRoom/GroupsChatRoomUI/";
 
 	/// <summary>Amy and, in the lobby before her, Bob; friends when asked.</summary>
 	OtherPlayer AmyAndBob(bool friends = false)
@@ -47,6 +49,20 @@ public partial class StartTests
 	static string ScreenText(string path)
 	{
 		return TestScene.Text(UIManager.instance.GetUI<ChatWindow>(), path.Substring("ChatWindow/".Length));
+	}
+
+	static T OnScreen<T>(string path)
+	{
+		return UIManager.instance.GetUI<ChatWindow>().GetUIComponent<T>(path.Substring("ChatWindow/".Length));
+	}
+
+	/// <summary>The lines that the group chat room shows, top to bottom.</summary>
+	static List<string> GroupLines()
+	{
+		List<string> lines = new List<string>();
+		foreach (EmoticonText line in OnScreen<Transform>(GroupRoom + "scrollRect/m_Content").GetComponentsInChildren<EmoticonText>())
+			lines.Add(line.text);
+		return lines;
 	}
 
 	[Fact]
@@ -127,6 +143,36 @@ public partial class StartTests
 			Click(Chat + "Group_GroupsMemberList/FunctionBar/ConfirmBtn");
 			Until(() => bob.Heard(MessageTypeID.S_INVITE_INFO, (GroupMessage m) => m.groupName == "Club"));
 		}
+	}
+
+	[Fact]
+	public void AGroupChatLongerThanAPageShowsEachLineOnceWhenScrolledToTheTop()
+	{
+		Account("amy01", "Amy");
+		EnterLobby("amy01");
+		Wait(1);
+		Click("ChatWindow/SwitchBtn/Open");
+		Click(Chat + "Titles/Chat");
+		Click("GroupsListBtn");
+		Click("FunctionBar/CreateGroup");
+		Type("Info/GroupsName", "Club");
+		Click("FunctionBar/CreateBtn");
+		Wait(1);   // the room opens, and the player's group list comes after it
+		List<string> sent = new List<string>();
+		for (int i = 1; i <= 45; i++)
+		{
+			sent.Add("line " + i);
+			Type(GroupRoom + "InputContainer/talk_Background/InputField", "line " + i);
+			Click(GroupRoom + "InputContainer/SendChatBtn");
+		}
+		Until(() => GroupLines().Count == 45);
+		Click(Chat + "Group_GroupsChatRoom/Back");
+		Click("FrameGroupsChat(Clone)");
+		Until(() => GroupLines().Contains("line 45"));
+		// The player scrolls up to the top of the room until its first line shows.
+		Scrollbar bar = OnScreen<Scrollbar>(GroupRoom + "ChatContainer/Scrollbar");
+		Until(() => { bar.value = 0.5f; bar.value = 1; return GroupLines().Contains("line 1"); });
+		Assert.Equal(sent, GroupLines());
 	}
 
 	[Fact]
