@@ -224,7 +224,7 @@ public class Group_PlayerList
                 {
                     if (FramePlayerData.playerlist[i].getName() == name)
                     {
-                        scroll.UpdateItemTotal(User.instance.chatRoomData.playerDataList.Count);
+                        scroll.UpdateItemTotal(FramePlayerData.playerlist.Count);
                         scroll.ReloadAllItemData();
                         return;
                     }
