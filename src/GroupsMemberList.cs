@@ -79,6 +79,10 @@ public class GroupsMemberList
     OpenListFrom m_OpenFrom;
     bool isSearching;
     bool fromCreate = false;
+    /// <summary>
+    /// The create-group picker's friends with their picks; a search there shows some of them.
+    /// </summary>
+    List<SelectFriend> m_CreateFriends = new List<SelectFriend>();
 
     public static string Direction = "HOR";
     float y_onlyone_horizon = -278.25f;
@@ -703,6 +707,7 @@ public class GroupsMemberList
             SelectFriend select = new SelectFriend(data, isSelect);
             GroupsMemberListGrid.FriendList.Add(select);
         }
+        m_CreateFriends = new List<SelectFriend>(GroupsMemberListGrid.FriendList);
         // The friend title is placed before the scroll opens, so it is measured with the other
         // sections closed.
         ResetPosition(m_Title_FriendList);
@@ -918,11 +923,13 @@ public class GroupsMemberList
     void ConfirmClick(GameObject obj)
     {
         List<string> Groups_InvitePlayers = new List<string>();
-        for (int i = 0; i < GroupsMemberListGrid.FriendList.Count; i++)
+        // In create mode a search shows only part of the picks, so they are read from the whole list.
+        List<SelectFriend> picks = fromCreate ? m_CreateFriends : GroupsMemberListGrid.FriendList;
+        for (int i = 0; i < picks.Count; i++)
         {
-            if (GroupsMemberListGrid.FriendList[i].Select)
+            if (picks[i].Select)
             {
-                Groups_InvitePlayers.Add(GroupsMemberListGrid.FriendList[i].data.name);
+                Groups_InvitePlayers.Add(picks[i].data.name);
             }
         }
         if (m_OpenFrom == OpenListFrom.CREATEGROUP)
@@ -968,12 +975,17 @@ public class GroupsMemberList
         m_Title_MemberList.SetActive(m_OpenFrom != OpenListFrom.CREATEGROUP);
         InitScroll(ListType.Member);
         InitScroll(ListType.Inviting);
-        InitScroll(ListType.Friend);
+        if (fromCreate)
+        {
+            // The picker's whole list comes back, with the picks made before and during the search.
+            GroupsMemberListGrid.FriendList = new List<SelectFriend>(m_CreateFriends);
+        }
+        InitScroll(fromCreate ? ListType.Create : ListType.Friend);
         if (m_InvitingList.Count > 0)
         {
             m_Title_InvitingList.SetActive(true);
         }
-        if (m_FriendList.Count > 0)
+        if (m_FriendList.Count > 0 || fromCreate)
         {
             m_Title_FriendList.SetActive(true);
         }
@@ -1024,6 +1036,8 @@ public class GroupsMemberList
         isOpenTitle = false;
 
         List<PlayerSocialData> m_SearchFriends = new List<PlayerSocialData>();
+        // In create mode the picker's own entries are filtered, so their picks are kept.
+        List<SelectFriend> m_SearchPicks = m_CreateFriends.FindAll(f => f.data.name.Contains(value));
         if (m_FriendList.Count > 0)
         {
             for (int i = 0; i < m_FriendList.Count; i++)
@@ -1034,7 +1048,7 @@ public class GroupsMemberList
                 }
             }
         }
-        if (m_SearchFriends.Count > 0)
+        if ((fromCreate ? m_SearchPicks.Count : m_SearchFriends.Count) > 0)
         {
             isOpenTitle = true;
         }
@@ -1058,11 +1072,18 @@ public class GroupsMemberList
         Invitingscroll.ReloadAllItemData();
         Invitingscrollbar.value = 1;
 
+        if (fromCreate)
+        {
+            GroupsMemberListGrid.FriendList = m_SearchPicks;
+        }
         foreach (Transform child in Friendscroll_content.transform)
         {
-            child.GetComponent<GroupsMemberListGrid>().InitFriendData(m_SearchFriends, ListType.Friend);
+            if (fromCreate)
+                child.GetComponent<GroupsMemberListGrid>().InitCreateData();
+            else
+                child.GetComponent<GroupsMemberListGrid>().InitFriendData(m_SearchFriends, ListType.Friend);
         }
-        Friendscroll.UpdateItemTotal(m_SearchFriends.Count);
+        Friendscroll.UpdateItemTotal(fromCreate ? m_SearchPicks.Count : m_SearchFriends.Count);
         Friendscroll.ReloadAllItemData();
         Friendscrollbar.value = 1;
 

@@ -19,6 +19,7 @@ public partial class StartTests
 	const string Channel = Chat + "Group_Chat/ChatRoomUI/InputContainer/";
 	const string Friends = Chat + "Group_FriendList/FriendList/Layout/Panel/Friend_ScrollGrid/Viewport/Content/";
 	const string GroupRoom = Chat + "Group_GroupsChatRoom/GroupsChatRoomUI/";
+	const string Picker = Chat + "Group_GroupsMemberList/";
 
 	/// <summary>Amy and, in the lobby before her, Bob; friends when asked.</summary>
 	OtherPlayer AmyAndBob(bool friends = false)
@@ -63,6 +64,16 @@ public partial class StartTests
 		foreach (EmoticonText line in OnScreen<Transform>(GroupRoom + "scrollRect/m_Content").GetComponentsInChildren<EmoticonText>())
 			lines.Add(line.text);
 		return lines;
+	}
+
+	/// <summary>The friends that the group's friend picker shows, each marked when picked.</summary>
+	static List<string> PickerRows()
+	{
+		List<string> rows = new List<string>();
+		foreach (Transform row in OnScreen<Transform>(Picker + "MemberList/Layout/Panel/FriendList_ScrollGrid/Viewport/Content"))
+			if (row.gameObject.activeInHierarchy)
+				rows.Add(User.NickNamePure(row.Find("Content/Info/PlayerName").GetComponent<Text>().text) + (row.Find("Content/SelectBtn/Select").gameObject.activeSelf ? " picked" : ""));
+		return rows;
 	}
 
 	[Fact]
@@ -142,6 +153,26 @@ public partial class StartTests
 			Click("FriendList_ScrollGrid/Viewport/Content/0/Content/SelectBtn");
 			Click(Chat + "Group_GroupsMemberList/FunctionBar/ConfirmBtn");
 			Until(() => bob.Heard(MessageTypeID.S_INVITE_INFO, (GroupMessage m) => m.groupName == "Club"));
+		}
+	}
+
+	[Fact]
+	public void AFriendPickedForANewGroupIsListedAndPickedStillWhenASearchIsCleared()
+	{
+		using (AmyAndBob(true))
+		{
+			Click("ChatWindow/SwitchBtn/Open");
+			Click(Chat + "Titles/Chat");
+			Click("GroupsListBtn");
+			Click("FunctionBar/CreateGroup");
+			Click("MemberList/AddMemberBtn");
+			Click("FriendList_ScrollGrid/Viewport/Content/0/Content/SelectBtn");
+			Type(Picker + "SearchMember", "Bo");
+			Click(Picker + "MemberList/Layout/Panel/Title_FriendList/Arrow");   // a search folds the list
+			Assert.Equal(new[] { Named("Bob") + " picked" }, PickerRows());
+			Type(Picker + "SearchMember", "");
+			Click(Picker + "MemberList/Layout/Panel/Title_FriendList/Arrow");
+			Assert.Equal(new[] { Named("Bob") + " picked" }, PickerRows());
 		}
 	}
 
