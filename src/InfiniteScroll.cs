@@ -192,7 +192,8 @@ public class InfiniteScroll : UIBehaviour, IBeginDragHandler, IEndDragHandler
 
     private void Awake()
     {
-        scrollRect = scrollRect ?? GetComponent<ScrollRect>();
+        if (scrollRect == null)
+            scrollRect = GetComponent<ScrollRect>();
     }
 
     private void Start()
@@ -247,7 +248,7 @@ public class InfiniteScroll : UIBehaviour, IBeginDragHandler, IEndDragHandler
             // アイテムの位置を決める （縦の場合は*-1を取る）
             item.anchoredPosition = vertical ? new Vector2(0, -itemSize * index) : new Vector2(itemSize * index, 0);
             itemList.Add(item);
-            item.gameObject.SetActive(true);
+            item.gameObject.SetActive(index < itemTotal);
             {
                 var interItem = item.GetComponent<IInfiniteItem>();
                 if (interItem != null)
@@ -255,7 +256,8 @@ public class InfiniteScroll : UIBehaviour, IBeginDragHandler, IEndDragHandler
                     interItem.itemIndex = index;
                     // CreateData receives the starting index. Recycled views get UpdateData
                     // instead.
-                    interItem.CreateData(index);
+                    if (index < itemTotal)
+                        interItem.CreateData(index);
                     infiniteItems.Add(interItem);
                 }
             }
