@@ -99,7 +99,8 @@ namespace Instance.MonoBehaviour
                 return instance;
 
             // 从Resources加载
-            instance = UnityEngine.Resources.Load<T>(typeof(T).Name);
+            var prefab = UnityEngine.Resources.Load<T>(typeof(T).Name);
+            instance = prefab != null ? Object.Instantiate(prefab) : null;
             // Null if no prefab of that type name is found under Resources.
             return instance;
         }
