@@ -293,14 +293,8 @@ public class MainStageUI : UIBase
 
         CheckOpenDebugCommandUI();
 
-        // This key-down check runs even when Alt is held, so the Alt+Enter press also calls
-        // BackLastStep on its down frame. The full screen toggle happens on the key-up frame.
-        if (Input.GetKeyDown(KeyCode.Return))
-        {
-            BackLastStep(null);
-        }
-
-
+        // Alt+Enter toggles full screen on the key-up frame. Escape, the back key, is handled by
+        // GameMain.Update.
         if (Input.GetKey(KeyCode.LeftAlt) || (Input.GetKey(KeyCode.RightAlt)))
         {
             if (Input.GetKeyUp(KeyCode.Return))
@@ -1936,7 +1930,7 @@ public class MainStageUI : UIBase
                 break;
             default:
                 Debuger.Log("Wrong Type");
-                break;
+                return;
         }
         if (type == Notifytype.Announcement_Event || type == Notifytype.Announcement_System)
         {

@@ -261,6 +261,23 @@ public partial class StartTests : SceneTests
 	}
 
 	[Fact]
+	public void EnterInTheLobbyAsksNothingAndEscAtTheSeatListGoesBackToTheLobby()
+	{
+		lock (m_Server.World) Account("amy01", "Amy", 5000).Account.BankPassword = "ABC1";
+		EnterLobby("amy01");
+		Input.PressKey(KeyCode.Return); Frame(); Input.ReleaseKey(KeyCode.Return); Frame();
+		Assert.Null(TestScene.Message());
+		Click("Grid/ZCJB/Game");
+		Until(() => UIManager.instance.IsUIExistAndActive<SeatListUI>());
+		SeatListUI seats = UIManager.instance.GetUI<SeatListUI>();
+		Until(() => TestScene.Text(seats, "loopScroll/content/SeatItem(Clone)/textNum") == "1" && !UIManager.instance.IsUIExistAndActive<WaitingUI>());
+		Wait(1);   // the list's opening ends
+		Input.PressKey(KeyCode.Escape); Frame(); Input.ReleaseKey(KeyCode.Escape); Frame();
+		Until(() => !UIManager.instance.IsUIExistAndActive<SeatListUI>());
+		Assert.Null(TestScene.Message());
+	}
+
+	[Fact]
 	public void ASeatTakenByAnotherPlayerOpensTheirCardWithTheFriendButtonsFromItsHistoryPage()
 	{
 		using (OtherPlayer bob = AmyAndBob())
