@@ -206,7 +206,7 @@ public class DoSeatManager : InstanceMaker<DoSeatManager>
         // This is sent on the seat module from User. A timeout sends the player back to the lobby.
         yield return send = new MessageHandler.Send(CDM_GameName_DOSEAT, SDM_GameName_DOSEAT_BACK, doSeatRequest, true, ModuleIDType.DYNAMIC, User.instance.SeatModuleID, TimeoutState.TIMEOUT_RETURN_LOBBY);
         ISDMGameNameDoSeatResponse sdmGameNameDoSeatResponse = (ISDMGameNameDoSeatResponse)send.result;
-        if (!MessageErrorCodeManager.instance.CheckReturnSucess(sdmGameNameDoSeatResponse.getErrorCode().ToString(), MessageBoxPos.Msg))
+        if (sdmGameNameDoSeatResponse == null || !MessageErrorCodeManager.instance.CheckReturnSucess(sdmGameNameDoSeatResponse.getErrorCode().ToString(), MessageBoxPos.Msg))
         {
             callback.Invoke(null);
             yield break;
@@ -248,7 +248,7 @@ public class DoSeatManager : InstanceMaker<DoSeatManager>
         // This check runs inside the new zone, so it must come after ChangeZone.
         yield return send = new MessageHandler.Send(C_SLOT_DOSEAT_VERIFY, S_SLOT_DOSEAT_VERIFY_BACK, slotBasicGameMessageRequest_);
         ISlotGameDoSeatVerifyResponse slotGameDoSeatVerifyResponse = (ISlotGameDoSeatVerifyResponse)send.result;
-        if (!MessageErrorCodeManager.instance.CheckReturnSucess(slotGameDoSeatVerifyResponse.getErrorCode().ToString(), MessageBoxPos.Msg))
+        if (slotGameDoSeatVerifyResponse == null || !MessageErrorCodeManager.instance.CheckReturnSucess(slotGameDoSeatVerifyResponse.getErrorCode().ToString(), MessageBoxPos.Msg))
         {
             callback.Invoke(null);
             yield break;
@@ -290,7 +290,7 @@ public class DoSeatManager : InstanceMaker<DoSeatManager>
 		yield return send = new MessageHandler.Send(C_GAMENAME_GAME_LEAVESEAT, S_GAMENAME_GAME_LEAVESEAT, message, true, ModuleIDType.DYNAMIC, string.Empty, TimeoutState.TIMEOUT_RETURN_LOBBY);
         ISlotGameLeaveResponse slotGameLeaveResponse = (ISlotGameLeaveResponse)send.result;
         //離開機台錯誤的錯誤表現方式,如果發生任何錯誤都要回大廳離開遊戲
-        if (!MessageErrorCodeManager.instance.CheckReturnSucess(slotGameLeaveResponse.getErrorCode().ToString(), MessageBoxPos.Msg))
+        if (slotGameLeaveResponse == null || !MessageErrorCodeManager.instance.CheckReturnSucess(slotGameLeaveResponse.getErrorCode().ToString(), MessageBoxPos.Msg))
             yield break;
 
         //打login,切換遊戲
@@ -327,6 +327,11 @@ public class DoSeatManager : InstanceMaker<DoSeatManager>
 
         yield return send = new MessageHandler.Send((MessageTypeID)messageTypeId_v2, (MessageTypeID)messageTypeId, new CPlayerSwitchZoneRequest(moduleid), false, ModuleIDType.DYNAMIC, string.Empty, TimeoutState.TIMEOUT_RETURN_LOBBY);
         SPlayerSwitchZoneResponse switchZoneResponse = (SPlayerSwitchZoneResponse)send.result;
+        if (switchZoneResponse == null)
+        {
+            outErrorCode(0);
+            yield break;
+        }
 
         if (!MessageErrorCodeManager.instance.CheckReturnSucess(switchZoneResponse.getErrorCode().ToString(), MessageBoxPos.Msg))
         {
@@ -342,6 +347,11 @@ public class DoSeatManager : InstanceMaker<DoSeatManager>
             false, ModuleIDType.GAME_TYPE_ONLY, User.instance.NextModuleID, TimeoutState.TIMEOUT_RETURN_LOBBY);
 
         SPlayerLoginZoneResult loginZoneResult = (SPlayerLoginZoneResult)send.result;
+        if (loginZoneResult == null)
+        {
+            outErrorCode(0);
+            yield break;
+        }
         if (!MessageErrorCodeManager.instance.CheckReturnSucess(loginZoneResult.getResult().ToString(), MessageBoxPos.Msg))
         {
             outErrorCode(loginZoneResult.getResult());

@@ -20,7 +20,8 @@ public partial class MessageHandler : MonoBehaviour
     /// <summary>
     /// Lets a coroutine yield on a request until a reply arrives. Timeout is passed as the receive
     /// callback too, so when the timeout callback fires, keepWaiting also ends; then result holds
-    /// the sent message, not a reply.
+    /// the sent message, not a reply. When the send is refused, waiting ends at once with a null
+    /// result.
     /// </summary>
     public class Send : CustomYieldInstruction
     {
@@ -37,11 +38,12 @@ public partial class MessageHandler : MonoBehaviour
         public Send(MessageTypeID msgTypeIDSend, MessageTypeID msgTypeIDReceive, object message, bool needShowWaitUI = false, ModuleIDType mid = ModuleIDType.DYNAMIC, string gameTypeMID = "", TimeoutState timeoutState = TimeoutState.TIMEOUT_NONE, float timeout = 0f)
         {
             // If send returns false (not connected or key exchange not done), neither callback
-            // ever runs and a coroutine yielding on this waits forever.
-            instance.send(msgTypeIDSend, msgTypeIDReceive, message,
+            // ever runs, so waiting ends at once and result stays null.
+            if (!instance.send(msgTypeIDSend, msgTypeIDReceive, message,
                 (object r) => { result = r; received = true; },
                 (object r) => { result = r; received = true; },
-                needShowWaitUI, mid, gameTypeMID, timeoutState, timeout);
+                needShowWaitUI, mid, gameTypeMID, timeoutState, timeout))
+                received = true;
         }
     }
 
