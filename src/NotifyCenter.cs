@@ -76,8 +76,8 @@ public class NotifyCenter
     }
 
     /// <summary>
-    /// Drops expired notifies from ndList in place, then arms a one-shot check at the latest
-    /// remaining expiry. An empty result leaves any earlier timer armed.
+    /// Drops expired notifies from ndList in place, then arms a one-shot check at the earliest
+    /// remaining expiry still ahead of server time. An empty result leaves any earlier timer armed.
     /// </summary>
     public void SendGiftTimerSet( List<NotifyData> ndList, EventTriggerListener.VoidDelegate cbTimeout )
     {
@@ -113,15 +113,16 @@ public class NotifyCenter
         if ( ndList == null || ndList.Count == 0 )
             return;
 
-        // Seeds with the first entry and keeps the latest expiry, so the check fires once every
-        // remaining notify is past three days.
+        // Seeds with the first entry and keeps the earliest expiry still ahead of server time, so
+        // the check fires as soon as the next remaining notify is past three days.
         DateTime dateStartTime = TimerManager.instance.transDateTime( ndList[0].createTime + m_lTimeoutSec, LoginConfig.serverTimeZone ) ;
 
         foreach(NotifyData nd in ndList)
         {
             DateTime dtTimeout = TimerManager.instance.transDateTime( nd.createTime + m_lTimeoutSec, LoginConfig.serverTimeZone );
 
-            if (DateTime.Compare(dateStartTime, dtTimeout) < 0)
+            if (DateTime.Compare(dtTimeout, User.instance.Game2ServerTime) > 0 &&
+                (DateTime.Compare(dateStartTime, User.instance.Game2ServerTime) <= 0 || DateTime.Compare(dtTimeout, dateStartTime) < 0))
                 dateStartTime = dtTimeout;
         }
 
