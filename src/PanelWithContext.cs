@@ -59,7 +59,7 @@ public class PanelWithContext : MonoBehaviour
         {
             this.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(
                 Initial_Size.x + Target_GO.GetComponent<RectTransform>().sizeDelta.x - Target_Initial_Size.x,
-                Initial_Size.y + Target_GO.GetComponent<RectTransform>().sizeDelta.y + Target_Initial_Size.y);
+                Initial_Size.y + Target_GO.GetComponent<RectTransform>().sizeDelta.y - Target_Initial_Size.y);
         }
         else
         {
@@ -115,7 +115,7 @@ public class PanelWithContext : MonoBehaviour
                     {
                         // Puts the opened item near the top; an index of 0 gives value 1, the top
                         // of the list.
-                        m_Context_Scrollbar.value = ((m_Panel.GetComponent<RectTransform>().rect.height - Scrollbat_ToY) / m_Panel.GetComponent<RectTransform>().rect.height);
+                        m_Context_Scrollbar.value = ((m_Panel.GetComponent<RectTransform>().rect.height + Scrollbat_ToY) / m_Panel.GetComponent<RectTransform>().rect.height);
                     }
                     //效果調整
                     Effect_Mask_ToRange = Target_GO.GetComponent<RectTransform>().rect.height - Context_Range; //效果 Target長 - context遮罩範圍
