@@ -303,6 +303,7 @@ public class PlayerInfo : MonoBehaviour
                 if (isBlack)
                 {
                     m_DeleteBlackFriendBtn.SetActive(true);
+                    m_FunctionBtnPanel.SetActive(true);
                     m_AddFriendBtn.SetActive(false);
                     m_DeleteFriendBtn.SetActive(false);
                     m_PrivateChatBtn.SetActive(false);
