@@ -106,6 +106,11 @@ public class Quanotra_Gamehall : MonoBehaviour
     /// </summary>
     double mSec;
 
+    /// <summary>
+    /// 活動大廳的基本介紹文字
+    /// </summary>
+    private string m_ActivityInfoText = string.Empty;
+
     void Awake()
     {
         // These are struct copies, so the list holds snapshots taken at Awake. Later changes to
@@ -180,7 +185,7 @@ public class Quanotra_Gamehall : MonoBehaviour
                         HALL_ACTIVITY.mImage.gameObject.transform.DOKill(false);
                         HALL_ACTIVITY.mImage.GetComponent<ButtonEx>().interactable = false;
 
-                        HALL_ACTIVITY.Info.text = string.Format(StringTable_AMFConfig.instance.GetString(6010010),  hallOptions[i].getBiggestPrizeGoldCoin().ToString("N0"));
+                        HALL_ACTIVITY.Info.text = m_ActivityInfoText = string.Format(StringTable_AMFConfig.instance.GetString(6010010),  hallOptions[i].getBiggestPrizeGoldCoin().ToString("N0"));
 
                         HALL_ACTIVITY.mbtn.onClick.RemoveAllListeners();
                         HALL_ACTIVITY.HallType = hallOptions[i].getHalltype();
@@ -516,6 +521,7 @@ public class Quanotra_Gamehall : MonoBehaviour
         if (mSec <= 0)
         {
             CancelInvoke();
+            HALL_ACTIVITY.Info.text = m_ActivityInfoText;
             setActivityTime(m_ActivityTimes);
             setActivityTime(m_ExtraActivityTimes, true);
         }
