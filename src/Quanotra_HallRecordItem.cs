@@ -75,8 +75,13 @@ public class Quanotra_HallRecordItem : MonoBehaviour, LoopScrollRectItem
         SSimpleItem item = m_DataList[index].getItem();
         ItemData mItem = null;
         string mfloats = string.Empty;
-        // The item must exist in ItemBoxController, or the classId checks throw.
+        // An item that is missing from ItemBoxController leaves the row empty.
         mItem = ItemBoxController.Instance.GetItem(item.getItemId());
+        if (mItem == null)
+        {
+            Detail.text = string.Empty;
+            return;
+        }
         string ColorString = string.Empty;
 
         // Class 5 puts the first dynamic value into the item name, as a whole number with "N0"
