@@ -228,7 +228,10 @@ public class Quanotra_Record : MonoBehaviour
 
             string itemRowColorStr = string.Empty;
 
-            // itemData is used without a null check here, unlike the personal path.
+            // Records whose item id has no ItemData are skipped.
+            if (itemData == null)
+                continue;
+
             if (itemData.classId == 5)                          //點數
             {
                 formatStr = string.Format(itemData.name, Convert.ToInt32(item.getDynamicValues()[0]).ToString("N0"));
