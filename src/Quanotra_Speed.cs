@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using System.Text.RegularExpressions;
 using System;
 using Sw8Share;
 
@@ -115,8 +114,8 @@ public class Quanotra_Speed : MonoBehaviour
             else if (itemData != null && itemData.classId == 7)                             //指定點數
             {
                 // Fixed-point prizes are grouped by id plus count, and each draw adds 1 instead of
-                // the item's count; the count is displayed back later as digits pulled from the
-                // key.
+                // the item's count; the count is displayed back later as the part of the key after
+                // the item id.
                 string Key = item.getItemId() + item.getCount();
 
                 if (ItemsDic.ContainsKey(Key))
@@ -176,9 +175,8 @@ public class Quanotra_Speed : MonoBehaviour
                 }
                 else if (itemData != null && itemData.classId == 7)                     //指定區
                 {
-                    // Keeps only the digits of the key, which include any digits in the item id
-                    // along with the count.
-                    string FirstNumber = Regex.Replace(kvp.Key, "[^0-9]", "");
+                    // Keeps the part of the key after the item id, which is the count.
+                    string FirstNumber = kvp.Key.Substring(itemId.Length);
                     formatStr = itemData.name + string.Format("({0})", FirstNumber); ;
                     formatStr = "<color=#277Fe7>" + formatStr + "</color>";
                 }
@@ -207,15 +205,17 @@ public class Quanotra_Speed : MonoBehaviour
     /// </summary>
     private void printInfo ()
     {
-        // When the last line has been printed, the lists are cleared so OnDisable does not update
-        // the records a second time.
+        // After the last line has been printed, the lists are cleared when the records are updated
+        // so OnDisable does not update the records a second time.
         if (printNum >= InfoList.Count)
         {
-            InfoList.Clear();
-            ItemsDic.Clear();
-
             InvokeAction.InvokeCoroutine(this, () =>
             {
+                if (printNum >= InfoList.Count)
+                {
+                    InfoList.Clear();
+                    ItemsDic.Clear();
+                }
                 main_Controller.SpeedExchangeUpdateRecord();
                 main_Controller.MARQUEEPOST();
             }, 0.5f);
