@@ -141,10 +141,16 @@ public class RemindChatWindow : UIBase
         {
             canvasGroup.alpha -= (1f / during) * Time.deltaTime;
             yield return new WaitForEndOfFrame();
-            // A new message during fade-out resets the overlay instead of finishing the fade.
-            if (isReceiveMsg == true || isReset == true)
+            // A new message during fade-out fades the overlay back in instead of finishing the fade.
+            if (isReset == true)
             {
                 ResetUI();
+                yield break;
+            }
+            if (isReceiveMsg == true)
+            {
+                state = FadeState.FADEIN;
+                chatMsg.StartCoroutine(FadeIn(during));
                 yield break;
             }
         }

@@ -108,6 +108,22 @@ public partial class StartTests
 	}
 
 	[Fact]
+	public void ALineThatComesWhileTheReminderFadesOutFadesItBackIn()
+	{
+		using (OtherPlayer bob = AmyAndBob())
+		{
+			Click("ChatWindow/SwitchBtn/Open");    // ChatWindow.isOpen is static and leaks between tests
+			Click("ChatWindow/SwitchBtn/Close");
+			bob.Send(MessageTypeID.C_CHANNEL_CHAT, new ChatMessage(1, "hi Amy", string.Empty, Named("Bob"), "head1"));
+			RemindChatWindow reminder = UIManager.instance.GetUI<RemindChatWindow>();
+			Until(() => reminder.canvasGroup.alpha == 1f && TestScene.Text(reminder, "Background/Text").Contains("hi Amy"));
+			Until(() => reminder.canvasGroup.alpha < 1f);
+			bob.Send(MessageTypeID.C_CHANNEL_CHAT, new ChatMessage(1, "again", string.Empty, Named("Bob"), "head1"));
+			Until(() => reminder.canvasGroup.alpha == 1f && TestScene.Text(reminder, "Background/Text").Contains("again"));
+		}
+	}
+
+	[Fact]
 	public void AStickerPickedTwiceIsSentToTheChannel()
 	{
 		using (OtherPlayer bob = AmyAndBob())
