@@ -107,8 +107,9 @@ public class ResourceCenter : MonoBehaviour
         }
 
         /// <summary>
-        /// This getter stores nothing. m_instance is set only by Awake or createInstanceIfNeeded,
-        /// so until then every read repeats the lookup.
+        /// When no "Application" object exists, this getter stores the component it creates.
+        /// Otherwise it stores nothing, and every read repeats the lookup until Awake or
+        /// createInstanceIfNeeded sets m_instance.
         /// </summary>
         public static ResourceCenter instance
         {
@@ -124,7 +125,8 @@ public class ResourceCenter : MonoBehaviour
                     }
                     else
                     {
-                        return new GameObject().AddComponent<ResourceCenter>();
+                        m_instance = new GameObject().AddComponent<ResourceCenter>();
+                        return m_instance;
                     }
                 }
                 else
