@@ -57,6 +57,6 @@ public class ResourcePrefab : MonoBehaviour
 
     public void LoadGameObject()
     {
-        Load<GameObject>();
+        Load<Transform>();
     }
 }
