@@ -85,7 +85,7 @@ public class SQLiteDynamic <Table> where Table : new()
             }
             else
             {
-                fieldsValue.Add(field.GetValue(table).ToString().Replace("'", "''"));
+                fieldsValue.Add("'" + field.GetValue(table).ToString().Replace("'", "''") + "'");
             }
         }
     }
@@ -111,10 +111,10 @@ public class SQLiteDynamic <Table> where Table : new()
         List<string> fieldsName, fieldsValue;
         GetFieldsNameAndValue(table, out fieldsName, out fieldsValue);
 
-        string cmd = string.Format("INSERT INTO '{0}' ('{1}') Select '{2}' {3}"
+        string cmd = string.Format("INSERT INTO '{0}' ('{1}') Select {2} {3}"
             , typeof(Table).Name
             , string.Join("','", fieldsName.ToArray())
-            , string.Join("','", fieldsValue.ToArray())
+            , string.Join(",", fieldsValue.ToArray())
             , query
             );
       
