@@ -10,7 +10,7 @@ public class ScoreMachine : MonoBehaviour
     /// </summary>
     public Text text;
     /// <summary>
-    /// Tweens the shown number down to zero over time; coin is not used.
+    /// Tweens the shown number to coin over time.
     /// </summary>
     public void JumpCoinTo(int coin, float time, Ease ease, Action callBack = null)
     {
@@ -18,10 +18,10 @@ public class ScoreMachine : MonoBehaviour
         // text.
         DOTween.Kill(this, false);
 
-        // A zero time sets zero at once and calls back synchronously.
+        // A zero time sets coin at once and calls back synchronously.
         if (time == 0)
         {
-            text.text = 0.ToString();
+            text.text = coin.ToString();
             if (callBack != null)
                 callBack();
             return;
@@ -31,7 +31,7 @@ public class ScoreMachine : MonoBehaviour
         DOTween.To(()=>int.Parse(text.text), i =>
             {
                 text.text = i.ToString();
-            }, 0, time).SetEase(ease).OnComplete(
+            }, coin, time).SetEase(ease).OnComplete(
             ()=> 
             {
                 if (callBack != null)

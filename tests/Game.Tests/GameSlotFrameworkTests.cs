@@ -178,10 +178,10 @@ public class GameSlotMenuTests
 	}
 
 	[Fact]
-	public void TheScoreMachineCountsItsNumberDownToZeroAndThenCallsBack()
+	public void TheScoreMachineCountsItsNumberToTheCoinAndThenCallsBack()
 	{
 		ScoreMachine machine = TestScene.Make<ScoreMachine>();
-		machine.text.text = "1000";
+		machine.text.text = "0";
 		bool done = false;
 		machine.JumpCoinTo(1000, 1f, DG.Tweening.Ease.Linear, () => done = true);
 		TestScene.Run(0.5f);
@@ -189,7 +189,7 @@ public class GameSlotMenuTests
 		Assert.InRange(halfway, 400, 600);
 		TestScene.Run(1f, () => done);
 		Assert.True(done);
-		Assert.Equal("0", machine.text.text);
+		Assert.Equal("1000", machine.text.text);
 		Object.DestroyImmediate(machine.gameObject);
 	}
 }
