@@ -38,6 +38,8 @@ public class AudioDataControler
     private string m_MD5 = string.Empty;
     public bool IsDepress = false;
     private bool IsReloading = false;
+    private byte[] m_AudioListBytes = null;
+    private bool m_PackFailed = false;
 
     /// <summary>
     /// Single-element array that lzma writes decompression progress into.
@@ -91,6 +93,8 @@ public class AudioDataControler
         if (IsStartloading) return;
         IsStartloading = true;
         m_Zip_num = 0;
+        m_AudioListBytes = null;
+        m_PackFailed = false;
         Debuger.Log("ppath: " + SavePath);
         if (!FileMethod.DirectoryExists(Application.persistentDataPath + "/Audio"))
         {
@@ -154,7 +158,7 @@ public class AudioDataControler
                 ReLoadAudioListJson();
                 return;
             }
-            FileWriteAllBytes(SavePath + "AudioList.json", www.bytes);
+            m_AudioListBytes = www.bytes;
         }
         catch (System.Exception e)
         {
@@ -166,11 +170,10 @@ public class AudioDataControler
 
     void ReLoadAudioListJson()
     {
-        // After more than 3 retries, CompareItemList(null) is called, which queues every pack
-        // again and starts another list download.
+        // After more than 3 retries, the list is not saved and the running packs carry on.
         if (AudioJson_DownLoadTimes > 3)
         {
-            CompareItemList(null);
+            Debuger.LogError("AudioList.json download failed");
             AudioJson_DownLoadTimes = 0;
             return;
         }
@@ -180,8 +183,8 @@ public class AudioDataControler
     }
 
     /// <summary>
-    /// A pack is queued when the local version is below the configured one, or when it is not in
-    /// the config at all. Configured packs missing from a non-empty local list are not queued.
+    /// A configured pack is queued when the local version is below the configured one, or when
+    /// it is missing from the local list. Local entries absent from the config are not queued.
     /// </summary>
     void CompareItemList(List<AudioList> audioList)
     {
@@ -196,18 +199,12 @@ public class AudioDataControler
         }
         else
         {
-            for (int i = 0; i < audioList.Count; i++)
+            foreach (var item in dicAudioSevenZip)
             {
-                if (dicAudioSevenZip.ContainsKey(audioList[i].file))
+                AudioList local = audioList.FirstOrDefault(a => a != null && a.file == item.Key);
+                if (local == null || local.versions < item.Value)
                 {
-                    if (audioList[i].versions < dicAudioSevenZip[audioList[i].file])
-                    {
-                        m_DownzipList.Add(audioList[i].file);
-                    }
-                }
-                else
-                {
-                    m_DownzipList.Add(audioList[i].file);
+                    m_DownzipList.Add(item.Key);
                 }
             }
         }
@@ -267,10 +264,14 @@ public class AudioDataControler
     {
         try
         {
-            // On a download error m_Zip_num is not advanced, so the chain stops here.
+            // On a download error the remaining packs are dropped and the packs already
+            // downloaded are unpacked.
             if (www.error != null)
             {
                 Debuger.LogError(www.error);
+                m_PackFailed = true;
+                m_DownzipList.RemoveRange(m_Zip_num, m_DownzipList.Count - m_Zip_num);
+                StartDownLoadSevenZip();
                 return;
             }
             Debuger.Log("Down Load Ready");
@@ -317,6 +318,8 @@ public class AudioDataControler
                 }
                 else
                 {
+                    if (DepressStatus != 1)
+                        m_PackFailed = true;
                     if (FileMethod.FileExists(SavePath + m_DownzipList[0] + ".7z"))
                     {
                         FileMethod.FileDelete(SavePath + m_DownzipList[0] + ".7z");
@@ -335,6 +338,8 @@ public class AudioDataControler
             else
             {
                 // Everything is cleared once the list is empty, so a new SetDonwLoadInfo can run.
+                if (!m_PackFailed && m_AudioListBytes != null)
+                    FileWriteAllBytes(SavePath + "AudioList.json", m_AudioListBytes);
                 th = null;
                 th_CheckDepress = null;
                 IsDepress = false;
