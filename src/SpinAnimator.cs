@@ -75,8 +75,8 @@ public class SpinAnimator : Gears<Spin>
 				continue;
 			}
 			// Insert or Add on a reel with nothing queued needs the current group's last turn to
-			// loop; if spinPlayingTemp is null this throws.
-			if ((tempSpin.Insert || tempSpin.Add) && spinsWaiting[i].Count == 0 && !TurnGroups[spinPlayingTemp.TurnGroupIndex].Turns[TurnGroups[spinPlayingTemp.TurnGroupIndex].Turns.Length - 1].Loop)
+			// loop; an idle reel simply starts the spin.
+			if ((tempSpin.Insert || tempSpin.Add) && spinsWaiting[i].Count == 0 && spinPlayingTemp != null && !TurnGroups[spinPlayingTemp.TurnGroupIndex].Turns[TurnGroups[spinPlayingTemp.TurnGroupIndex].Turns.Length - 1].Loop)
 			{
 				continue;
 			}
@@ -201,7 +201,7 @@ public class SpinAnimator : Gears<Spin>
 			InputEnable = false;
 			tempJsonObject = JsonConvert.DeserializeObject<SpinAnimatorJsonObject>(Input);
 			TurnGroups = tempJsonObject.TurnGroups;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < Math.Min(array.Length, tempJsonObject.Spins.Length); i++)
 			{
 				tempJsonObject.Spins[i].OnStart = array[i].OnStart;
 				tempJsonObject.Spins[i].OnEnd = array[i].OnEnd;
