@@ -34,7 +34,9 @@ public class StringTools {
         //Keyを生成
         DES.Key = derive.GetBytes((int)DES.KeySize / 8);
          //IVを生成
-        DES.IV =  (derive.GetBytes ( (int)DES.BlockSize / 8));
+        byte[] ivBytes = new byte[DES.BlockSize / 8];
+        Array.Copy(HashByMD5(iv), ivBytes, ivBytes.Length);
+        DES.IV = ivBytes;
         // 文字列をByte型配列に変換
         byte[] bytIn = System.Text.Encoding.UTF8.GetBytes(source);
 
@@ -75,7 +77,9 @@ public class StringTools {
         //Keyを生成
         DES.Key = derive.GetBytes((int)DES.KeySize / 8);
         //IVを生成
-        DES.IV = (derive.GetBytes((int)DES.BlockSize / 8));
+        byte[] ivBytes = new byte[DES.BlockSize / 8];
+        Array.Copy(HashByMD5(iv), ivBytes, ivBytes.Length);
+        DES.IV = ivBytes;
 
         // 文字列をByte型配列に変換
         byte[] bytIn = Convert.FromBase64String(encrypted);
