@@ -35,6 +35,9 @@ public class TimerEvent
 
     public  bool update( float deltaTime)
     {
+        if (isForceRemove)
+            return true;
+
         if (!needDelayFirst)
         {
             if (timeUpCb != null)

@@ -30,6 +30,8 @@ public class TimerManager
 
     int flagIndex;
 
+    bool isUpdating;
+
     static Dictionary<string, int> cdd;
 
     public static TimerManager instance
@@ -79,22 +81,37 @@ public class TimerManager
 
     public void removeEvent(int index)
     {
+        if (addList.ContainsKey(index))
+        {
+            addList.Remove(index);
+            return;
+        }
         if (!checkEventExist(index))
         {
             return;
         }
         TimerEvent e = eventList[index] as TimerEvent;
         e.forceRemove();
-        eventList.Remove(e);
+        if (isUpdating)
+            removeKeyList.Add(index);
+        else
+            eventList.Remove(index);
     }
 
     public void removeAllEvent()
     {
+        addList.Clear();
         foreach (TimerEvent e in eventList.Values)
         {
             e.forceRemove();
         }
-        eventList.Clear();
+        if (isUpdating)
+        {
+            foreach (int key in eventList.Keys)
+                removeKeyList.Add(key);
+        }
+        else
+            eventList.Clear();
     }
 
     public void update(float deltaTime)
@@ -114,6 +131,7 @@ public class TimerManager
 
         if (eventList != null&&removeKeyList!=null)
         {
+            isUpdating = true;
             //记录需要删除的时间ID
             foreach (DictionaryEntry e in eventList)
             {
@@ -123,6 +141,8 @@ public class TimerManager
                     removeKeyList.Add((int)e.Key);
                 }
             }
+
+            isUpdating = false;
 
             //根据ID进行时间删除
             for (int i = 0; i < removeKeyList.Count; i++)
