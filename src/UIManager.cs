@@ -50,9 +50,8 @@ public class UIManager
     private LoadingUI m_loadui;
 
     /// <summary>
-    /// tmptype, tmpcallback and tmps hold the one pending async request. A second AsyShowUI call
-    /// before the first finishes overwrites them, and the first load then completes with the second
-    /// request's values.
+    /// tmptype, tmpcallback and tmps hold the async request being completed. Each completion
+    /// restores its own request's values into them before finishing, so overlapping calls keep apart.
     /// </summary>
     private UIType tmptype;
 
@@ -600,7 +599,7 @@ public class UIManager
                         ResourceCenter.instance.LoadABResource(abs, delegate(object obj)
                         {
                             ResourceCenter.instance.getAsyResourceByPlatform(filePath, ".prefab",
-                                "Prefabs/UI/", AsyLoadUIEnd);
+                                "Prefabs/UI/", delegate(object o) { AsyLoadUIEndFor(o, type, callback, args); });
                         });
                     }
                     else
@@ -612,7 +611,8 @@ public class UIManager
                                     delegate(object obj2)
                                     {
                                         ResourceCenter.instance.getAsyResourceByPlatform(
-                                            filePath, ".prefab", "Prefabs/UI/", AsyLoadUIEnd);
+                                            filePath, ".prefab", "Prefabs/UI/",
+                                            delegate(object o) { AsyLoadUIEndFor(o, type, callback, args); });
                                     });
                             }, true);
                     }
@@ -627,7 +627,8 @@ public class UIManager
                 filePath = CommonFunc.GetStringValue(tmptype);
             }
 
-            ResourceCenter.instance.getAsyResourceByPlatform(filePath, ".prefab", "Prefabs/UI/", AsyLoadUIEnd);
+            ResourceCenter.instance.getAsyResourceByPlatform(filePath, ".prefab", "Prefabs/UI/",
+                delegate(object o) { AsyLoadUIEndFor(o, type, callback, args); });
         }
         else
         {
@@ -677,7 +678,7 @@ public class UIManager
                     if (InstanceMaker<AssetBundleManger>.Instance.AssetBundleHasDownload(abs))
                     {
                         ResourceCenter.instance.LoadABResource(abs,
-                            delegate(object obj) { ResourceCenter.instance.getAsyResourceByPlatform(filePath, ".prefab", "Prefabs/UI/", delegate(object o) { AsyLoadUIEnd<T>(o); }); });
+                            delegate(object obj) { ResourceCenter.instance.getAsyResourceByPlatform(filePath, ".prefab", "Prefabs/UI/", delegate(object o) { AsyLoadUIEndFor<T>(o, callback, args); }); });
                     }
                     else
                     {
@@ -689,7 +690,7 @@ public class UIManager
                                     {
                                         ResourceCenter.instance.getAsyResourceByPlatform(
                                             filePath, ".prefab", "Prefabs/UI/",
-                                            delegate(object o) { AsyLoadUIEnd<T>(o); });
+                                            delegate(object o) { AsyLoadUIEndFor<T>(o, callback, args); });
                                     });
                             }, true);
                     }
@@ -703,7 +704,7 @@ public class UIManager
             }
 
             ResourceCenter.instance.getAsyResourceByPlatform(filePath, ".prefab", "Prefabs/UI/",
-                delegate(object o) { AsyLoadUIEnd<T>(o); });
+                delegate(object o) { AsyLoadUIEndFor<T>(o, callback, args); });
         }
         else
         {
@@ -716,8 +717,8 @@ public class UIManager
     }
 
     /// <summary>
-    /// Finishes the pending UIType request. Add throws if the same type was registered while
-    /// loading, for example by a second request.
+    /// Finishes the UIType request whose values AsyLoadUIEndFor has put into tmptype, tmpcallback
+    /// and tmps; AsyLoadUIEndFor skips it when the type was registered while loading.
     /// </summary>
     private void AsyLoadUIEnd(object obj)
     {
@@ -769,6 +770,47 @@ public class UIManager
         {
             tmpcallback(val);
         }
+    }
+
+    private void AsyLoadUIEndFor(object obj, UIType type, Action<UIBase> callback, object[] args)
+    {
+        tmptype = type;
+        tmpcallback = callback;
+        tmps = args;
+        if (UIScriptTable.ContainsKey(type))
+        {
+            bWaitingBundleLoad = false;
+            UIBase shown = showUI(type, args);
+            HideUI<LoadingUI>();
+            if (callback != null)
+            {
+                callback(shown);
+            }
+
+            return;
+        }
+
+        AsyLoadUIEnd(obj);
+    }
+
+    private void AsyLoadUIEndFor<T>(object obj, Action<UIBase> callback, object[] args) where T : UIBase, new()
+    {
+        tmpcallback = callback;
+        tmps = args;
+        if (dicUIBase.ContainsKey(typeof(T)))
+        {
+            bWaitingBundleLoad = false;
+            T shown = ShowUI<T>(args);
+            HideUI<LoadingUI>();
+            if (callback != null)
+            {
+                callback(shown);
+            }
+
+            return;
+        }
+
+        AsyLoadUIEnd<T>(obj);
     }
 
     public void ModifyLoadingUIProgress(float progress)

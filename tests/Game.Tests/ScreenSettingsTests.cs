@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -44,5 +45,17 @@ public class ScreenSettingsTests : SceneTests
 		Transform panel = UIManager.instance.ShowUI<SystemSettingUI>().UIGameObject.transform;
 		Assert.False(panel.Find("CharacterBtn").GetComponent<Button>().interactable);
 		Assert.False(panel.Find("CharacterBtn").GetComponent<Image>().raycastTarget);
+	}
+
+	[Fact]
+	public void TwoScreensAskedForWhileLoadingEachReachTheirOwnCaller()
+	{
+		TestScene.LogIn("Amy", 5, "5000");
+		List<UIBase> a = new List<UIBase>(), b = new List<UIBase>();
+		UIManager.instance.AsyShowUI<SystemSettingUI>(a.Add);
+		UIManager.instance.AsyShowUI<MainStageUI>(b.Add);
+		TestScene.Run(1f, () => a.Count + b.Count >= 2);
+		Assert.IsType<SystemSettingUI>(Assert.Single(a));
+		Assert.IsType<MainStageUI>(Assert.Single(b));
 	}
 }
