@@ -80,6 +80,11 @@ public class UITransfer : MonoBehaviour
             yield return null;
         }
 
+        if (!m_bHiding)
+        {
+            yield break;
+        }
+
         UIManager.instance.hideUI(type);
         m_bHiding = false;
     }
