@@ -416,7 +416,7 @@ public class User
         if (SystemEvent_FullScreen) {
             Screen.SetResolution(Screen.currentResolution.width,
                                                     Screen.currentResolution.height,
-                                                    false);
+                                                    true);
         } else {
             // Windowed mode always falls back to a fixed 1280x720.
             Screen.SetResolution(1280, 720, false);
