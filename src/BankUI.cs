@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -544,8 +545,8 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         // The amount claimed is the new balance minus the shown balance with the commas removed.
         // For example, "1,000" to "1,250" gives 250. This must run before setBalanceNum overwrites
         // m_NowBalanceValue.
-        double AftertVal = Convert.ToDouble(rspInfo.bankGold);
-        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty));
+        double AftertVal = Convert.ToDouble(rspInfo.bankGold, CultureInfo.InvariantCulture);
+        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty), CultureInfo.InvariantCulture);
         double GetVal = AftertVal - BeforeVal;
         setBalanceNum(rspInfo.bankGold);
 
@@ -574,8 +575,8 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         //檢查錯誤碼
         if (!GetResponseError((int)rspInfo.errorCode))
             return;
-        double AftertVal = Convert.ToDouble(rspInfo.bankGold);
-        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty));
+        double AftertVal = Convert.ToDouble(rspInfo.bankGold, CultureInfo.InvariantCulture);
+        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty), CultureInfo.InvariantCulture);
         double GetVal = AftertVal - BeforeVal;
         setBalanceNum(rspInfo.bankGold);
 
@@ -605,8 +606,8 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         //檢查錯誤碼
         if (!GetResponseError((int)rspInfo.errorCode))
             return;
-        double AftertVal = Convert.ToDouble(rspInfo.bankGold);
-        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty));
+        double AftertVal = Convert.ToDouble(rspInfo.bankGold, CultureInfo.InvariantCulture);
+        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty), CultureInfo.InvariantCulture);
         double GetVal = AftertVal - BeforeVal;
         setBalanceNum(rspInfo.bankGold);
 
@@ -636,8 +637,8 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         if (!GetResponseError((int)rspInfo.errorCode))
             return;
 
-        double AftertVal = Convert.ToDouble(rspInfo.bankGold);
-        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty));
+        double AftertVal = Convert.ToDouble(rspInfo.bankGold, CultureInfo.InvariantCulture);
+        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty), CultureInfo.InvariantCulture);
         double GetVal = AftertVal - BeforeVal;
         setBalanceNum(rspInfo.bankGold);
 
@@ -666,8 +667,8 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         //檢查錯誤碼
         if (!GetResponseError((int)rspInfo.errorCode))
             return;
-        double AftertVal = Convert.ToDouble(rspInfo.bankGold);
-        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty));
+        double AftertVal = Convert.ToDouble(rspInfo.bankGold, CultureInfo.InvariantCulture);
+        double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty), CultureInfo.InvariantCulture);
         double GetVal = AftertVal - BeforeVal;
         setBalanceNum(rspInfo.bankGold);
 
@@ -1102,13 +1103,13 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
             tRewardItem.TitleText.text = int.TryParse(CommonFunc.GetStringValue(tRebateType), out stringIndex) ? StringTable_AMFConfig.instance.GetString(stringIndex) : CommonFunc.GetStringValue(tRebateType);
             // Amounts show with no decimals by default; commission overrides this with two
             // decimals below.
-            tRewardItem.ValueText.text = Convert.ToDouble(tRewardItem.RebateData.rebateCoins).ToString("n0");
+            tRewardItem.ValueText.text = Convert.ToDouble(tRewardItem.RebateData.rebateCoins, CultureInfo.InvariantCulture).ToString("n0");
 
             switch (tRebateType)
             {
                 case RebateType.COMMISSION:
 
-                    tRewardItem.ValueText.text = Convert.ToDouble(tRewardItem.RebateData.rebateCoins).ToString("n2");
+                    tRewardItem.ValueText.text = Convert.ToDouble(tRewardItem.RebateData.rebateCoins, CultureInfo.InvariantCulture).ToString("n2");
                     tRewardItem.RewardImg.sprite = tRewardItem.IconList[0];
                     break;
 

@@ -357,7 +357,7 @@ public class User
             l_eGameLimit == GameLimitInfo.Limit.trans_verify)
         {
             // 可加人民幣
-            userData.Money = decimal.Parse(player.getGoldCoin());
+            userData.Money = CoinConversion.Parse(player.getGoldCoin());
         }
         else
         {
