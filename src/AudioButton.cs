@@ -13,7 +13,7 @@ public class AudioButton : MonoBehaviour
     /// </summary>
     public void Awake()
     {
-        button = button ?? GetComponent<Button>();
+        if (button == null) button = GetComponent<Button>();
         if (id < 0)
         {
             button.onClick.AddListener(() =>

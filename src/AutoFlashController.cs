@@ -18,7 +18,10 @@ public class AutoFlashController : MonoBehaviour
         get
         {
             if (m_group == null)
-                m_group = GetComponent<CanvasGroup>() ?? gameObject.AddComponent<CanvasGroup>();
+            {
+                m_group = GetComponent<CanvasGroup>();
+                if (m_group == null) m_group = gameObject.AddComponent<CanvasGroup>();
+            }
             return m_group;
         }
     }

@@ -17,7 +17,8 @@ public class EventListener
     public EventListener(GameObject gameObject)
     {
         // Reuses an existing EventTrigger so repeated Get calls never stack duplicate components.
-        eventTrigger = gameObject.GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
+        eventTrigger = gameObject.GetComponent<EventTrigger>();
+        if (eventTrigger == null) eventTrigger = gameObject.AddComponent<EventTrigger>();
     }
     public static EventListener Get(GameObject gameObject)
     {

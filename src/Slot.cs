@@ -29,9 +29,9 @@ public class Slot : MonoBehaviour
 		}
 		set
 		{
-			VerticalLayoutGroup = VerticalLayoutGroup ?? GetComponentInChildren<VerticalLayoutGroup>();
-			RectTransform = RectTransform ?? VerticalLayoutGroup.GetComponent<RectTransform>();
-			LayoutElement = LayoutElement ?? GetComponentInChildren<LayoutElement>();
+			if (VerticalLayoutGroup == null) VerticalLayoutGroup = GetComponentInChildren<VerticalLayoutGroup>();
+			if (RectTransform == null) RectTransform = VerticalLayoutGroup.GetComponent<RectTransform>();
+			if (LayoutElement == null) LayoutElement = GetComponentInChildren<LayoutElement>();
 			RectTransform.anchoredPosition = new Vector2(RectTransform.anchoredPosition.x, (LayoutElement.minHeight + VerticalLayoutGroup.spacing) * (1f - (TurnPercent = value)));
 		}
 	}

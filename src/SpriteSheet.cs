@@ -42,7 +42,8 @@ public class SpriteSheet : MonoBehaviour
 	void OnChange(Sprite sprite)
 	{
 		// The Image is found or added on the first change, then reused.
-		m_image = m_image??GetComponent<Image>()??gameObject.AddComponent<Image>();
+		if (m_image == null) m_image = GetComponent<Image>();
+		if (m_image == null) m_image = gameObject.AddComponent<Image>();
 		m_image.sprite = sprite;
 	}
 

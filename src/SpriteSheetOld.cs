@@ -23,7 +23,8 @@ public class SpriteSheetOld : MonoBehaviour
 
 	void OnChange(Sprite sprite)
 	{
-		m_image = m_image??GetComponent<Image>()??gameObject.AddComponent<Image>();
+		if (m_image == null) m_image = GetComponent<Image>();
+		if (m_image == null) m_image = gameObject.AddComponent<Image>();
 		m_image.sprite = sprite;
 	}
 
