@@ -120,6 +120,6 @@ public class MGDHSeatData : ISeatInfo, ISeatInfoHistory
 
     public void Copy(ISeatInfoHistory history)
     {
-        unopenlist = new List<int>(history.getUnopenlist());
+        unopenlist = history.getUnopenlist() == null ? null : new List<int>(history.getUnopenlist());
     }
 }
