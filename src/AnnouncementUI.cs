@@ -157,7 +157,7 @@ public class AnnouncementUI : UIBase
             if (bulletin.type != (int)type)
                 continue;
 
-            GameObject entry = (GameObject)Object.Instantiate(prefab);
+            GameObject entry = Object.Instantiate(prefab);
             entry.transform.SetParent(m_NewsContent, false);
             Frame_News news = entry.GetComponent<Frame_News>();
             news.Info = bulletin;

@@ -172,7 +172,7 @@ public class AssetBundleManger : InstanceMaker<AssetBundleManger>
             return true;
 
         //DownloadPath(AB path)是否存在某個AB
-        return System.IO.File.Exists(DownloadPath + CommonFunc.GetStringValue((System.Enum)abs) + ".manifest") && System.IO.File.Exists(DownloadPath + CommonFunc.GetStringValue((System.Enum)abs));
+        return System.IO.File.Exists(DownloadPath + CommonFunc.GetStringValue(abs) + ".manifest") && System.IO.File.Exists(DownloadPath + CommonFunc.GetStringValue(abs));
     }
 
     public bool CheackBundleVersion(AssetBundleSource abs)
@@ -181,11 +181,11 @@ public class AssetBundleManger : InstanceMaker<AssetBundleManger>
         {
             // Throws KeyNotFoundException if the bundle has not been checked by
             // DownloadMainfastAndCheck yet.
-            return AssetBundleIsNewest[CommonFunc.GetStringValue((System.Enum)abs)];
+            return AssetBundleIsNewest[CommonFunc.GetStringValue(abs)];
         }
         else
         {
-            Debuger.LogWarning("[" + CommonFunc.GetStringValue((System.Enum)abs) + "]: 檔案不存在");
+            Debuger.LogWarning("[" + CommonFunc.GetStringValue(abs) + "]: 檔案不存在");
             return false;
         }
     }

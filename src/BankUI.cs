@@ -393,7 +393,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         }
 
         // 檢查 errorCode
-        if (!GetResponseError((int)rspInfo.errorCode))
+        if (!GetResponseError(rspInfo.errorCode))
         {
             return;
         }
@@ -425,7 +425,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
 
         // 檢查 errorCode
         //錯誤判斷
-        if (!GetResponseError((int)rspInfo.errorCode, rspInfo))
+        if (!GetResponseError(rspInfo.errorCode, rspInfo))
         {
             return;
         }
@@ -456,7 +456,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
 
         // 檢查 errorCode
         //錯誤判斷
-        if (!GetResponseError((int)rspInfo.errorCode, rspInfo))
+        if (!GetResponseError(rspInfo.errorCode, rspInfo))
         {
             return;
         }
@@ -540,7 +540,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         }
 
         //檢查錯誤碼
-        if (!GetResponseError((int)rspInfo.errorCode))
+        if (!GetResponseError(rspInfo.errorCode))
             return;
         // The amount claimed is the new balance minus the shown balance with the commas removed.
         // For example, "1,000" to "1,250" gives 250. This must run before setBalanceNum overwrites
@@ -573,7 +573,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
             return;
         }
         //檢查錯誤碼
-        if (!GetResponseError((int)rspInfo.errorCode))
+        if (!GetResponseError(rspInfo.errorCode))
             return;
         double AftertVal = Convert.ToDouble(rspInfo.bankGold, CultureInfo.InvariantCulture);
         double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty), CultureInfo.InvariantCulture);
@@ -604,7 +604,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         }
 
         //檢查錯誤碼
-        if (!GetResponseError((int)rspInfo.errorCode))
+        if (!GetResponseError(rspInfo.errorCode))
             return;
         double AftertVal = Convert.ToDouble(rspInfo.bankGold, CultureInfo.InvariantCulture);
         double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty), CultureInfo.InvariantCulture);
@@ -634,7 +634,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         }
 
         //檢查錯誤碼
-        if (!GetResponseError((int)rspInfo.errorCode))
+        if (!GetResponseError(rspInfo.errorCode))
             return;
 
         double AftertVal = Convert.ToDouble(rspInfo.bankGold, CultureInfo.InvariantCulture);
@@ -665,7 +665,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         }
 
         //檢查錯誤碼
-        if (!GetResponseError((int)rspInfo.errorCode))
+        if (!GetResponseError(rspInfo.errorCode))
             return;
         double AftertVal = Convert.ToDouble(rspInfo.bankGold, CultureInfo.InvariantCulture);
         double BeforeVal = Convert.ToDouble(m_NowBalanceValue.Replace(",", String.Empty), CultureInfo.InvariantCulture);
@@ -716,7 +716,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         //檢查錯誤碼
         if (!MessageErrorCodeManager.instance.CheckReturnSucess(rspInfo.errorCode.ToString(), MessageBoxPos.Msg))
         {
-            GetResponseError((int)rspInfo.errorCode, rspInfo);
+            GetResponseError(rspInfo.errorCode, rspInfo);
             return;
         }
         IsHasDetailLeft = rspInfo.hasDetailLeft;
@@ -788,7 +788,7 @@ public class BankUI : UIBase, RLBtnInterface, EnterInterface
         //檢查錯誤碼
         if (!MessageErrorCodeManager.instance.CheckReturnSucess(rspInfo.errorCode.ToString(), MessageBoxPos.Msg))
         {
-            GetResponseError((int)rspInfo.errorCode, rspInfo);
+            GetResponseError(rspInfo.errorCode, rspInfo);
             return;
         }
         IsHasDetailLeft = rspInfo.hasDetailLeft;

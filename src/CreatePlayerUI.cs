@@ -90,17 +90,17 @@ public class CreatePlayerUI : UIBase
 
         m_CancelBtn = UIGameObject.transform.Find("CancelBtn").gameObject;
 
-        m_HeadIcon_1 = UIGameObject.transform.Find("Head/head1").gameObject as GameObject;
-        m_HeadIcon_2 = UIGameObject.transform.Find("Head/head2").gameObject as GameObject;
-        m_HeadIcon_3 = UIGameObject.transform.Find("Head/head3").gameObject as GameObject;
-        m_HeadIcon_4 = UIGameObject.transform.Find("Head/head4").gameObject as GameObject;
-        m_HeadIcon_5 = UIGameObject.transform.Find("Head/head5").gameObject as GameObject;
-        m_HeadIcon_6 = UIGameObject.transform.Find("Head/head6").gameObject as GameObject;
-        m_HeadIcon_7 = UIGameObject.transform.Find("Head/head7").gameObject as GameObject;
+        m_HeadIcon_1 = UIGameObject.transform.Find("Head/head1").gameObject;
+        m_HeadIcon_2 = UIGameObject.transform.Find("Head/head2").gameObject;
+        m_HeadIcon_3 = UIGameObject.transform.Find("Head/head3").gameObject;
+        m_HeadIcon_4 = UIGameObject.transform.Find("Head/head4").gameObject;
+        m_HeadIcon_5 = UIGameObject.transform.Find("Head/head5").gameObject;
+        m_HeadIcon_6 = UIGameObject.transform.Find("Head/head6").gameObject;
+        m_HeadIcon_7 = UIGameObject.transform.Find("Head/head7").gameObject;
         // The unknown-photo sprite and the profile-photo sprite sit under head7. CheckFBImage
         // shows only one of them at a time.
-        m_UnKnowSprite = UIGameObject.transform.Find("Head/head7/UnKnownSprite").gameObject as GameObject;
-        m_HeadSprite = UIGameObject.transform.Find("Head/head7/HeadSprite").gameObject as GameObject;
+        m_UnKnowSprite = UIGameObject.transform.Find("Head/head7/UnKnownSprite").gameObject;
+        m_HeadSprite = UIGameObject.transform.Find("Head/head7/HeadSprite").gameObject;
         m_FBImage = UIGameObject.transform.Find("Head/head7/HeadSprite/Sprite").GetComponent<UnityEngine.UI.Image>();
 
 
@@ -294,7 +294,7 @@ public class CreatePlayerUI : UIBase
             m_PreFocus.SetActive(false);
             m_PreFocus.transform.parent.transform.localScale = new Vector3(1, 1, 1);
         }
-        m_PreFocus = obj.transform.Find("focus").gameObject as GameObject;
+        m_PreFocus = obj.transform.Find("focus").gameObject;
         m_PreFocus.SetActive(true);
         //放大
         obj.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);

@@ -9,12 +9,12 @@ public class DailyExchangeRequest
 
     /// <summary>
     /// The time is converted using the local zone from LoginConfig and a factor of 10000 through
-    /// TimerManager, then cast to long.
+    /// TimerManager.
     /// </summary>
     public static DailyExchangeRequest getData(DateTime time)
     {
         DailyExchangeRequest response = new DailyExchangeRequest();
-        response.date = (long)(TimerManager.instance.transLongTime(time, LoginConfig.localTimeZone, 10000));
+        response.date = TimerManager.instance.transLongTime(time, LoginConfig.localTimeZone, 10000);
 
 
         return response;

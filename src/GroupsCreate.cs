@@ -36,7 +36,7 @@ public class GroupsCreate
 	public GroupsCreate(GameObject chatWindow)
 	{
 		m_ChatWindowObj = chatWindow;
-		m_ChatWindow = (ChatWindow)UIManager.instance.GetUI<ChatWindow>();
+		m_ChatWindow = UIManager.instance.GetUI<ChatWindow>();
 		init();
 		
 	}
@@ -113,7 +113,7 @@ public class GroupsCreate
 			PlayerSocialData playerData = User.instance.chatRoomData.GetFriendByName(members[i]);
 			if(playerData != null)
 			{
-				GameObject item = UnityEngine.Object.Instantiate(m_GroupsMember) as GameObject;
+				GameObject item = UnityEngine.Object.Instantiate(m_GroupsMember);
 				item.transform.SetParent(m_GroupsMemberPanel, false);
 				item.transform.localScale = Vector3.one;
 				// DeleteMember finds a row by its GameObject name, so the row is named after the

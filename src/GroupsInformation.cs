@@ -39,7 +39,7 @@ public class GroupsInformation
     public GroupsInformation(GameObject chatWindow)
     {
         m_ChatWindowObj = chatWindow;
-        m_ChatWindow = (ChatWindow)UIManager.instance.GetUI<ChatWindow>();
+        m_ChatWindow = UIManager.instance.GetUI<ChatWindow>();
         init();
     }
 

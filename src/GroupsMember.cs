@@ -21,7 +21,7 @@ public class GroupsMember : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{		
-		m_ChatWindow = (ChatWindow)UIManager.instance.GetUI<ChatWindow>();
+		m_ChatWindow = UIManager.instance.GetUI<ChatWindow>();
 		m_DeleteBtn = transform.Find("DeleteBtn").gameObject;
 		m_PlayerName = transform.Find("PlayerName").GetComponent<Text>();
 		m_Photo = transform.Find("Photo/Image").GetComponent<Image>();

@@ -634,7 +634,7 @@ public class GroupsMemberList
     /// </summary>
     void AddGroupsMemberToList(PlayerChatData data, bool isInviting)
     {
-        GameObject memberGridObj = (GameObject)GameObject.Instantiate(m_MemberGridPrefab);
+        GameObject memberGridObj = GameObject.Instantiate(m_MemberGridPrefab);
         memberGridObj.transform.SetParent(m_MemberListPanel.transform, false);
         memberGridObj.transform.localScale = Vector3.one;
         GroupsMemberListGrid script = memberGridObj.GetComponent<GroupsMemberListGrid>();
@@ -665,7 +665,7 @@ public class GroupsMemberList
         {
             GroupsMemberListGrid.FriendList.Clear();
         }
-        GameObject memberGridObj = (GameObject)GameObject.Instantiate(m_MemberGridPrefab);
+        GameObject memberGridObj = GameObject.Instantiate(m_MemberGridPrefab);
         memberGridObj.transform.SetParent(m_MemberListPanel.transform, false);
         memberGridObj.transform.localScale = Vector3.one;
         GroupsMemberListGrid script = memberGridObj.GetComponent<GroupsMemberListGrid>();

@@ -75,7 +75,7 @@ public class Guide_Interests : MonoBehaviour {
                 }
                 
 
-                GameObject g = Instantiate(text_base.gameObject) as GameObject;
+                GameObject g = Instantiate(text_base.gameObject);
                 Text text = g.GetComponent<Text>();
 
                 if (content[i, j].Length > 0 && content[i, j][0] == '@') {

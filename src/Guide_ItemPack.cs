@@ -78,7 +78,7 @@ public class Guide_ItemPack : MonoBehaviour
     }
 
     void CreatText_Info(string stringID, int count) {
-        GameObject g = Instantiate(m_ItemInfo.gameObject) as GameObject;
+        GameObject g = Instantiate(m_ItemInfo.gameObject);
         g.SetActive(true);
         Text text = g.GetComponent<Text>();
 
@@ -96,7 +96,7 @@ public class Guide_ItemPack : MonoBehaviour
     }
 
     void CreatText_Name(string stringID, int count) {
-        GameObject g = Instantiate(m_ItemName.gameObject) as GameObject;
+        GameObject g = Instantiate(m_ItemName.gameObject);
         g.SetActive(true);
         Text text = g.GetComponent<Text>();
 
@@ -111,7 +111,7 @@ public class Guide_ItemPack : MonoBehaviour
     }
 
     void CreatImage(string itemid, int count) {
-        GameObject g = Instantiate(m_ItemImage.gameObject) as GameObject;
+        GameObject g = Instantiate(m_ItemImage.gameObject);
         g.SetActive(true);
 
         g.transform.SetParent(m_Grid.transform);

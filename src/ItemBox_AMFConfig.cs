@@ -59,7 +59,7 @@ public class ItemBox_AMFConfig : AMFConfigLoader
                     // but dropped, and GetItem returns null for it.
                     switch (Convert.ToInt32(itemInfoObj["classId"].ToString()))//Item類型切換
                     {
-                        case (int)ItemClass.ANIMATION_CARD://Item動畫卡
+                        case ItemClass.ANIMATION_CARD://Item動畫卡
                             // Animation and silent cards also need their extra field, or the item
                             // is left out entirely.
                             if (itemInfoObj.Contains("animationId"))
@@ -71,7 +71,7 @@ public class ItemBox_AMFConfig : AMFConfigLoader
                                 dicItemBox.Add(itemBoxId, ac_item);
                             }
                             break;
-                        case (int)ItemClass.SILENT_CARD://Item靜音卡
+                        case ItemClass.SILENT_CARD://Item靜音卡
                             if (itemInfoObj.Contains("durationSec"))
                             {
                                 ItemSilentCard sc_item = new ItemSilentCard(item);
@@ -79,11 +79,11 @@ public class ItemBox_AMFConfig : AMFConfigLoader
                                 dicItemBox.Add(itemBoxId, sc_item);
                             }
                             break;
-                        case (int)ItemClass.CHANNEL_BROADCAST_CARD://Item頻道廣播卡
+                        case ItemClass.CHANNEL_BROADCAST_CARD://Item頻道廣播卡
                             ItemChannelBroadcastCard cbc_item = new ItemChannelBroadcastCard(item);
                             dicItemBox.Add(itemBoxId, cbc_item);
                             break;
-                        case (int)ItemClass.BONUS_PACK://Item禮盒
+                        case ItemClass.BONUS_PACK://Item禮盒
                             ItemBonusPack bp_item = new ItemBonusPack(item);
                             dicItemBox.Add(itemBoxId, bp_item);
                             break;

@@ -53,7 +53,7 @@ public class LobbyGameControl : MonoBehaviour {
             if (!list[i].isOpen()) continue;
 
             numOpenGame++;
-            GameObject temp = (GameObject)GameObject.Instantiate(gameTexture);
+            GameObject temp = GameObject.Instantiate(gameTexture);
             temp.name = list[i].getGameType();
             temp.GetComponent<RectTransform>().SetParent(transform, false);
             temp.GetComponent<RectTransform>().localScale = Vector3.one;

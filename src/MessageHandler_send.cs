@@ -171,7 +171,7 @@ public partial class MessageHandler : MonoBehaviour
         }
 
         // A receive ID of zero means fire-and-forget: no reply listener is registered.
-        if ((int)msgTypeIDReceive != 0)
+        if (msgTypeIDReceive != 0)
 			m_messageReceive.addEventListener(msgTypeIDSend, msgTypeIDReceive, ReceiveCallback);
 
         messageSend(msgTypeIDSend, message, mid, gameTypeMID);

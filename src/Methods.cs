@@ -176,8 +176,8 @@ public static class Methods
         for (int i = 0; i < randomcount; i++)
         {
             //随机设置噪点数的坐标点  
-            int x = (int)Random.Range(0, tex.width);
-            int y = (int)Random.Range(0, tex.height);
+            int x = Random.Range(0, tex.width);
+            int y = Random.Range(0, tex.height);
             Color color = Random.ColorHSV();//随机颜色  
             tex.DrawPixel(x, y, color);//绘制噪点  
         }
@@ -186,10 +186,10 @@ public static class Methods
         int linecounts = Random.Range(15, 20);
         for (int i = 0; i < linecounts; i++)
         {//绘制直线  
-            int startX = (int)Random.Range(0, tex.width);
-            int startY = (int)Random.Range(0, tex.height);
-            int endX = (int)Random.Range(0, tex.width);
-            int endY = (int)Random.Range(0, tex.height);
+            int startX = Random.Range(0, tex.width);
+            int startY = Random.Range(0, tex.height);
+            int endX = Random.Range(0, tex.width);
+            int endY = Random.Range(0, tex.height);
             Color color = Random.ColorHSV();//随机颜色  
             tex.DrawLine(startX, startY, endX, endY, color);
         }

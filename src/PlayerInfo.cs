@@ -189,7 +189,7 @@ public class PlayerInfo : MonoBehaviour
             string msg = StringTable_AMFConfig.instance.GetString("str_item_use_hint_089");
             // The item id goes in as the box's argument and comes back to UseItemWithChat as obj
             // when Yes is pressed.
-            msgbox.ShowChatWindow(msg, MessageBoxType.BOX_YES_NO, null, (MessageBoxUI.VoidDelegate)UseItemWithChat, null, "GOOD_LUCK");
+            msgbox.ShowChatWindow(msg, MessageBoxType.BOX_YES_NO, null, UseItemWithChat, null, "GOOD_LUCK");
         }
         else
         {
@@ -204,7 +204,7 @@ public class PlayerInfo : MonoBehaviour
             refrechitembox();
             MessageBoxUI msgbox = UIManager.instance.GetUI<MessageBoxUI>();
             string msg = StringTable_AMFConfig.instance.GetString("str_item_use_hint_090");
-            msgbox.ShowChatWindow(msg, MessageBoxType.BOX_YES_NO, null, (MessageBoxUI.VoidDelegate)UseItemWithChat, null, "BOOM");
+            msgbox.ShowChatWindow(msg, MessageBoxType.BOX_YES_NO, null, UseItemWithChat, null, "BOOM");
         }
         else
         {
@@ -220,7 +220,7 @@ public class PlayerInfo : MonoBehaviour
             refrechitembox();
             MessageBoxUI msgbox = UIManager.instance.GetUI<MessageBoxUI>();
             string msg = StringTable_AMFConfig.instance.GetString("str_item_use_hint_091");
-            msgbox.ShowChatWindow(msg, MessageBoxType.BOX_YES_NO, null, (MessageBoxUI.VoidDelegate)UseItemWithChat, null, "SILENT");
+            msgbox.ShowChatWindow(msg, MessageBoxType.BOX_YES_NO, null, UseItemWithChat, null, "SILENT");
         }
         else
         {

@@ -110,7 +110,7 @@ public class QueueManager {
 		}
 		// Throws when the name was never created, or when T differs from the type it was created
 		// with.
-		return (T) tmpQueue.queue.Dequeue();
+		return tmpQueue.queue.Dequeue();
 	}
 	public void popWaitDequeueList(string name){
 		// Iterates over a copy because matching entries are removed from the live list inside the

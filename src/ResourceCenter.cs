@@ -121,7 +121,7 @@ public class ResourceCenter : MonoBehaviour
 
                     if (tmp != null)
                     {
-                        return tmp.GetComponent<ResourceCenter>() as ResourceCenter;
+                        return tmp.GetComponent<ResourceCenter>();
                     }
                     else
                     {
@@ -525,7 +525,7 @@ public class ResourceCenter : MonoBehaviour
 
             if (string.IsNullOrEmpty(www.error))
             {
-                ReceivePhotoComplete(userID , www.texture as Texture2D , target);
+                ReceivePhotoComplete(userID , www.texture , target);
             }
             else
             {

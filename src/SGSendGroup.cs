@@ -96,7 +96,7 @@ public class SGSendGroup : MonoBehaviour
       {
         // The scroll view creates 15 reusable entries only once. Later calls just rebind them and
         // change the total.
-        m_cpFriendScrollView.Init(m_goFriendEntry.transform as RectTransform, 15, (int)socialDataList.Count);
+        m_cpFriendScrollView.Init(m_goFriendEntry.transform as RectTransform, 15, socialDataList.Count);
         m_cpFriendScrollView.CreateItems();
 			}
 

@@ -51,7 +51,7 @@ public class ScrollPanelManager : MonoBehaviour
     }
     private void CreateGridPrefab(object gridData, string key)
     {
-        GameObject agridPrefab = (GameObject)Instantiate(m_GridPrefab);
+        GameObject agridPrefab = Instantiate(m_GridPrefab);
         agridPrefab.transform.SetParent(transform, false);
         agridPrefab.transform.localScale = Vector3.one;
         // Key is stored before SetInfo so a throwing SetInfo still leaves the object tracked.

@@ -386,7 +386,7 @@ public class SelectPlayerUI : UIBase {
     }
 
     SelectPlayerGrid CreateGrid(int index) {
-        GameObject obj = (GameObject)UnityEngine.Object.Instantiate(m_SelectPlayerGrid);
+        GameObject obj = UnityEngine.Object.Instantiate(m_SelectPlayerGrid);
         obj.name = "Grid" + index.ToString();
         obj.transform.SetParent(m_PlayerListGridGroup.transform, false);
         obj.transform.localScale = Vector3.one;

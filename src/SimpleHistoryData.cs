@@ -19,7 +19,7 @@ public class SimpleHistoryData : ISlotHistory {
     {
         // Converts the raw time with the server time zone; the 10000 * 1000 argument is passed
         // through as TimerManager expects.
-        System.DateTime dt = TimerManager.instance.transDateTime((long)time, LoginConfig.serverTimeZone, 10000 * 1000);
+        System.DateTime dt = TimerManager.instance.transDateTime(time, LoginConfig.serverTimeZone, 10000 * 1000);
         Debug.Log(dt);
         return dt.ToString();
     }

@@ -32,7 +32,7 @@ public class StringTools {
         //パスワード文字列からSalt値を作る
         var derive = new Rfc2898DeriveBytes(key, HashByMD5(key));
         //Keyを生成
-        DES.Key = derive.GetBytes((int)DES.KeySize / 8);
+        DES.Key = derive.GetBytes(DES.KeySize / 8);
          //IVを生成
         byte[] ivBytes = new byte[DES.BlockSize / 8];
         Array.Copy(HashByMD5(iv), ivBytes, ivBytes.Length);
@@ -75,7 +75,7 @@ public class StringTools {
         //パスワード文字列からSalt値を作る
         var derive = new Rfc2898DeriveBytes(key, HashByMD5(key));
         //Keyを生成
-        DES.Key = derive.GetBytes((int)DES.KeySize / 8);
+        DES.Key = derive.GetBytes(DES.KeySize / 8);
         //IVを生成
         byte[] ivBytes = new byte[DES.BlockSize / 8];
         Array.Copy(HashByMD5(iv), ivBytes, ivBytes.Length);

@@ -503,7 +503,7 @@ namespace GameServer
             response.setTotalseat(machines.Count);
             response.setSeatData(seats);
             response.setGainRateDatas(new List<SGainRateData> { rate });
-            connection.Send(MessageTypeID.SDM_SLOT_HALL_MACHINEDATA, request.getGamename() == Halloween.GAME ? Halloween.SeatList(response) : (object)response);
+            connection.Send(MessageTypeID.SDM_SLOT_HALL_MACHINEDATA, request.getGamename() == Halloween.GAME ? Halloween.SeatList(response) : response);
         }
 
         /// <summary>

@@ -50,11 +50,11 @@ public class Notification : MonoBehaviour
         {
             // Repeats every ADayTotalSecond seconds after the first delay; the id lets
             // CleanNotification cancel it later.
-            AndroidLocalNotification.SendRepeatingNotification((int)(id), delayTime, ADayTotalSecond, LocalNotificationTitle, message, new Color32(0xea, 0x55, 0x13, 255), true, true, true, "");
+            AndroidLocalNotification.SendRepeatingNotification(id, delayTime, ADayTotalSecond, LocalNotificationTitle, message, new Color32(0xea, 0x55, 0x13, 255), true, true, true, "");
         }
         else
         {
-            AndroidLocalNotification.SendNotification((int)(id), delayTime, LocalNotificationTitle, message, new Color32(0xea, 0x55, 0x13, 255), true, true, true, "", AndroidLocalNotification.NotificationExecuteMode.Inexact);
+            AndroidLocalNotification.SendNotification(id, delayTime, LocalNotificationTitle, message, new Color32(0xea, 0x55, 0x13, 255), true, true, true, "", AndroidLocalNotification.NotificationExecuteMode.Inexact);
         }
 
     }
@@ -130,7 +130,7 @@ public class Notification : MonoBehaviour
         }
 
         //回傳距離現在的時間
-        long localNotificationDelayTime = Convert.ToInt64(((TimeSpan)localTimeConvertZone.Subtract(localTimeNow)).TotalSeconds);
+        long localNotificationDelayTime = Convert.ToInt64(localTimeConvertZone.Subtract(localTimeNow).TotalSeconds);
 
         // Always zero or more seconds from now, and less than a day ahead.
         return localNotificationDelayTime;

@@ -37,7 +37,7 @@ namespace UnityEngine.UI
 		// The axis the list scrolls along.
 		internal virtual bool Vertical { get { return false; } }
 
-		Transform Content { get { return content != null ? (Transform)content : transform; } }
+		Transform Content { get { return content != null ? content : transform; } }
 
 		public float horizontalNormalizedPosition
 		{
