@@ -144,8 +144,7 @@ public class ChatWindow : UIBase {
         get {
             // A missing key defaults to 1, so sound starts enabled. Any stored value of 1 or more
             // counts as on.
-            bool value = PlayerPrefs.GetInt("SERVER_NOTIFY_CHAT", 1) >= 1 ? true : false;
-            return value;
+            return PlayerPrefs.GetInt("SERVER_NOTIFY_CHAT", 1) >= 1 ? true : false;
         }
         set {
             int int_value = value == true ? 1 : 0;

@@ -18,8 +18,7 @@ public class Contacts
             phoneData = "not find any data...";
             return null;
         }
-        List<Assets.Script.Contact> data = Assets.Script.ParsePhoneNumber.parseContacts(phoneData);
-        return data;
+        return Assets.Script.ParsePhoneNumber.parseContacts(phoneData);
     } // GetContacts
 
 

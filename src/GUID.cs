@@ -42,7 +42,6 @@ public class GUID
     public override string ToString()
     {
         // Joins the three numbers with pipe characters; for example 1, 2, 3 gives "1|2|3".
-        string output = firstId + "|" + secId + "|" + lastId;
-        return output;
+        return firstId + "|" + secId + "|" + lastId;
     }
 }

@@ -63,7 +63,6 @@ public class Quanotra_TextureController : MonoBehaviour
     private int getNum(GameObject obj)
     {
         string num = Regex.Replace(obj.gameObject.name, "[^0-9]", "");
-        int thisNum = int.Parse(num);
-        return thisNum;
+        return int.Parse(num);
     }
 }

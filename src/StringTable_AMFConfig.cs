@@ -113,8 +113,7 @@ public class StringTable_AMFConfig : AMFConfigLoader
     public bool TryGetString(int index,out string sResult)
     {
         sResult = GetString(index);
-        bool bFind = !string.IsNullOrEmpty(sResult);
-        return bFind;
+        return !string.IsNullOrEmpty(sResult);
     }
 
     /// <summary>

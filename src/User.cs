@@ -564,8 +564,7 @@ public class User
     {
         // The three parts are joined with no separator. For example, 1, 23 and 4 give "1234", the
         // same as 12, 3 and 4.
-        string sAccID = accountId.firstId.ToString() + accountId.secId.ToString() + accountId.lastId.ToString();
-        return sAccID;
+        return accountId.firstId.ToString() + accountId.secId.ToString() + accountId.lastId.ToString();
     }
     #endregion
 
@@ -681,8 +680,7 @@ public class UserData
     }
 
     public string GetMoney() {
-        string s = CoinConversion.NumbToStr(m_iMoney);
-        return s;
+        return CoinConversion.NumbToStr(m_iMoney);
     }
 
     public decimal TrialCoin

@@ -11,8 +11,7 @@ public class ZipLoader
 
     public string getString(string fileName)
     {
-        string result = string.Empty;
-        return result;
+        return string.Empty;
     }
 
     public float loadProgress()

@@ -91,8 +91,7 @@ public class Notification : MonoBehaviour
 
     static public string GetDeviceToken()
     {        
-        string result = string.Empty;       
-        return result;
+        return string.Empty;
     }
 
     /// <summary>
