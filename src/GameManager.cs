@@ -152,9 +152,7 @@ public class GameManager
         {   
             VIPLevelUpInfo vipInfo = LevelInfo_AMFConfig.instance.GetVIPInfo(User.instance.userData.VIP);
             // No VIP entry for the level means no seats can be kept, giving 0.
-            int maxValue = (vipInfo != null) ? vipInfo.getKeepMachineCount() : 0;
-
-            return maxValue;
+            return (vipInfo != null) ? vipInfo.getKeepMachineCount() : 0;
         }        
     }
 

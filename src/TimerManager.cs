@@ -161,9 +161,7 @@ public class TimerManager
     {
         long lTime = time * unit + new System.DateTime(1970, 1, 1, 0, 0, 0).Ticks;
 
-        DateTime returnTime = new DateTime(lTime).Add(timezoneOffset);
-
-        return returnTime;
+        return new DateTime(lTime).Add(timezoneOffset);
     }
 
 
@@ -176,9 +174,7 @@ public class TimerManager
     {
         DateTime ConvertDate_OrigEntry = new DateTime(1970, 1, 1, 0, 0, 0).Add(timezoneOffset);
 
-        long returnTime = ((time.Ticks - ConvertDate_OrigEntry.Ticks) / unit);
-
-        return returnTime;
+        return ((time.Ticks - ConvertDate_OrigEntry.Ticks) / unit);
     }
 
 
