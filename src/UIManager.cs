@@ -370,30 +370,30 @@ public class UIManager
 
     public T GetUI<T>() where T : UIBase, new()
     {
-        Type typeFromHandle = typeof(T);
-        if (typeFromHandle == typeof(LoadingUI))
+        Type uiClass = typeof(T);
+        if (uiClass == typeof(LoadingUI))
         {
             Debuger.LogWarning("==========================");
             Debuger.LogWarning("LoadingUI Get");
             Debuger.LogWarning("==========================");
         }
 
-        if (dicUIBase.ContainsKey(typeFromHandle))
+        if (dicUIBase.ContainsKey(uiClass))
         {
-            return dicUIBase[typeFromHandle] as T;
+            return dicUIBase[uiClass] as T;
         }
 
         T t = Activator.CreateInstance<T>();
-        dicUIBase.Add(typeFromHandle, t);
+        dicUIBase.Add(uiClass, t);
         // If no prefab is found the script is unregistered, but the next line still calls
         // SetActive on the null result and throws.
-        if (GetUIGameObjece(typeFromHandle) == null)
+        if (GetUIGameObjece(uiClass) == null)
         {
-            dicUIBase.Remove(typeFromHandle);
+            dicUIBase.Remove(uiClass);
         }
 
         // A screen created by GetUI starts inactive; the caller shows it explicitly.
-        GetUIGameObjece(typeFromHandle).SetActive(false);
+        GetUIGameObjece(uiClass).SetActive(false);
         return t;
     }
 
@@ -643,26 +643,26 @@ public class UIManager
     public void AsyShowUI<T>(Action<UIBase> callback = null, bool displayLoading = false, params object[] args)
         where T : UIBase, new()
     {
-        Type typeFromHandle = typeof(T);
+        Type uiClass = typeof(T);
         // Uses Type.ToString() here, which includes any namespace, but the file path below uses
         // Type.Name.
         AssetBundleSource bundleTypeFromResource =
-            ResourceCenter.instance.GetBundleTypeFromResource(typeFromHandle.ToString());
+            ResourceCenter.instance.GetBundleTypeFromResource(uiClass.ToString());
         if (bundleTypeFromResource != 0 && bundleTypeFromResource != AssetBundleSource.NONE)
         {
             LastGame = bundleTypeFromResource;
         }
 
-        if (!dicUIGameObject.ContainsKey(typeFromHandle))
+        if (!dicUIGameObject.ContainsKey(uiClass))
         {
             string filePath;
             if (displayLoading)
             {
-                m_loadui = ShowUI<LoadingUI>(typeFromHandle.ToString());
+                m_loadui = ShowUI<LoadingUI>(uiClass.ToString());
                 InstanceMaker<AssetBundleManger>.Instance.ResetLoadprogress();
             }
 
-            tmptype2 = typeFromHandle;
+            tmptype2 = uiClass;
             tmpcallback = callback;
             tmps = args;
             if (UtilityConfig.GetGameSetting().e_DataLoadingMode == eLOADINGMODE.ASSET_BUNDLE &&
@@ -672,7 +672,7 @@ public class UIManager
                 if (!ResourceCenter.instance.isResourceInCache(filePath))
                 {
                     bWaitingBundleLoad = true;
-                    m_loadui = ShowUI<LoadingUI>(typeFromHandle.ToString());
+                    m_loadui = ShowUI<LoadingUI>(uiClass.ToString());
                     InstanceMaker<AssetBundleManger>.Instance.ResetLoadprogress();
                     AssetBundleSource abs = AssetBundleManger.GetBundleTypeFromResource(filePath);
                     if (InstanceMaker<AssetBundleManger>.Instance.AssetBundleHasDownload(abs))
@@ -750,17 +750,17 @@ public class UIManager
     private void AsyLoadUIEnd<T>(object obj) where T : UIBase, new()
     {
         bWaitingBundleLoad = false;
-        Type typeFromHandle = typeof(T);
+        Type uiClass = typeof(T);
         T t = Activator.CreateInstance<T>();
-        dicUIBase.Add(typeFromHandle, t);
+        dicUIBase.Add(uiClass, t);
         GameObject gameObject = UnityEngine.Object.Instantiate(obj as UnityEngine.Object) as GameObject;
-        gameObject.name = typeFromHandle.Name;
+        gameObject.name = uiClass.Name;
         StringTools.StringTableConver(gameObject);
         RectTransform component = gameObject.GetComponent<RectTransform>();
         component.SetParent(UGUIRoot.transform, false);
         component.localPosition = new Vector3(0f, 0f, 0f);
         component.localScale = new Vector3(1f, 1f, 1f);
-        dicUIGameObject.Add(typeFromHandle, gameObject);
+        dicUIGameObject.Add(uiClass, gameObject);
         t.initUIGObj(gameObject);
         InstanceMaker<DepthManager>.Instance.Add(t);
         t.init();
