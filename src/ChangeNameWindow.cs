@@ -46,8 +46,7 @@ public class ChangeNameWindow : MonoBehaviour
     private void RandomName()
     {
         // Random names follow the current character's gender.
-        bool flag = User.instance.userData.Gender;
-        this.ContentInput.text = AnyName_AMFConfig.instance.GetRandomName(flag);
+        this.ContentInput.text = AnyName_AMFConfig.instance.GetRandomName(User.instance.userData.Gender);
     }
 
     private void CloseWindow()
