@@ -173,7 +173,7 @@ public partial class StartTests
 	}
 
 	[Fact]
-	public void AFriendPickedForANewGroupIsListedAndPickedStillWhenASearchIsCleared()
+	public void AFriendPickedForANewGroupIsListedAndPickedStillWhenASearchIsClearedAndJoinsTheCreatePage()
 	{
 		using (AmyAndBob(true))
 		{
@@ -189,6 +189,8 @@ public partial class StartTests
 			Type(Picker + "SearchMember", "");
 			Click(Picker + "MemberList/Layout/Panel/Title_FriendList/Arrow");
 			Assert.Equal(new[] { Named("Bob") + " picked" }, PickerRows());
+			Click(Picker + "FunctionBar/ConfirmBtn");   // the create page lists the pick
+			Assert.Equal(Named("Bob"), Assert.Single(OnScreen<Transform>(Chat + "Group_GroupsCreate/MemberList/Layout/Panel").GetComponentsInChildren<GroupsMember>(true)).name);
 		}
 	}
 
