@@ -1,15 +1,12 @@
-// Stand-in for the Unity engine: RectTransformUtility. No camera projects here: a screen point is
-// taken as a world point and brought into the rect's own space by its position and scale.
+// Stand-in for the Unity engine: RectTransformUtility. A screen point is a world point here (as in
+// GraphicRaycaster), so the camera that the engine projects through is not used.
 namespace UnityEngine
 {
 	public static class RectTransformUtility
 	{
 		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
 		{
-			Vector3 position = rect.position;
-			Vector3 scale = rect.lossyScale;
-			if (scale.x == 0f || scale.y == 0f) return false;
-			return rect.rect.Contains(new Vector2((screenPoint.x - position.x) / scale.x, (screenPoint.y - position.y) / scale.y), false);
+			return UI.UIGeometry.ContainsScreenPoint(rect, screenPoint);
 		}
 	}
 }
