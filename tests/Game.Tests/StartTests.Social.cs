@@ -152,15 +152,21 @@ public partial class StartTests
 		}
 	}
 
+	/// <summary>The chat window's groups list, and its page that creates a group.</summary>
+	static void OpenGroupCreatePage()
+	{
+		Click("ChatWindow/SwitchBtn/Open");
+		Click(Chat + "Titles/Chat");
+		Click("GroupsListBtn");
+		Click("FunctionBar/CreateGroup");
+	}
+
 	[Fact]
 	public void AGroupsOwnerInvitesAFriendFromItsMemberList()
 	{
 		using (OtherPlayer bob = AmyAndBob(true))
 		{
-			Click("ChatWindow/SwitchBtn/Open");
-			Click(Chat + "Titles/Chat");
-			Click("GroupsListBtn");
-			Click("FunctionBar/CreateGroup");
+			OpenGroupCreatePage();
 			Type("Info/GroupsName", "Club");
 			Click("FunctionBar/CreateBtn");
 			Click("GroupSetting_Owner");
@@ -177,10 +183,7 @@ public partial class StartTests
 	{
 		using (AmyAndBob(true))
 		{
-			Click("ChatWindow/SwitchBtn/Open");
-			Click(Chat + "Titles/Chat");
-			Click("GroupsListBtn");
-			Click("FunctionBar/CreateGroup");
+			OpenGroupCreatePage();
 			Click("MemberList/AddMemberBtn");
 			Click("FriendList_ScrollGrid/Viewport/Content/0/Content/SelectBtn");
 			Type(Picker + "SearchMember", "Bo");
@@ -200,10 +203,7 @@ public partial class StartTests
 		Account("amy01", "Amy");
 		EnterLobby("amy01");
 		Wait(1);
-		Click("ChatWindow/SwitchBtn/Open");
-		Click(Chat + "Titles/Chat");
-		Click("GroupsListBtn");
-		Click("FunctionBar/CreateGroup");
+		OpenGroupCreatePage();
 		Type("Info/GroupsName", "Club");
 		Click("FunctionBar/CreateBtn");
 		Wait(1);   // the room opens, and the player's group list comes after it
