@@ -903,7 +903,6 @@ public class RegisterUI : UIBase
                 break;
 
             default:
-                _target.SetActive(false);
                 Esc();
                 break;
         }

@@ -93,6 +93,19 @@ public class ScreenLoginTests : SceneTests
 	}
 
 	[Fact]
+	public void ThePasswordRulePagesBackgroundClosesItAloneAndTakesItsEscWithIt()
+	{
+		Transform page = OpenPhonePage("", "", "");
+		int escs = HotKeyManager.Escmanger.Count;
+		TestScene.Click(page.Find("PasswordRuleBtn").gameObject);
+		TestScene.Click(page.parent.Find("PasswordRulePage/BG/BlockPage").gameObject);
+		Assert.False(page.parent.Find("PasswordRulePage").gameObject.activeSelf);
+		Assert.True(page.gameObject.activeSelf);
+		Assert.Null(TestScene.Message());
+		Assert.Equal(escs, HotKeyManager.Escmanger.Count);
+	}
+
+	[Fact]
 	public void ATakenAccountShowsTheTableTextOfTheRegisterError()
 	{
 		RegisterUI register = UIManager.instance.ShowUI<RegisterUI>();
