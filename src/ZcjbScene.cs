@@ -1121,11 +1121,14 @@ public class ZcjbScene : MonoBehaviour
                 slots = slots.Where(s => !wildTempList.Contains(s)).ToList();
                 PlaySymbols(slots, bonusData.screen, -1, wildTempList);
                 slots.AddRange(wildTempList);
-                // The multiplied money stays local and is not displayed. wildmul is never null:
-                // a free game without wilds has an empty list (ZCJBBounsData starts it empty).
-                foreach (var wild in bonusData.wildmul)
+                // The multiplied money stays local and is not displayed. A free game may come
+                // without a wild list.
+                if (haveWildmul)
                 {
-                    money *= wild.mul;
+                    foreach (var wild in bonusData.wildmul)
+                    {
+                        money *= wild.mul;
+                    }
                 }
             };
             List<Action<Action>> list = new List<Action<Action>>();

@@ -36,8 +36,7 @@ public class GameZcjbTests
 		game.screen = new List<int> { 2, 3, 4, 5, 2, 6, 7, 8, 2, 9, 10, 11, 3, 4, 5, 6, 7, 8, 9, 3 };
 		if (way != null)
 			game.way = new List<ZCJBBingoWay> { way };
-		if (wilds.Length > 0)
-			game.wildmul = new List<ZCJBBounsWildMulData>(wilds);
+		game.wildmul = wilds.Length > 0 ? new List<ZCJBBounsWildMulData>(wilds) : null;
 		return game;
 	}
 
@@ -49,7 +48,7 @@ public class GameZcjbTests
 		spin.setErrorCode(1);
 		spin.setScreensymbol(new List<int> { 2, 3, 4, 5, 2, 6, 7, 8, 2, 9, 10, 11, 5, 4, 3, 6, 7, 8, 9, 10 });
 		spin.setWay(new ZCJBWayResult { totalscore = 60, way = new List<ZCJBBingoWay> { Way(2, 30, 0, 4, 8), Way(5, 10, 3, 12), Way(2, 20, 0, 4) } });
-		// Two free games and one more from a retrigger; a free game may come with ways and no wilds.
+		// Two free games and one more from a retrigger; a free game may come with ways and no wild list.
 		ZCJBBounsResult bonus = new ZCJBBounsResult { defreespinCount = 2, totalscore = 125, screenidx = new List<int> { 12, 13 } };
 		bonus.freegame.Add(FreeGame(40, 0, Way(2, 20, 0, 4, 8), new ZCJBBounsWildMulData { screenidx = 19, mul = 2 }));
 		bonus.freegame.Add(FreeGame(60, 1, Way(3, 60, 1, 12)));
