@@ -206,25 +206,20 @@ public class AudioManager
             default:
                 break;
         }
-        // An unregistered name is only registered here, not played, so the first call for a sound
-        // is silent.
+        // An unregistered name is registered here and then played in the same call.
         if (AudioController.GetCategory(key) == null)
         {
             AddNewItem(key, false, 1, volume);
-            return 0;
         }
-        else
+        // Starting the "now" score sound cuts off the regular score sound first.
+        if (effectSound_type == EffectSound.Play_event_gotscorenow)
         {
-            // Starting the "now" score sound cuts off the regular score sound first.
-            if (effectSound_type == EffectSound.Play_event_gotscorenow)
-            {
-                AudioController.Stop("Play_event_gotscore");
-            }
-            AudioController.Play(key, volume, delay, 0);
-            // The enum value doubles as the playing id, which EffectSound_StopByPlayingID(uint)
-            // turns back into a name.
-            return (uint)effectSound_type;
-        }       
+            AudioController.Stop("Play_event_gotscore");
+        }
+        AudioController.Play(key, volume, delay, 0);
+        // The enum value doubles as the playing id, which EffectSound_StopByPlayingID(uint)
+        // turns back into a name.
+        return (uint)effectSound_type;
     }
 
     public uint EffectSound_Play(int audioID, float volume = 0.8f, bool force_play = false , float delay = 0.0f)
@@ -247,8 +242,7 @@ public class AudioManager
 
             if (AudioController.GetCategory(audioName) == null)
             {
-                // Unlike the enum overload, this registers the item and then plays it in the same
-                // call.
+                // As in the enum overload, the item is registered and then played in the same call.
                 AddNewItem(audioName, false, 1, volume);
             }
 

@@ -12,6 +12,15 @@ public class ScreenSettingsTests : SceneTests
 	}
 
 	[Fact]
+	public void WithTheSoundOnAnEffectPlaysTheFirstTimeItIsAsked()
+	{
+		AudioManager.instance.EnableSound = true;
+		AudioManager.instance.RemoveItem(EffectSound.UI_Confirm.ToString());
+		Assert.Equal((uint)EffectSound.UI_Confirm, AudioManager.instance.EffectSound_Play(EffectSound.UI_Confirm));
+		Assert.True(AudioManager.instance.IsPlaying(EffectSound.UI_Confirm.ToString()));
+	}
+
+	[Fact]
 	public void EachSwitchFlipsItsSettingKeepsItAndShowsOnlyTheMatchingState()
 	{
 		TestScene.LogIn("Amy", 5, "5000");
