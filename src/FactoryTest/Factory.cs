@@ -178,7 +178,7 @@ namespace FactoryTest
 
             public Worker()
             {
-                m_thread = new Thread(Excute);
+                m_thread = new Thread(Excute) { IsBackground = true };
                 m_thread.Start();
             }
 

@@ -31,11 +31,15 @@ public class FactoryTests
 		for (int i = 0; i < 20; i++)
 			Assert.True(factory.TryAddAction(() => Interlocked.Increment(ref ran)));
 		Assert.True(factory.TryAddAction(() => { throw new InvalidOperationException(); }));
+		// A worker does not keep the process alive once the program ends.
+		bool background = false;
+		Assert.True(factory.TryAddAction(() => background = Thread.CurrentThread.IsBackground));
 
-		WaitFor(() => factory.ActionEnds + factory.ActionExceptions == 21);
+		WaitFor(() => factory.ActionEnds + factory.ActionExceptions == 22);
+		Assert.True(background);
 		Assert.Equal(20, ran);
 		Assert.Equal(1, factory.ActionExceptions);
-		Assert.Equal(21, factory.Actions);
+		Assert.Equal(22, factory.Actions);
 		Retire(factory);
 	}
 
